@@ -1,0 +1,15 @@
+using System;
+using com.almevan.compatibility.java;
+
+namespace com.almevan.compatibility.java
+{
+    /// <summary>
+    /// Java-style names so that code shared with the Android version compiles unchanged against
+    /// .NET exceptions.
+    /// </summary>
+    public static class ExceptionExtensions
+    {
+        public static void printStackTrace(this Exception _exception) { }
+        public static void dummy(this Exception _exception) { }
+    }
+}

@@ -1,0 +1,10 @@
+namespace com.almevan.compatibility.java
+{
+	public static class Math
+	{
+		/// <summary>
+		/// Same value as System.Math.PI, kept under the Java-style name.
+		/// </summary>
+		public const double PI = 3.141592653589793;
+	}
+}

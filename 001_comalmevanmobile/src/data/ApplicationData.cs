@@ -1,0 +1,867 @@
+using System;
+
+using System.IO;
+
+using com.almevan.compatibility.java;
+using com.almevan.mobile.data;
+using com.almevan.mobile.ui;
+using com.almevan.mobile.util;
+
+namespace com.almevan.mobile.data {
+	public class ApplicationData
+	{
+        //
+        // Application Constants
+        //
+        private const String EC_VERSION = "2105100800";
+        public const bool USE_TRANSFER_QUEUE = true;
+        public const String APP_NAME = "lorraLor";
+        public const String EULA_URL = "https://portal.example/lorraLorEULA.htm";
+        public const int MIDP = 0;
+        public const int ANDROID = 1;
+        public const int WINDOWS_MOBILE = 2;
+        public const int IOS = 3;
+        public const int WINDOWS_PHONE = 4;
+        /// <summary>
+        /// -1 can never be a valid list index, so it marks "no stop chosen" for iStopIndex and any
+        /// stopIndex argument.
+        /// </summary>
+        public const int NO_STOP_SELECTED = -1;
+        public const String SELECTION_NONE = "--None--";
+        public const String SELECTION_NEW = "--New--";
+        public const String SELECTION_OTHER = "--Other--";
+        public const String SELECTION_SELECT = "--Please Select--";
+        public const String SELECTION_SCAN_DOC = "--Scan Document--";
+
+        // Alert Types
+        public const int ALERT_NONE = -1;
+        /// <summary>
+        /// ALERT_NONE (-1) sits below this range, so code can test for "no alert" apart from the
+        /// real types 0 to 4.
+        /// </summary>
+        public const int ALERT_INFO = 0;
+        public const int ALERT_CONFIRMATION = 1;
+        public const int ALERT_WARNING = 2;
+        public const int ALERT_ERROR = 3;
+        public const int ALERT_ALARM = 4;
+
+        // Dialogs
+        public const int DIALOG_LOCATION_NOT_FOUND = 0;
+        public const int DIALOG_NO_JOBSTOPS_SELECTED = 1;
+        public const int DIALOG_SELECT_JOB = 2;
+        public const int DIALOG_HTTP_FAIL = 3;
+        public const int DIALOG_MANIFEST_NOT_CLOSED = 4;
+        public const int DIALOG_READY_TO_LEAVE = 5;
+        public const int DIALOG_REJECT_JOB = 6;
+        public const int DIALOG_ENTER_USERNAME = 7;
+        public const int DIALOG_ENTER_PASSWORD = 8;
+        public const int DIALOG_ENTER_WEBSITE = 9;
+        public const int DIALOG_ENTER_SERVER = 10;
+        public const int DIALOG_LOGIN_INVALID = 11;
+        public const int DIALOG_LOSE_MANIFEST = 12;
+        public const int DIALOG_CONFIRM_LOGOFF = 13;
+        public const int DIALOG_STOP_NOT_EXIST = 14;
+        public const int DIALOG_ABANDON_POD = 15;
+        public const int DIALOG_NO_POD_ENTERED = 16;
+        public const int DIALOG_PIECES_NOT_NUMBER = 17;
+        public const int DIALOG_WEIGHT_NOT_NUMBER = 18;
+        public const int DIALOG_ASK_ADD_PIECE = 19;
+        public const int DIALOG_ASK_REPLACE_PIECE = 20;
+        public const int DIALOG_PIECE_NOT_FOUND = 21;
+        public const int DIALOG_REQUIRES_RETURN = 22;
+        public const int DIALOG_PIECE_ALREADY_PROCESSED = 23;
+        public const int DIALOG_PIECE_FORMAT_INVALID = 24;
+        public const int DIALOG_PIECE_NO_DUPLICATES = 25;
+        public const int DIALOG_NOT_ALL_PIECES_SCANNED = 26;
+        public const int DIALOG_DIFF_DL_STOP_SELECTED = 27;
+        public const int DIALOG_NO_MATCHING_SHIPTO = 28;
+        public const int DIALOG_EDIT = 29;
+        public const int DIALOG_CANNOT_OVERRIDE_CONTAINER = 30;
+        public const int DIALOG_CONFIRM_CLEAR_STOP = 31;
+        public const int DIALOG_CONFIRM_CLEAR_STOP_DEPART = 32;
+        public const int DIALOG_SHOW_NOTES = 33;
+        public const int DIALOG_NEW_MESSAGES = 34;
+        public const int DIALOG_BARCODE_ERROR = 35;
+        public const int DIALOG_ACTIVITY_NOT_FOUND = 36;
+        public const int DIALOG_PENDING_TRANSFERS = 37;
+        public const int DIALOG_CONFIRM_CLEAR_SIG = 38;
+        public const int DIALOG_NEW_VERSION = 39;
+        public const int DIALOG_SELF_ASSIGNED = 40;
+        public const int DIALOG_FORCE_LOGOUT = 41;
+        public const int DIALOG_INPUT_REQUIRED = 42;
+        public const int DIALOG_TOO_EARLY = 43;
+        public const int DIALOG_PROXIMITY_EXCEEDED = 44;
+        public const int DIALOG_HELP = 45;
+        public const int DIALOG_PICKUP_NOT_DONE = 46;
+        public const int DIALOG_CONFIRM_REJECT_JOBS = 47;
+        public const int DIALOG_LIST = 48;
+        public const int DIALOG_ENABLE_GPS = 49;
+        public const int DIALOG_UNVIEWED_DOCS = 50;
+        public const int DIALOG_PROMPT_UPDATE = 51;
+        public const int DIALOG_ARRIVE_LOCATION_REQUIRED = 52;
+        public const int DIALOG_INVALID_CONTAINER = 53;
+        public const int DIALOG_EDIT2 = 54;
+        public const int DIALOG_CONTAINER_REQUIRED = 55;
+        public const int DIALOG_LICENSE_ACTIVATION = 56;
+        public const int DIALOG_PERMISSION_RATIONALE = 57;
+        public const int DIALOG_CONFIRM_DELETE_PHOTO = 58;
+        public const int DIALOG_SAVE_CHANGES = 59;
+        public const int DIALOG_MUST_COMPLETE = 60;
+        public const int DIALOG_SUPFORM_FAIL = 61;
+        public const int DIALOG_SERVER_PROCESS_INITIATED = 62;
+        /// <summary>
+        /// Must stay one more than the highest DIALOG_ value. The IDs run 0 through 62 with no
+        /// gaps, so there are 63 of them. Adding a dialog means taking the next number and raising
+        /// this count, or anything sized or looped by it will miss the new ID.
+        /// </summary>
+        public const int NUM_DIALOGS = 63;
+
+        // Map Types
+        public const int MAP_TYPE_NONE = 0;
+        public const int MAP_TYPE_MAP = 1;
+        public const int MAP_TYPE_DIRECTIONS = 2;
+        public const int MAP_TYPE_NAVIGATION = 3;
+
+        // Colors
+        public const int COLOR_BLUE = 0x008888FF;
+        public const int COLOR_GREEN = 0x0022DD22;
+        public const int COLOR_RED = 0x00FF5555;
+        public const int COLOR_YELLOW = 0x00DDDD22;
+        /// <summary>
+        /// Every colour above keeps its top byte zero, so each is a non-negative 0x00RRGGBB value.
+        /// Int32.MinValue is negative and so can never equal a real colour. That makes it a
+        /// sentinel for "use the default" and not a colour itself.
+        /// </summary>
+        public const int COLOR_DEFAULT = Int32.MinValue; // -2147483648;
+
+        //
+        // Persistence Stores
+        //
+        public const String DATA_DIR_PERSISTENCE_STORES = "persistenceStores";
+        public const String DATA_DIR_PROVISION = "provision";
+        public const String PERSISTENCE_STORE_APP_STATE = "appState";
+        public const String PERSISTENCE_STORE_JOBS = "jobs";
+        public const String PERSISTENCE_STORE_STOPS = "stops";
+        public const String PERSISTENCE_STORE_USER_PREFS = "userprefs";
+        public const String PERSISTENCE_STORE_PARAM_SET = "paramSet";
+        public const String PERSISTENCE_STORE_SUP_FORMS = "supForms";
+        public const String PERSISTENCE_STORE_SUP_FORM_ELEMENTS = "supFormElements";
+        public const String PERSISTENCE_STORE_SUP_FORM_EVENTS = "supFormEvents";
+        public const String PERSISTENCE_STORE_SUP_FORM_ANSWERS = "supFormAnswers";
+        public const String PERSISTENCE_STORE_ORDER_DOCS = "orderDocs";
+        public const String PERSISTENCE_STORE_ORDER_DOCS_SEND = "orderDocsToSend";
+        public const String PERSISTENCE_STORE_MISC_DATA = "miscData";
+        public const String PERSISTENCE_STORE_EVENTS = "events";
+        public const String PERSISTENCE_STORE_SELF_ASSIGN = "selfAssign";
+        public const String PERSISTENCE_STORE_AD_HOC = "adHoc";
+        public const String PERSISTENCE_STORE_PHOTOS = "photos";
+        /// <summary>
+        /// The mode values are ordered delete (-1), read (0) and write (1). Read is zero, which
+        /// makes it the default value of an int.
+        /// </summary>
+        public const int PERSISTENCE_STORE_DELETE = -1;
+        public const int PERSISTENCE_STORE_READ = 0;
+        public const int PERSISTENCE_STORE_WRITE = 1;
+
+        //
+        // Logging
+        //
+        // Facilities
+        public const int LOG_DEFAULT = 0;
+        public const int LOG_HTTP = 1;
+        public const int LOG_DATA = 2;
+        public const int LOG_EVENTS = 3;
+        public const int LOG_MESSAGES = 4;
+        public const int LOG_GPS = 5;
+
+        // Levels
+        public const int LEVEL_DISABLED = 0;
+        public const int LEVEL_CRITICAL = 1;
+        public const int LEVEL_ERROR = 2;
+        public const int LEVEL_WARNING = 3;
+        public const int LEVEL_INFO = 4;
+        public const int LEVEL_DEBUG = 5;
+        public const int LEVEL_DEBUG_DETAILED = 6;
+        public const int LEVEL_DEBUG_VERBOSE = 7;
+
+        //
+        // Stop Completion process steps
+        //
+        public const int STOP_COMPLETE_STEP_CHECK_EARLY = 0;
+        public const int STOP_COMPLETE_STEP_CHECK_PIECES = 1;
+        public const int STOP_COMPLETE_STEP_CHECK_LATE = 2;
+        public const int STOP_COMPLETE_STEP_CHECK_COD = 3;
+        public const int STOP_COMPLETE_STEP_CHECK_SUP_FORMS = 4;
+        public const int STOP_COMPLETE_STEP_SET_COMPLETE = 5;
+
+        //
+        // Manifest requests
+        //
+        public const int MANIFESTS_FOR_DRIVER_ID = 0;
+        public const int MANIFESTS_FOR_DRIVER_CODE = 1;
+        public const int MANIFESTS_FOR_ROUTE_NAME = 2;
+
+        //
+        // Proximity flags
+        public const int PROXIMITY_ARRIVE_LOCATION = 1;
+        public const int PROXIMITY_PICKUP_PIECES = 2;
+        public const int PROXIMITY_DELIVER_PIECES = 3;
+        public const int PROXIMITY_STOP_COMPLETE = 4;
+        public const int PROXIMITY_STOP_COMPLETE_PU = 5;
+        public const int PROXIMITY_STOP_COMPLETE_DL = 6;
+        public const int PROXIMITY_ARRIVE_LOCATION_PU = 7;
+        public const int PROXIMITY_ARRIVE_LOCATION_DL = 8;
+
+        //
+        // Bitwise integer flags
+        //
+        public const int FLAG_IGNORE_CASE = 0x00000001;
+
+		//
+		// File Types
+		//
+		public const int FILETYPE_UNSPECIFIED       = 0;
+		public const int FILETYPE_URL               = 1;
+		public const int FILETYPE_KEY_VALUE_PAIRS   = 2;
+		public const int FILETYPE_IMAGE_TABLE       = 3;
+		public const int FILETYPE_ORDERFILE_TABLE   = 4;
+
+		//
+		// Memory / heap tracking support
+		//
+		public static bool bDebugMemory = false;
+		private static int historySize = 5;
+		/// <summary>
+		/// Holds the index of the next slot in history. It stays valid only while it is kept within
+		/// 0 to historySize - 1.
+		/// </summary>
+		private int historyPointer = 0;
+		/// <summary>
+		/// The length comes from the static historySize, which is set before any instance field
+		/// initialiser runs. Changing historySize after an instance is built does not resize an
+		/// existing array.
+		/// </summary>
+		private String[] history = new String[ApplicationData.historySize];
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void logHistory(String entry) {
+		}
+
+		//
+		// Network counts
+		//
+		public long totalBytesSent;
+        public long totalBytesReceived;
+        public long totalHttpTimeouts;
+
+		//
+		// Application Control
+		//
+		public static IApplication app;
+		/// <summary>
+		/// This is a count, not a bool, so it can record nested suspend requests.
+		/// </summary>
+		public int InSuspend;
+		public bool bSendData;
+		public bool bNewJobsPending = false;
+		public bool bNewStopSelected = false;
+		public bool bManifestOptimizationPending = false;
+
+		//
+		// Scanning and licensing
+		//
+		public bool bUseEvsanix = false;
+		/// <summary>
+		/// The licence and usage times are longs that start at 0L. Zero therefore means "never
+		/// set".
+		/// </summary>
+		public long evsanixExpirationDate = 0L;
+		public long evsanixLastUsedDate = 0L;
+		public long evsanixLastSentDate = 0L;
+		public long camscannerExpirationDate = 0L;
+		public long camscannerLastUsedDate = 0L;
+		public long camscannerLastSentDate = 0L;
+
+		//
+		// Data Structures (not persisted)
+		//
+		public String[]			aManifest			= { null, null, null, null, null, null };
+		public Hashtable		hPendingTransfers	= null;
+
+		//
+		// Data Structures (persisted)
+		//
+		public Vector			vJobInfo			= null;
+		public Vector			vStops				= null;
+		public Vector			vJobStops			= null;
+		public Vector			vJobStopsToSetCompleted = null;
+		public Vector			vEvents				= null;
+		/// <summary>
+		/// Each lock object is paired with the Vector declared just above it. Any code that touches
+		/// vEvents, vSelfAssign, the supplemental form vectors, vDocsToSend or photos from more
+		/// than one thread should hold the matching lock. These locks are created eagerly, so they
+		/// are never null, even while their vectors are still null.
+		/// </summary>
+		public Object			vEventsLock			= new Object();
+		public Vector			vSelfAssign			= null;
+		public Object          vSelfAssignLock     = new Object();
+		public Vector			vSupplementalFormEvents = null;
+		/// <summary>
+		/// One lock covers vSupplementalFormEvents, vSupplementalFormAnswers and both pending
+		/// supplemental vectors.
+		/// </summary>
+		public Object			vSupplementalFormsLock = new Object();
+		public Vector			vSupplementalFormAnswers = null;
+		/// <summary>
+		/// The pending vectors hold items that are not yet committed. commitPendingItems moves them
+		/// into the main vector and removeAllPendingItems drops them, each under the syncLock that
+		/// is passed in.
+		/// </summary>
+		public Vector       vPendingSupplementalFormEvents  = null;
+
+		public Vector       vPendingSupplementalFormMessages = null;
+		public Vector			vDocsToSend			= null;
+		public Object			vDocsToSendLock		= new Object();
+		/// <summary>
+		/// These are the pending docs for vDocsToSend, which are guarded by vDocsToSendLock.
+		/// </summary>
+		public Vector       vPendingDocsToSend  = null;
+		public Object       vPhotosLock = new Object();
+		public Vector			vAdHoc				= null;
+		internal String addStops = null;
+		internal String stopResequence = null;
+		public String sMessagesToSend = null;
+
+		//
+		// Persistence
+		//
+		public Hashtable hNvConfig = null;
+
+		//
+		// Iterator/enumerator state
+		//
+		private JobStopEnumerator jobStopsEnum = null;
+		private JobStopEnumerator jobStopsToSetCompletedEnum = null;
+
+		//
+		// Timer objects used for background checking
+		//
+		public System.Threading.Timer autoSendEventTimer;
+        /// <summary>
+        /// This is an int, not a bool. It is used as the flag for getStopsByManifest.
+        /// </summary>
+        internal int GetStopsByManifestFlag = 0;
+
+        //
+        // Debugging
+        //
+        public bool bDebug = false;
+
+		//
+		// Performing provisioning
+		//
+		public bool bProvisionDevice = false;
+
+		//
+		// New stops were downloaded that require the new stop behaviour
+		//
+		public bool bStopDataChanged = false;
+
+		//
+		// GPS history
+		//
+		public Vector vGPS			= null;
+		/// <summary>
+		/// This is kept next to vGPS, but it is a separate counter. It is not derived from the
+		/// vector's size.
+		/// </summary>
+		public int    GPSCount		= 0;
+
+		//
+		// Login Parameters
+		//
+		public String UserName;
+		public String Password;
+		public String UserGUID;
+		/// <summary>
+		/// This is the manifest number the driver supplies in the HTTP request, kept as a string.
+		/// </summary>
+		public String ManifestID; // number the driver sends us in the HTTP request
+		public String ManifestDate;
+		public String ManifestOutServiceDateTime;
+		public String ManifestEndMileage;
+        public int iStopIndex;
+		public String WebSite;
+		public String Server;
+		public String DriverCode;
+		public String DriverID;
+		public String SiteName;
+        /// <summary>
+        /// 0L means no forced logout is under way.
+        /// </summary>
+        public long ForceLogoutStart = 0L;
+
+		//
+		// almeVan Version and VersionCheck parameters
+		//
+		public String ecVersionPrevious;
+		/// <summary>
+		/// 0L means no server version has been received yet.
+		/// </summary>
+		public long ServerVersion = 0L;
+
+		//
+		// Custom Login Parameters
+		//
+		public String LoginValues;
+
+		//
+		// User Preferences
+		//
+		// Login
+		public int UserPrefLoginAlphaNumeric = 0;
+		// Display/Style
+		public String UserPrefNavigationApp;
+		public String UserPrefScannerApp;
+		public String UserPrefTheme;
+		public String UserPrefMenuItemFormat;
+
+		//
+		// Last Date/Time that checked for new jobs
+		//
+		public String LastDateTimeGetStopsByManifest; // formatted as a Calendar
+
+		//
+		// Last Date/Time that GPS updates sent
+		//
+		public String LastDateTimeGPS; // formatted as a Calendar
+
+		//
+		// GPS debug: string with latitude/longitude of last GPS fix, which is logged once per minute
+		//
+	    public String GPSDebug;
+	    
+        //
+		// GPS debug: last fix location from which we moved (updated when we stop, not when we move)
+		//
+	    public String GPSDebugPrev;
+        
+        //
+        // Classes that implement the specific aspects of the app
+        //
+	    public IGPS gps;
+	    public MessageHandler messageHandler;
+		/// <summary>
+		/// While this is true, alerts about new messages are held back. setDeferMessageAlert and
+		/// checkShowMessageAlert work with it.
+		/// </summary>
+		public bool bDeferMessageAlert = false;
+		public bool bFirstTimeBarCodeReader = true;
+        public string sendHttpException;
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public ApplicationData(IApplication app) {
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public static void runGC() {
+		}
+
+		//
+		// Data Processing Methods
+		//
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void checkChooseStopComplete() {
+        }
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void processStopComplete() {
+        }
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void processStopComplete(int step) {
+        }
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private void setStopComplete() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void setJobStopComplete(JobStopItem jsitem) {
+        }
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void setJobStopComplete(JobStopItem jsitem, GPSFix currentLocation) {
+        }
+
+		//
+		// Pending items methods
+		//
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private void commitPendingItems(Vector vPendingItems, Vector vItems, Object syncLock) {
+        }
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private void removeAllPendingItems(Vector vPendingItems, Object syncLock) {
+        }
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void commitPendingDocsToSend() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void removeAllPendingDocsToSend() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void commitPendingSupplementalForms() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void removeAllPendingSupplementalForms() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void removePendingSupplementalForm(String formID) {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private void removePendingSupplementalFormPhotos(SupplementalFormEventItem supFormItem) {
+        }
+
+		//
+		// Ack jobs and stops
+		//
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void processAckStop() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void ackStop(int stopIndex) {
+        }
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		protected void processAutoAck() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void consolidateStops() {
+        }
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		internal void getStopsByManifest(String response) {
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void abandonManifest() {
+		}
+
+		//
+		// Supplemental Form Support
+		//
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void parseSupplementalFormElements(String s) {
+        }
+
+		//
+		// Order Document Support
+		//
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private void downloadOrderDocuments(String s) {
+        }
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void deleteOldDocuments() {
+        }
+
+		//
+		// License support
+		//
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		protected void getLicense(int licenseType, IState state, IChoiceBox cb, int previousSelectedIndex) {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void getEvsanixLicense(IState state, IChoiceBox cb, int previousSelectedIndex) {
+        }
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void enableEvsanix(IState state, IChoiceBox cb, int previousSelectedIndex) {
+        }
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void setUseEvsanix() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void getCamScannerLicense(IState state) {
+        }
+
+		//
+		// Select job/job stops
+		//
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void getNvConfig() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void setSelectedStop() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void setSelectedStop(int stopIndex) {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void setSelectedStop(int stopIndex, bool bSaveAppState) {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void selectStop(int stopIndex) {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void showNotesDialog() {
+		}
+
+		//
+		// Enumerator class
+		//
+		public class JobStopEnumerator : Enumeration
+		{
+			private ApplicationData appData;
+			/// <summary>
+			/// Marks that the enumerator is in use. release() is the call to end a walk, so that
+			/// the enumerator can be handed out again.
+			/// </summary>
+			private bool bInUse;
+			private JobStopItem nextJobStop;
+			private int jobStopIndex;
+			/// <summary>
+			/// This index is separate from jobStopIndex. It lets the same class walk
+			/// vJobStopsToSetCompleted when bGetJobStopsToSetCompleted is set.
+			/// </summary>
+			private int jobStopsToSetCompletedIndex;
+			private bool bGetJobStopsToSetCompleted;
+
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			internal JobStopEnumerator(ApplicationData _appData) {
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			internal JobStopEnumerator(ApplicationData _appData, bool bGetJobStopsToSetCompleted) {
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			public void reset() {
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			public void release() {
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			private void getNext() {
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			private void getNextJobStopAtStop() {
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			private void getNextJobStopAtStop(int stopIndex) {
+			}
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			private void getNextJobStopToSetCompleted() {
+			}
+		}
+
+		//
+		// Application State Persistence
+		//
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void getAppState() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void saveAppState() {
+		}
+
+		//
+		// User Preferences Persistence
+		//
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void getUserPrefs() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void saveUserPrefs() {
+		}
+
+		//
+		// Stops Persistence
+		//
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void getStops() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void saveStops() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void saveAllStops() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void saveChangedStops() {
+        }
+
+		//
+		// Miscellaneous Data Persistence
+		//
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void getMiscData() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void getMiscData(bool bForceLoad) {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private void getMiscData(int item) {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void saveMiscData() {
+		}
+
+		//
+		// Vector support
+		//
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private void loadVector(String storeName) {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private void saveVector(String storeName) {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void getJobs() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void saveJobs() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void addEvent(CreateEventItem eventItem) {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void getEvents() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void saveEvents() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void addSelfAssign(SelfAssignEventItem eventItem) {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void getSelfAssign() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void saveSelfAssign() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void getSupForms() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void saveSupForms() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void getSupFormElements() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void saveSupFormElements() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void addSupFormEvent(SupplementalFormEventItem eventItem) {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void getSupFormEvents() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void saveSupFormEvents() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void addSupFormAnswers(SupplementalFormAnswers supFormAnswers) {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void getSupFormAnswers() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void saveSupFormAnswers() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void getAdHoc() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void saveAdHoc() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void getPhotos() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void savePhotos() {
+		}
+
+		//
+		// Order Docs to Send Persistence
+		//
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void getOrderDocsToSend() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void saveOrderDocsToSend() {
+		}
+
+		//
+		// "All" Persistence
+		//
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void saveData() {
+		}
+
+		//
+		// Link to Map an Address or Navigate to it
+		//
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void mapAddress(int mapType) {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void mapAddress(StopItem stop, int mapType) {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void mapAddress(String street, String city, String state, String zip, int mapType) {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void mapAddress(String street, String city, String state, String zip, double latitude, double longitude, int mapType) {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void mapAddress(String street, String city, String state, String zip, double latitude, double longitude, int mapType, int transitionToState) {
+		}
+
+		//
+		// Check Messages
+		//
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void setDeferMessageAlert(int stateID) {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void checkShowMessageAlert() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void checkShowNotesDialog() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void checkStartMessages() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void checkStartGps() {
+        }
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void checkStartAutoSendEvents() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void checkCreateBarcode() {
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void checkSuspend(String caller) {
+		}
+
+		//
+		// Check Proximity to Proper Stop/Location
+		//
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void checkProximity(int bitPosition, StopItem stop, ButtonListener passAction, ButtonListener failAction) {
+        }
+
+		//
+		// Logout
+		//
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void logout() {
+		}
+
+        //
+		// Log / debugging
+		//
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void log(int facility, int level, String message) {
+		}
+		/// <summary>
+		/// This overload also takes a StringBuilder snippet to go with the message. facility takes
+		/// a LOG_ value and level takes a LEVEL_ value.
+		/// </summary>
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void log(int facility, int level, String message, System.Text.StringBuilder logSnippet) {
+		}
+	}
+}

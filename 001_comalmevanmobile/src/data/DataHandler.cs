@@ -1,0 +1,20 @@
+namespace com.almevan.mobile.data
+{
+	using System.Runtime.CompilerServices;
+
+	/// <summary>
+	/// Base for screen handlers. appData is not set by this constructor.
+	/// </summary>
+	public abstract class DataHandler
+	{
+		protected IApplication app;
+
+		protected ApplicationData appData;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public DataHandler(IApplication app)
+		{
+			this.app = app;
+		}
+	}
+}

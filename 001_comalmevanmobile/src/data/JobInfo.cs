@@ -1,0 +1,44 @@
+namespace com.almevan.mobile.data
+{
+   /**
+   *  This class provides storage for individual orders.
+   */
+   public class JobInfo : IPersistable
+   {
+      public string JobID;
+      public string JobNumber;
+      public string JobSequence;
+      public string JobStatus;
+
+      public string OrderID;
+      public string OrderNumber;
+      /// <summary>
+      /// Number of jobs that share the same OrderID.
+      /// </summary>
+      public int numJobsInOrder;
+
+      public int numJobStops;
+      public JobStopInfo [] aJobStops;
+
+      public string RouteNumber;
+
+      /**
+      *  JobInfo constructor.
+      */
+      public JobInfo (string text) {
+      }
+
+      /**
+      *  JobInfo constructor.
+      *  @param  aInfo   and array of strings which are parsed into address components
+      */
+      public JobInfo (string[] aInfo) {
+      }
+
+      /**
+      *   Puts the JobInfo contents to the log file
+      */
+      public virtual void debugPrint () {
+      }
+   }
+}

@@ -1,0 +1,46 @@
+namespace com.almevan.mobile.data
+{
+   /**
+   *  This class provides storage for individual orders and is a subclass of Address.
+   */
+   public class JobStopInfo : Address, IPersistable
+   {
+      /// <summary>
+      /// Private, so only code inside this class decides whether the stop is the active one.
+      /// </summary>
+      private bool bActiveJobStop;
+
+      public string JobStopID;
+      public string JobID;
+
+      public string StopType;
+      public string ScheduledDate;
+      public string ScheduledTime;
+
+      /// <summary>
+      /// Kept as text, exactly as the server sends it.
+      /// </summary>
+      public string JobStopStatus;
+      public string ManifestSequence;
+      public string JobStopSequence;
+
+      /**
+      *  JobStopInfo constructor.
+      */
+      public JobStopInfo (string text) {
+      }
+
+      /**
+      *  JobStopInfo constructor.
+      *  @param  aInfo   and array of strings which are parsed into address components
+      */
+      public JobStopInfo (string[] aInfo) {
+      }
+
+      /**
+      *   Puts the JobStopInfo contents to the log file
+      */
+      public virtual void debugPrint () {
+      }
+   }
+}

@@ -1,0 +1,141 @@
+using System;
+using com.almevan.compatibility.java;
+
+namespace com.almevan.mobile.data
+{
+    /// <summary>
+    /// Summary description for JobStopItem.
+    /// </summary>
+    public class JobStopItem : JobStopInfo, Comparable, IPersistable
+    {
+        /// <summary>
+        /// Static counters shared by every instance and never reset in this class; they are not
+        /// guarded by a lock.
+        /// </summary>
+        public static long totalBytes = 0;
+        public static int totalInstances = 0;
+
+        public static readonly System.Type type = typeof(JobStopItem);
+
+        /// <summary>
+        /// Counts and weights arrive as strings; parse them before doing any arithmetic.
+        /// </summary>
+        public string Pieces;
+        public string Weight;
+        /// <summary>
+        /// Hides the JobNumber inherited through JobInfo-style data; this field belongs to the stop
+        /// item itself.
+        /// </summary>
+        public string JobNumber;
+        public string DriverPay1;
+        public string See;
+        public string Room;
+        public string Note;
+        public string Phone;
+        public string OrderNumber;
+        public string OrderAlias;
+        public string Caller;
+        public string CallerPhone;
+        public string AmountCharged;
+        public string OrderNotes; // arrives with transferAll=false
+        /// <summary>
+        /// Plain int, so it is 0 until it is set.
+        /// </summary>
+        public int servicePointer;
+        public string Auth;
+        public string Description;
+        public string PodRequired;
+
+        public string CustomerShipToCode;
+        public string CustomerName;
+        public string CustomerCode;
+        public int CustomerID;
+
+        /// <summary>
+        /// Holds the PieceItem objects added through addPiece.
+        /// </summary>
+        public Vector vPieces;
+        public string SendStatus;
+
+        public string PodName;
+        public string PodDateTime;
+        public string ArriveDateTime;
+        public string DepartDateTime;
+        public string WaitTime;
+        public string ArriveDateTimeSource;
+        public string DepartDateTimeSource;
+        public string PodSign;
+        /// <summary>
+        /// Typed as object, so callers must know what kind of photo value is stored before casting.
+        /// </summary>
+        public Object PodPhoto;
+
+        // prior to implementing pieces, it was never the case that OrderNotes was delivered by website with DriverNotes,
+        // since now we are dealing with piece level, there may be cases of delivered website JSON objects with driverNotes
+        // AND orderNotes, only knowing jobstop
+        public string DriverNotes;     // OrderNotes
+        public string LateTriggers;
+        public string LateEventType;
+        public string LateEventNote;
+        public string OrderPieces;
+        public string OrderWeight;
+        /// <summary>
+        /// A float, so currency amounts may not be exact.
+        /// </summary>
+        public float  CodAmount;
+        public string CodStatus;
+        public string EarlyDate;
+        public string EarlyTime;
+        public string LateDate;
+        public string LateTime;
+        public string ProjectedDate;
+        public string ProjectedTime;
+        public string OrderPriorityID;
+        public string cachedOrderPriorityDesc;
+
+        public string OriginalPieces;
+        public string OriginalWeight;
+
+        public int    customerParamSetID;
+        /// <summary>
+        /// Never persisted, so it must be set again after the data is reloaded.
+        /// </summary>
+        public int    pieceTypeGroupID; // *** in memory only; from Customer website: this integer tells you both what package types to use and know what character sets to use in barcodes authenticating the pieces ***
+        public string siteCode; // replaced by customerParamSetID, the whole point of encapsulating the Customer Package Types, PQC values etc...
+        public string packageTypeID; // Added to DataHandler.deviceFileSystemStructure - this must be migrated for open transfers upon install + 1 session
+        public string supplementalForms;
+        public string numOrderStops;
+
+        public double latitude;
+        public double longitude;
+
+        /// <summary>
+        /// Position in the stop vector; it goes stale when the vector is reordered.
+        /// </summary>
+        public int vStopIndex;
+        public int recordID;
+        /// <summary>
+        /// Transfer IDs stored as one string; change them through addTransferID and
+        /// removeTransferID.
+        /// </summary>
+        public string transferIDs;
+
+        public virtual void addPiece(PieceItem piece) {
+        }
+
+        public virtual void registerTransferIDs (ApplicationData appData) {
+        }
+        public virtual void addTransferID (ApplicationData appData, long transferID) {
+        }
+        public virtual void removeTransferID (String transferID) {
+        }
+
+        /**
+        *   Puts the JobStopItem contents to the log file
+        */
+        public override void debugPrint () {
+        }
+
+
+    }
+}

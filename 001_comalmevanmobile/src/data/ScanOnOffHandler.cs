@@ -1,0 +1,1446 @@
+using com.almevan.servicesapi.messages;
+using System;
+using com.almevan.compatibility.java;
+using com.almevan.mobile.application;
+using com.almevan.mobile.ui;
+using System.Collections.Generic;
+using UIKit;
+
+namespace com.almevan.mobile.data
+{
+	public class ScanOnOffHandler : DataHandler
+	{
+		/// <summary>
+		/// True here, so loadPiecesFromStopItem is always asked to use the reference table.
+		/// </summary>
+		protected const bool bUsePieceRefHashTable = true;
+        public const int MODE_SCAN_OFF = 0;
+        public const int MODE_SCAN_ON = 1;
+        public const int PROMPT_MODE_MATCH = 0;
+        public const int PROMPT_MODE_ADD = 1;
+        public const int PROMPT_MODE_MATCH_ASK_ADD = 2;
+		public const int PROMPT_MODE_MATCH_AUTO_ADD = 3;
+		public const int PROMPT_MODE_MATCH_ALWAYS_ADD = 4;
+		public const int PROMPT_MODE_MATCH_NEVER_ADD = 5;
+        public const int PROMPT_MODE_CREATE = 6;
+        public const int CONTAINER_REF = 0;
+        public const int PIECE_REF = 1;
+        public const int PIECE_NOT_FOUND = 0;
+        public const int PROCESSED_PIECE = 1;
+        public const int PIECE_ALREADY_PROCESSED = 2;
+		public const int NO_DUPLICATES = 3;
+		public const int PIECE_FORMAT_INVALID = 4;
+
+
+		public IUI ui;
+        protected CreateEventHandler createEventHandler;
+        protected IRegularExpression regExPieceFormatID1;
+        protected IRegularExpression regExPieceFormatID3;
+        protected Hashtable hRegExPieceFormatID4;
+
+        protected int scanMode;
+        protected int promptMode;
+        protected string scanModePieceAction;
+        protected string scanModePieceActionStatus;
+		public bool bAutoAdd;
+
+        protected Hashtable hPieceReferences;       // maps piece references to indices in job stops array
+        private bool bPieceFormatIdSpecified;       // true if either regExPieceFormatID1 or regExPieceFormatID3 are specified
+        public int displayScannedMax;
+
+        protected ButtonListener pieceRefFocusListener;
+        public bool bFromBarcodeScanner;     // true if processPieceRef invoked from "Barcode" button - false if from "Go!" button
+        protected string currentBarcodeScan;    // used to maintain continuity between successive scans to tokenize partial scans of long piece numbers
+
+        public ITextField tfPieceReference;
+        public ITextField tfPieceQuantity;
+        public IChoiceBox cbPieceType;
+        public IChoiceBox cbEventType;
+        public IChoiceBox cbScanned;
+        public IChoiceBox cbMissingPieces;
+		
+        public virtual void loadStateInput(Object stateInput)
+        {
+            base.loadStateInput(stateInput);
+			
+            Object[] paramValues = (Object[])stateInput;
+            // Shorter state input is ignored entirely, leaving every field as it was.
+            if(paramValues.Length >= getNumParams())
+            {
+                setChoiceboxIndex(cbPieceType, paramValues[0]);
+                setChoiceboxIndex(cbEventType, paramValues[1]);
+				
+                this.pieceRefFocusListener = new ButtonListener(this);
+                Object[] paramValues2 = (Object[])paramValues[2];
+				
+                // Slots 84 and 85 of the nested array hold the scan continuity string and the
+                // scanner-origin flag.
+                currentBarcodeScan = (string)paramValues2[84];      // from scanProcessorDelegate
+                this.bFromBarcodeScanner = (bool)paramValues2[85];      // from scanProcessorDelegate
+				
+                if(paramValues2[50] != null)    // ePiece regExPieceFormatID1
+                {
+                    if(Log.DEBUG) { Log.write("StopScanOnOffInputState: ePieceRegExID1 Validator: " + paramValues2[50]); }
+                    // An expression that already exists is kept even when the state carries a
+                    // different pattern.
+                    if(this.regExPieceFormatID1 == null)       // if not already created (rare), we'll create it now
+                    {
+                        this.regExPieceFormatID1 = RegularExpressionFactory.createRegularExpression((string)paramValues2[50]);
+                    }
+                }
+				
+                if(paramValues2[CreateEventHandler.EPIECE_REGEXID3] != null)    // ePiece regExPieceFormatID3
+                {
+                    if(Log.DEBUG) { Log.write("StopScanOnOffInputState: ePieceRegExID3 Validator: " + paramValues2[CreateEventHandler.EPIECE_REGEXID3]); }
+                    if(this.regExPieceFormatID3 == null)       // if not already created (rare), we'll create it now
+                    {
+                        this.regExPieceFormatID3 = RegularExpressionFactory.createRegularExpression((string)paramValues2[CreateEventHandler.EPIECE_REGEXID3]);
+                    }
+                }
+				
+                // The map is built only once per handler. Each entry is keyed by the first event
+                // type of its rule, so a later rule with the same first type replaces an earlier
+                // one.
+                if(paramValues2[CreateEventHandler.EPIECE_REGEXFORMATID4] != null && hRegExPieceFormatID4 == null)
+                {
+                    if(Log.DEBUG) { Log.write("StopScanOnOffInputState: ePiece regExPieceFormatID4: " + paramValues2[CreateEventHandler.EPIECE_REGEXFORMATID4]); }
+                    Vector v = (Vector)paramValues2[CreateEventHandler.EPIECE_REGEXFORMATID4];
+                    Hashtable h = new Hashtable();
+					
+                    for(int i = 0; i < v.size(); ++i)
+                    {
+                        Object[] rfp = (Object[])v.elementAt(i);
+                        Vector eventTypes = (Vector)rfp[CreateEventHandler.REG_EX_PIECEFORMATID_4_EVENTTYPES];
+                        String eventType = (string)eventTypes.elementAt(0);
+						
+                        h.put(eventType.ToString(), rfp[CreateEventHandler.REG_EX_PIECEFORMATID_4]);
+                    }
+                    hRegExPieceFormatID4 = h;
+                }
+				
+                // The flag is only ever set to true here and never cleared.
+                if(regExPieceFormatID1 != null || regExPieceFormatID3 != null || (hRegExPieceFormatID4 != null && hRegExPieceFormatID4.size() > 0))
+                {
+                    this.bPieceFormatIdSpecified = true;
+                }
+				
+                // The reference table must be built before the fields are reset, so the first scan
+                // after loading finds its pieces.
+                hashPieceReferences();
+                this.displayScannedMax = createEventHandler.stopitem.numJobStops;
+                this.tfPieceQuantity.setText("1");
+                this.clearReference();
+            }
+        }
+		
+        protected virtual void setChoiceboxIndex(IChoiceBox cb, Object index)
+        {
+            // Only "0" and "1" change the selection; any other value leaves the box as it was. A
+            // non-string value throws on the cast.
+            if(((String)index).Equals("0"))
+                cb.setSelectedIndex(0);
+            else if(((String)index).Equals("1"))
+                cb.setSelectedIndex(1);
+        }
+		
+        protected virtual void createEvent(JobStopItem jsitem, PieceItem pieceitem)
+        {
+            if(Log.DEBUG) { Log.write("ScanOnOffHandler calling createEvent"); }
+			
+            createEventHandler.cbEventType = this.cbEventType;
+            createEventHandler.cbPieceType = this.cbPieceType;
+
+            // Scan-on uses this handler's configured action and status for every piece. Scan-off
+            // uses the action and status already stored on the piece itself.
+            createEventHandler.createEvent(jsitem, pieceitem, (scanMode == ScanOnOffHandler.MODE_SCAN_ON ? scanModePieceAction : pieceitem.sysGenAction), (scanMode == ScanOnOffHandler.MODE_SCAN_ON ? scanModePieceActionStatus : pieceitem.sysGenActionStatus), null, bFromBarcodeScanner);
+			
+            // take user to parent page when create app is doing a scan on/off route completion
+            if(promptMode == ScanOnOffHandler.PROMPT_MODE_CREATE)
+            {
+                BrightpointApp.instance().uiEvent(PromptStandardInputState.PROMPT_OK, null);
+            }
+        }
+		
+        public void clearPieceReferenceHashes()
+        {
+            this.hPieceReferences = new Hashtable();
+        }
+		
+        protected void hashPieceReference(PieceItem pieceitem)
+        {
+            if(Log.DEBUG) { Log.write("Raw container reference: \"" + pieceitem.containerRef + "\""); Log.write("Raw piece reference: \"" + pieceitem.pieceRef + "\""); }
+            if(Log.DEBUG) { Log.write("Hashed container reference: \"" + Log.clean(pieceitem.containerRef) + "\""); Log.write("Hashed piece reference: \"" + Log.clean(pieceitem.pieceRef) + "\""); }
+			
+            // Both references map to the same piece, so scanning either the container label or the
+            // piece label finds it. Keys pass through Log.clean here and at every lookup; the two
+            // must stay identical or lookups miss.
+            this.hPieceReferences.put(Log.clean(pieceitem.containerRef), pieceitem);
+            this.hPieceReferences.put(Log.clean(pieceitem.pieceRef), pieceitem);
+        }
+		
+        protected void removeHashedPieceReference(PieceItem pieceitem)
+        {
+            if(Log.DEBUG) { Log.write("Raw container reference: \"" + pieceitem.containerRef + "\""); Log.write("Raw piece reference: \"" + pieceitem.pieceRef + "\""); }
+            if(Log.DEBUG) { Log.write("Hashed container reference: \"" + Log.clean(pieceitem.containerRef) + "\""); Log.write("Hashed piece reference: \"" + Log.clean(pieceitem.pieceRef) + "\""); }
+			
+            this.hPieceReferences.remove(Log.clean(pieceitem.containerRef));
+            this.hPieceReferences.remove(Log.clean(pieceitem.pieceRef));
+        }
+		
+        public void hashPieceReferences()
+        {
+            StopItem stopitem = createEventHandler.stopitem;
+            Vector v;
+			
+            // The table is rebuilt from scratch, so pieces removed from the stop no longer match.
+            clearPieceReferenceHashes();
+			
+            for(int i = 0; i < stopitem.numJobStops; ++i)
+            {
+                JobStopItem jsitem = (JobStopItem)stopitem.vJobStops.elementAt(i);
+                v = jsitem.vPieces;
+				
+                for(int j = 0; j < v.size(); ++j)
+                {
+                    PieceItem pieceitem = (PieceItem)v.elementAt(j);
+					
+                    if(Log.DEBUG) { Log.write("Raw container reference: \"" + pieceitem.containerRef + "\""); Log.write("Raw piece reference: \"" + pieceitem.pieceRef + "\""); }
+                    if(Log.DEBUG) { Log.write("Hashed container reference: \"" + Log.clean(pieceitem.containerRef) + "\""); Log.write("Hashed piece reference: \"" + Log.clean(pieceitem.pieceRef) + "\""); }
+					
+                    // hashPieceReference stores both keys on each call, so a piece that has both
+                    // references is stored twice with the same entries. This is harmless because
+                    // put overwrites.
+                    if(pieceitem.containerRef != null) hashPieceReference(pieceitem);
+                    if(pieceitem.pieceRef != null) hashPieceReference(pieceitem);
+                }
+            }
+        }
+		
+        public virtual void processScanOnOff(bool bFromBarcodeScanner)
+        {
+            // A new CreateEventHandler is made on every scan. The patterns are copied in before
+            // the pieces are loaded so loading can use them.
+            createEventHandler = new CreateEventHandler();
+			
+            createEventHandler.regExPieceFormatID1 = this.regExPieceFormatID1;
+            createEventHandler.regExPieceFormatID3 = this.regExPieceFormatID3;
+            createEventHandler.hRegExPieceFormatID4 = this.hRegExPieceFormatID4;
+            createEventHandler.loadPiecesFromStopItem(bUsePieceRefHashTable);
+			
+            JobStopItem selItem = (JobStopItem)createEventHandler.stopitem.vJobStops.elementAt(0);
+            // The stop index is zero-based, so stopIndex 0 of 3 job stops shows "1/3".
+            getUI().showActivityMonitor(BrightpointStrings.translate(CreateEventHandler.SCAN) + " " + (selItem.stopIndex + 1) + "/" + createEventHandler.stopitem.vJobStops.size());
+            JobStopItem jsitem;
+            PieceItem pieceitem;
+			
+            try
+            {
+                // A null key makes the lookup throw ArgumentNullException. That case is treated
+                // the same as a reference that is not on the list.
+                pieceitem = (PieceItem)hPieceReferences.get(Log.clean(tfPieceReference.getText()));
+            }
+            catch(System.ArgumentNullException)
+            {
+                pieceitem = null;
+            }
+			
+            if(pieceitem != null)
+            {
+                // convert container ref to piece ref if necessary
+                if(pieceitem.containerRef != null && tfPieceReference.getText().ToUpper().Equals(pieceitem.containerRef.ToUpper()))
+                    tfPieceReference.setText(pieceitem.pieceRef);
+				
+                jsitem = (JobStopItem)createEventHandler.stopitem.vJobStops.elementAt(pieceitem.jobStopIndex);
+                processMatch(PROCESSED_PIECE, bFromBarcodeScanner);
+            }
+            else
+            {
+                processMatch(PIECE_NOT_FOUND, bFromBarcodeScanner);
+            }
+        }
+		
+        protected virtual void processPieceNotFound(string sPieceReference, bool bFromBarcodeScanner)
+        {
+            // The add prompt appears in ADD and MATCH_ASK_ADD mode always. It appears in
+            // MATCH_AUTO_ADD only when auto-add is on, and in MATCH_ALWAYS_ADD only when auto-add
+            // is on and the input came from the scanner. Every other case is reported as not
+            // found.
+            if( (promptMode == PROMPT_MODE_ADD) ||
+                (promptMode == PROMPT_MODE_MATCH_ASK_ADD) ||
+                (promptMode == PROMPT_MODE_MATCH_AUTO_ADD && this.bAutoAdd) ||
+                (promptMode == PROMPT_MODE_MATCH_ALWAYS_ADD && this.bAutoAdd && bFromBarcodeScanner)
+                )
+            {
+                String addPieceMsg;
+				
+                if(bFromBarcodeScanner)
+                {
+                    addPieceMsg = BrightpointStrings.translate(ScanMsgInvalid.SCAN_NOTONLIST) + " " + BrightpointStrings.translate(ScanMsgInvalid.ADD) + " " + sPieceReference + "?";
+                }
+                else
+                {
+                    addPieceMsg = BrightpointStrings.translate(ScanMsgInvalid.ADD) + " " + sPieceReference + "?";
+                }
+				
+                // we don't need to get a hard copy of pieces still showing in this input state because we have just finished the scan and are making the jump to a different input state
+                addPieceMsg = addPieceMsg + "^" + "*";
+				
+                // The reference is copied into a local so the prompt callback uses the value from
+                // the time of the scan.
+                var sPieceReferenceFinal = sPieceReference;
+                getUI().showPromptScreen(PromptStandardInputState.PROMPT_USER_ADD_PIECE, addPieceMsg, PromptStandardInputState.useInputTableDefaultFlag, PromptStandardInputState.DEFAULT_NO, new BrightpointHandler<string>((data) =>{
+                    if(data.Equals(PromptStandardInputState.PROMPT_OK)) {
+                        createEventHandler.addPieceToCurrentJobStop(sPieceReferenceFinal);
+                    } else {
+                        clearReference();
+                    }
+                }));
+            }
+            else
+            {
+                String pieceNotFoundMsg;
+				
+                // test for uppercase then lowercase
+                if(char.IsUpper(BrightpointStrings.translate(ScanMsgInvalid.SCAN_NOTFOUND)[0]))
+                { pieceNotFoundMsg = BrightpointStrings.translate(ScanMsgInvalid.SCAN_NOTFOUND); }
+                else
+                { pieceNotFoundMsg = BrightpointStrings.translate(ScanMsgInvalid.SCAN_CODE) + " ' " + sPieceReference + " ' " + BrightpointStrings.translate(ScanMsgInvalid.SCAN_NOTFOUND).ToLower(); }
+				
+                getUI().alertError(ApplicationErrorCode.PIECE_NOT_FOUND, pieceNotFoundMsg);
+            }
+        }
+		
+        private void processDuplicates(string sPieceReference, bool bFromBarcodeScanner)
+        {
+            String duplicateScanMsg;
+			
+            if(bFromBarcodeScanner)
+            {
+                duplicateScanMsg = " ' " + sPieceReference + " ' " + BrightpointStrings.translate(ScanMsgInvalid.ALREADY_SCANNED);
+            }
+            else
+            {
+                // test for uppercase then lowercase
+                if(char.IsUpper(BrightpointStrings.translate(ScanMsgInvalid.SCAN_ALREADY_SCANNED)[0]))
+                { duplicateScanMsg = BrightpointStrings.translate(ScanMsgInvalid.SCAN_ALREADY_SCANNED);}
+                else
+                { duplicateScanMsg = BrightpointStrings.translate(ScanMsgInvalid.SCAN_CODE) + " ' " + sPieceReference + " ' " + BrightpointStrings.translate(ScanMsgInvalid.SCAN_ALREADY_SCANNED).ToLower(); }
+            }
+			
+            getUI().alertError(ApplicationErrorCode.PIECE_DUPLICATE, duplicateScanMsg);
+        }
+		
+        protected virtual void processMatch(int processResult, bool bFromBarcodeScanner)
+        {
+            if(processResult == PIECE_NOT_FOUND)
+            {
+                processPieceNotFound(tfPieceReference.getText(), bFromBarcodeScanner);
+            }
+            else if(processResult == PIECE_ALREADY_PROCESSED)
+            {
+                // In ADD and MATCH_ASK_ADD modes a duplicate only raises an error. Every other
+                // mode creates another event for the same piece.
+                if(promptMode == PROMPT_MODE_ADD || promptMode == PROMPT_MODE_MATCH_ASK_ADD)    // do not create new event for duplicate piece reference if either "MATCH or ASK to ADD" or else "ADD"
+                {
+                    // display error message that piece reference is already processed
+                    processDuplicates(tfPieceReference.getText(), bFromBarcodeScanner);
+                }
+                else
+                {
+                    // The field is cleared before the event is created, but the lookup below reads
+                    // the field again after clearing. It therefore runs with an empty key.
+                    clearReference();     // to next input field (tfPieceQuantity)
+                    createEvent(null, (PieceItem)hPieceReferences.get(Log.clean(tfPieceReference.getText())));
+                }
+            }
+            else if(processResult == PROCESSED_PIECE)
+            {
+                // Only the match modes create the event immediately. ADD and MATCH_ASK_ADD just
+                // move on so a quantity can be entered.
+                if(promptMode == PROMPT_MODE_MATCH_AUTO_ADD || promptMode == PROMPT_MODE_MATCH_ALWAYS_ADD || promptMode == PROMPT_MODE_MATCH)
+                {
+                    createEvent(null, (PieceItem)hPieceReferences.get(Log.clean(tfPieceReference.getText())));
+                }
+                else
+                {
+                    // put focus in tfPieceQuantity field regadless of flag settings
+                    clearReference();     // to next input field (tfPieceQuantity)
+                }
+            }
+            else if(processResult == NO_DUPLICATES)
+            {
+                createEvent(null, null);
+            }
+        }
+
+
+        protected virtual void clearReference()
+        {
+            tfPieceReference.setText("");
+            tfPieceReference.setFocus();
+        }
+
+        /// <summary>
+        /// The quantity always restarts at "1". For scanned pieces at an MSIS parameter-set stop it
+        /// is also locked, so each scan counts as one piece.
+        /// </summary>
+        protected virtual void setPieceQuantity(PieceItem pieceitem)
+        {
+            tfPieceQuantity.clear();
+            // don't quantize MSIS Shelf pieces
+            if((pieceitem.stop.paramSetID == JobStopItem.MSIS_PARAM_SET_ID) && (pieceitem.sysGenAction == StopInputHandler.ACTION_SCANNED))
+            {
+                tfPieceQuantity.setText("1");
+                tfPieceQuantity.setEnabled(false);
+            }
+            else
+            {
+                tfPieceQuantity.setEnabled(true);
+                tfPieceQuantity.setText("1");
+            }
+            tfPieceQuantity.setFocus();
+        }
+
+        public virtual void loadScanned()
+        {
+            StopItem stopitem = createEventHandler.stopitem;
+            Vector scanned = new Vector();
+            Vector choices = new Vector();
+            JobStopItem jsitem;
+            PieceItem pieceitem;
+			
+            scanned.clear();
+            choices.removeAllElements();
+            cbScanned.removeAllItems();
+			
+            for(int i = 0; i < stopitem.numJobStops; ++i)
+            {
+                jsitem = (JobStopItem)stopitem.vJobStops.elementAt(i);
+                for(int j = 0; j < jsitem.vPieces.size(); ++j)
+                {
+                    pieceitem = (PieceItem)jsitem.vPieces.elementAt(j);
+                    if(pieceitem.sysGenAction.Equals(StopInputHandler.ACTION_SCANNED))
+                        scanned.addElement(pieceitem);
+                }
+            }
+			
+            for(int i = 0; i < scanned.size(); ++i)
+            {
+                pieceitem = (PieceItem)scanned.elementAt(i);
+                choices.addElement(pieceitem.getScannedDisplayInfo());
+            }
+            cbScanned.setItems(choices);
+        }
+		
+        public virtual void loadMissingPieces()
+        {
+            JobStopItem jsitem;
+            PieceItem pieceitem;
+			
+            cbMissingPieces.removeAllItems();
+			
+            jsitem = createEventHandler.getCurrentJobStop();
+            if(jsitem != null)
+            {
+                for(int i = 0; i < jsitem.vPieces.size(); ++i)
+                {
+                    pieceitem = (PieceItem)jsitem.vPieces.elementAt(i);
+                    // Pieces are listed as missing only when the job stop itself is marked scanned
+                    // and the piece has no action yet.
+                    if(jsitem.sysGenAction.Equals(StopInputHandler.ACTION_SCANNED))
+                    {
+                        if(pieceitem.sysGenAction.Equals(StopInputHandler.ACTION_NO_ACTION))
+                            cbMissingPieces.addItem(pieceitem.getMissingPiecesDisplayInfo());
+                    }
+                }
+            }
+        }
+		
+        public virtual void addToScanned(PieceItem piece)
+        {
+            int selectedPiece = cbMissingPieces.getSelectedIndex();
+			
+            JobStopItem jsitem = createEventHandler.getJobStopAtIndex(piece.jobStopIndex);
+            PieceItem selectedPieceItem = jsitem.getPieceAtIndex(selectedPiece);
+			
+            // Pieces marked do-not-process are skipped by moving to the next index. This assumes a
+            // later piece exists; otherwise getPieceAtIndex is called past the end.
+            while(selectedPieceItem.sysGenAction == StopInputHandler.ACTION_DO_NOT_PROCESS)
+            {
+                selectedPieceItem = jsitem.getPieceAtIndex(++selectedPiece);
+            }
+			
+            cbMissingPieces.addItem(selectedPieceItem.getScannedDisplayInfo());
+            loadMissingPieces();
+            cbMissingPieces.setSelectedIndex(selectedPiece);
+            loadScanned();
+        }
+		
+        public virtual void removeFromMissing(PieceItem piece)
+        {
+            int selectedItem = cbMissingPieces.getSelectedIndex();
+            cbMissingPieces.removeItemAt(cbMissingPieces.getSelectedIndex());
+            cbMissingPieces.setSelectedIndex(selectedItem);
+        }
+		
+        public virtual void unscanSelectedPiece()
+        {
+            JobStopItem jsitem = createEventHandler.getJobStopAtIndex(createEventHandler.stopitem.vJobStops.size() - 1);
+			
+            // Unscan applies only to the last job stop and only when it holds exactly one piece
+            // and one skid.
+            if(jsitem.vPieces.size() == 1 && jsitem.numDeliverySkid == 1)
+            {
+                PieceItem selectedPieceItem = jsitem.getPieceAtIndex(0);
+                selectedPieceItem.sysGenAction = StopInputHandler.ACTION_NO_ACTION;
+                selectedPieceItem.sysGenActionStatus = StopInputHandler.ACTION_STATUS_NONE;
+				
+                loadMissingPieces();
+                addToScanned(selectedPieceItem);
+                createEvent(jsitem, null);
+                loadScanned();
+            }
+        }
+
+        public virtual void checkAllPiecesScanned()
+        {
+            // The all-scanned check runs only for a stop with exactly one job stop.
+            if((createEventHandler.stopitem.vJobStops.size() < 1) || (createEventHandler.stopitem.vJobStops.size() > 1)) { return; }
+            else
+            {
+                JobStopItem jsitem = createEventHandler.getCurrentJobStop();
+                if(jsitem == null) return;
+                else
+                {
+                    // A job counts as fully scanned when its piece count equals its delivery skid
+                    // count.
+                    if(jsitem.vPieces.size() == jsitem.numDeliverySkid )
+                    {
+                        getUI().show1OptionYesNoNotice(StopInputHandler.SCAN_INPUT, "All of the pieces have been scanned.  Would you like to complete this job?", new BrightpointHandler(new Action<object>(onCompleteJobAnswered)));
+                    }
+                }
+            }
+        }
+		
+        private void onCompleteJobAnswered(object data)
+        {
+            if(data.Equals(false))
+            {
+                // The unscan is moved off the prompt callback and onto a thread-pool continuation,
+                // so it runs after the callback returns.
+                System.Threading.Tasks.Task.Delay(0).ContinueWith(t => unscanAfterPrompt(null));
+            }
+        }
+
+        private void unscanAfterPrompt(object data)
+        {
+            unscanSelectedPiece();
+        }
+    }
+
+    public class SelfAssignEventItem : IEventItem, IPersistable
+    {
+        public const String FIELD_DELIMITER = "|";
+        private String manifestID;
+        protected String eventType;
+        protected String location;
+        protected String note;
+        protected String eventRef;
+        protected String eventRefSource;   // (usually a scancode - can be one of several different types depending on the containerType in the job stop record)
+        protected String occurredDateTime;
+        protected String containerRef;
+        protected String tempID;
+		
+        public SelfAssignEventItem(String _manifestID,
+            String _eventType,
+            String _location,
+            String _note,
+            String _eventRef,
+            String _eventRefSource,
+            String _containerRef
+
+            )
+        {
+            manifestID = _manifestID;
+            eventType = _eventType;
+            location = _location;
+            note = _note;
+            eventRef = _eventRef;
+            eventRefSource = _eventRefSource;
+            occurredDateTime = DateHelper.getSapTimestamp();
+            containerRef = _containerRef;
+            tempID = null;
+        }
+		
+        public SelfAssignEventItem(String data)
+        {
+            // The first eight fields are required in this order, and nextToken fails if one is
+            // absent. The temporary ID is an optional ninth field.
+            StringTokenizer tokens = new StringTokenizer(data, FIELD_DELIMITER);
+            manifestID = tokens.nextToken();
+            eventType = tokens.nextToken();
+            location = tokens.nextToken();
+            note = tokens.nextToken();
+            eventRef = tokens.nextToken();
+            eventRefSource = tokens.nextToken();
+            occurredDateTime = tokens.nextToken();
+            containerRef = tokens.nextToken();
+            if(tokens.hasMoreTokens())
+                tempID = tokens.nextToken();
+        }
+    }
+
+    public class SelfAssignHandler : CreateEventHandler
+    {
+        public override void loadContainer()
+        {
+        }
+
+        public override void loadCreatedEvents()
+        {
+            // this data is only used for display in list and so this value is only
+            // used when loading states after the event has been created off-line,
+            // otherwise sentEvents would be empty vector at this point;  this raw
+            // data string should never be stored and passed back to server
+            for(int i = 0; i < createdEvents.size(); ++i)
+            {
+                SelfAssignEventItem eitem = (SelfAssignEventItem)createdEvents.elementAt(i);
+				
+                if(Log.DEBUG) { Log.write("FIX ME: This class data needs to be plugged into the list differently for this screen");	}
+            }
+        }
+		
+        public override void setInitialFocus()
+        {
+            // first field (container number) is pre-filled, no focus selected initially
+        }
+    }
+
+    public class SignatureCaptureHandler : PhotoDataHandler
+    {
+        public ITextField tfPodName;
+        public ITextField tfPodPieces;
+        public ITextField tfPodWeight;
+        public IChoiceBox cbWeightNumPieces;
+        public IChoiceBox cbOrders;
+        public String signatureData;
+
+        // supporing document variables
+        protected Vector vOrderDocs;
+
+        public virtual void initFields()
+        {
+            // not implmeneted in base because there currently are no implementing
+            // or sub-classes that use this method of positing the fields
+        }
+		
+        public virtual void initFields(String editedWeight, String editedPiecesDL, String editedPiecesPU)
+        {
+            // connects the items in the char boxes and text fields
+            cbWeightNumPieces.addItem(PromptForPodInputState.POD_WEIGHT);
+            cbWeightNumPieces.addItem(PromptForPodInputState.POD_NUM_PIECES);
+
+            tfPodWeight.setText(editedWeight);
+            tfPodPieces.setText((createEventHandler.stopitem.isPickupStop()?editedPiecesPU:editedPiecesDL));
+        }
+
+        public virtual void addDocument(OrderDocItem orderDoc)
+        {
+            vOrderDocs.addElement(orderDoc);
+            cbOrders.addItem(orderDoc.@ref);
+
+        }
+		
+        public void clearSignaturePad(ISignaturePad signaturePad)
+        {
+            signaturePad.clear();
+        }
+		
+        public void declineToSign(Object stateConfig, Object stateOutput, ITabController tabController, ISignaturePad signaturePad)
+        {
+            ((Object[])stateOutput)[getSignatureIndex(createEventHandler.jobHandler.jobstops.size())] = "";
+			
+            transition(stateConfig, stateOutput, "", tabController);
+			
+            BrightpointHandler stateController = (BrightpointHandler)((Object[])stateConfig)[0];
+            getUI().show1OptionYesNoNotice(TextProvider.getText(PromptStandardInputState.PROMPT_USER_DECLINE_TO_SIGN), PromptForPodInputState.CONFIRM_POD, new BrightpointHandler<string>((confirmResult) =>{
+                if(confirmResult.Equals(PromptStandardInputState.PROMPT_OK))
+                    stateController.handle(null);
+                else if(confirmResult.Equals(PromptStandardInputState.PROMPT_CANCEL))
+                    clearSignaturePad(signaturePad);
+            }));
+        }
+		
+        public void setSignatureDataInStateOutput(Object stateOutput)
+        {
+            ((Object[])stateOutput)[getSignatureIndex(createEventHandler.jobHandler.jobstops.size())] = signatureData;
+        }
+		
+        public void transition(Object stateConfig, Object stateOutput, String _signatureData, ITabController tabController)
+        {
+            signatureData = _signatureData;
+
+            // When missing documents are ignored, the signature is stored whatever its length,
+            // including null.
+            if(bIgnoreMissingDoc)       // captured docs now available and referenced in createEventHandler
+            {
+                setSignatureDataInStateOutput(stateOutput);
+            }
+            else if(signatureData != null && signatureData.Length > createEventHandler.supFormMinLen)
+            {
+                setSignatureDataInStateOutput(stateOutput);
+            }
+            else
+            {
+                // warn about legal/compliance issues
+                //if the name is present, the whole supForm is subtmitted
+                //if signature is not a reasonable length, pod name will not be submitted - the rest of the form sill will
+                String msg = TextProvider.getText(3018);
+                getUI().showPromptScreen(PromptStandardInputState.PROMPT_USER_MISSING_SIGNATURE, msg, PromptStandardInputState.noInputTableDefaultFlags, PromptStandardInputState.DEFAULT_NO);
+            }
+        }
+    }
+
+    public class StopItem : Address
+    {
+        public static readonly Type type;
+        public String StopType;
+        public String Room;
+        public String See;
+        public String CustomerShipToCode;
+        public String CustomerCode;
+        public String ScheduledDate;
+        public String ScheduledTime;
+        public String ArriveDateTime;
+        public String ArriveDateTimeSource;
+        public String DepartDateTime;
+        public String DepartDateTimeSource;
+        public int paramSetID;
+        public bool bAllowConsolidation;
+        public bool bHasOrderPriority;
+        public String consolidationStreetNumber;
+        public String consolidationStreetName;
+        public String consolidationName;
+        public String consolidationRoom;
+        public int numJobStops;        // this is used only to provide a cleaner interface to ScanOnOffHandler
+        public Vector vJobStops;       // corresponding job stop items
+        public Vector[] supFormTriggers;    // dynamically generated: [0] vector = Vector of job stop indices (as Integer objects) for each piece requiring form, [1] vector = list of all contacts that apply
+        public Vector vRegExPieceFormatID4;  // dynamically generated: [i] vectors = Vector of RegExPieceFormatID4 vectors containing "{[regExPieceFormatID4][supForm]}" for each formName, [j] = total number of scans required for each supForm
+        public Vector vViewedOrderDocs;  // each attemptPod keeps track of the docs it reviews
+        public double cachedLatitude;
+        public double cachedLongitude;		
+
+        public StopItem(JobStopItem jsitem)
+        {
+            vJobStops = new Vector();
+            supFormTriggers = new Vector[2];
+            vRegExPieceFormatID4 = new Vector();
+            vViewedOrderDocs = new Vector();
+            this.Id = jsitem.Id;
+            this.stopIndex = jsitem.stopIndex;
+            this.name = jsitem.name;
+            this.streetNumber = jsitem.streetNumber;
+            this.streetName = jsitem.streetName;
+            this.city = jsitem.city;
+            this.state = jsitem.state;
+            this.postalCode = jsitem.postalCode;
+            this.country = jsitem.country;
+            this.geoCoords = jsitem.geoCoords;
+            this.StopType = jsitem.StopType;
+            this.Room = jsitem.Room;
+            this.See = jsitem.See;
+            this.CustomerShipToCode = jsitem.CustomerShipToCode;
+            this.CustomerCode = jsitem.customerCode;
+            this.ScheduledDate = jsitem.ScheduledDate;
+            this.ScheduledTime = jsitem.ScheduledTime;
+            this.ArriveDateTime = jsitem.ArriveDateTime;
+            this.ArriveDateTimeSource = jsitem.ArriveDateTimeSource;
+            this.stopIndex = jsitem.stopIndex;
+            this.DepartDateTime = jsitem.DepartDateTime;
+            this.DepartDateTimeSource = jsitem.DepartDateTimeSource;
+            this.paramSetID = jsitem.paramSetID;
+            this.bAllowConsolidation = jsitem.bAllowConsolidation;
+            this.bHasOrderPriority = jsitem.bHasOrderPriority;
+            this.consolidationStreetNumber = jsitem.consolidationStreetNumber;
+            this.consolidationStreetName = jsitem.consolidationStreetName;
+            this.consolidationName = jsitem.consolidationName;
+            this.consolidationRoom = jsitem.consolidationRoom;
+			
+            // The constructor passes its own type, which covers the first-assignment case.
+            // StopType must not be null here because Equals is called on it.
+            addStopType(this.StopType);
+        }
+		
+        public void addJobStop(JobStopItem jsitem)
+        {
+            // The counter and the vector are updated together; ScanOnOffHandler loops over
+            // numJobStops as the vector's length.
+            ++this.numJobStops;
+			
+            this.vJobStops.addElement(jsitem);
+			
+            addStopType(jsitem.StopType);
+            addFormsForJobstop(jsitem);
+        }
+		
+        protected void addStopType(string stopType)
+        {
+            if(Log.DEBUG) { Log.write("StopItem address: \n" + this); }
+			
+            // A line-haul stop never changes type. Otherwise a pickup switches to delivery, or a
+            // delivery to pickup, when the other type is added, and any line haul wins. For
+            // example, pickup then delivery gives delivery; pickup, delivery, line haul gives line
+            // haul.
+            if(!this.StopType.Equals(StopItem.LINE_HAUL))
+            {
+                if(this.StopType.Equals(JobStopItem.PICKUP))		// first set to pickup...
+                {
+                    if(stopType.Equals(StopItem.DELIVERY))
+                        this.StopType = stopType;
+                    else if(stopType.Equals(StopItem.LINE_HAUL))	// any single linehaul in the jobstop means the entire arriveStop should be linehaul
+                        this.StopType = stopType;
+                }
+                else if(this.StopType.Equals(JobStopItem.DELIVERY))	// first set to delivery...
+                {
+                    if(stopType.Equals(StopItem.PICKUP))
+                        this.StopType = stopType;
+                    else if(stopType.Equals(StopItem.LINE_HAUL))	// any single linehaul in the jobstop means the entire arriveStop should be linehaul
+                        this.StopType = stopType;
+                }
+                else	// first assignment
+                {
+                    this.StopType = stopType;
+                }
+            }
+        }
+		
+        protected void addFormsForJobstop(JobStopItem jsitem)		// add forms not duplicated - address section - for each jobstop within arrive stop
+        {
+        }
+		
+        public void addViewedDocument(OrderDocItem orderDoc)
+        {
+            // if a copy of the same order doc is already there...
+            for(int i = vViewedOrderDocs.size() - 1; i >= 0; --i)
+            {
+                OrderDocItem doc = (OrderDocItem)vViewedOrderDocs.elementAt(i);
+                // ...remove the original
+                if(doc.@ref == orderDoc.@ref)
+                {
+                    vViewedOrderDocs.remove(doc);
+                }
+            }
+            vViewedOrderDocs.add(orderDoc);
+        }
+
+        static StopItem()
+        {
+            type = typeof(com.almevan.mobile.data.StopItem);
+        }
+    }
+
+    public abstract class StopListHandlerBase : DataHandler
+    {
+        public class StopListItem : EcListItem
+        {
+            public static readonly Type type;
+            public bool bHasOrderPriority;
+
+            static StopListItem()
+            {
+                type = typeof(com.almevan.mobile.data.StopListHandlerBase.StopListItem);
+            }
+        }
+
+        public const int SORT_DISPATCH = 0;
+        public const int SORT_ALPHABETICAL = 1;
+        public const int SORT_PROXIMITY = 2;
+        public static readonly Integer FORMAT_CHOOSE_JOBSTOP;
+        public static readonly Integer FORMAT_ON_DEMAND;
+        public static readonly Integer FORMAT_0;
+        public static readonly Integer FORMAT_1;
+        public static readonly Integer FORMAT_2;
+        public static readonly Integer FORMAT_3;
+        public static readonly Integer FORMAT_4;
+        public static readonly Integer FORMAT_5;
+        public static readonly Integer FORMAT_6;
+        public static readonly Integer FORMAT_7;
+
+        protected class AggregateJobStopInfo
+        {
+            protected internal int numJobStops;
+            protected internal bool bAllDone;
+            protected internal string stopType;
+            protected internal string jobNumber;
+            protected internal string orderNumber;
+            protected internal string jobStopID;
+            string jobStopStatus;
+            protected internal string service;
+            protected internal string scheduledTime;
+            protected internal string scheduledDate;
+            protected internal string projectedTime;
+            protected internal string customer;
+
+            protected internal void clear()
+            {
+                this.numJobStops = 0;
+                this.bAllDone = false;
+                this.stopType = null;
+                this.jobNumber = null;
+                this.orderNumber = null;
+                this.jobStopID = null;
+                this.jobStopStatus = null;
+                this.service = null;
+                this.scheduledTime = null;
+                this.scheduledDate = null;
+                this.projectedTime = null;
+                this.customer = null;
+            }
+			
+            protected internal void add(JobStopItem jsitem)
+            {
+                ++this.numJobStops;
+                this.bAllDone = (this.numJobStops == 0);
+
+                this.stopType = "x";
+				
+                this.jobNumber = "x";
+                this.orderNumber = "x";
+                this.jobStopID = jsitem.Id;
+                this.jobStopStatus = jsitem.StopStatus;
+                this.service = jsitem.deliveryService;
+                this.scheduledTime = jsitem.ScheduledTime;
+                this.scheduledDate = jsitem.ScheduledDate;
+                this.projectedTime = jsitem.ProjTime;
+                this.customer = jsitem.customerName;
+			}
+        }
+        protected Integer overrideFormat;
+
+        public abstract Vector getStopList(bool addPunctuation);
+
+        static StopListHandlerBase()
+        {
+            // The negative values mark the two special formats; 0 to 7 are the numbered formats.
+            FORMAT_CHOOSE_JOBSTOP = new Integer(-2);
+            FORMAT_ON_DEMAND = new Integer(-1);
+            FORMAT_0 = new Integer(0);
+            FORMAT_1 = new Integer(1);
+            FORMAT_2 = new Integer(2);
+            FORMAT_3 = new Integer(3);
+            FORMAT_4 = new Integer(4);
+            FORMAT_5 = new Integer(5);
+            FORMAT_6 = new Integer(6);
+            FORMAT_7 = new Integer(7);
+        }
+    }
+	
+    public class MessageHandler
+    {
+        IApplication app;
+        System.Threading.Timer pollTimer;
+        int bNowPolling;
+        string[] aMessages;
+        int nNewJobs;
+        int nNewText;
+        int nUnreadText;
+        string sOptimizeMessage;
+        public bool bNewItems;			// set to false by the messages screen when viewed - set to true by message handler when new messages received
+        public bool bFirstPoll = true;
+        public bool bMessageStatusChanged = false; // set to true when the driver messages page is loaded, messages are deleted, pinned messages changed, unpinned messages changed, marked messages viewed (if they were unviewed before...so this should never really happen)
+        public long lastPoll;
+		
+        internal event EventHandler<MessagePollFinishedEventArgs> MessagePollFinished;
+        private void OnMessagePollFinished(MessagePollFinishedEventArgs e)
+        {
+            if(MessagePollFinished != null)
+            {
+                MessagePollFinished(this, e); // raise the event (notify all listeners!)
+            }
+        }
+		
+        public MessageHandler(IApplication app)
+        {
+            this.app = app;
+        }
+		
+        public void start()
+        {
+            Log.write("Starting Message Handler");
+            // The first poll fires at once (due time 0), then every 60000 ms, which is one minute.
+            // The callback runs on a thread-pool thread, not the UI thread.
+            pollTimer = new System.Threading.Timer(pollMessages, null, 0, 60000);
+        }
+
+        public void stop()
+        {
+            Log.write("Stop message poll requested");
+        }
+
+        public void poll() {
+            pollMessages(null);
+        }
+
+        internal void pollMessages(object data)
+        {
+            // Polls are skipped while the app is in the background. The timer keeps ticking and
+            // polling resumes on the first tick after the app returns to the foreground.
+            if (!app.getApplicationState().getMainIsInForeground()) {
+                return;
+            }
+            // Exchange returns the previous flag value, so a poll starts only when no other poll
+            // holds the flag. A timer tick that arrives during a slow request is dropped, not
+            // queued.
+            if (System.Threading.Interlocked.Exchange(ref bNowPolling, 1) != 1)
+            {
+                pollMessages();
+            }
+        }
+
+        internal void pollMessages()
+        {
+            string myTimeStamps;
+            GetMessagesResponseMessage myMsgs = null;
+			
+            myTimeStamps = DateHelper.getTimestamp();
+            var msgReq = new GetMessagesRequestMessage("query");
+			
+            try
+            {
+                Log.write("Connecting to poll messages");
+
+                app.getDataAccessor().sendMessage(msgReq);
+                myMsgs = (GetMessagesResponseMessage)msgReq.getResponseMessage();
+				
+                var clean = new string[myMsgs.Texts.size()];
+                myMsgs.Texts.copyInto(clean);
+
+                // The whole array is replaced at once, so displayMessage reads either the old list
+                // or the new one, never a half-filled one.
+                aMessages = clean;
+                nNewJobs = myMsgs.numNewJobs();
+                nNewText = myMsgs.numNewTexts();
+                nUnreadText = myMsgs.numUnreadTexts();
+                sOptimizeMessage = myMsgs.OptimizeMessage;
+                lastPoll = DateHelper.getSapTimestampLong();
+                // New-item flags are set here on the polling thread, before the UI is notified of
+                // the finished poll.
+                this.ackNewItems();
+				
+                var mpfea = new MessagePollFinishedEventArgs(nNewJobs, nNewText);
+                app.uiEvent(mpfea);
+            }
+            catch(Exception e)
+            {
+                Log.alert("Exception sending message request: " + e);
+                BrightpointApp.instance().strMessagingDebug = "An " + e.GetType() + " exception occurred at " + DateHelper.getLocalTimestampString();
+                Log.write(BrightpointApp.instance().strMessagingDebug + " while polling for messages:");
+                if(Log.DEBUG) { Console.Error.WriteLine(e); }
+            }
+			
+            // The catch above swallows every exception, so this reset always runs. Without it, one
+            // failed request would block every later poll.
+            System.Threading.Interlocked.Exchange(ref bNowPolling, 0);
+        }
+		
+        // set flags in this thread, not in main
+        public void ackNewItems()
+        {
+            // Any new jobs, new or unread texts, or a non-empty optimize message counts as new. A
+            // null or empty optimize message alone does not.
+            if(this.nNewJobs > 0 || this.nNewText > 0 || this.nUnreadText > 0 || (this.sOptimizeMessage != null && this.sOptimizeMessage.Length > 0) )
+            {
+                this.bNewItems = true;
+				
+                if(app.getUI() != null && app.getUI().getActiveTab() != null)
+                    app.getUI().getActiveTab().playBleep();
+				
+            }
+        }
+		
+        public void clearNewItems()
+        {
+            this.bNewItems = false;
+        }
+		
+        public void markMessagesUpdated()
+        {
+            this.bFirstPoll = false;    // subsequent polls will not play a bleep
+            this.bMessageStatusChanged = true;  // will cause the messages to refresh on the return to the driver message page
+            this.bNewItems = false;
+        }
+
+        public void displayMessage(int messageIndex, bool bMarkAsRead, ILabel lblMsgID, ILabel lblTimestamp, ILabel lblMsgBody)
+        {
+            // An index that is negative or past the cached list, or a poll that has not yet filled
+            // the list, leaves the labels unchanged.
+            if(aMessages != null && messageIndex < aMessages.Length && messageIndex >= 0)
+            {
+                var tokens = DataAccessor.parseMessageString(aMessages[messageIndex]);
+                lblMsgID.setText(tokens.nextToken());
+                var timestamp = tokens.nextToken();
+                // Only fixed character positions are used: chars 8-9 and 10-11 are joined as
+                // "xx:yy", then the four chars starting at 19 are appended. The raw timestamp must
+                // be at least 23 characters long, or Substring throws.
+                lblTimestamp.setText(DateHelper.formatTime(timestamp.Substring(8, 2) + ":" + timestamp.Substring(10, 2) + timestamp.Substring(19, 4)));
+                lblMsgBody.setText(tokens.nextToken());
+                // This overwrites the flag rather than OR-ing it, so displaying with bMarkAsRead
+                // false clears a change recorded earlier.
+                bMessageStatusChanged = bMarkAsRead;
+            }
+        }
+		
+        public void zapAllMessages()
+        {
+            new BrightpointThread(new BrightpointHandler((data) =>{
+                String myMsg = "zap" + DataAccessor.STRING_DELIMITER + app.getDriverCode();
+				
+                for(int i = 0; i < aMessages.Length; ++i)
+                    myMsg = myMsg + DataAccessor.STRING_DELIMITER + aMessages[i];
+				
+                try
+                {
+                    app.getDataAccessor().sendMessage(new WriteMessagesRequestMessage(myMsg));
+                }
+                catch(Exception e)
+                {
+                    Log.alert("Exception zapping messages: " + e.ToString());
+                    BrightpointApp.instance().strMessagingDebug = "An " + e + " exception occurred at " + DateHelper.getLocalTimestampString();
+                    Log.write(BrightpointApp.instance().strMessagingDebug + " for zap messages:");
+                    if(Log.DEBUG) { Console.Error.WriteLine(e); }
+                }
+            })).Start();
+        }
+		
+        public void deleteMessage(int messageIndex)
+        {
+            new BrightpointThread(new BrightpointHandler(delegate(object data) {
+                // The index is captured by the closure, so each delete sends the index that was
+                // current when it was requested.
+                var myMsg = "delete" + DataAccessor.STRING_DELIMITER + app.getDriverCode() + DataAccessor.STRING_DELIMITER + messageIndex;
+				
+                try
+                {
+                    app.getDataAccessor().sendMessage(new WriteMessagesRequestMessage(myMsg));
+                }
+                catch(Exception e)
+                {
+                    Log.alert("Exception sending message request: " + e);
+                    BrightpointApp.instance().strMessagingDebug = "An " + e + " exception occurred at " + DateHelper.getLocalTimestampString();
+                    Log.write(BrightpointApp.instance().strMessagingDebug + " while deleting a message:");
+                    if(Log.DEBUG) { Console.Error.WriteLine(e); }
+                }
+            })).Start();
+        }
+
+        public void queueMessageToSend(String message)
+        {
+            this.queueMessageToSend(message, -1);
+        }
+
+        public void queueMessageToSend(String message, int replyToMessageIndex)
+        {
+            // The message is built on the calling thread before the worker starts. A reply index
+            // of -1 is what the one-argument overload passes for a message that is not a reply.
+            String myMsg = "write" + DataAccessor.INT_DELIMITER + app.getDriverCode() + DataAccessor.INT_DELIMITER + message + DataAccessor.INT_DELIMITER + replyToMessageIndex;
+            new BrightpointThread(new BrightpointHandler(delegate(object data) {
+                try
+                {
+                    app.getDataAccessor().sendMessage(new WriteMessagesRequestMessage(myMsg));
+                    Log.write("Message sent");
+                }
+                catch(Exception e)
+                {
+                    Log.alert("Exception sending message request: " + e);
+                    BrightpointApp.instance().strMessagingDebug = "An " + e + " exception occurred at " + DateHelper.getLocalTimestampString();
+                    Log.write(BrightpointApp.instance().strMessagingDebug + " while sending a message:");
+                    if(Log.DEBUG) { Console.Error.WriteLine(e); }
+                }
+            })).Start();
+        }
+		
+        internal class MessagePollFinishedEventArgs : EventArgs
+        {
+            public readonly int numJobs;
+            public readonly int numTexts;
+
+            public MessagePollFinishedEventArgs(int numJobs, int numTexts)
+            {
+                this.numJobs = numJobs;
+                this.numTexts = numTexts;
+            }
+        }
+
+    }
+
+    public class LoginHandler : DataHandler
+    {
+        public static Vector vSupForms;
+
+        public class LoginValues
+        {
+            public String WebSite;
+            public String Server;
+            public String DriverCode;
+			
+            public LoginValues(String webSite, String server, String driverCode)
+            {
+                this.WebSite = webSite;
+                this.Server = server;
+                this.DriverCode = driverCode;
+            }
+			
+            public LoginValues(String data)
+            {
+                StringTokenizer tokens = DataAccessor.parseData(data);
+				
+                // Input without exactly three tokens leaves all three values null.
+                if(tokens.countTokens() == 3)
+                {
+                    this.WebSite = tokens.nextToken();
+                    this.Server = tokens.nextToken();
+                    this.DriverCode = tokens.nextToken();
+                }
+            }
+        }
+		
+        public ITextField tfUserName;
+        public ITextField tfPassword;
+        public ITextField tfWebSite;
+        public ITextField tfServer;
+        public ITabController tabController;
+
+        public virtual void setDefaults()
+        {
+            // not implmeneted in base because there currently are no implementing
+            // or sub-classes that use this method of positing the fields
+        }
+		
+        public virtual void autoFillServer()
+        {
+            // not implmeneted in base because there currently are no implementing
+            // or sub-classes that use this method of positing the fields
+        }
+		
+        public void setLoginValues(LoginHandler.LoginValues values)
+        {
+            TabNode node = tabController.getActiveNode();
+            Vector @params = new Vector();
+            for(int i = 0; i < node.childTokens.size(); ++i)
+                @params.addElement(tabController.getCurrentTab().getParam(((Integer)node.childTokens.elementAt(i)).intValue()));
+			
+            for(int i = 0; i < @params.size(); ++i)
+            {
+                var param = @params.elementAt(i);
+                if(param is ITextField)
+                {
+                    ITextField text = (ITextField)param;
+                    var focusable = (IFocusable)text;
+                    focusable.setFocus();
+					
+                    if(focusable is ITextField)
+                    {
+                        ITextField tf = (ITextField)focusable;
+						
+                        if(tf.getName().Equals(tfWebSite.getName()))
+                            tf.setText(values.WebSite);
+                        else if(tf.getName().Equals(tfServer.getName()))
+                            tf.setText(values.Server);
+                        else if(tf.getName().Equals(tfUserName.getName()))
+                            tf.setText(values.DriverCode);
+                    }
+                }
+            }
+        }
+		
+        // static method so as to avoid issue of invoking non-static methods from a static subclass within an anonymous subclass - different for other DataHandlers
+        public static void transition(IApplication app)
+        {
+            Vector @params = new Vector();
+			
+            @params.addElement(BrightpointStrings.translate(LoginInputState.PROMPT_PHONE_NUMBER));
+            @params.addElement(BrightpointStrings.translate(LoginInputState.PROMPT_LOGIN_CURRENT_LOCATION));
+			
+            app.getUI().getDataValues(true, LoginInputState.LOGIN_INPUT, @params, new BrightpointHandler<object>(delegate(object data)
+            {
+                // A false answer from the login prompt ends the process.
+                if(data is bool && !(bool)data)
+                {
+                    System.Environment.Exit(0);
+                }
+                else
+                {
+                    IDictionary<string, object> h = data as IDictionary<string, object>;
+                    app.getUI().showModalActivity(null);
+                    object currLoc = null;
+                    object phoneNumber = null;
+                    if(h != null)
+                    {
+                        h.TryGetValue(BrightpointStrings.translate(LoginInputState.PROMPT_LOGIN_CURRENT_LOCATION), out currLoc);
+                        h.TryGetValue(BrightpointStrings.translate(LoginInputState.PROMPT_PHONE_NUMBER), out phoneNumber);
+                    }
+                    app.getDataAccessor().setPhoneNumber(Log.clean((String)phoneNumber));
+                    // A missing location is sent as an empty string, while a missing phone number
+                    // is passed on as null.
+                    app.getDataAccessor().setCurrentLocation(Log.clean(currLoc != null ? (String)currLoc : ""));
+                    app.checkLogin();
+                }
+            }));
+        }
+    }
+
+    public class AdHocPuDlHandler : DataHandler
+    {
+        public ITabController tabController;
+        public ITextField tfPiece;
+        public ITextField tfPodName;
+        public IChoiceBox cbScanned;
+        public ISignaturePad signaturePad;
+        bool bDeclinedToSign;
+
+        public virtual void processPickup(bool bFromScanner, Uri photoURI)          // pickup
+        {
+            if(Log.DEBUG) { Log.write("Entering AdHocPuDlHandler.processPickup(" + bFromScanner + ", URI: " + photoURI + ")"); }
+            tfPiece.setText(BrightpointStrings.translate(2304));
+			
+            string title = TextProvider.getText(TextProvider.ADHOC_PU_DL_PROMPT);
+            if(bFromScanner) title = title + "^" + TextProvider.getText38Alpha(ApiConstants.CODE_PIECE_454) + ":  " + tfPiece.getText();
+            if(Log.DEBUG) { Log.write("prompt OK - recording pickup for AdHoc"); }
+
+            // Compressed jpeg image sizes will (slightly) vary depending on the
+            // details of which camera firmware version takes the photo so there
+            // isn't much reliance on the size to determine whether or not image
+            // data has been provided - but it is used to determine if image data
+            // has NOT been provided.  When no image has been taken, the page sets
+            // a size of 50 to foil the autograsp feature (the more critical con-
+            // dition is whether or not photoURI is null).
+            BrightpointHandler outer = (BrightpointHandler)handler;
+            if(photoURI == null || Photo.takePhotoByteArrayAsyncLength == 50)
+            {
+                getUI().show1OptionYesNoNotice(AdHocPuDlInputState.ADHOC_PU_DL_INPUT, TextProvider.getText(3004), new BrightpointHandler<string>((promptResult) =>{
+                    if(promptResult == TextProvider.OK)
+                        outer.handle(null);
+                    else
+                        DataHandler.ignoreAction();
+                }));	// "You have not taken a photo. ^ Recorded this Pickup without one?"
+            }
+            else
+                outer.handle(null);
+        }
+		
+        public virtual void processDelivery(Date podDateTime, bool bFromScanner, Uri photoURI)		// delivery
+        {
+            tfPiece.setText(BrightpointStrings.translate(2305));
+			
+            var podName = tfPodName.getText().Trim();
+            // Whitespace-only names are treated as no name, so no name line is added to the prompt
+            // title.
+            if(podName != null && podName.Length == 0) podName = null;
+			
+            if(Log.DEBUG) { Log.write("AdHocPuDlHandler.processDelivery: dc = " + DataAccessor.instance().getDriverCode()); }
+			
+            // The customer is queried only when the driver has neither signed nor declined to
+            // sign. A decline with no signature asks for confirmation first.
+            if((bDeclinedToSign == false) && (signaturePad.getData() == null))
+            {
+                Date zPodDateTime = podDateTime;
+                var zCameFromScanner = bFromScanner;
+                var zPhotoURI = photoURI;
+                getUI().queryCustomer(true, new BrightpointHandler<object>((data) =>{
+					var cr = (GenerationalCarrierDataResponseMessage.CarrierDataResponse)data;
+					if(Log.DEBUG) { Log.write(" Annotough Signature: \"" + cr.MobileSignatureAnnotation + "\""); }
+					if(cr.MobileSignatureRequired.Equals("1"))
+					{
+						getUI().show1OptionYesNoNotice(AdHocPuDlInputState.ADHOC_PU_DL_INPUT, cr.MobileSignatureAnnotation,
+							new BrightpointHandler((confirm) => 
+							{
+								if(confirm.Equals(TextProvider.OK))
+									completeDelivery(null);
+							}));
+					}
+					else
+					{
+						// last minute check for blank driver code
+						String dc = DataAccessor.instance().getDriverCode();
+						// A blank driver code stops the delivery and shows the backend error
+						// options instead.
+						if(dc == null || dc.Equals(""))
+						{
+							BrightpointApp.instance().showBackendErrorOptions(DataAccessor.DRIVER_CODE_ERROR);
+						}
+						else completeDelivery(null);
+					}
+				}));
+            }
+            else
+            {
+                if((bDeclinedToSign == true) && (signaturePad.getData() == null))
+                {
+                    String title = TextProvider.getText(TextProvider.ADHOC_PU_DL_PROMPT);
+					
+                    if(podName != null) title = title + "^" + podName;
+                    if(bFromScanner) title = title + "^" + TextProvider.getText38Alpha(ApiConstants.CODE_PIECE_454) + ":  " + tfPiece.getText();
+					
+                    BrightpointHandler outer = (BrightpointHandler)handler;
+                    getUI().show1OptionYesNoNotice(AdHocPuDlInputState.ADHOC_PU_DL_INPUT, TextProvider.getText(3006), new BrightpointHandler<string>((promptResult) =>{
+                        if(promptResult == TextProvider.OK)
+                            ((BrightpointHandler)outer).handle(null);
+                        else
+                            DataHandler.ignoreAction();
+                    }));	// "You have not taken a signature. ^ Recorded this Delivery without one?"
+                }
+                else
+                {
+                    completeDelivery(null);
+                }
+            }
+        }
+
+        public void clearSignaturePad()
+        {
+            signaturePad.clear();
+        }
+
+        public void declineToSign()
+        {
+            getUI().show1OptionYesNoNotice(TextProvider.getText(PromptStandardInputState.PROMPT_USER_DECLINE_TO_SIGN), AdHocPuDlInputState.ADHOC_PU_DL_INPUT, new BrightpointHandler<string>((confirmResult) =>{
+                if(confirmResult.Equals(PromptStandardInputState.PROMPT_OK))
+                {
+                    bDeclinedToSign = true;
+                    ((BrightpointHandler)handler).handle(tabController);
+                }
+                else if(confirmResult.Equals(PromptStandardInputState.PROMPT_CANCEL))
+                    DataHandler.ignoreAction();
+            }));
+        }
+
+
+        private void handleDeclinedSignature(object data) {
+            var res = (ITabController) data;
+
+            String title = TextProvider.getText(TextProvider.ADHOC_PU_DL_PROMPT);
+            var podName = tfPodName.getText().Trim();
+
+            if (podName.Length == 0) podName = null;
+            if (podName != null) title = title + "^" + podName;
+        }
+
+        private void completeDelivery(object data)
+        {
+            String title;
+            title = TextProvider.getText(TextProvider.ADHOC_PU_DL_PROMPT);
+            var podName = tfPodName.getText().Trim();
+            if(podName.Length == 0) podName = null;
+            if(podName != null) title = title + "^" + podName;
+            var cr = DataAccessor.instance().getSessionCustomerData();
+            if(cr.MobileSignatureRequired.Equals("1"))
+            {
+                if(Log.DEBUG) { Log.write("Adhoc signature required: \"" + cr.MobileSignatureAnnotation + "\""); }
+                getUI().show1OptionYesNoNotice(AdHocPuDlInputState.ADHOC_PU_DL_INPUT, cr.MobileSignatureAnnotation, new BrightpointHandler<string>((confirm) =>{
+                }));
+            }
+        }
+    }
+
+
+}

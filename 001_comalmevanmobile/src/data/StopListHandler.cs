@@ -1,0 +1,14 @@
+using com.almevan.compatibility.java;
+using com.almevan.mobile.ui;
+
+
+namespace com.almevan.mobile.data
+{
+	public class StopListHandler : StopListHandlerBase
+	{
+		/// <summary>
+		/// Bit flags OR-ed together: time ordering plus the piece list setting.
+		/// </summary>
+		public static int sortOrder = StopList.SORT_BY_TIME | (int)StopList.SORT_PIECE_LIST_0;
+	}
+}

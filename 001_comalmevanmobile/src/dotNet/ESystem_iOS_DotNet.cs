@@ -1,0 +1,419 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using AVFoundation;
+using CoreFoundation;
+using Foundation;
+using UIKit;
+using ZXing;
+using ZXing.Common;
+using com.almevan.mobile.data;
+using com.almevan.mobile.ui;
+
+namespace com.almevan.mobile.dotNet
+{
+    public abstract class DotNetDevice : Device
+    {
+        public static int gNumberOfSendHttp = 0;
+
+        protected string dataDir;
+
+        protected IBarcodeReader barcodeReader;
+        protected readonly Encoding encoding = Encoding.Default;
+
+        protected string manufacturer;
+        protected string model;
+        protected string revision;
+        protected string imei;
+        protected string imsi;
+        protected string sUserAgent;
+
+        /**
+         * Initializes the device.
+         */
+        public override void initDevice ()
+        {
+            base.initDevice ();
+
+            // This installs the .NET implementation behind the shared RegularExpression entry
+            // point. It must run after the base initialisation and before any pattern is compiled.
+            RegularExpression.regexDotNet = new RegExpDotNet ();
+        }
+
+        /**
+         * Deinitalizes the device.
+         */
+        public override void deinitDevice ()
+        {
+            base.deinitDevice ();
+        }
+
+        protected virtual void setDataDir ()
+        {
+            dataDir = Utils.getDataDir ();
+        }
+
+        /**
+         * Initializes the bar code scanner.
+         */
+        public override void createBarcodeReader () {
+            // TryHarder and TryInverted trade decoding speed for reading low-contrast or
+            // light-on-dark badges. PureBarcode is false because camera frames contain more than
+            // the barcode alone.
+            barcodeReader = new BarcodeReader {
+                Options = new DecodingOptions  {
+                        PossibleFormats    = new List<BarcodeFormat> {
+                                                 BarcodeFormat.All_1D,
+                                                 BarcodeFormat.AZTEC,
+                                                 BarcodeFormat.DATA_MATRIX,
+                                                 BarcodeFormat.QR_CODE
+                                             },
+                        TryHarder          = true,
+                        PureBarcode        = false,
+                        TryInverted        = true,
+                        UseMultipleReaders = false
+                    }
+            };
+        }
+
+        /**
+         * Plays the asset's sound file.
+         * @param soundFilename The name of the sound asset.
+         * @param flags Any fallback flags.
+         */
+        public override void playSound(string soundFilename, int fallback) {
+            var url = NSUrl.FromFilename (soundFilename);
+
+            // If no URL can be made from the file name, the fallback is played instead.
+            if (url is null) playFallback (fallback);
+            else {
+                var f = new AVAudioPlayer (url, ".wav", out var error);
+
+                // If the player could not be created, both the player and the error are disposed
+                // after the fallback runs.
+                if (error is not null) {
+                    playFallback (fallback);
+                    f.Dispose ();
+                    error.Dispose ();
+                } else if (!f.Play ())
+                    playFallback (fallback);
+            }
+        }
+
+        protected virtual void playFallback (int fallback) {
+            // Only DEFINITE_BEEP produces a sound. Any other fallback value plays nothing.
+            switch (fallback) {
+                case DEFINITE_BEEP :
+                    beep ();
+                    break;
+            }
+        }
+
+        protected virtual void beep () {
+            // The beep runs on its own thread so that activating the audio session does not block
+            // the caller. The click itself is dispatched to the main queue because UIKit calls
+            // belong there.
+            new Thread (delegate () {
+                var audioSessionActive = false;
+                
+                try {
+                    AVAudioSession.SharedInstance ().SetActive (true);
+
+                    audioSessionActive = true;
+                } catch (Exception e) {
+                    ErrorLog (e.ToString (), true);
+                }
+
+                DispatchQueue.MainQueue.DispatchAsync (() => UIDevice.CurrentDevice.PlayInputClick ());
+
+                // The session is deactivated only if this thread managed to activate it.
+                if (audioSessionActive)
+                    try {
+                        AVAudioSession.SharedInstance ().SetActive (false);
+                    } catch (Exception e) {
+                        ErrorLog (e.ToString (), true);
+                    }
+            }).Start ();
+        }
+
+        protected virtual void ErrorLog (string msg, bool silent) {
+            Logger.log ("Error: " + msg, silent);
+        }
+
+        protected virtual void HttpLog (string msg) {
+        }
+
+        protected virtual void HttpLogDelete () {
+        }
+    }
+
+    public class OneButtonAlertListener : IOneButtonAlertListener {
+        /// <summary>
+        /// A no-op default lets the button be pressed before a handler is assigned without raising
+        /// a NullReferenceException.
+        /// </summary>
+        internal ButtonPressed delegateButtonOnePressed = data => { };
+
+        public void buttonOnePressed (object data) => delegateButtonOnePressed (data);
+    }
+
+    public class PersistenceStoreFile : IPersistenceStore
+    {
+        protected const string FIELD_DELIMITER = "\t";
+        protected const string NEWLINE = "\n";
+        protected const string FILENAME_EXTENSION = ".txt";
+
+        protected IApplication app;
+        protected string storeName;
+        protected string filePath;
+        protected bool bUseKeys;
+        protected StreamReader reader;
+        protected StreamWriter writer;
+        protected object locker;
+        protected AutoResetEvent autoResetEvent;
+        protected Thread owner;
+
+        protected RecordEnumerator readNextRecordEnumerator;
+
+        protected int numRecordsWritten = 0;
+
+        public PersistenceStoreFile(IApplication app, string name)
+        {
+            this.app = app;
+            storeName = name;
+
+            // Create an object for locking.
+            locker = new object();
+            // The event starts unsignalled, so the first wait blocks until some thread sets it.
+            autoResetEvent = new AutoResetEvent(false);
+        }
+
+        #region Record enumerator
+
+        protected class RecordEnumerator : compatibility.java.Enumeration
+        {
+            private PersistenceStoreFile persistenceStore;
+            private string pendingLine;
+
+            public RecordEnumerator(PersistenceStoreFile _outerClass)
+            {
+                persistenceStore = _outerClass;
+            }
+
+            private void readPendingLine()
+            {
+            }
+        }
+        #endregion
+    }
+
+    public class RegExpDotNet : IRegularExpression
+    {
+        protected Regex regEx;
+        protected string pattern;
+        protected int flags;
+
+        protected class RegExpMatchDotNet : IRegularExpressionMatch
+        {
+            protected string input;
+            protected Match match;
+
+            internal RegExpMatchDotNet (string _input, Match _match)
+            {
+                input = _input;
+                match = _match;
+            }
+        }
+
+        /**
+        * Compiles the regular expression.
+        */
+        public void compile (string regularExpression)
+        {
+            regEx = new Regex (regularExpression);
+        }
+
+        /**
+        * Compiles the regular expression.
+        */
+        public void compile (string regularExpression, int flags)
+        {
+            // The int is cast straight to RegexOptions, so callers must pass .NET RegexOptions bit
+            // values.
+            regEx = new Regex (regularExpression, (RegexOptions) flags);
+        }
+
+        public RegExpDotNet ()
+        {
+        }
+    }
+
+    public class TwoButtonAlertListener : OneButtonAlertListener, ITwoButtonAlertListener {
+        internal ButtonPressed delegateButtonTwoPressed = data => { };
+
+        public void buttonTwoPressed (object data) => delegateButtonTwoPressed (data);
+    }
+
+    public class ThreeButtonAlertListener : TwoButtonAlertListener, IThreeButtonAlertListener {
+        internal ButtonPressed delegateButtonThreePressed = data => { };
+
+        public void buttonThreePressed (object data) => delegateButtonThreePressed (data);
+    }
+
+    public class Base64InputStream : Stream
+    {
+        private Stream inputStream;
+        private Base64Coder coder;
+        protected int flags;
+
+        private static byte[] EMPTY;
+        private static int BUFFER_SIZE;
+        private bool eof;
+        private byte[] inputBuffer;
+        private int outputStart;
+        private int outputEnd;
+
+        private bool bDisposed;
+        private long totalBytes;
+
+        public override long Position {
+            set {
+                totalBytes = value;
+            }
+        }
+
+        public override long Length {
+            get {
+                return outputEnd;
+            }
+        }
+
+        public override bool CanRead {
+            get {
+                return true;
+            }
+        }
+
+        public override bool CanWrite {
+            get
+            {
+                return false;
+            }
+        }
+
+        public override bool CanSeek {
+            // The stream cannot seek or write. Setting Position only records the value in
+            // totalBytes and does not move within the input.
+            get {
+                return false;
+            }
+        }
+
+        public Base64InputStream(Stream inputStream) : this(inputStream, com.almevan.mobile.data.Base64.NO_FLAGS)
+        {
+        }
+
+        public Base64InputStream(Stream inputStream, int flags) : this(inputStream, flags, false)
+        {
+        }
+
+        public Base64InputStream(Stream inputStream, bool bEncode) : this(inputStream, com.almevan.mobile.data.Base64.NO_FLAGS, bEncode)
+        {
+        }
+
+        public Base64InputStream(Stream inputStream, int flags, bool bEncode)
+        {
+            this.inputStream = inputStream;
+            this.flags = flags;
+            // When encoding, NOPADDING and NOWRAP are always added to the caller's flags, so the
+            // encoded output never has trailing '=' padding or line breaks, whatever flags were
+            // passed. Decoding uses the flags exactly as given.
+            coder = bEncode ? new Base64Encoder(flags | com.almevan.mobile.data.Base64.NOPADDING | com.almevan.mobile.data.Base64.NOWRAP) : new Base64Decoder(flags);
+            inputBuffer = new byte[BUFFER_SIZE];
+            outputStart = 0;
+            outputEnd = 0;
+        }
+
+        public override void SetLength(long value) {
+            throw new NotSupportedException();
+        }
+
+        public override void Write(byte[] buffer, int offset, int count) {
+            throw new NotSupportedException();
+        }
+
+        public override void WriteByte(byte value) {
+            throw new NotSupportedException();
+        }
+
+        #region Basic I/O streams
+        private void refill()
+        {
+            int bytesRead = inputStream.Read(inputBuffer, 0, inputBuffer.Length);
+
+            // A read that returns zero or a negative count counts as end of input. After that, eof
+            // stays set.
+            if (bytesRead <= 0)
+            {
+                eof = true;
+
+                // At end of input the coder is called once more with an empty buffer and the final
+                // flag set, so it can emit any bytes still held from a partial group. If the coder
+                // rejects the data, an IOException is thrown and no output is published.
+                if (!coder.process(EMPTY, 0, 0, true))
+                {
+                    throw new com.almevan.compatibility.IOException();
+                }
+            }
+            else
+            {
+                // Non-final chunks are passed with the final flag cleared, so the coder may hold
+                // back a trailing partial group until the next call.
+                if (!coder.process(inputBuffer, 0, bytesRead, false))
+                {
+                    throw new com.almevan.compatibility.IOException();
+                }
+            }
+
+            // Each refill replaces the output window. Bytes left between outputStart and outputEnd
+            // from the previous refill are not kept.
+            outputStart = 0;
+            // Length returns this value, which is the number of bytes produced by the most recent
+            // refill, not a running total. For example, if the coder produces 48 bytes, Length is
+            // 48 until the next refill.
+            outputEnd = coder.Count;
+        }
+
+        public override void Flush() {
+            inputStream.Flush();
+        }
+
+        public void close()
+        {
+            Close();
+            Dispose(true);
+        }
+
+        public override void Close() {
+            inputStream.Close();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            // The bDisposed flag makes repeated Dispose calls do nothing. Both close() and the
+            // framework's Dispose path can reach this method.
+            if (bDisposed) return;
+
+            if (disposing)
+            {
+                if (inputStream != null) inputStream.Close();
+            }
+
+            bDisposed = true;
+        }
+        #endregion
+    }
+}

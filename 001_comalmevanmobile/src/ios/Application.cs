@@ -1,0 +1,30 @@
+using System;
+using UIKit;
+
+using IntPtr = System.IntPtr;
+
+using com.almevan.mobile.data;
+using java.util;
+using com.almevan.mobile;
+using com.almevan.mobile.ios.ui;
+
+using Com.Almevan.Mobile.Components;
+using com.almevan.initialization;
+using com.almevan.mobile.ecservice;
+
+namespace com.almevan.mobile.ios
+{
+	/// <summary>
+	/// Holds only the process entry point.
+	/// </summary>
+	public class Application
+	{
+		// This is the main entry point of the application.
+		static void Main(string[] args)
+		{
+			// The name "AppDelegate" must match the Register attribute on the delegate class.
+			UIApplication.Main(args, null, "AppDelegate");
+		}
+
+	}
+}

@@ -1,0 +1,282 @@
+using System;
+using System.IO;
+
+using Foundation;
+using SystemConfiguration;
+using MobileCoreServices;
+using UIKit;
+using CoreGraphics;
+using CoreLocation;
+
+using com.almevan.compatibility.slf4j;
+
+namespace com.almevan.mobile.ios
+{
+    /// <summary>
+    /// iOS device: keeps files under Library/AppDir, tracks network reachability, and drives photo
+    /// capture through UIImagePickerController.
+    /// </summary>
+    public class IOSDevice : dotNet.DotNetDevice, IDisposable
+    {
+        private EventHandler<PhotoCapturedEventArgs> photoCapturedHandler;
+
+        internal event EventHandler<PhotoCapturedEventArgs> PhotoCaptured
+        {
+            add
+            {
+                photoCapturedHandler += value;
+                Trace.WriteLine("IOSDevice(), added PhotoCaptured handler");
+            }
+
+            remove
+            {
+                photoCapturedHandler -= value;
+            }
+        }
+        private NetworkReachability networkChecker = null;
+        private bool bNetworkAvailable;
+        private bool bHasCamera;
+        private GpsIOS gps;
+
+        private string appDir = null;
+
+        #region Overrides
+        public override void initDevice()
+        {
+            Trace.WriteLine("IOSDevice, initDevice");
+        }
+
+        public override void deinitDevice()
+        {
+        }
+
+        protected override void setDataDir()
+        {
+            setAppDir();
+        }
+
+        /// <summary>
+        /// Resolves the per-user Library directory and creates AppDir inside it. On failure it only
+        /// logs, so appDir can stay null.
+        /// </summary>
+        private void setAppDir()
+        {
+            // on IOS, base dir is data/Documents/Library, but we put all app specific files in data/Documents/Library/AppDir
+            // to prevent collision with system records
+            dataDir = "AppDir";
+            try
+            {
+                NSFileManager man = new NSFileManager();
+                NSUrl[] urls = man.GetUrls(NSSearchPathDirectory.LibraryDirectory, NSSearchPathDomain.User);
+                if (urls.Length > 0)
+                {
+                    appDir = urls[0].Path + "/" + dataDir;
+                }
+                if (appDir == null)
+                {
+                    Trace.WriteLine("we could not create an app storage directory in our library directory");
+                    return;
+                }
+                bool isDirectory = false;
+                bool fileExists = man.FileExists(appDir, ref isDirectory);
+
+                // A plain file with the same name also leads to a CreateDirectory attempt.
+                if (!fileExists || !isDirectory)
+                {
+                    // our app dir needs to be created
+                    Trace.WriteLine("creating app dir: " + appDir);
+                    man.CreateDirectory(appDir, false, null, out NSError error);
+                    if (error != null)
+                    {
+                        Trace.WriteLine("error creating directory: " + appDir + " = " + error);
+                    }
+                }
+            }
+            catch (Exception iox)
+            {
+                Trace.WriteLine(iox.ToString());
+            }
+        }
+
+        public void networkStatusChanged(NetworkReachabilityFlags flags)
+        {
+            bool newNetworkAvail = false;
+            bool statusChanged = false;
+
+            // A local address counts as reachable. Otherwise the network counts as up only when no
+            // connection is required first.
+            if ((flags & NetworkReachabilityFlags.IsLocalAddress) != 0)
+            {
+                newNetworkAvail = true;
+            }
+            else
+            {
+                newNetworkAvail = ((flags & NetworkReachabilityFlags.ConnectionRequired) == 0);
+            }
+            // The status is logged only on a change; statusChanged is not returned.
+            if (bNetworkAvailable != newNetworkAvail)
+            {
+                statusChanged = true;
+                bNetworkAvailable = newNetworkAvail;
+                Logger logger = Logger.getLogger(typeof(IOSDevice));
+                logger.info("Network status changed to " + (bNetworkAvailable ? "up" : "down"));
+            }
+        }
+
+        public override void createBarcodeReader()
+        {
+            this.barcodeDecoder = new EvsanixBarcodeReader();
+        }
+
+        /// <summary>
+        /// The picker is presented modally from viewController; the result arrives later through
+        /// PhotoCaptured, not as a return value.
+        /// </summary>
+        public void capturePhoto(UIViewController viewController, String outFilename)
+        {
+            Trace.WriteLine("in IOSDevice::capturePhoto()");
+
+            UIImagePickerController cameraController = new UIImagePickerController();
+            cameraController.SourceType = UIImagePickerControllerSourceType.Camera;
+            cameraController.MediaTypes = new string[] { UTType.Image, UTType.RTF };
+
+            CameraDelegate cameraDelegate = new CameraDelegate(this, cameraController, outFilename);
+
+            cameraController.Delegate = cameraDelegate;
+            viewController.PresentModalViewController(cameraController, true);
+        }
+
+        private void OnPhotoCaptured(PhotoCapturedEventArgs e)
+        {
+            Trace.WriteLine("in OnPhotoCaptured()");
+            EventHandler<PhotoCapturedEventArgs> handler = photoCapturedHandler;
+            Trace.WriteLine("cp = " + handler);
+            if (handler != null)
+            {
+                Trace.WriteLine("handler = " + handler);
+                handler(this, e);
+            }
+        }
+        #endregion Overrides
+
+        #region overrides
+        /// <summary>
+        /// A fallback alert shown on the main thread, in place of sound.
+        /// </summary>
+        protected override void playFallback(int fallback)
+        {
+            device.app.runOnMainUIThread(new com.almevan.compatibility.slf4j.Runnable(() => new UIAlertView("Notice!", "Please look for an alert",
+                        null, "OK", null).Show(), "playFallback() runnable"));
+        }
+        #endregion overrides
+
+        /// <summary>
+        /// Starts at 0.
+        /// </summary>
+        private static int iosMajorVersion = 0;
+
+        public void Dispose()
+        {
+        }
+
+        #region inner classes
+
+        // Photo capture event-argument
+        internal class PhotoCapturedEventArgs : EventArgs
+        {
+            public readonly Uri photoUri;
+            public readonly UIImage image;
+            public PhotoCapturedEventArgs(Uri photoUri, UIImage img)
+            {
+                this.photoUri = photoUri;
+                this.image = img;
+            }
+        }
+
+        // delegate used to detect when photo capture is complete 
+        internal class CameraDelegate : UIImagePickerControllerDelegate
+        {
+            private IOSDevice device;
+            private UIImagePickerController cameraUI;
+            private String outFilename;
+
+            // this is the constructor that gets called when we do "new CameraDelegate()"
+            internal CameraDelegate(IOSDevice device, UIImagePickerController cameraUI, String outFilename)
+            {
+                this.device = device;
+                this.cameraUI = cameraUI;
+                this.outFilename = outFilename;
+            }
+
+            /// <summary>
+            /// This is not an override, so UIKit may never call it through the delegate.
+            /// </summary>
+            public void Cancelled(UIImagePickerController picker)
+            {
+                dismissCamera();
+            }
+
+            /// <summary>
+            /// Dismissal runs on the UI thread, because the picker callbacks give no promise about
+            /// which thread they run on.
+            /// </summary>
+            private void dismissCamera()
+            {
+                device.app.runOnUIThread(() => cameraUI.DismissViewController(true, null));
+            }
+
+            public override void FinishedPickingMedia(UIImagePickerController picker, NSDictionary info)
+            {
+                Trace.WriteLine("in FinishedPickingMedia()");
+                Trace.WriteLine("picker = " + picker);
+                Trace.WriteLine("info = " + info);
+                // this event is typical called by the camera app
+                UIImage image = null;
+                Uri photoUri = null;
+                try
+                {
+                    image = info.ValueForKey(new NSString("UIImagePickerControllerOriginalImage")) as UIImage;
+                    if (image != null)
+                    {
+                        // set image quality
+                        NSData jpegData = image.AsJPEG(.9f);
+
+                        // pack it up and save it in AppDir
+                        string fileName = outFilename;
+                        if (fileName == null)
+                        {
+                            // With no name given, the file is named from a UTC timestamp with
+                            // colons swapped out, so the name is legal on disk.
+                            fileName = DateTime.UtcNow.ToString("u").Replace(":", "_") + ".jpg";
+                        }
+                        string filePath = Path.Combine(device.appDir, fileName);
+                        // saveError is not checked, so the event fires even if the write failed.
+                        jpegData.Save(filePath, true, out NSError saveError);
+                        Foundation.NSUrl url = NSUrl.FromFilename(filePath);
+
+                        photoUri = new Uri(url.ToString());
+
+                        // Fires before dismissal, so handlers run while the picker is still on
+                        // screen.
+                        device.OnPhotoCaptured(new PhotoCapturedEventArgs(photoUri, image));
+
+                        // get out of our way!
+                        dismissCamera();
+                    }
+                    else
+                    {
+                        Trace.WriteLine("image is returned null");
+
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Trace.WriteLine(ex.ToString());
+                }
+            }
+        }
+        // used for assessing file modification dates
+        public enum Comparator { Undefined = 0, LessThan = 1, Equals = 2, GreaterThan = 4 };
+        #endregion inner classes
+    }
+}

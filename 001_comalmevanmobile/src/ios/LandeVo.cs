@@ -1,0 +1,385 @@
+using System;
+using System.Linq;
+using System.Threading;
+
+using Foundation;
+using UIKit;
+
+using com.almevan.mobile.data;
+using com.almevan.mobile.ui;
+using com.almevan.compatibility.java;
+
+namespace com.almevan.mobile.ios
+{
+    public partial class LandeVo : UIKit.UIApplicationDelegate, IApplication
+    {
+        // constants
+        public static readonly UIColor COLOR_BLUE = UIColor.Blue;
+        /// <summary>
+        /// COLOR_GREEN is set to UIColor.Orange; the dialog's first button takes its tint from it.
+        /// </summary>
+        public static readonly UIColor COLOR_GREEN = UIColor.Orange;
+        public static readonly UIColor COLOR_RED = UIColor.Red;
+        public static readonly UIColor COLOR_YELLOW = UIColor.Yellow;
+        public static readonly UIColor COLOR_DEFAULT = COLOR_BLUE;
+
+        // singleton pattern
+        public static LandeVo app = null;
+
+        // delegate
+        private EventHandler<ScannedDocumentEventArgs> scannedDocumentHandler;
+        private UIApplication iosApp;
+
+        private ApplicationData appData;
+        private StateMachineIOS stateMachine;
+        private IOSDevice device;
+        /// <summary>
+        /// One PersistenceStore per key, created lazily through getPersistenceStore.
+        /// </summary>
+        private Hashtable hPersistenceStores;
+
+        public bool bInDebugger;
+
+        internal event EventHandler<ScannedDocumentEventArgs> ScannedDocument
+        {
+            add
+            {
+                scannedDocumentHandler += value;
+            }
+
+            remove
+            {
+                scannedDocumentHandler -= value;
+            }
+        }
+
+        /// <summary>
+        /// Sets the static singleton first, so anything created below can already reach
+        /// LandeVo.app.
+        /// </summary>
+        public LandeVo(UIApplication app, UIWindow window)
+        {
+            this.iosApp = app;
+            LandeVo.app = this;
+
+            appData = new ApplicationData();
+            hPersistenceStores = new Hashtable();
+
+            stateMachine = new StateMachineIOS(this);
+            device = new IOSDevice(this);
+            // The device is initialised before the persistence store is opened.
+            device.initDevice();
+
+            PersistenceStore ps = getPersistenceStore(DataKeys.APP_DATA_STORE_IOS);
+            ApplicationData storedData = (ApplicationData) ps.getItem(DataKeys.APP_DATA);
+
+            // First run: store the fresh ApplicationData. Afterwards: replace it with the stored
+            // copy, so saved data wins over the defaults.
+            if(storedData == null)
+            {
+                ps.setItem(DataKeys.APP_DATA, appData);
+            }
+            else
+            {
+                appData = storedData;
+            }
+        }
+
+        public void initSounds()
+        {
+            device.initSounds();
+        }
+
+        #region IApplication methods
+
+        public void transitionState(int newStateID)
+        {
+            stateMachine.transitionState(newStateID);
+        }
+
+        public void transitionState(int newStateID, Object stateConfig)
+        {
+            stateMachine.transitionState(newStateID, stateConfig);
+        }
+
+        public void transitionState(IState callingState, int newStateID)
+        {
+            stateMachine.transitionState(callingState, newStateID);
+        }
+
+        public void transitionState(IState callingState, int newStateID, Object stateConfig)
+        {
+            stateMachine.transitionState(callingState, newStateID, stateConfig);
+        }
+
+        public void resumeApp()
+        {
+
+        }
+
+        internal void saveData()
+        {
+        }
+
+        /// <summary>
+        /// Deinitialises the device before the forced process exit, because no normal shutdown path
+        /// runs after Environment.Exit.
+        /// </summary>
+        public void exit()
+        {
+            device.deinitDevice();
+            Thread.CurrentThread.Interrupt();
+            System.GC.Collect();
+            Environment.Exit(0);
+        }
+
+        public void showToast(object context, string message)
+        {
+        }
+
+        public void showOkDialog(int dialogID, String title, String message)
+        {
+        }
+
+        // calls common OkCancel dialog that handles Xamarin.iOS main thread limitations
+        public void showOkDialog(int dialogID, String title, String message, String soundKey, int fallback, int timeout)
+        {
+            // UIKit calls must run on the main thread, so dialogs are queued there and this method
+            // returns at once.
+            UIApplication.SharedApplication.BeginInvokeOnMainThread(delegate
+            {
+                (new UIAlertView(title, message, null, "OK", null)).Show();
+                // The alert stays open; the timeout value only produces a log line.
+                if(timeout > 0)
+                {
+                    app.WriteLine("showOkDialog() with timeout not implemented");
+                }
+                app.WriteLine("playing sound from showOkDialog()");
+                device.playSound(soundKey, fallback);
+            });
+        }
+
+        // calls common OkCancel dialog that handles Xamarin.iOS main thread limitations
+        public void showOkDialog(int dialogID, String title, String message, ButtonListener listener)
+        {
+            UIApplication.SharedApplication.BeginInvokeOnMainThread(delegate
+            {
+                (new UIAlertView(title, message, null, "OK", null)).Show();
+            });
+        }
+
+        // two button dialog is most common
+        public void showDialog(int dialogID, String title, String message,
+                               ButtonSpec buttonOneSpec, ButtonSpec buttonTwoSpec)
+        {
+            showDialog(dialogID, title, message, buttonOneSpec, buttonTwoSpec, null);
+        }
+
+        // two button with data is second most common
+        public void showDialog(int dialogID, String title, String message,
+                               ButtonSpec buttonOneSpec, ButtonSpec buttonTwoSpec, Object data)
+        {
+            showDialog(dialogID, title, message, buttonOneSpec, buttonTwoSpec, null, data, null, 0, 0);
+        }
+
+
+        // three button dialog with sounds and timeout is least common, so put up the fallback version
+        public void showDialog(int dialogID, String title, String message,
+                               ButtonSpec buttonOneSpec, ButtonSpec buttonTwoSpec, ButtonSpec buttonThreeSpec,
+                               object data, string soundKey, int fallback, int timeout)
+        {
+            // The sound plays on the calling thread before the buttons are queued, so it can start
+            // before the buttons show.
+            app.WriteLine("showing dialog before playSound");
+            device.playSound(soundKey, fallback);
+
+            UIApplication.SharedApplication.BeginInvokeOnMainThread(delegate
+            {
+                // Only two buttons are built; buttonThreeSpec is never read here.
+                UIButton[] theButtons = new UIButton[2];
+                theButtons[0] = UIButton.FromType(UIButtonType.RoundedRect);
+                theButtons[0].Frame = new CoreGraphics.CGRect(10, 70, 130, 44);
+                theButtons[0].TintColor = LandeVo.COLOR_GREEN;
+                theButtons[0].SetTitle(buttonOneSpec.buttonText, UIControlState.Normal);
+                // Each press passes the dialog ID and the caller's data back, so a single listener
+                // can tell the dialogs apart.
+                theButtons[0].TouchUpInside += (object sender, EventArgs e) =>
+                {
+                    if (buttonOneSpec.buttonListener != null)
+                        buttonOneSpec.buttonListener.onButtonPressed(dialogID, data);
+                };
+
+                theButtons[1] = UIButton.FromType(UIButtonType.RoundedRect);
+
+                theButtons[1].Frame = new CoreGraphics.CGRect(150, 70, 130, 44);
+                theButtons[1].TintColor = LandeVo.COLOR_RED;
+                theButtons[1].SetTitle(buttonTwoSpec.buttonText, UIControlState.Normal);
+                theButtons[1].TouchUpInside += (object sender, EventArgs e) =>
+                {
+                    if (buttonTwoSpec.buttonListener != null)
+                        buttonTwoSpec.buttonListener.onButtonPressed(dialogID, data);
+                };
+
+                // The buttons are added to the current state's view, so the current state must be
+                // an AbstractState whose viewController is a MasterUIViewController, or the cast
+                // throws.
+                AbstractState abState = (AbstractState)stateMachine.currentState;
+                UIView uiTarget = ((StateMachineIOS.MasterUIViewController)abState.viewController).View;
+
+                foreach (UIButton button in theButtons)
+                {
+                    uiTarget.AddSubview(button);
+                }
+            });
+
+            app.WriteLine("client to chooseOrScan has time = " + Thread.CurrentThread.ManagedThreadId.ToString());
+        }
+
+        public void showListDialog(String title, Vector vListItems, int currentlySelectedIndex,
+                ListSelectionListener listener)
+        {
+            UIApplication.SharedApplication.BeginInvokeOnMainThread(delegate
+            {
+                UIActionSheet actionSheet = new UIActionSheet();
+                foreach (String s in vListItems)
+                {
+                    actionSheet.AddButton(s);
+                }
+                // The sheet is never shown and has no listener; currentlySelectedIndex is only
+                // passed as a dismiss index.
+                actionSheet.DismissWithClickedButtonIndex(currentlySelectedIndex, true);
+            });
+        }
+
+        // user for viewing location from Job Gate in most cases
+        public void showMapDialog(UIView uiView)
+        {
+            showMapDialog(uiView, appData.getCurrentStop());
+        }
+
+        // used for all maps from Handle Stops (STOP_HANDLING)
+        public void showMapDialog(UIView uiView, StopItem stop)
+        {
+            // Uses the first sitestop's address; a stop with an empty sitestops list throws here.
+            showMapDialog(uiView, stop.sitestops[0].address1, stop.sitestops[0].city, stop.sitestops[0].state,
+                    stop.sitestops[0].zip.ToString(), stop.latitude, stop.longitude);
+        }
+
+        public void showMapDialog(UIView uiView, String street,
+                String city, String state, String zip,
+                double latitude, double longitude)
+        {
+            UIApplication.SharedApplication.BeginInvokeOnMainThread(delegate
+            {
+                (new UIAlertView("map dialog not implemented", street + " " + city, null, "OK", null)).Show();
+
+            });
+        }
+
+        // user for first viewing location from Job Gate in most cases
+        public void mapAddress(UIView uiView, int mapType)
+        {
+            mapAddress(uiView, appData.getCurrentStop(), mapType);
+        }
+
+        // used for all maps from Handle Stops (STOP_HANDLING)
+        public void mapAddress(UIView uiView, StopItem stop, int mapType)
+        {
+            mapAddress(uiView, stop.sitestops[0].address1, stop.sitestops[0].city, stop.sitestops[0].state,
+                    stop.sitestops[0].zip.ToString(), stop.latitude, stop.longitude, mapType);
+        }
+
+        public void mapAddress(UIView uiView,
+                String street, String city, String state, String zip,
+                double latitude, double longitude, int mapType)
+        {
+            UIApplication.SharedApplication.BeginInvokeOnMainThread(delegate
+            {
+                (new UIAlertView("mapAddress not implemented", street + " " + city, null, "OK", null)).Show();
+
+            });
+        }
+
+        public void showActionSheet(UIView uiView, String title, String message,
+                ButtonSpec[] aButtons, bool bIncludeCancel)
+        {
+            UIApplication.SharedApplication.BeginInvokeOnMainThread(delegate
+            {
+                UIActionSheet actionSheet = new UIActionSheet(title);
+                int len = aButtons.Length;
+                for (int i = 0; i < len; ++i)
+                {
+                    actionSheet.AddButton(aButtons[i].buttonText);
+                }
+                // Cancel is the button added after the caller's buttons, at index len, only when
+                // it is requested.
+                if (bIncludeCancel)
+                    actionSheet.CancelButtonIndex = len;
+                // The tapped button is matched by title, so two buttons with the same text both
+                // resolve to the first one.
+                actionSheet.Clicked += (s, e) =>
+                {
+                    UIActionSheet us = (UIActionSheet)s;
+                    String bt = us.ButtonTitle((nint)e.ButtonIndex);
+
+                    for (int i = 0; i < aButtons.Length; ++i)
+                    {
+                        if (aButtons[i].buttonText == bt)
+                        {
+                            // Listeners here always get dialog ID 0 and null data; buttonListener
+                            // must not be null.
+                            aButtons[i].buttonListener.onButtonPressed(0, null);
+                            break;
+                        }
+                    }
+                };
+            });
+        }
+
+
+        public void log(int facility, String message)
+        {
+            Trace.WriteLine(message);
+        }
+
+        public void setWaitCursor(bool bWait)
+        {
+        }
+
+        #endregion
+
+        public void setBadgeValue(int value)
+        {
+            Trace.WriteLine("setting badge value to " + value);
+            // Setting the badge to 0 clears it.
+            iosApp.ApplicationIconBadgeNumber = value;
+        }
+
+        internal void OnScannedDocument(ScannedDocumentEventArgs e)
+        {
+            // Copies the delegate first, so a handler removed on another thread cannot null it
+            // between the check and the call.
+            EventHandler<ScannedDocumentEventArgs> handler = scannedDocumentHandler;
+            Trace.WriteLine("LandeVo, OnScannedDocument(), cp = " + handler);
+            Trace.WriteLine("LandeVo, OnScannedDocument(), e = " + e);
+
+            if (handler != null)
+            {
+                Trace.WriteLine("LandeVo, OnScannedDocument(), calling handler()");
+                handler(this, e);
+            }
+        }
+    }
+
+    // supporting classes 
+    internal class ScannedDocumentEventArgs : EventArgs
+    {
+        public readonly String document;
+
+        public ScannedDocumentEventArgs(String document)
+        {
+            this.document = document;
+        }
+    }
+
+}

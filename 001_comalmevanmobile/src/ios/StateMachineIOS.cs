@@ -1,0 +1,169 @@
+using System;
+using System.Linq;
+using System.Threading;
+
+using com.almevan.compatibility.slf4j;
+using com.almevan.compatibility.java;
+using UIKit;
+
+namespace com.almevan.mobile.ios
+{
+    /// <summary>
+    /// iOS state machine: every transition runs on the main thread and animates between the views
+    /// of the old and new states.
+    /// </summary>
+    public class StateMachineIOS : StateMachine
+    {
+        private UIViewController rootViewController;
+
+
+        /// <summary>
+        /// Sets all three state references at once, so the next transition's caller check matches
+        /// this state.
+        /// </summary>
+        public virtual void setCurrentState(IState state)
+        {
+            this.currentState = state;
+            this.currentStateObj = state;
+            this.nextStateObj = state;
+        }
+
+        /// <summary>
+        /// Queued to the main thread; the caller returns before the transition happens.
+        /// </summary>
+        public override void transitionState(IState callingState, int newStateID, Object stateConfig)
+        {
+            UIApplication.SharedApplication.BeginInvokeOnMainThread(delegate
+            {
+                doTransition(callingState, newStateID, stateConfig);
+            });
+        }
+
+        private void doTransition(IState callingState, int newStateID, Object stateConfig)
+        {
+            {
+                // verify that state being transitioned from is still the current state
+                Object stateAObj = (Object) currentState;
+                Object stateBObj = (Object) callingState;
+
+                // A stale caller (a state that is no longer current) is ignored without error,
+                // which drops duplicate or late transition requests.
+                if (stateAObj != stateBObj)
+                {
+                    app.WriteLine("throwing illegal argument in doTransition - stateAObj != stateBObj");
+                    return;
+                }
+
+                int savedNewStateID = newStateID;
+
+                UIView from = null;
+                UIView to = null;
+
+                IState newState = stateConfigs[newStateID].state;
+                app.WriteLine("After current state exits, next state " + newStateID + " will be " + newState);
+
+                // The null check here does not cover the lines after it, which dereference
+                // currentState, so a first transition needs a current state already set.
+                if (currentState != null)
+                {
+                    currentState.deinitState();
+                    from =   ((AbstractState)currentState).viewController.View;
+                }
+                object savedState = currentState.getStateOutput();
+
+                // A main-menu request goes instead to the state ID held in the leaving state's
+                // output, if there is one; that output must be an int.
+                if (savedNewStateID == Constants.MAIN_MENU_STATE && (savedState != null))
+                {
+                    newStateID = (int)savedState;
+                    app.WriteLine("transitioning to MAIN_MENU_STATE - implemented through job gate so do small state transition to new state " + newStateID);
+                }
+                ((AbstractState)newState).initState(device.app, newStateID, stateConfig);
+                to = ((AbstractState)newState).viewController.View;
+
+                Object output = ((AbstractState)newState).stateOutput;
+                // Always true, so the else branch below never runs.
+                bool bDoInitAndEnterStateInCompletionHandler = true;
+
+                UIView.Transition(((AbstractState)currentState).viewController.View,
+                    ((AbstractState)newState).viewController.View,
+                    0.8, UIViewAnimationOptions.TransitionFlipFromRight,
+                    (bool finished) =>
+                    {
+                        if (bDoInitAndEnterStateInCompletionHandler)
+                        {
+                            ((AbstractState)newState).viewController.View.Frame = ((AbstractState)currentState).viewController.View.Frame;
+                            app.WriteLine("after transition to newState id=" + newStateID + ", and initState for new state = " + output);
+                            // save it for next state
+                            this.currentStateObj = currentState;
+                            this.nextStateObj = newState;
+                            currentState = newState;
+
+                            // These error states are followed at once by a queued shutdown
+                            // transition.
+                            if ((newStateID == Constants.ROUTE_VERIFICATION_ERROR_STATE) ||
+                                (newStateID == Constants.NO_CONNECTION_STATE) ||
+                                (newStateID == Constants.AUTH_FAILED_STATE))
+                            {
+                                // these are modal states that don't return to MAIN_MENU_STATE (hence the app), but instead cause
+                                // us to shutdown after the user dims the message
+                                app.transitionState(Constants.SHUTDOWN_STATE, null);
+                            }
+
+                            // enterState is queued after the state swap, so it runs with
+                            // currentState already equal to the new state.
+                            UIApplication.SharedApplication.BeginInvokeOnMainThread(delegate
+                            {
+                                    newState.enterState(output);
+                                    app.WriteLine("completion handler for transition for state " + savedNewStateID + " -- this state = " + this);
+                            });
+                        }
+                        else
+                        {
+                            UIApplication.SharedApplication.BeginInvokeOnMainThread(delegate
+                            {
+                                app.WriteLine("after transition, did not do initState for new state");
+
+                                // save it for next state
+                                    currentStateObj = currentState;
+                                nextStateObj = newState;
+                                currentState = newState;
+
+                                app.WriteLine("completion handler, not doing initState for new state");
+                            });
+                        }
+
+                        Trace.WriteFlow();
+                        Trace.WriteLine("##################################################################");
+                        Trace.WriteLine(currentState.GetType().Name);
+                        Trace.WriteLine(" ");
+                        Trace.WriteLine("app_stateMachine_transitionState " + currentState.GetType().Name + " -> " + newState.GetType().Name);
+                        Trace.WriteColor(LogColor.FgGreen, " ");
+                        Trace.WriteFlow();
+
+                        Trace.WriteLine(DateTime.Now + ": transition from state " + currentState.GetType().Name + " to state " + newState.GetType().Name);
+                    }
+                );
+
+                app.WriteLine("checkpoint 2");
+                // Wakes one thread waiting on stateChangeMonitor. This runs as soon as the
+                // animation starts, not after it ends.
+                lock (stateChangeMonitor)
+                {
+                    app.WriteLine("releasing permit");
+                    Monitor.Pulse(stateChangeMonitor);
+                }
+            }
+        }
+        internal class MasterUIViewController : UIViewController
+        {
+            protected static bool UserInterfaceIdiomIsPhone
+            {
+                get
+                {
+                    return UIDevice.CurrentDevice.UserInterfaceIdiom == UIUserInterfaceIdiom.Phone;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,111 @@
+using Foundation;
+using System;
+using UIKit;
+using com.almevan.mobile.data;
+
+namespace com.almevan.mobile.ios.ui
+{
+    /// <summary>
+    /// List screen where the driver either takes the selected job or starts rejecting it.
+    /// </summary>
+    [Register ("ChooseRejectJobsUI")]
+    public class ChooseRejectJobsUI : ListState
+    {
+        // handler is used to hit the server and provide network support
+        JobStopListHandler dataHandler;
+
+        [Outlet]
+        private UINavigationBar navBar { get; set; }
+
+        [Outlet]
+        private UITableView tableView { get; set; }
+
+        [Outlet]
+        private UIButton btnSelect { get; set; }
+
+        [Outlet]
+        private UIButton btnReject { get; set; }
+
+
+        protected override void createDataHandler ()
+        {
+            handlerData = new com.evderio.logistics.mobile.model.HandlerData ();
+            dataHandler = new JobStopListHandler (currentActionController, handlerData);
+        }
+
+        protected override void initUI ()
+        {
+            btnSelect.TouchUpInside += (sender, e) => {
+                try {
+                    chooseJob ();
+                }
+                catch (Exception err) {
+                    systemMessageBox.showOkDialog (this, SystemMessageTypes.ERROR, "Operations Error", err.Message, null);
+                }
+            };
+            btnReject.TouchUpInside += (sender, e) => { 
+                try  {
+                    populateRejectList ();
+                }
+                catch (Exception err) {
+                    // If building the reject list fails, the jobs are invalidated before the error
+                    // is shown, so the list is not left in a half-built state.
+                    invalidateJobs ();
+                    systemMessageBox.showOkDialog (this, SystemMessageTypes.ERROR, "Operations Error", err.Message, null);
+                }
+            };
+        }
+        /// <summary>
+        /// Hides or shows the list and both buttons together, so the driver cannot act while they
+        /// are hidden.
+        /// </summary>
+        protected override void showUI (bool bSetVisible)
+        {
+            tableView.Hidden = !bSetVisible;
+            btnSelect.Hidden = !bSetVisible;
+            btnReject.Hidden = !bSetVisible;
+        }
+        /// <summary>
+        /// Tapping a row does the same thing as Select; index and item are not used, so chooseJob
+        /// must read the selection itself.
+        /// </summary>
+        public  override void listItemSelected (int index, object item)
+        {
+            try {
+                chooseJob ();
+            }
+            catch (Exception err) {
+                systemMessageBox.showOkDialog (this, SystemMessageTypes.ERROR, "Operations Error", err.Message, null);
+            }
+        }
+
+        protected override  void backButtonPressed ()
+        {
+            // Back goes to the choose-job view with no state object.
+            transitionToNewState (ZENRIVEXActionController.FD_VIEW_CHOOSE_JOB, null);
+        }
+
+        private void ReleaseDesignerOutlets ()
+        {
+            if (navBar != null) {
+                navBar.Dispose ();
+                navBar = null;
+            }
+
+            if (tableView != null) {
+                tableView.Dispose ();
+                tableView = null;
+            }
+
+            if (btnSelect != null) {
+                btnSelect.Dispose ();
+                btnSelect = null;
+            }
+
+            if (btnReject != null) {
+                btnReject.Dispose ();
+                btnReject = null;
+            }
+        }
+    }
+}

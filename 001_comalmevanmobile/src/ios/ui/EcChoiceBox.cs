@@ -1,0 +1,237 @@
+using System;
+using System.Linq;
+
+using Foundation;
+using UIKit;
+using CoreGraphics;
+
+using com.almevan.mobile.dotNet;
+using com.almevan.compatibility.java;
+using com.almevan.mobile.ui;
+
+namespace com.almevan.mobile.ios.ui
+{
+    [Register("EcChoiceBox")]
+    public class EcChoiceBox : UITextField, IChoiceBox, IFocusable, IVisibility
+    {
+        public delegate void ItemSelected(EcChoiceBox choiceBox, int selectedIndex, int buttonIndex);
+
+        ItemSelected itemSelectedCallback;
+        /// <summary>
+        /// Only setters are exposed; the button and title texts must be set before setupControls
+        /// reads them, which happens in the constructor, so later values reach only the toolbars
+        /// built by setButtons.
+        /// </summary>
+        public ItemSelected itemSelectedDelegate {
+            set { itemSelectedCallback = value; }
+        }
+        string btnOneLabel;
+        public string btnOneText
+        {
+            set { btnOneLabel = value; }
+        }
+        string btnTwoLabel;
+        public string btnTwoText
+        {
+            set { btnTwoLabel = value; }
+        }
+        string popupTitleLabel;
+        public string popupTitle
+        {
+            set { popupTitleLabel = value; }
+        }
+        public bool selectable
+        {
+            set { bSelectable = value; }
+        }
+
+        private class ChoiceBoxItemInternal
+        {
+            internal string text;
+            internal object data;
+
+            internal ChoiceBoxItemInternal(string text, object data)
+            {
+                this.text = text;
+                this.data = data;
+            }
+        }
+
+        Vector vData;
+        int selectedIndex;
+        int highlightedIndex;
+        private bool bSelectable;
+        UIPickerView picker;
+        UIToolbar doneToolbar;
+        UIBarButtonItem btnOne;
+        UIBarButtonItem btnTwo;
+        EventHandler selectHandler;
+        EventHandler cancelHandler;
+        NSObject orientationNotification;
+
+        private class PickerHandler : UIPickerViewModel
+        {
+            private EcChoiceBox ecChoiceBox;
+
+            internal PickerHandler(EcChoiceBox _ecChoiceBox)
+            {
+                this.ecChoiceBox = _ecChoiceBox;
+            }
+
+            /// <summary>
+            /// Selecting a row only updates the text; selectedIndex changes only through
+            /// setSelectedIndex, so a button callback reports the last value set there.
+            /// </summary>
+            public override void Selected(UIPickerView picker, nint row, nint component)
+            {
+                // The row must be within vData; the picker row count comes from the model and is
+                // not shown here.
+                ChoiceBoxItemInternal selectedItem = (ChoiceBoxItemInternal)ecChoiceBox.vData.elementAt((int)row);
+                ecChoiceBox.Text = selectedItem.text;
+            }
+        }
+
+        public EcChoiceBox() : base()
+        {
+            this.setupControls();
+        }
+        
+        public EcChoiceBox(IntPtr ptr) : base(ptr)
+        {
+            setupControls();
+        }
+
+        private void setupControls()
+        {
+            vData = new Vector();
+
+            picker = new UIPickerView();
+            picker.Model = new PickerHandler(this);
+
+            btnOne = new UIBarButtonItem(btnOneLabel, UIBarButtonItemStyle.Done, btnOneClicked);
+            btnTwo = new UIBarButtonItem(btnTwoLabel, UIBarButtonItemStyle.Done, btnTwoClicked);
+            // The first toolbar has a 320 by 44 frame, while the one rebuilt on rotation is 200
+            // wide.
+            doneToolbar = new UIToolbar(new CGRect(0.0f, 0.0f, 320.0f, 44.0f));
+            doneToolbar.Items = new UIBarButtonItem[] {
+                btnOne,
+                new UIBarButtonItem(popupTitleLabel, UIBarButtonItemStyle.Plain, null),
+                btnTwo
+            };
+            this.InputView = this.picker;
+            this.InputAccessoryView = this.doneToolbar;
+
+            // The observer token is kept only so it is not lost; it is not released in the code
+            // shown.
+            orientationNotification = UIDevice.Notifications.ObserveOrientationDidChange(orientationChanged);
+        }
+
+        private void setButtons()
+        {
+            UIBarButtonItem btnItemOne = new UIBarButtonItem(btnOneLabel, UIBarButtonItemStyle.Done, btnOneClicked);
+            UIBarButtonItem btnItemTwo = new UIBarButtonItem(btnTwoLabel, UIBarButtonItemStyle.Done, btnTwoClicked);
+            
+            var newToolbar = new UIToolbar();
+            newToolbar.Items = new UIBarButtonItem[] {
+                btnItemOne,
+                new UIBarButtonItem(popupTitleLabel, UIBarButtonItemStyle.Plain, null),
+                btnItemTwo
+            };
+            this.InputAccessoryView = newToolbar;
+        }
+
+        private void itemSelected(int buttonIndex)
+        {
+            if (this.itemSelectedCallback != null)
+            {
+                itemSelectedCallback(this, selectedIndex, buttonIndex);
+                return;
+            }
+        }
+
+        public void insert(int index, string text, object obj)
+        {
+            vData.insert(index, new ChoiceBoxItemInternal(text, obj));
+            picker.ReloadAllComponents();
+            // Only the first inserted item fills the text field, so later inserts at index 0 do
+            // not change what is shown.
+            if (vData.size() == 1)
+            {
+                Text = text;
+            }
+        }
+
+        public void delete(int index)
+        {
+            // Indexes at or past the end are ignored, but negative ones reach vData.remove.
+            if (index < vData.size())
+                vData.remove(index);
+            picker.ReloadAllComponents();
+        }
+
+        public void deleteAll()
+        {
+            vData.removeAllElements();
+            picker.ReloadAllComponents();
+        }
+
+        public void setEnabled(bool _bEnabled)
+        {
+            // Both flags move together so a disabled box neither edits nor receives touches.
+            UserInteractionEnabled = this.Enabled = _bEnabled;
+        }
+
+        public void setSelectedIndex(int index)
+        {
+            // Any negative index is ignored and leaves the current selection and text unchanged;
+            // an index past the end reaches elementAt unchecked.
+            if (index > -1)
+            {
+                selectedIndex = index;
+                ChoiceBoxItemInternal selectedItem = (ChoiceBoxItemInternal)vData.elementAt(selectedIndex);
+                Text = selectedItem.text;
+                picker.Select(selectedIndex, 0, false);
+            }
+        }
+
+        public void setBackgroundColor(UIColor color)
+        {
+            BackgroundColor = color;
+        }
+
+        public void setVisible(bool bVisible)
+        {
+            // Alpha and Hidden are set together so the control is both transparent and skipped in
+            // hit-testing.
+            Alpha = bVisible ? 1.0f : 0f;
+            Hidden = !bVisible;
+        }
+
+        private void btnOneClicked(object sender, EventArgs e)
+        {
+            this.itemSelected(0);
+        }
+
+        private void btnTwoClicked(object sender, EventArgs e)
+        {
+            this.itemSelected(1);
+        }
+
+        /// <summary>
+        /// Rebuilding the toolbar reuses btnOne and btnTwo from setup, not the ones created by
+        /// setButtons.
+        /// </summary>
+        private void orientationChanged(object sender, NSNotificationEventArgs args)
+        {
+            this.doInvokeOnMainThread("EcChoiceBox.orientationChanged", () => {
+                var newToolbar = new UIToolbar(new CGRect(0.0f, 0.0f, 200.0f, 44.0f));
+                newToolbar.Items = new UIBarButtonItem[] {
+                    btnOne,
+                    new UIBarButtonItem(popupTitleLabel, UIBarButtonItemStyle.Plain, null),
+                    btnTwo
+                };
+                this.InputAccessoryView = newToolbar;
+            });
+        }
+    }
+}

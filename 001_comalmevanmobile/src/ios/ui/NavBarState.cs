@@ -1,0 +1,42 @@
+using Foundation;
+using UIKit;
+
+using com.almevan.mobile.ut;
+using com.almevan.mobile.dotNet;
+
+namespace com.almevan.mobile.ios.ui
+{
+    /**
+     * Abstract base class of <code>NavBarBarcodeState</code> and <code>ListState</code> for states with a navigation bar
+     */
+    public abstract class NavBarState : UIViewControllerState
+    {
+        /// <summary>
+        /// The delegate only keeps a reference to its state; it overrides no navigation bar
+        /// callbacks.
+        /// </summary>
+        internal class MyUINavigationBarDelegate : UINavigationBarDelegate
+        {
+            private NavBarState navBarState;
+
+            internal MyUINavigationBarDelegate(NavBarState _navBarState)
+            {
+                this.navBarState = _navBarState;
+            }
+        }
+
+        protected UINavigationItem backNavigationItem;
+
+        /// <summary>
+        /// Each state with a navigation bar must define what the back button does.
+        /// </summary>
+        protected abstract void backButtonPressed();
+
+        /**
+         * If the nav bar requires non-standard behavior, tehn override this method in a derived class
+         */
+        protected virtual void initUI(UINavigationBar navBar)
+        {
+        }
+    }
+}

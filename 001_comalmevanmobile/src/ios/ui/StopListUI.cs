@@ -1,0 +1,216 @@
+namespace com.almevan.mobile.ios.ui
+{
+	using System;
+	using System.CodeDom.Compiler;
+	using System.Collections.Generic;
+	using System.Linq;
+	using com.almevan.mobile.data;
+    using Foundation;
+    using UIKit;
+
+	/// <summary>
+	/// Title: StopListUI
+	/// *
+	/// *
+	/// Description:
+	/// * This is the UI that lists the stops in a visit.  
+	/// * 
+	/// * States involved: VisitDetailUI, StopDetailUI
+	/// * 
+	/// * Started by events:
+	/// * VisitDetailUI::event stopListAdd
+	/// * 
+	/// * Handled events:
+	/// * None; performs local action.
+	/// </summary>
+	[Foundation.Register("StopListUI")]
+	public class StopListUI : ListState
+	{
+        #region Member variables
+        private StopListHandler dataHandler;
+        private UITableView listTableView;
+        private UINavigationBar listNavBar;
+
+        protected class StopListTableViewSource : EcTableViewSource
+        {
+            /// <summary>
+            /// Font colour for the priority cell, taken from the application data.
+            /// </summary>
+            protected UIColor priorityColor; // font color for priority cell
+            protected ApplicationData appData; // app data for this instance
+        }
+        #endregion
+
+	    #region Overrides of ListState
+		/// <summary>
+		/// createDataHandler will create a data handler appropriate for this UI and link it to the
+		/// data state.
+		/// </summary>
+	    protected override void createDataHandler()
+	    {
+			// The handler is shared with the data state so that other states, such as
+			// backButtonPressed here, can read its pending query count.
+			StopListHandler _dataHandler = new StopListHandler(this.Handle);
+			dataHandler = _dataHandler;
+			DataState.dataHandler.stopListHandler = _dataHandler;
+			// The table source is created here and cast back to StopListTableViewSource in initUI
+			// and showUIThroughDispatch, so it must stay this type.
+			tableDSCore = new StopListTableViewSource();
+	    }	
+
+		/// <summary>
+		/// initUI creates and initializes the UI for this state.
+		/// </summary>
+	    protected override void initUI()
+	    {
+			// The HUD is sized to the whole view and added last so it sits on top of the table.
+			progressHUD = new EcProgressHUD(View.Frame);
+			progressHUD.setCaption(DataState.CONTEXT.GetString(Resources.stop_list_progress));
+			this.View.AddSubview(progressHUD);
+			
+			// Table view redirection added because base class references differ here and below
+			StopListTableViewSource tsc = (StopListTableViewSource) tableDSCore;
+			// The priority cell colour needs the application data, so the source gets it before
+			// any rows are drawn.
+			tsc.setAppData(DataState.application.appData);
+		}
+
+		/// <summary>
+		/// setSortOrder changes the sort order based on the passed in sender argument
+		/// </summary>
+        internal void setSortOrder(Object sender, EventArgs args)
+        {
+			//User clicked the Driver Sort button
+            if (((UISegmentedControl)sender).SelectedSegment == 0)
+                setDefaultSortComparer();
+			//User clicked the Distance Sort button
+            else if (((UISegmentedControl)sender).SelectedSegment == 1)
+                setSortComparer(new SortByDistance());
+        }		
+	    
+		/// <summary>
+		/// showUI shows the previously initialized UI for this state.
+		/// </summary>
+		/// <param name="bSetVisible">"true" if UI should be visible, "false" otherwise.</param>
+	    protected override void showUI(bool bSetVisible)
+	    {
+			(tableView as VData<List<Object>>).Data = DataState.data;
+	    }
+		#endregion
+		
+		#region Event handling methods
+		/// <summary>
+		/// listItemSelected is called by the dataSource/delegate pair when an item has been selected
+		/// from the list.
+		/// </summary>
+		/// <param name="index">position of the item in the list</param>
+        /// <param name="item">data object describing the item</param>
+        public override void listItemSelected(int index, Object item)
+		{
+            Stop stop = item as Stop;
+
+            // give notice that a lookup has begun
+            Stop current = DataState.dataHandler.currentStop;
+
+            // A change event is raised only when a different stop is picked while one is already
+            // current; picking the same stop again, or picking the first stop when none is
+            // current, skips the event.
+            if((current != null) && (current.ID != stop.ID))
+            	DataState.dataHandler.Event(DataState.dataHandler.Handle,
+					StopDetailUI.CHANGED_STOP_SELECTED, StopDetailUI.CHANGED_STOP_SELECTED_BEGIN);
+
+            // set and load appropriate data
+            DataState.dataHandler.selectStopFromManifest(stop.ID);
+            // The HUD stays up until handlePullDataResult hides it, which keeps the list covered
+            // while the pull is running.
+            progressHUD.show();
+
+            // load appropriate data asynchronously
+            // fetch for the full query step so that the stop state will have current flags and job types.
+            Int32[] iaStep = { Constants.BO_QUERY_STEPONE, Constants.BO_QUERY_STEPTWO, Constants.BO_QUERY_FULL };
+            // The three query steps run in order on a worker thread, so the full step brings in
+            // current flags and job types before the stop state opens; the result comes back
+            // through handlePullDataResult.
+            CallStatePullDataThread thr = new CallStatePullDataThread(this);
+            thr.Start((Object)iaStep);
+		}	
+		
+		/// <summary>
+		/// backButtonPressed is overridden so that the UI will return to the manifest page,
+		/// which is state VisitDetailUI.
+		/// </summary>
+		protected override void backButtonPressed()
+		{
+            // Leaving while stop queries are still pending is ignored, so a late result cannot
+            // land on a state that has already been left.
+            if(DataState.dataHandler.stopListHandler.AsyncQueryCount != 0)
+                return;
+
+			transitionToState = DataState.VISIT_DETAIL_STATE;
+			doTransition();
+		}
+        #endregion	
+
+        #region Designer
+        /// <summary>
+        /// controls located in nibfile
+        /// </summary>
+        [Outlet]
+        UITableView tableView { get; set; }
+        [Outlet]
+        UINavigationBar navBar { get; set; }
+
+        // Release the outlets
+        void ReleaseDesignerOutlets()
+        {
+        }
+        #endregion
+
+        #region Private methods
+        /// <summary>
+        /// showUIThroughDispatch is an example of a function which must be called through
+        /// the dispatch method; otherwise UI calls may not hit UI thread.
+        /// </summary>
+        private void showUIThroughDispatch(Object data)
+        {		
+        	// The table source may not exist yet if the view has not been set up, so null is
+        	// checked before setting data.
+        	StopListTableViewSource tsc = (StopListTableViewSource) tableDSCore;
+        	if(tsc != null) 
+        		tsc.setData(DataState.data);
+        }
+        
+        /// <summary>
+        /// handlePullDataResult is a callback method called when the
+        /// GetMessagesThread is complete.
+        /// </summary>
+		private void handlePullDataResult(Object data)
+		{
+            // progressHUD is not on the UI thread, so direct UI calls are not safe.
+            progressHUD.hide();
+
+			// show the new set of stops
+			scrollListStartTop();
+
+            // Transition codes at or above BACK_FROM_STATE_TRANSITION mean going back, and those
+            // above TO_STATE_TRANSITION_0 name a target state. Anything else just refreshes the
+            // list here.
+            if(DataState.iCurrentStateTransition >= DataState.BACK_FROM_STATE_TRANSITION) {
+            	transitionToState = DataState.BACKUP_STATE;
+            	doTransition();
+            	// The pending code is cleared after the transition so the next pull result does
+            	// not repeat it.
+            	DataState.iCurrentStateTransition = 0;
+            } else if(DataState.iCurrentStateTransition > DataState.TO_STATE_TRANSITION_0) {
+            	transitionToState = DataState.iCurrentStateTransition;
+            	doTransition();
+            	DataState.iCurrentStateTransition = 0;
+            } else {
+            	// The table refresh is sent to the UI thread because this callback may run on the
+            	// pull thread.
+            	BTDispatch.dispatchUI(showUIThroughDispatch, null);
+            }
+		}	
+		#endregion  
+	}
+}

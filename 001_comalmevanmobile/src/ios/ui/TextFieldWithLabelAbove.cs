@@ -1,0 +1,52 @@
+namespace com.almevan.mobile.ios.ui
+{
+    using Foundation;
+    using System.CodeDom.Compiler;
+    using UIKit;
+
+    // json
+    using com.almevan.mobile.json;
+    // data
+    using com.almevan.mobile.data;
+    using com.almevan.mobile.exception;
+    using com.almevan.compatibility.java;
+    using com.almevan.mobile.ui;
+    using com.almevan.mobile.utils;
+
+    //
+    // a text field with a label above it.  the entire component
+    // looks like a single text field in the application, though there
+    // are two UIKit UI components contained in this control.
+    //
+    public class TextFieldWithLabelAbove : UIViewWithLabel, ITextField, ILabel, IVisibility, IFocusable
+    {
+        public void setEnabled(bool bEnabled)
+        {
+            (control as UITextField).Enabled = bEnabled;
+            // The label follows the field's enabled state so the pair reads as one control.
+            uiLabel.Enabled = bEnabled;
+        }
+
+        public void setText(string text)
+        {
+            (control as UITextField).Text = text;
+        }
+
+        /// <summary>
+        /// Takes 0xRRGGBB and ignores the top byte, so the color is always opaque. For 0x336699
+        /// that gives red 51, green 102, blue 153.
+        /// </summary>
+        public void setTextColor(int color)
+        {
+            (control as UITextField).TextColor = UIColor.FromRGBA((color & 0x00FF0000) >> 16, (color & 0x0000FF00) >> 8, (color & 0x000000FF), 0xFF);
+        }
+
+        /// <summary>
+        /// Only the text field is hidden; the label above it is left as it is.
+        /// </summary>
+        public void setVisible(bool bVisible)
+        {
+            (control as UITextField).Hidden = !bVisible;
+        }
+    }
+}

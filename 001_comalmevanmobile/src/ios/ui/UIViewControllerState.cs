@@ -1,0 +1,214 @@
+using System;
+
+using Foundation;
+using UIKit;
+
+using com.almevan.mobile;
+using com.almevan.mobile.ui;
+
+namespace com.almevan.mobile.ios.ui
+{
+	/// <summary>
+	/// Base for every screen: links a UIViewController to the app's state lifecycle of initState,
+	/// enterState and setStateOutput, and manages keyboard observers.
+	/// </summary>
+	public abstract class UIViewControllerState : UIViewController, IState, IUI
+	{
+        protected IApplication app;
+
+        protected int stateID;
+        protected Object stateConfig, stateInput, stateOutput;
+
+        protected bool bActive;
+
+        protected NSObject _keyboardObserverWillShow;
+        protected NSObject _keyboardObserverWillHide;
+        protected NSObject _keyboardObserverDidShow;
+        protected NSObject _keyboardObserverDidHide;
+
+        protected bool bKeyboardVisible;
+
+        public UIViewControllerState(string nibName, NSBundle bundle) : base(nibName, bundle)
+        {
+        }
+
+        //
+        // Some handy one-liners
+
+        /// <summary>
+        /// <c>UIUserInterfaceIdiom</c> of handheld device.
+        /// </summary>
+        public static bool UserInterfaceIdiomIsPhone
+        {
+            get { return UIDevice.CurrentDevice.UserInterfaceIdiom == UIUserInterfaceIdiom.Phone; }
+        }
+
+        /// <summary>
+        /// Sound the warning.
+        /// </summary>
+        public override void DidReceiveMemoryWarning()
+        {
+            base.DidReceiveMemoryWarning();
+        }
+
+        /// <summary>
+        /// Marks the state as active once the view is loaded.
+        /// </summary>
+        public override void ViewDidLoad()
+        {
+            base.ViewDidLoad();
+            bActive = true;
+        }
+
+
+        //
+        public override void ViewWillAppear(bool animated)
+        {
+            // Observers are added on every appearance and disposed on every disappearance, so
+            // these calls must stay paired or the disposals will hit stale or null tokens.
+            RegisterForKeyboardNotifications();
+
+            base.ViewWillAppear(animated);
+        }
+
+        public override void ViewWillDisappear(bool animated)
+        {
+            base.ViewWillDisappear(animated);
+
+            UnregisterKeyboardNotifications();
+        }
+
+        public override void ViewDidDisappear(bool animated)
+        {
+            // Dismisses anything this controller presented once it is off screen.
+            this.DismissViewController(false, null);
+        }
+
+        protected virtual void RegisterForKeyboardNotifications()
+        {
+            _keyboardObserverWillShow = UIKeyboard.Notifications.ObserveWillShow(KeyboardWillShowNotification);
+            _keyboardObserverWillHide = UIKeyboard.Notifications.ObserveWillHide(KeyboardWillHideNotification);
+            _keyboardObserverDidShow = UIKeyboard.Notifications.ObserveDidShow(KeyboardDidShowNotification);
+            _keyboardObserverDidHide = UIKeyboard.Notifications.ObserveDidHide(KeyboardDidHideNotification);   
+        }
+
+        /// <summary>
+        /// Throws if called before RegisterForKeyboardNotifications, as the tokens would still be
+        /// null.
+        /// </summary>
+        protected virtual void UnregisterKeyboardNotifications()
+        {
+            _keyboardObserverWillShow.Dispose();
+            _keyboardObserverWillHide.Dispose();
+            _keyboardObserverDidShow.Dispose();
+            _keyboardObserverDidHide.Dispose();
+        }
+        protected virtual void KeyboardWillShowNotification(NSNotification notification)
+        {
+        }
+        protected virtual void KeyboardDidShowNotification(NSNotification notification)
+        {
+        }
+        protected virtual void KeyboardWillHideNotification(NSNotification notification)
+        {
+        }
+        protected virtual void KeyboardDidHideNotification(NSNotification notification)
+        {
+        }
+
+        //
+        // IState functions
+
+        /// <summary>
+        /// Initializes the state with the given id.
+        /// </summary>
+        /// <param name="stateID">state identifier.</param>
+        public virtual void initState(IApplication app, int stateID, System.Object stateConfig)
+        {
+            this.stateID = stateID;
+            this.stateConfig = stateConfig;
+            this.app = app;
+
+            createDataHandler();
+            initUI();
+        }
+
+        /// <summary>
+        /// Called by UIManager before enter (UIManager) and before input is sent.
+        /// </summary>
+        public virtual void enterState(System.Object stateInput)
+        {
+            // Output from an earlier visit is cleared so an old result is not read again.
+            stateOutput = null;
+            this.stateInput = stateInput;
+            // Some styles of transition makes View UP (iPhone) 100 pixel
+            if (UserInterfaceIdiomIsPhone) View.Frame = new CoreGraphics.CGRect(0, 0, View.Frame.Width, View.Frame.Height);
+
+            showUI(true);
+
+            UINavigationBar navBar;
+            // Assumes the first window's root controller is a PopOverRootUI; anything else makes
+            // this cast throw.
+            var root = (PopOverRootUI)UIApplication.SharedApplication.Windows[0].RootViewController;
+            if (UserInterfaceIdiomIsPhone) // iPhone need special care
+                navBar = root.iPhoneNavBar;
+            else navBar = root.iPadNavBar;
+            navBar.Hidden = false;
+
+        }
+
+        public virtual void deinitState()
+        {
+
+        }
+
+        public virtual void setStateOutput(System.Object output)
+        {
+            stateOutput = output;
+        }
+
+        //
+        // Sub class functions
+
+        /// <summary>
+        /// Creates the app data.
+        /// </summary>
+        protected virtual void createDataHandler()
+        {
+
+        }
+
+        /// <summary>
+        /// Initialize the UI.
+        /// </summary>
+        protected virtual void initUI()
+        {
+
+        }
+
+        /// <summary>
+        /// Expects the view's first subview to be a UIScrollView; otherwise scrollView is null and
+        /// the completion block throws.
+        /// </summary>
+        protected virtual void resizeFrameIPad()
+        {
+            var scrollView = View.Subviews[0] as UIScrollView;
+            View.Frame = new CoreGraphics.CGRect(0, 0, View.Frame.Width, View.Frame.Height);
+            UIView.Animate(0.25, 0.0, UIViewAnimationOptions.CurveEaseInOut,
+			   delegate { },
+               delegate
+               {
+                   // Fixed 600 x 600 content size, the same size as the iPad popover.
+                   scrollView.ContentSize = new CoreGraphics.CGSize(600, 600);
+                   scrollView.ScrollEnabled = false; // don't want slider action
+               }
+            );
+
+        }
+
+        protected virtual void showUI(bool bSetVisible)
+		{
+
+		}
+	}
+}

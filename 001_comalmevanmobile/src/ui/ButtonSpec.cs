@@ -1,0 +1,87 @@
+using com.almevan.mobile.ui;
+using Foundation;
+using System.Runtime.CompilerServices;
+
+
+namespace com.almevan.mobile.ui
+{
+	public partial class ButtonSpec
+	{
+		public const string YES = "Yes";
+		public const string NO = "No";
+		public const string OK = "OK";
+		public const string CANCEL = "Cancel";
+
+		public partial class No : ButtonSpec
+		{
+			/// <summary>
+			/// These NoOp instances are static and shared. setText, setData or setListener on one
+			/// changes it for every caller.
+			/// </summary>
+			public static readonly No NoOp = new No(ButtonSpec.NO);
+		}
+
+		public partial class Ok : ButtonSpec
+		{
+			public static readonly ButtonSpec NoOp = new Ok(ButtonSpec.OK);
+		}
+
+		public partial class Cancel : ButtonSpec
+		{
+			public static readonly ButtonSpec NoOp = new Cancel(ButtonSpec.CANCEL);
+		}
+
+		private string text;
+		private object data;
+		private ButtonListener listener;
+
+		public ButtonSpec(string text)
+		{
+			this.text = text;
+		}
+
+		public ButtonSpec(string text, ButtonListener listener)
+		{
+			this.text = text;
+			this.listener = listener;
+		}
+
+		public ButtonSpec(string text, object data, ButtonListener listener)
+		{
+			this.text = text;
+			this.data = data;
+			this.listener = listener;
+		}
+
+		public void setListener(ButtonListener listener)
+		{
+			this.listener = listener;
+		}
+
+		public void setText(string text)
+		{
+			this.text = text;
+		}
+
+		public void setData(object data)
+		{
+			this.data = data;
+		}
+
+		/// <summary>
+		/// This passes the data stored through the constructor or setData, which may be null.
+		/// </summary>
+		public void invokeListener()
+		{
+			this.invokeListener(data);
+		}
+
+		public void invokeListener(object dataOverride)
+		{
+			// A button without a listener does nothing when pressed, which is what the NoOp
+			// instances rely on.
+			if (listener != null)
+				listener(dataOverride);
+		}
+	}
+}

@@ -1,0 +1,17 @@
+namespace com.almevan.mobile.ui
+{
+	/// <summary>
+	/// Signature capture surface; its data round-trips as an encoded string.
+	/// </summary>
+	public interface ISignaturePad
+	{
+		void setReadOnly(bool bReadOnly);
+		void clear();
+		bool hasData();
+		int getWidth();
+		int getHeight();
+		void drawLine(float x1, float y1, float x2, float y2);
+		string getEncodedSignatureData();
+		void loadSignature(string encodedSignatureData);
+	}
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace Evsanix.DataCapture.Core.Capture
+{
+    /// <summary>
+    /// Keeps the context given at construction; it is never reassigned.
+    /// </summary>
+    public sealed class ContextObservationStoppedEventArgs : EventArgs
+    {
+        private readonly DataCaptureContext context;
+
+        public ContextObservationStoppedEventArgs(DataCaptureContext context)
+        {
+            this.context = context;
+        }
+    }
+}

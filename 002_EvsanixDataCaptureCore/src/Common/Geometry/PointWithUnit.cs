@@ -1,0 +1,9 @@
+namespace Evsanix.DataCapture.Core.Common.Geometry
+{
+    /// <summary>
+    /// A point whose coordinates carry measure units.
+    /// </summary>
+    public struct PointWithUnit
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Foundation;
+using ObjCRuntime;
+
+namespace Evsanix.DataCapture.Barcode.Data
+{
+	/// <include file="Barcode/Data/Barcode.xml" path='docs/member[@name="Barcode"]/summary/*'/>
+	[Register("SDCBarcode", true)]
+	unsafe public sealed class Barcode: NSObject
+	{
+	}
+}
