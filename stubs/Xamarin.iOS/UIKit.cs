@@ -1,0 +1,485 @@
+// Stand-in for Xamarin.iOS UIKit: the views and controllers the project calls, kept in memory
+// and shown by the text-mode host (Host.cs). No layout, colours or fonts are drawn.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CoreGraphics;
+using Foundation;
+using nfloat = System.Runtime.InteropServices.NFloat;
+
+namespace UIKit
+{
+    public partial class UIResponder : NSObject
+    {
+        internal static UIResponder firstResponder;
+
+        public virtual bool BecomeFirstResponder() { firstResponder = this; return true; }
+        public virtual bool ResignFirstResponder() { if (firstResponder == this) firstResponder = null; return true; }
+        public virtual bool IsFirstResponder { get { return firstResponder == this; } }
+    }
+
+    public partial class UIColor : NSObject
+    {
+        public readonly string name;
+        public UIColor(string name) { this.name = name; }
+        public UIColor(nfloat red, nfloat green, nfloat blue, nfloat alpha) { name = "rgba"; }
+        public static UIColor FromRGB(int red, int green, int blue) { return new UIColor("rgb"); }
+        public static UIColor FromRGBA(int red, int green, int blue, int alpha) { return new UIColor("rgba"); }
+        public static UIColor Blue { get { return new UIColor("blue"); } }
+        public static UIColor Orange { get { return new UIColor("orange"); } }
+        public static UIColor Red { get { return new UIColor("red"); } }
+        public static UIColor Yellow { get { return new UIColor("yellow"); } }
+        public static UIColor White { get { return new UIColor("white"); } }
+        public static UIColor Black { get { return new UIColor("black"); } }
+        public static UIColor Clear { get { return new UIColor("clear"); } }
+        public static UIColor Gray { get { return new UIColor("gray"); } }
+        public static UIColor LightGray { get { return new UIColor("lightGray"); } }
+        public static UIColor DarkGray { get { return new UIColor("darkGray"); } }
+        public static UIColor Green { get { return new UIColor("green"); } }
+    }
+
+    public partial class UIView : UIResponder
+    {
+        private readonly List<UIView> subviews = new List<UIView>();
+
+        public UIView() { }
+        public UIView(CGRect frame) { Frame = frame; }
+
+        public virtual CGRect Frame { get; set; }
+        public virtual CGRect Bounds { get { return new CGRect(0, 0, Frame.Width, Frame.Height); } set { Frame = new CGRect(Frame.X, Frame.Y, value.Width, value.Height); } }
+        public CGPoint Center { get; set; }
+        public virtual bool Hidden { get; set; }
+        public nfloat Alpha { get; set; } = 1;
+        public nint Tag { get; set; }
+        public bool UserInteractionEnabled { get; set; } = true;
+        public virtual UIColor BackgroundColor { get; set; }
+        public UIView Superview { get; private set; }
+        public UIView[] Subviews { get { return subviews.ToArray(); } }
+        public UIViewAutoresizing AutoresizingMask { get; set; }
+        public UIViewContentMode ContentMode { get; set; }
+        public string AccessibilityIdentifier { get; set; }
+
+        public virtual void AddSubview(UIView view)
+        {
+            if (view == null) return;
+            view.RemoveFromSuperview();
+            subviews.Add(view);
+            view.Superview = this;
+            UIApplication.Host.changed();
+        }
+
+        public void Add(UIView view) { AddSubview(view); }
+
+        public void AddSubviews(params UIView[] views) { foreach (UIView v in views) AddSubview(v); }
+
+        public void InsertSubview(UIView view, nint index)
+        {
+            view.RemoveFromSuperview();
+            subviews.Insert(Math.Min((int)index, subviews.Count), view);
+            view.Superview = this;
+            UIApplication.Host.changed();
+        }
+
+        public void BringSubviewToFront(UIView view) { if (subviews.Remove(view)) subviews.Add(view); }
+
+        public virtual void RemoveFromSuperview()
+        {
+            if (Superview != null)
+            {
+                Superview.subviews.Remove(this);
+                Superview = null;
+                UIApplication.Host.changed();
+            }
+        }
+
+        public bool IsDescendantOfView(UIView view)
+        {
+            for (UIView v = this; v != null; v = v.Superview)
+                if (v == view) return true;
+            return false;
+        }
+
+        public UIView ViewWithTag(nint tag)
+        {
+            if (Tag == tag) return this;
+            foreach (UIView v in subviews)
+            {
+                UIView found = v.ViewWithTag(tag);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        public virtual void SetNeedsDisplay() { }
+        public virtual void SetNeedsLayout() { }
+        public virtual void LayoutSubviews() { }
+        public virtual void SizeToFit() { }
+        public virtual bool EndEditing(bool force) { UIResponder.firstResponder = null; return true; }
+
+        public static void Animate(double duration, Action animation) { animation(); }
+        public static void Animate(double duration, Action animation, Action completion) { animation(); completion?.Invoke(); }
+        public static void Animate(double duration, double delay, UIViewAnimationOptions options, Action animation, Action completion)
+        {
+            animation();
+            completion?.Invoke();
+        }
+
+        /// <summary>Puts toView in fromView's place in its superview, as iOS does.</summary>
+        public static void Transition(UIView fromView, UIView toView, double duration, UIViewAnimationOptions options, Action<bool> completion)
+        {
+            UIView parent = fromView.Superview;
+            if (parent != null && toView != fromView)
+            {
+                int index = parent.subviews.IndexOf(fromView);
+                fromView.RemoveFromSuperview();
+                parent.InsertSubview(toView, index);
+            }
+            completion?.Invoke(true);
+        }
+
+        public static void BeginAnimations(string animationID) { }
+        public static void CommitAnimations() { }
+        public static void SetAnimationDuration(double duration) { }
+
+        /// <summary>Lines the host prints for this view itself; its subviews are walked after.</summary>
+        internal virtual void describe(UIApplication.Screen screen) { }
+    }
+
+    public partial class UIWindow : UIView
+    {
+        private UIViewController rootViewController;
+
+        public UIWindow() { }
+        public UIWindow(CGRect frame) : base(frame) { }
+
+        public UIViewController RootViewController
+        {
+            get { return rootViewController; }
+            set { rootViewController = value; UIApplication.Host.changed(); }
+        }
+
+        public void MakeKeyAndVisible()
+        {
+            UIApplication.SharedApplication.KeyWindow = this;
+            if (!UIApplication.SharedApplication.windows.Contains(this))
+                UIApplication.SharedApplication.windows.Add(this);
+            UIApplication.Host.changed();
+        }
+    }
+
+    public partial class UIScreen : NSObject
+    {
+        public static UIScreen MainScreen { get; } = new UIScreen();
+        public CGRect Bounds { get { return new CGRect(0, 0, 375, 667); } }
+        public nfloat Scale { get { return 2; } }
+    }
+
+    public partial class UIDevice : NSObject
+    {
+        public static UIDevice CurrentDevice { get; } = new UIDevice();
+        public UIUserInterfaceIdiom UserInterfaceIdiom { get { return UIUserInterfaceIdiom.Phone; } }
+        public string SystemVersion { get { return "12.0"; } }
+        public string Model { get { return "iPhone"; } }
+        public string Name { get { return "iPhone"; } }
+        public string SystemName { get { return "iOS"; } }
+        public NSUuid IdentifierForVendor { get; } = new NSUuid();
+        public void PlayInputClick() { }
+        public bool CheckSystemVersion(int major, int minor) { return major < 12 || (major == 12 && minor == 0); }
+    }
+
+    public partial class UIFont : NSObject
+    {
+        public string FontName { get; private set; }
+        public nfloat PointSize { get; private set; }
+        public static UIFont FromName(string name, nfloat size) { return new UIFont { FontName = name, PointSize = size }; }
+        public static UIFont SystemFontOfSize(nfloat size) { return FromName("System", size); }
+        public static UIFont BoldSystemFontOfSize(nfloat size) { return FromName("System-Bold", size); }
+        public UIFont WithSize(nfloat size) { return FromName(FontName, size); }
+    }
+
+    public partial class UIImage : NSObject
+    {
+        public string fileName;
+        public byte[] data;
+        public UIImage() { }
+        public UIImage(string filename) { fileName = filename; }
+        public static UIImage FromFile(string filename) { return new UIImage(filename); }
+        public static UIImage FromBundle(string name) { return new UIImage(name); }
+        public CGSize Size { get; set; }
+    }
+
+    public partial class UILabel : UIView
+    {
+        public UILabel() { }
+        public UILabel(CGRect frame) : base(frame) { }
+        private string text;
+        public virtual string Text { get { return text; } set { text = value; UIApplication.Host.changed(); } }
+        public UIFont Font { get; set; }
+        public UIColor TextColor { get; set; }
+        public UIColor HighlightedTextColor { get; set; }
+        public UITextAlignment TextAlignment { get; set; }
+        public nint Lines { get; set; } = 1;
+        public UILineBreakMode LineBreakMode { get; set; }
+        public bool AdjustsFontSizeToFitWidth { get; set; }
+        public bool Enabled { get; set; } = true;
+
+        internal override void describe(UIApplication.Screen screen)
+        {
+            if (!string.IsNullOrEmpty(Text)) screen.line("label", Text, null);
+        }
+    }
+
+    public partial class UIControl : UIView
+    {
+        public UIControl() { }
+        public UIControl(CGRect frame) : base(frame) { }
+        public virtual bool Enabled { get; set; } = true;
+        public virtual bool Selected { get; set; }
+        public event EventHandler TouchUpInside;
+        public event EventHandler TouchDown;
+        public event EventHandler ValueChanged;
+        public event EventHandler EditingChanged;
+        public event EventHandler EditingDidBegin;
+        public event EventHandler EditingDidEnd;
+        public event EventHandler AllEditingEvents;
+
+        public void SendActionForControlEvents(UIControlEvent events)
+        {
+            if ((events & UIControlEvent.TouchDown) != 0) TouchDown?.Invoke(this, EventArgs.Empty);
+            if ((events & UIControlEvent.TouchUpInside) != 0) TouchUpInside?.Invoke(this, EventArgs.Empty);
+            if ((events & UIControlEvent.ValueChanged) != 0) ValueChanged?.Invoke(this, EventArgs.Empty);
+            if ((events & UIControlEvent.EditingDidBegin) != 0) { EditingDidBegin?.Invoke(this, EventArgs.Empty); AllEditingEvents?.Invoke(this, EventArgs.Empty); }
+            if ((events & UIControlEvent.EditingChanged) != 0) { EditingChanged?.Invoke(this, EventArgs.Empty); AllEditingEvents?.Invoke(this, EventArgs.Empty); }
+            if ((events & UIControlEvent.EditingDidEnd) != 0) { EditingDidEnd?.Invoke(this, EventArgs.Empty); AllEditingEvents?.Invoke(this, EventArgs.Empty); }
+        }
+    }
+
+    public partial class UIButton : UIControl
+    {
+        private readonly Dictionary<UIControlState, string> titles = new Dictionary<UIControlState, string>();
+
+        public UIButton() { }
+        public UIButton(CGRect frame) : base(frame) { }
+        public UIButton(UIButtonType type) { }
+        public static UIButton FromType(UIButtonType type) { return new UIButton(type); }
+
+        public UILabel TitleLabel { get; } = new UILabel();
+        public UIColor TintColor { get; set; }
+        public UILineBreakMode LineBreakMode { get; set; }
+        public UIImageView ImageView { get; } = new UIImageView();
+
+        public void SetTitle(string title, UIControlState forState) { titles[forState] = title; UIApplication.Host.changed(); }
+        public string Title(UIControlState state) { string t; return titles.TryGetValue(state, out t) ? t : null; }
+        public string CurrentTitle { get { return Title(UIControlState.Normal); } }
+        public void SetTitleColor(UIColor color, UIControlState forState) { }
+        public void SetImage(UIImage image, UIControlState forState) { }
+        public void SetBackgroundImage(UIImage image, UIControlState forState) { }
+
+        internal override void describe(UIApplication.Screen screen)
+        {
+            string t = CurrentTitle ?? TitleLabel.Text ?? "";
+            screen.element("button", t + (Enabled ? "" : " (disabled)"), () => { if (Enabled) SendActionForControlEvents(UIControlEvent.TouchDown | UIControlEvent.TouchUpInside); }, null);
+        }
+    }
+
+    public partial class UITextField : UIControl
+    {
+        private string text = "";
+        public UITextField() { }
+        public UITextField(CGRect frame) : base(frame) { }
+        public virtual string Text { get { return text; } set { text = value ?? ""; UIApplication.Host.changed(); } }
+        public string Placeholder { get; set; }
+        public bool SecureTextEntry { get; set; }
+        public UIFont Font { get; set; }
+        public UIColor TextColor { get; set; }
+        public UITextAlignment TextAlignment { get; set; }
+        public UIKeyboardType KeyboardType { get; set; }
+        public UIReturnKeyType ReturnKeyType { get; set; }
+        public UITextBorderStyle BorderStyle { get; set; }
+        public UITextAutocorrectionType AutocorrectionType { get; set; }
+        public UITextAutocapitalizationType AutocapitalizationType { get; set; }
+        public UITextSpellCheckingType SpellCheckingType { get; set; }
+        public UIView InputView { get; set; }
+        public UIView InputAccessoryView { get; set; }
+        public UIView LeftView { get; set; }
+        public UIView RightView { get; set; }
+        public Func<UITextField, bool> ShouldReturn { get; set; }
+        public Func<UITextField, bool> ShouldBeginEditing { get; set; }
+        public Func<UITextField, bool> ShouldEndEditing { get; set; }
+        public ShouldChangeCharacters ShouldChangeCharacters { get; set; }
+
+        /// <summary>What the host's `type` command does: focus, set the text, raise the editing events.</summary>
+        internal void typeText(string value)
+        {
+            if (ShouldBeginEditing != null && !ShouldBeginEditing(this)) return;
+            BecomeFirstResponder();
+            SendActionForControlEvents(UIControlEvent.EditingDidBegin);
+            if (ShouldChangeCharacters == null || ShouldChangeCharacters(this, new NSRange(0, Text.Length), value))
+                Text = value;
+            SendActionForControlEvents(UIControlEvent.EditingChanged);
+        }
+
+        internal void pressReturn()
+        {
+            if (ShouldReturn != null) ShouldReturn(this);
+            SendActionForControlEvents(UIControlEvent.EditingDidEnd);
+        }
+
+        internal override void describe(UIApplication.Screen screen)
+        {
+            string shown = SecureTextEntry ? new string('*', Text.Length) : Text;
+            screen.element("text field", (Placeholder ?? "") + ": \"" + shown + "\"", () => typeText(Text), this);
+        }
+    }
+
+    public delegate bool ShouldChangeCharacters(UITextField textField, NSRange range, string replacementString);
+
+    public partial class UITextView : UIView
+    {
+        private string text = "";
+        public UITextView() { }
+        public UITextView(CGRect frame) : base(frame) { }
+        public virtual string Text { get { return text; } set { text = value ?? ""; UIApplication.Host.changed(); } }
+        public UIFont Font { get; set; }
+        public UIColor TextColor { get; set; }
+        public bool Editable { get; set; } = true;
+        public bool Selectable { get; set; } = true;
+        public UIKeyboardType KeyboardType { get; set; }
+        public event EventHandler Changed;
+        public event EventHandler Started;
+        public event EventHandler Ended;
+
+        internal void typeText(string value)
+        {
+            BecomeFirstResponder();
+            Started?.Invoke(this, EventArgs.Empty);
+            Text = value;
+            Changed?.Invoke(this, EventArgs.Empty);
+        }
+
+        internal void pressReturn() { Ended?.Invoke(this, EventArgs.Empty); }
+
+        internal override void describe(UIApplication.Screen screen)
+        {
+            screen.element("text view", "\"" + Text + "\"", null, this);
+        }
+    }
+
+    public partial class UISwitch : UIControl
+    {
+        public UISwitch() { }
+        public UISwitch(CGRect frame) : base(frame) { }
+        private bool on;
+        public bool On { get { return on; } set { on = value; UIApplication.Host.changed(); } }
+        public void SetState(bool newState, bool animated) { On = newState; }
+
+        internal override void describe(UIApplication.Screen screen)
+        {
+            screen.element("switch", On ? "on" : "off", () => { On = !On; SendActionForControlEvents(UIControlEvent.ValueChanged); }, null);
+        }
+    }
+
+    public partial class UISegmentedControl : UIControl
+    {
+        private readonly List<string> segments = new List<string>();
+        private nint selected = -1;
+        public UISegmentedControl() { }
+        public UISegmentedControl(params string[] titles) { segments.AddRange(titles); }
+        public nint SelectedSegment { get { return selected; } set { selected = value; UIApplication.Host.changed(); } }
+        public nint NumberOfSegments { get { return segments.Count; } }
+        public void InsertSegment(string title, nint pos, bool animated) { segments.Insert(Math.Min((int)pos, segments.Count), title); }
+        public void SetTitle(string title, nint segment) { while (segments.Count <= segment) segments.Add(""); segments[(int)segment] = title; }
+        public string TitleAt(nint segment) { return segments[(int)segment]; }
+        public void RemoveAllSegments() { segments.Clear(); }
+
+        internal override void describe(UIApplication.Screen screen)
+        {
+            for (int i = 0; i < segments.Count; i++)
+            {
+                int index = i;
+                screen.element("segment", segments[i] + (i == selected ? " (selected)" : ""), () => { SelectedSegment = index; SendActionForControlEvents(UIControlEvent.ValueChanged); }, null);
+            }
+        }
+    }
+
+    public partial class UIImageView : UIView
+    {
+        public UIImageView() { }
+        public UIImageView(CGRect frame) : base(frame) { }
+        public UIImageView(UIImage image) { Image = image; }
+        public UIImage Image { get; set; }
+    }
+
+    public partial class UIScrollView : UIView
+    {
+        public UIScrollView() { }
+        public UIScrollView(CGRect frame) : base(frame) { }
+        public CGSize ContentSize { get; set; }
+        public CGPoint ContentOffset { get; set; }
+        public UIEdgeInsets ContentInset { get; set; }
+        public UIEdgeInsets ScrollIndicatorInsets { get; set; }
+        public bool ScrollEnabled { get; set; } = true;
+        public bool Bounces { get; set; }
+        public void SetContentOffset(CGPoint offset, bool animated) { ContentOffset = offset; }
+        public void ScrollRectToVisible(CGRect rect, bool animated) { }
+    }
+
+    public struct UIEdgeInsets
+    {
+        public nfloat Top, Left, Bottom, Right;
+        public static readonly UIEdgeInsets Zero;
+        public UIEdgeInsets(nfloat top, nfloat left, nfloat bottom, nfloat right) { Top = top; Left = left; Bottom = bottom; Right = right; }
+    }
+
+    public partial class UIBarItem : NSObject
+    {
+        private string title;
+        public string Title { get { return title; } set { title = value; UIApplication.Host.changed(); } }
+        public UIImage Image { get; set; }
+        public bool Enabled { get; set; } = true;
+        public nint Tag { get; set; }
+    }
+
+    public partial class UIBarButtonItem : UIBarItem
+    {
+        public event EventHandler Clicked;
+        public UIBarButtonItemStyle Style { get; set; }
+        public UIView CustomView { get; set; }
+        public UIColor TintColor { get; set; }
+
+        public UIBarButtonItem() { }
+        public UIBarButtonItem(string title, UIBarButtonItemStyle style, EventHandler handler) { Title = title; Style = style; if (handler != null) Clicked += handler; }
+        public UIBarButtonItem(UIImage image, UIBarButtonItemStyle style, EventHandler handler) { Image = image; if (handler != null) Clicked += handler; }
+        public UIBarButtonItem(UIBarButtonSystemItem systemItem, EventHandler handler) { Title = systemItem.ToString(); if (handler != null) Clicked += handler; }
+        public UIBarButtonItem(UIBarButtonSystemItem systemItem) { Title = systemItem.ToString(); }
+        public UIBarButtonItem(UIView customView) { CustomView = customView; }
+
+        internal void press() { if (Enabled) Clicked?.Invoke(this, EventArgs.Empty); }
+    }
+
+    public partial class UINavigationItem : NSObject
+    {
+        private string title;
+        public UINavigationItem() { }
+        public UINavigationItem(string title) { this.title = title; }
+        public string Title { get { return title; } set { title = value; UIApplication.Host.changed(); } }
+        public UIBarButtonItem LeftBarButtonItem { get; set; }
+        public UIBarButtonItem RightBarButtonItem { get; set; }
+        public UIBarButtonItem[] LeftBarButtonItems { get; set; }
+        public UIBarButtonItem[] RightBarButtonItems { get; set; }
+        public UIBarButtonItem BackBarButtonItem { get; set; }
+        public UIView TitleView { get; set; }
+        public bool HidesBackButton { get; set; }
+        public void SetLeftBarButtonItem(UIBarButtonItem item, bool animated) { LeftBarButtonItem = item; }
+        public void SetRightBarButtonItem(UIBarButtonItem item, bool animated) { RightBarButtonItem = item; }
+        public void SetHidesBackButton(bool hides, bool animated) { HidesBackButton = hides; }
+
+        internal IEnumerable<UIBarButtonItem> buttons()
+        {
+            if (LeftBarButtonItems != null) foreach (var b in LeftBarButtonItems) yield return b;
+            else if (LeftBarButtonItem != null) yield return LeftBarButtonItem;
+            if (RightBarButtonItems != null) foreach (var b in RightBarButtonItems) yield return b;
+            else if (RightBarButtonItem != null) yield return RightBarButtonItem;
+        }
+    }
+}
