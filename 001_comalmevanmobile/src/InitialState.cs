@@ -1,4 +1,4 @@
-using com.almevan.mobile.util;
+using com.almevan.mobile.data;
 using com.almevan.mobile;
 
 namespace com.almevan.mobile
@@ -6,18 +6,20 @@ namespace com.almevan.mobile
     /// <summary>
     /// First state: start-up and renewal of the dynamic license (see INITIAL_STATE).
     /// </summary>
-    public class InitialState : IState
+    public class InitialState : AbstractState
     {
-        protected IApplication app;
-        protected int stateID;
-        protected object stateConfig;
-        protected object stateInput;
-        protected object stateOutput;
-        protected bool bActive = false;
+        public override void enterState(object stateInput)
+        {
+            base.enterState(stateInput);
 
-        public virtual void initState(IApplication app, int stateID, object stateConfig) { }
-        public virtual void enterState(object stateInput) { }
-        public virtual void deinitState() { }
-        public virtual void setStateOutput(object output) { }
+            ApplicationData appData = app.getData();
+            appData.getAppState();
+            appData.getUserPrefs();
+            // The scanner SDK's licence is renewed only while the SDK is in use.
+            if (appData.bUseEvsanix)
+                appData.getEvsanixLicense(this, null, 0);
+
+            app.transitionState(this, StateMachine.LOGIN_STATE);
+        }
     }
 }

@@ -31,6 +31,30 @@ namespace com.almevan.mobile
         protected int stateID;
         protected Object stateConfig, stateInput, stateOutput;
         protected bool bActive;
+        /// <summary>
+        /// A state without a screen of its own shows this controller's empty view.
+        /// </summary>
+        public UIKit.UIViewController viewController = new ios.StateMachineIOS.MasterUIViewController();
+
+        public int getStateID()
+        {
+            return stateID;
+        }
+
+        public virtual object exitState()
+        {
+            return stateOutput;
+        }
+
+        public object getStateOutput()
+        {
+            return stateOutput;
+        }
+
+        public bool isActive()
+        {
+            return bActive;
+        }
 
         /// <summary>
         /// Stores the app, ID and config only; no view work happens here, so this may run before

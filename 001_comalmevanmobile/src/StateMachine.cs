@@ -72,19 +72,58 @@ namespace com.almevan.mobile
         public const int EULA_STATE = 45;  // End-User License Agreement
 
         protected IApplication app;
-        protected IState currentState;
+        public IState currentState;
         /// <summary>
         /// Allows deinitState of the old state to run after the new state is entered, not before.
         /// </summary>
         protected bool bDeferDeinitState;
         protected long lastTransitionTime;
         protected object locker;
+        /// <summary>
+        /// The table of state ID to state object; the platform's state machine fills it.
+        /// </summary>
+        protected StateConfig[] stateConfigs = new StateConfig[EULA_STATE + 1];
+        protected object stateChangeMonitor = new object();
+        protected IState currentStateObj, nextStateObj;
 
-        public StateMachine(IApplication app) { }
+        public class StateConfig
+        {
+            public IState state;
+
+            public StateConfig(IState state)
+            {
+                this.state = state;
+            }
+        }
+
+        public StateMachine(IApplication app)
+        {
+            this.app = app;
+            locker = new object();
+        }
+
+        public IState getCurrentState()
+        {
+            return currentState;
+        }
+
+        public void transitionState(int newStateID)
+        {
+            transitionState(newStateID, null);
+        }
+
+        public void transitionState(IState callingState, int newStateID)
+        {
+            transitionState(callingState, newStateID, null);
+        }
+
         /// <summary>
         /// The overload taking callingState tells the machine which state asked for the transition.
         /// </summary>
-        public virtual void transitionState(int newStateID, object stateConfig) { }
+        public virtual void transitionState(int newStateID, object stateConfig)
+        {
+            transitionState(currentState, newStateID, stateConfig);
+        }
         public virtual void transitionState(IState callingState, int newStateID, object stateConfig) { }
     }
 }

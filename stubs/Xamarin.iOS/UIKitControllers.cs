@@ -502,3 +502,11 @@ namespace UIKit
         }
     }
 }
+
+namespace UIKit
+{
+    public partial class UIViewController
+    {
+        public void LoadViewIfNeeded() { UIView v = View; }
+    }
+}

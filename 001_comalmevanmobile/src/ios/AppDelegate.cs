@@ -24,6 +24,16 @@ namespace com.almevan.mobile.ios
 		private LandeVo lorraLor;
 		private UIWindow window;
 
+		public override bool FinishedLaunching (UIApplication application, NSDictionary launchOptions)
+		{
+			window = new UIWindow (UIScreen.MainScreen.Bounds);
+			window.RootViewController = new ui.PopOverRootUI ();
+			window.MakeKeyAndVisible ();
+			lorraLor = new LandeVo (application, window);
+			lorraLor.start ();
+			return true;
+		}
+
 		public  override void ReceivedLocalNotification (UIApplication application, UILocalNotification notification)
 		{
 			// The alert is built from the notification's action title and body but is never

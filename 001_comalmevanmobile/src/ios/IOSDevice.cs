@@ -40,6 +40,16 @@ namespace com.almevan.mobile.ios
 
         private string appDir = null;
 
+        public IOSDevice(IApplication app) : base(app)
+        {
+            device = this;
+            setDataDir();
+        }
+
+        public void initSounds()
+        {
+        }
+
         #region Overrides
         public override void initDevice()
         {
@@ -125,7 +135,7 @@ namespace com.almevan.mobile.ios
 
         public override void createBarcodeReader()
         {
-            this.barcodeDecoder = new EvsanixBarcodeReader();
+            this.barcodeReader = new EvsanixBarcodeReader();
         }
 
         /// <summary>

@@ -25,6 +25,8 @@ namespace com.almevan.mobile.ios
 
         // singleton pattern
         public static LandeVo app = null;
+        public static UIWindow window = null;
+        public const int PLATFORM_ID = ApplicationData.IOS;
 
         // delegate
         private EventHandler<ScannedDocumentEventArgs> scannedDocumentHandler;
@@ -61,8 +63,9 @@ namespace com.almevan.mobile.ios
         {
             this.iosApp = app;
             LandeVo.app = this;
+            LandeVo.window = window;
 
-            appData = new ApplicationData();
+            appData = new ApplicationData(this);
             hPersistenceStores = new Hashtable();
 
             stateMachine = new StateMachineIOS(this);
@@ -346,7 +349,121 @@ namespace com.almevan.mobile.ios
         {
         }
 
+        public int getPlatform()
+        {
+            return PLATFORM_ID;
+        }
+
+        public ApplicationData getData()
+        {
+            return appData;
+        }
+
+        public IDevice getDevice()
+        {
+            return device;
+        }
+
+        public bool upgradeVersion()
+        {
+            return false;
+        }
+
+        public IState getCurrentState()
+        {
+            return stateMachine.currentState;
+        }
+
+        public bool persistenceStoreExists(String name)
+        {
+            return System.IO.File.Exists(PersistenceStoreFile.getFilePath(this, name));
+        }
+
+        public IPersistenceStore openPersistenceStore(String name, int mode, bool bUseKeys)
+        {
+            IPersistenceStore store = new PersistenceStoreFile(this, name);
+            return store.open(mode, bUseKeys) ? store : null;
+        }
+
+        public bool deletePersistenceStore(String name)
+        {
+            return device.deleteFile(PersistenceStoreFile.getFilePath(this, name));
+        }
+
+        public String[] listPersistenceStoreNames(String prefix)
+        {
+            return PersistenceStoreFile.listStoreNames(this, prefix);
+        }
+
         #endregion
+
+        /// <summary>
+        /// Sets the states going: the first state's view goes into the window's root view controller.
+        /// </summary>
+        internal void start()
+        {
+            stateMachine.start(window.RootViewController, StateMachine.INITIAL_STATE);
+        }
+
+        private PersistenceStore getPersistenceStore(String key)
+        {
+            PersistenceStore ps = (PersistenceStore)hPersistenceStores.get(key);
+            if (ps == null)
+            {
+                ps = new PersistenceStore();
+                hPersistenceStores.put(key, ps);
+            }
+            return ps;
+        }
+
+        public static String getScreenBackTask()
+        {
+            return app.getCurrentState() == null ? "" : app.getCurrentState().GetType().Name;
+        }
+
+        public void runOnMainUIThread(com.almevan.compatibility.slf4j.Runnable runnable)
+        {
+            iosApp.BeginInvokeOnMainThread(runnable.run);
+        }
+
+        public void runOnUIThread(Action action)
+        {
+            iosApp.BeginInvokeOnMainThread(action);
+        }
+
+        public void WriteLine(String message)
+        {
+            Trace.WriteLine(message);
+        }
+
+        public void LogDebug(String message)
+        {
+            Trace.WriteLine(message);
+        }
+
+        /// <summary>
+        /// Saves the app state, then runs the given state without a screen change.
+        /// </summary>
+        public void ExecuteSaveState(Type stateType)
+        {
+            appData.saveAppState();
+            IState state = (IState)Activator.CreateInstance(stateType);
+            state.initState(this, StateMachine.UNKNOWN_STATE, null);
+            state.enterState(null);
+        }
+
+        public void HandleNotificationTokenRefresh(String token, int platformID)
+        {
+            Preference.setPreference(data.Constants.DEVICE_TOKEN_ID, token);
+        }
+
+        /// <summary>
+        /// The app polls on activation only while a driver is logged in.
+        /// </summary>
+        public bool bUpdateApp()
+        {
+            return !String.IsNullOrEmpty(appData.UserGUID);
+        }
 
         public void setBadgeValue(int value)
         {
@@ -372,6 +489,30 @@ namespace com.almevan.mobile.ios
     }
 
     // supporting classes 
+
+    /// <summary>
+    /// Keeps items by key for the life of the process.
+    /// </summary>
+    internal class PersistenceStore
+    {
+        private Hashtable hItems = new Hashtable();
+
+        public Object getItem(String key)
+        {
+            return hItems.get(key);
+        }
+
+        public void setItem(String key, Object item)
+        {
+            hItems.put(key, item);
+        }
+    }
+
+    internal static class DataKeys
+    {
+        public const String APP_DATA_STORE_IOS = "appDataStoreIOS";
+        public const String APP_DATA = "appData";
+    }
     internal class ScannedDocumentEventArgs : EventArgs
     {
         public readonly String document;

@@ -16,6 +16,39 @@ namespace com.almevan.mobile.ios
     {
         private UIViewController rootViewController;
 
+        public StateMachineIOS(IApplication app) : base(app)
+        {
+            stateConfigs[SHUTDOWN_STATE] = new StateConfig(new ShutdownState());
+            stateConfigs[INITIAL_STATE] = new StateConfig(new InitialState());
+            stateConfigs[LOGIN_STATE] = new StateConfig(new ui.LoginUI());
+        }
+
+        private IDevice device
+        {
+            get { return app.getDevice(); }
+        }
+
+        /// <summary>
+        /// Screens are view controllers themselves; the other states hold one.
+        /// </summary>
+        internal static UIViewController viewControllerOf(IState state)
+        {
+            return state is AbstractState ? ((AbstractState)state).viewController : (UIViewController)state;
+        }
+
+        /// <summary>
+        /// Starts the machine in the given state: its view goes into the root view controller's view.
+        /// </summary>
+        public void start(UIViewController root, int stateID)
+        {
+            rootViewController = root;
+            IState state = stateConfigs[stateID].state;
+            state.initState(app, stateID, null);
+            root.View.AddSubview(viewControllerOf(state).View);
+            setCurrentState(state);
+            state.enterState(null);
+        }
+
 
         /// <summary>
         /// Sets all three state references at once, so the next transition's caller check matches
@@ -67,7 +100,7 @@ namespace com.almevan.mobile.ios
                 if (currentState != null)
                 {
                     currentState.deinitState();
-                    from =   ((AbstractState)currentState).viewController.View;
+                    from =   viewControllerOf(currentState).View;
                 }
                 object savedState = currentState.getStateOutput();
 
@@ -78,21 +111,21 @@ namespace com.almevan.mobile.ios
                     newStateID = (int)savedState;
                     app.WriteLine("transitioning to MAIN_MENU_STATE - implemented through job gate so do small state transition to new state " + newStateID);
                 }
-                ((AbstractState)newState).initState(device.app, newStateID, stateConfig);
-                to = ((AbstractState)newState).viewController.View;
+                newState.initState(device.app, newStateID, stateConfig);
+                to = viewControllerOf(newState).View;
 
-                Object output = ((AbstractState)newState).stateOutput;
+                Object output = newState.getStateOutput();
                 // Always true, so the else branch below never runs.
                 bool bDoInitAndEnterStateInCompletionHandler = true;
 
-                UIView.Transition(((AbstractState)currentState).viewController.View,
-                    ((AbstractState)newState).viewController.View,
+                UIView.Transition(viewControllerOf(currentState).View,
+                    viewControllerOf(newState).View,
                     0.8, UIViewAnimationOptions.TransitionFlipFromRight,
                     (bool finished) =>
                     {
                         if (bDoInitAndEnterStateInCompletionHandler)
                         {
-                            ((AbstractState)newState).viewController.View.Frame = ((AbstractState)currentState).viewController.View.Frame;
+                            viewControllerOf(newState).View.Frame = viewControllerOf(currentState).View.Frame;
                             app.WriteLine("after transition to newState id=" + newStateID + ", and initState for new state = " + output);
                             // save it for next state
                             this.currentStateObj = currentState;
@@ -155,7 +188,7 @@ namespace com.almevan.mobile.ios
                 }
             }
         }
-        internal class MasterUIViewController : UIViewController
+        public class MasterUIViewController : UIViewController
         {
             protected static bool UserInterfaceIdiomIsPhone
             {

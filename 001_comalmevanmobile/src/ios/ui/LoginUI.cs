@@ -21,6 +21,7 @@ namespace com.almevan.mobile.ios.ui
         internal LoginHandler dataHandler;
         internal LoginUITabLogin loginTab;
         internal LoginUITabSetup setupTab;
+        UITabBarController tabBarController;
 
         /**
         * Perform necessary logic when entering the state machine in this state
@@ -73,6 +74,8 @@ namespace com.almevan.mobile.ios.ui
 
         protected override void initUI()
         {
+            loginTab = new LoginUITabLogin(this);
+            setupTab = new LoginUITabSetup(this);
             this.scrollView.ContentOffset = new CGPoint(0, 0);
             loginTab.enterState(this.dataHandler);
             setupTab.enterState(this.dataHandler);

@@ -5,6 +5,8 @@ using Firebase.InstanceID;
 using Foundation;
 using UIKit;
 
+using com.almevan.mobile.data;
+
 namespace com.almevan.mobile.ios.ui
 {
 	[Register ("LoginUITabLogin")]
@@ -21,6 +23,25 @@ namespace com.almevan.mobile.ios.ui
 		{
 			// Get the driver username and store it as the user id
 			tfUserName.Text = SysPref.LastDrvUserID;
+		}
+
+		LoginHandler handler;
+		UIScrollView scrollView;
+
+		internal void enterState (LoginHandler handler)
+		{
+			this.handler = handler;
+		}
+
+		internal void init (LoginHandler handler, UIScrollView scrollView)
+		{
+			this.handler = handler;
+			this.scrollView = scrollView;
+		}
+
+		internal void initTabBar ()
+		{
+			TabBarItem.Title = "Login";
 		}
 
 		internal void focusUserName ()

@@ -4,6 +4,8 @@ using System;
 using System.CodeDom.Compiler;
 using UIKit;
 
+using com.almevan.mobile.data;
+
 namespace com.almevan.mobile.ios.ui
 {
 	[Register ("LoginUITabSetup")]
@@ -20,6 +22,25 @@ namespace com.almevan.mobile.ios.ui
 		{
 			// Get the web site name and store it as the server nane
 			tfServer.Text = AppHandler.ServerWebSite; 
+		}
+
+		LoginHandler handler;
+		UIScrollView scrollView;
+
+		internal void enterState (LoginHandler handler)
+		{
+			this.handler = handler;
+		}
+
+		internal void init (LoginHandler handler, UIScrollView scrollView)
+		{
+			this.handler = handler;
+			this.scrollView = scrollView;
+		}
+
+		internal void initTabBar ()
+		{
+			TabBarItem.Title = "Setup";
 		}
 
 		internal void focusWebSite ()

@@ -32,6 +32,30 @@ namespace com.almevan.mobile.ios.ui
         {
         }
 
+        public UIViewControllerState()
+        {
+        }
+
+        public int getStateID()
+        {
+            return stateID;
+        }
+
+        public virtual Object exitState()
+        {
+            return stateOutput;
+        }
+
+        public Object getStateOutput()
+        {
+            return stateOutput;
+        }
+
+        public bool isActive()
+        {
+            return bActive;
+        }
+
         //
         // Some handy one-liners
 
@@ -129,6 +153,7 @@ namespace com.almevan.mobile.ios.ui
             this.stateConfig = stateConfig;
             this.app = app;
 
+            LoadViewIfNeeded();
             createDataHandler();
             initUI();
         }
@@ -210,5 +235,48 @@ namespace com.almevan.mobile.ios.ui
 		{
 
 		}
+
+        /// <summary>
+        /// Screens that show a status message override this.
+        /// </summary>
+        public virtual void setMessage(string message)
+        {
+        }
+
+        /// <summary>
+        /// The views this screen adds and removes by code.
+        /// </summary>
+        protected ViewControls Controls
+        {
+            get { return new ViewControls(View); }
+        }
+
+        protected UIButton customizeButton(UIButton button, UIColor titleColor, UIColor backgroundColor, nfloat width, nfloat height)
+        {
+            button.SetTitleColor(titleColor, UIControlState.Normal);
+            button.BackgroundColor = backgroundColor;
+            button.Frame = new CoreGraphics.CGRect(0, 0, width, height);
+            return button;
+        }
+
+        protected class ViewControls
+        {
+            private UIView view;
+
+            internal ViewControls(UIView view)
+            {
+                this.view = view;
+            }
+
+            public void Add(UIView control)
+            {
+                view.AddSubview(control);
+            }
+
+            public void Remove(UIViewController controller)
+            {
+                controller.View.RemoveFromSuperview();
+            }
+        }
 	}
 }

@@ -1,0 +1,31 @@
+namespace com.almevan.mobile
+{
+    /// <summary>
+    /// Values the iOS screens and state machine name.
+    /// </summary>
+    public static class Constants
+    {
+        public const int SHUTDOWN_STATE = StateMachine.SHUTDOWN_STATE;
+        public const int MAIN_MENU_STATE = StateMachine.MENU_STATE;
+        // This app has no route verification, connection or authorisation error screens.
+        public const int ROUTE_VERIFICATION_ERROR_STATE = StateMachine.UNKNOWN_STATE;
+        public const int NO_CONNECTION_STATE = StateMachine.UNKNOWN_STATE;
+        public const int AUTH_FAILED_STATE = StateMachine.UNKNOWN_STATE;
+
+        public const int CPCL_PRINTER_TYPE = 1;
+        public const string COLOR_BUTTON_GREY = "#808080";
+        public const string BOLD_FONT_NAME = "Helvetica-Bold";
+    }
+}
+
+namespace com.almevan.mobile.data
+{
+    /// <summary>
+    /// Names of the preferences the app keeps.
+    /// </summary>
+    public static class Constants
+    {
+        public const string AUTHORIZATION_KEY_ID = "authorizationKey";
+        public const string DEVICE_TOKEN_ID = "deviceToken";
+    }
+}
