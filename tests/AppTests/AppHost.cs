@@ -1,0 +1,85 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Threading;
+
+namespace AppTests
+{
+    /// <summary>
+    /// Runs the app as the README starts it, in its own Library folder (HOME), and drives the
+    /// text-mode host by its commands.
+    /// </summary>
+    public sealed class AppHost : IDisposable
+    {
+        private readonly Process process;
+        private readonly StringBuilder output = new StringBuilder();
+        public readonly string home;
+
+        public AppHost(string home = null)
+        {
+            this.home = home ?? Directory.CreateTempSubdirectory("lorralor").FullName;
+            ProcessStartInfo psi = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "comalmevanmobile.dll"))
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                UseShellExecute = false,
+            };
+            psi.Environment["HOME"] = this.home;
+            process = Process.Start(psi);
+            process.OutputDataReceived += (s, e) => { if (e.Data != null) lock (output) output.Append(e.Data).Append('\n'); };
+            process.ErrorDataReceived += (s, e) => { };
+            process.BeginOutputReadLine();
+            process.BeginErrorReadLine();
+        }
+
+        public string Output { get { lock (output) return output.ToString(); } }
+
+        /// <summary>Waits until the output since the last mark holds the text; returns that part.</summary>
+        public string WaitFor(string text, int seconds = 20)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (DateTime.Now < end)
+            {
+                string o = Output.Substring(mark);
+                int i = o.IndexOf(text, StringComparison.Ordinal);
+                if (i >= 0) { mark += i + text.Length; return o; }
+                if (process.HasExited) break;
+                Thread.Sleep(50);
+            }
+            throw new Exception("'" + text + "' not shown; output was:\n" + Output);
+        }
+
+        private int mark;
+
+        public void Send(string command)
+        {
+            process.StandardInput.WriteLine(command);
+            process.StandardInput.Flush();
+        }
+
+        /// <summary>The number the host gives the element whose line holds the text, on the last screen shown.</summary>
+        public int Number(string text)
+        {
+            string o = Output;
+            int screen = o.LastIndexOf("=== ", StringComparison.Ordinal);
+            foreach (string line in o.Substring(screen).Split('\n'))
+                if (line.StartsWith("[") && line.Contains(text))
+                    return int.Parse(line.Substring(1, line.IndexOf(']') - 1));
+            throw new Exception("no element '" + text + "' on screen:\n" + o.Substring(screen));
+        }
+
+        public int Exit(int seconds = 20)
+        {
+            process.StandardInput.Close();
+            if (!process.WaitForExit(seconds * 1000)) { process.Kill(); throw new Exception("app did not exit:\n" + Output); }
+            return process.ExitCode;
+        }
+
+        public void Dispose()
+        {
+            if (!process.HasExited) process.Kill();
+        }
+    }
+}
