@@ -9,6 +9,7 @@ using CoreGraphics;
 using CoreLocation;
 
 using com.almevan.compatibility.slf4j;
+using com.almevan.mobile.data;
 
 namespace com.almevan.mobile.ios
 {
@@ -168,6 +169,223 @@ namespace com.almevan.mobile.ios
             }
         }
         #endregion Overrides
+
+        #region Files
+        public override string getDataDir()
+        {
+            return appDir;
+        }
+
+        public override IFile getSoundsDir()
+        {
+            return new com.almevan.compatibility.java.FileWrapper(appDir, "sounds");
+        }
+
+        public override IFile getDocsDir(bool bUsePublicDirectory)
+        {
+            return new com.almevan.compatibility.java.FileWrapper(appDir, "docs");
+        }
+
+        public override IFile getPhotoDir()
+        {
+            return new com.almevan.compatibility.java.FileWrapper(appDir, "photos");
+        }
+
+        public override string getFilePath(string fileName)
+        {
+            return Path.Combine(appDir, fileName);
+        }
+
+        public override char getDirectorySeparatorChar()
+        {
+            return Path.DirectorySeparatorChar;
+        }
+
+        public override bool copyFile(string sourcePath, string destPath, bool bOverwrite)
+        {
+            try
+            {
+                File.Copy(sourcePath, destPath, bOverwrite);
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        public override bool copyFile(FileInfo source, FileInfo dest, bool bOverwrite)
+        {
+            return copyFile(source.FullName, dest.FullName, bOverwrite);
+        }
+
+        public override bool copyFile(IFile source, IFile dest, bool bOverwrite)
+        {
+            return copyFile(source.getAbsolutePath(), dest.getAbsolutePath(), bOverwrite);
+        }
+
+        public override bool deleteFile(string filePath)
+        {
+            if (!File.Exists(filePath))
+                return false;
+            File.Delete(filePath);
+            return true;
+        }
+
+        public override bool deleteFile(FileInfo file)
+        {
+            return deleteFile(file.FullName);
+        }
+
+        public override bool deleteFile(Uri uri)
+        {
+            return deleteFile(uri.LocalPath);
+        }
+
+        public override bool deleteFile(IFile file)
+        {
+            return file.delete();
+        }
+
+        public override bool moveFile(string sourcePath, string destPath, bool bOverwrite)
+        {
+            try
+            {
+                File.Move(sourcePath, destPath, bOverwrite);
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        public override bool moveFile(FileInfo source, FileInfo dest, bool bOverwrite)
+        {
+            return moveFile(source.FullName, dest.FullName, bOverwrite);
+        }
+
+        public override bool moveFile(IFile source, IFile dest, bool bOverwrite)
+        {
+            return moveFile(source.getAbsolutePath(), dest.getAbsolutePath(), bOverwrite);
+        }
+        #endregion Files
+
+        #region Network
+        public override int checkNetworkStatus()
+        {
+            return 0;
+        }
+
+        public override HttpResult sendHttp(String URL, String sRequest)
+        {
+            return sendHttp(URL, sRequest, null);
+        }
+
+        /// <summary>
+        /// POSTs the request to the URL; with an output file the response body is written there.
+        /// </summary>
+        public override HttpResult sendHttp(String URL, Object oRequest, string outputFile)
+        {
+            HttpResult result = new HttpResult();
+            ++gNumberOfSendHttp;
+            try
+            {
+                using (System.Net.Http.HttpClient client = new System.Net.Http.HttpClient())
+                {
+                    System.Net.Http.HttpResponseMessage response = client.PostAsync(URL, new System.Net.Http.StringContent(oRequest == null ? "" : oRequest.ToString())).Result;
+                    result.statusCode = (int)response.StatusCode;
+                    result.statusMessage = response.ReasonPhrase;
+                    if (outputFile == null)
+                        result.response = response.Content.ReadAsStringAsync().Result;
+                    else
+                        File.WriteAllBytes(outputFile, response.Content.ReadAsByteArrayAsync().Result);
+                }
+            }
+            catch (Exception e)
+            {
+                result.httpException = e;
+            }
+            return result;
+        }
+        #endregion Network
+
+        #region Device information
+        public override bool hasGPS()
+        {
+            return gps != null;
+        }
+
+        public override IGPS getGPS()
+        {
+            return gps;
+        }
+
+        public override bool hasBarcodeReader()
+        {
+            return barcodeReader != null;
+        }
+
+        public override IBarcodeReader getBarcodeReader()
+        {
+            return barcodeReader;
+        }
+
+        public override bool hasCamera()
+        {
+            return true;
+        }
+
+        public override string getManufacturer()
+        {
+            return "Apple";
+        }
+
+        public override string getModel()
+        {
+            return UIDevice.CurrentDevice.Model;
+        }
+
+        public override string getRevision()
+        {
+            return UIDevice.CurrentDevice.SystemVersion;
+        }
+
+        public override string getDeviceID()
+        {
+            return UIDevice.CurrentDevice.IdentifierForVendor.AsString();
+        }
+
+        public override string getIMEI()
+        {
+            return null;
+        }
+
+        public override string getIMSI()
+        {
+            return null;
+        }
+
+        public override string getPushMessagingDeviceToken()
+        {
+            return Firebase.InstanceID.InstanceId.SharedInstance.Token;
+        }
+
+        public override string getEvsanixID()
+        {
+            return getDeviceID();
+        }
+
+        public override int getOSMajorVersion()
+        {
+            return int.Parse(UIDevice.CurrentDevice.SystemVersion.Split('.')[0]);
+        }
+
+        public override int getPlatform()
+        {
+            return data.ApplicationData.IOS;
+        }
+        #endregion Device information
 
         #region overrides
         /// <summary>
