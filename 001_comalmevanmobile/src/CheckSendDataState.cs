@@ -25,5 +25,10 @@ namespace com.almevan.mobile
         public static void enterState(IApplication app, IState state, Object stateInput, bool bUnselectStop) { }
         public virtual void deinitState() { }
         public virtual void setStateOutput(Object stateOutput) { }
+
+        public virtual int getStateID() { return stateID; }
+        public virtual object exitState() { bActive = false; return stateOutput; }
+        public virtual object getStateOutput() { return stateOutput; }
+        public virtual bool isActive() { return bActive; }
     }
 }

@@ -27,8 +27,13 @@ namespace com.almevan.mobile
         {
             this.app = app;
         }
-        public abstract void initDevice();
-        public abstract void deinitDevice();
+        /// <summary>
+        /// Fallback sound value that makes the device beep when a sound file cannot be played.
+        /// </summary>
+        public const int DEFINITE_BEEP = 1;
+
+        public virtual void initDevice() { }
+        public virtual void deinitDevice() { }
 
         public abstract string getDataDir();
         public abstract IFile getSoundsDir();

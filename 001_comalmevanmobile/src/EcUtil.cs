@@ -20,13 +20,18 @@ namespace com.almevan.mobile
         public const string HASH_SHA256 = "SHA-256";
 
         private EcUtil() { }
-        public static void checkBounds(int length, int fromIndex, int toIndex) { }
-        public static void print(string s) { }
-        public static void println(string s) { }
-        public static void println() { }
-        public static void printErr(string s) { }
-        public static void printlnErr(string s) { }
-        public static void printStackTrace(Exception e) { }
-        public static void sleep(int milliseconds) { }
+        public static void checkBounds(int length, int fromIndex, int toIndex)
+        {
+            if (fromIndex > toIndex) throw new ArgumentException("fromIndex(" + fromIndex + ") > toIndex(" + toIndex + ")");
+            if (fromIndex < 0) throw new IndexOutOfRangeException("fromIndex " + fromIndex);
+            if (toIndex > length) throw new IndexOutOfRangeException("toIndex " + toIndex);
+        }
+        public static void print(string s) { Console.Write(s); }
+        public static void println(string s) { Console.WriteLine(s); }
+        public static void println() { Console.WriteLine(); }
+        public static void printErr(string s) { Console.Error.Write(s); }
+        public static void printlnErr(string s) { Console.Error.WriteLine(s); }
+        public static void printStackTrace(Exception e) { Console.Error.WriteLine(e); }
+        public static void sleep(int milliseconds) { System.Threading.Thread.Sleep(milliseconds); }
     }
 }

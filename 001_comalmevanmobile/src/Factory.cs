@@ -13,6 +13,9 @@ namespace com.almevan.mobile
         /// <summary>
         /// The types and constructorArgs arrays are expected to be paired position by position.
         /// </summary>
-        protected static void checkConstructorArgs(Type[] types, Object[] constructorArgs) { }
+        protected static void checkConstructorArgs(Type[] types, Object[] constructorArgs)
+        {
+            if (types.Length != constructorArgs.Length) throw new ArgumentException("constructor types and arguments differ in number");
+        }
     }
 }

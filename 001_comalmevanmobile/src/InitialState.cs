@@ -19,5 +19,10 @@ namespace com.almevan.mobile
         public virtual void enterState(object stateInput) { }
         public virtual void deinitState() { }
         public virtual void setStateOutput(object output) { }
+
+        public virtual int getStateID() { return stateID; }
+        public virtual object exitState() { bActive = false; return stateOutput; }
+        public virtual object getStateOutput() { return stateOutput; }
+        public virtual bool isActive() { return bActive; }
     }
 }

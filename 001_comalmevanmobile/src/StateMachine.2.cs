@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 
 namespace com.almevan.mobile
 {
@@ -73,5 +74,10 @@ namespace com.almevan.mobile
         {
             this.stateOutput = output;
         }
+
+        public virtual int getStateID() { return stateID; }
+        public virtual object exitState() { bActive = false; return stateOutput; }
+        public virtual object getStateOutput() { return stateOutput; }
+        public virtual bool isActive() { return bActive; }
     }
 }

@@ -3,7 +3,7 @@ namespace com.almevan.mobile.data
 	/// <summary>
 	/// The flags are bits and can be combined, for example NO_PADDING|NO_WRAP = 3.
 	/// </summary>
-	public abstract class Base64Coder
+	public abstract partial class Base64Coder
 	{
 		public const int DEFAULT = 0;
 		public const int NO_PADDING = 1;

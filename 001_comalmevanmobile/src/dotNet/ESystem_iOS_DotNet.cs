@@ -31,6 +31,10 @@ namespace com.almevan.mobile.dotNet
         protected string imsi;
         protected string sUserAgent;
 
+        protected DotNetDevice(IApplication app) : base(app)
+        {
+        }
+
         /**
          * Initializes the device.
          */
@@ -280,6 +284,9 @@ namespace com.almevan.mobile.dotNet
         private long totalBytes;
 
         public override long Position {
+            get {
+                return totalBytes;
+            }
             set {
                 totalBytes = value;
             }
@@ -335,6 +342,28 @@ namespace com.almevan.mobile.dotNet
             inputBuffer = new byte[BUFFER_SIZE];
             outputStart = 0;
             outputEnd = 0;
+        }
+
+        static Base64InputStream()
+        {
+            EMPTY = new byte[0];
+            BUFFER_SIZE = 2048;
+        }
+
+        public override int Read(byte[] buffer, int offset, int count) {
+            while (outputStart >= outputEnd) {
+                if (eof) return 0;
+                refill();
+            }
+            int n = System.Math.Min(count, outputEnd - outputStart);
+            Array.Copy(coder.output, outputStart, buffer, offset, n);
+            outputStart += n;
+            totalBytes += n;
+            return n;
+        }
+
+        public override long Seek(long offset, SeekOrigin origin) {
+            throw new NotSupportedException();
         }
 
         public override void SetLength(long value) {

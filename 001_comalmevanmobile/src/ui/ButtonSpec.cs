@@ -19,16 +19,22 @@ namespace com.almevan.mobile.ui
 			/// changes it for every caller.
 			/// </summary>
 			public static readonly No NoOp = new No(ButtonSpec.NO);
+
+			public No(string text) : base(text) { }
 		}
 
 		public partial class Ok : ButtonSpec
 		{
 			public static readonly ButtonSpec NoOp = new Ok(ButtonSpec.OK);
+
+			public Ok(string text) : base(text) { }
 		}
 
 		public partial class Cancel : ButtonSpec
 		{
 			public static readonly ButtonSpec NoOp = new Cancel(ButtonSpec.CANCEL);
+
+			public Cancel(string text) : base(text) { }
 		}
 
 		private string text;

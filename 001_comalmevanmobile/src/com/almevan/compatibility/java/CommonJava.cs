@@ -13,8 +13,8 @@ namespace com.almevan.compatibility.java
     /// </summary>
     public static class ListExtensions
     {
-        public static void add<T>(this List<T> _list, T item) { }
-        public static void clear<T>(this List<T> _list) { }
+        public static void add<T>(this List<T> _list, T item) { _list.Add(item); }
+        public static void clear<T>(this List<T> _list) { _list.Clear(); }
     }
     /// <summary>
     /// Because this inherits Dictionary&lt;object, object&gt;, the Dictionary indexer overwrites an
@@ -23,9 +23,15 @@ namespace com.almevan.compatibility.java
     public class Hashtable : Dictionary<object, object>
     {
         public Hashtable() { }
-        public Hashtable(int initialCapacity) { }
-        public void clear() { }
-        public void put(object key, object value) { }
+        public Hashtable(int initialCapacity) : base(initialCapacity) { }
+        public void clear() { Clear(); }
+        public void put(object key, object value) { this[key] = value; }
+        public object get(object key) { object value; return TryGetValue(key, out value) ? value : null; }
+        public object remove(object key) { object value = get(key); Remove(key); return value; }
+        public int size() { return Count; }
+        public bool containsKey(object key) { return ContainsKey(key); }
+        public Enumeration keys() { return new IEnumeratorWrapper(Keys.GetEnumerator()); }
+        public Enumeration elements() { return new IEnumeratorWrapper(Values.GetEnumerator()); }
         /// <summary>
         /// Adapts a .NET IEnumerator to the Java-style Enumeration interface that shared code
         /// expects.
@@ -33,7 +39,10 @@ namespace com.almevan.compatibility.java
         class IEnumeratorWrapper : Enumeration
         {
             IEnumerator enumerator;
-            internal IEnumeratorWrapper(IEnumerator _enumerator) { }
+            bool bHasNext;
+            internal IEnumeratorWrapper(IEnumerator _enumerator) { enumerator = _enumerator; bHasNext = enumerator.MoveNext(); }
+            public bool hasMoreElements() { return bHasNext; }
+            public object nextElement() { object o = enumerator.Current; bHasNext = enumerator.MoveNext(); return o; }
         }
     }
     /// <summary>
@@ -45,19 +54,37 @@ namespace com.almevan.compatibility.java
         public Vector() : base() { }
         public Vector(int initialCapacity) : base(initialCapacity) { }
 
-        public void addElement(object obj) { }
-        public void insertElementAt(object obj, int index) { }
-        public void setElementAt(object obj, int index) { }
-        public void removeElementAt(int index) { }
-        public void removeAllElements() { }
+        public void addElement(object obj) { Add(obj); }
+        public void insertElementAt(object obj, int index) { Insert(index, obj); }
+        public void setElementAt(object obj, int index) { this[index] = obj; }
+        public void removeElementAt(int index) { RemoveAt(index); }
+        public void removeAllElements() { Clear(); }
+        public object elementAt(int index) { return this[index]; }
+        public object ElementAt(int index) { return this[index]; }
+        public object get(int index) { return this[index]; }
+        public object set(int index, object obj) { object old = this[index]; this[index] = obj; return old; }
+        public object remove(int index) { object old = this[index]; RemoveAt(index); return old; }
+        public bool remove(object obj) { return Remove(obj); }
+        public int size() { return Count; }
+        public int Size() { return Count; }
+        public bool isEmpty() { return Count == 0; }
+        public Enumeration elements() { return new VectorEnumeration(this); }
+        class VectorEnumeration : Enumeration
+        {
+            Vector v;
+            int i;
+            internal VectorEnumeration(Vector _v) { v = _v; }
+            public bool hasMoreElements() { return i < v.Count; }
+            public object nextElement() { return v[i++]; }
+        }
     }
     /// <summary>
     /// Java StringBuffer calls for shared code, mapped onto StringBuilder.
     /// </summary>
     public static class StringBufferExtensions
     {
-        public static void ensureCapacity(this StringBuilder _sb, int minimumCapacity) { }
-        public static void setLength(this StringBuilder _sb, int newLength) { }
+        public static void ensureCapacity(this StringBuilder _sb, int minimumCapacity) { _sb.EnsureCapacity(minimumCapacity); }
+        public static void setLength(this StringBuilder _sb, int newLength) { _sb.Length = newLength; }
     }
     public static class StringExtensions
     {
@@ -65,13 +92,22 @@ namespace com.almevan.compatibility.java
         /// Keeps the Java argument order: source range srcBegin to srcEnd, then the destination
         /// array and its start offset.
         /// </summary>
-        public static void getChars(this string _str, int srcBegin, int srcEnd, ref char[] dst, int dstBegin) { }
+        public static void getChars(this string _str, int srcBegin, int srcEnd, ref char[] dst, int dstBegin) { _str.CopyTo(srcBegin, dst, dstBegin, srcEnd - srcBegin); }
+        /// <summary>
+        /// Java split: the argument is a regular expression; trailing empty strings are dropped.
+        /// </summary>
+        public static string[] split(this string _str, string regex)
+        {
+            var parts = new List<string>(System.Text.RegularExpressions.Regex.Split(_str, regex));
+            while (parts.Count > 1 && parts[parts.Count - 1].Length == 0) parts.RemoveAt(parts.Count - 1);
+            return parts.ToArray();
+        }
     }
     public static class StreamExtensions
     {
-        public static void flush(this Stream _stream) { }
-        public static void close(this Stream _stream) { }
-        public static void close(this StreamReader _stream) { }
+        public static void flush(this Stream _stream) { _stream.Flush(); }
+        public static void close(this Stream _stream) { _stream.Close(); }
+        public static void close(this StreamReader _stream) { _stream.Close(); }
     }
     /// <summary>
     /// Java-style Date over a DateTime, with times kept in milliseconds since epoch.
@@ -86,18 +122,22 @@ namespace com.almevan.compatibility.java
         public const long TICKS_PER_MILLISECOND = 10000;
         private DateTime _dateTime;
 
-        public Date() { }
-        public Date(DateTime dt) { }
-        public Date(DateTime dt, DateTimeKind kind) { }
-        public Date(long milliseconds) { }
+        public Date() { _dateTime = DateTime.UtcNow; }
+        public Date(DateTime dt) { _dateTime = dt.ToUniversalTime(); }
+        public Date(DateTime dt, DateTimeKind kind) { _dateTime = DateTime.SpecifyKind(dt, kind).ToUniversalTime(); }
+        public Date(long milliseconds) { setTime(milliseconds); }
+        static Date() { epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc); }
 
-        public void setTime(long milliseconds) { }
+        public void setTime(long milliseconds) { _dateTime = epoch.AddTicks(milliseconds * TICKS_PER_MILLISECOND); }
+        public long getTime() { return (_dateTime - epoch).Ticks / TICKS_PER_MILLISECOND; }
+        public int compareTo(object o) { return getTime().CompareTo(((Date)o).getTime()); }
     }
     public sealed class Float
     {
         public const float NaN = Single.NaN;
         float _floatValue;
-        public Float(float value) { }
+        public Float(float value) { _floatValue = value; }
+        public float floatValue() { return _floatValue; }
     }
     public sealed class Double
     {
@@ -106,7 +146,10 @@ namespace com.almevan.compatibility.java
         public const double NEGATIVE_INFINITY = double.NegativeInfinity;
         double _doubleValue;
 
-        public Double(double value) { }
+        public Double(double value) { _doubleValue = value; }
+        public double doubleValue() { return _doubleValue; }
+        public static double Parse(string s) { return double.Parse(s, System.Globalization.CultureInfo.InvariantCulture); }
+        public static double parseDouble(string s) { return Parse(s); }
     }
     /// <summary>
     /// Java exception names so shared catch blocks compile; the other two derive from the nearest
@@ -135,7 +178,15 @@ namespace com.almevan.compatibility.java
         public const int MIN_VALUE = -2147483648;
         public const int MAX_VALUE = 2147483647;
         int _intValue;
-        public Integer(int value) { }
+        public Integer(int value) { _intValue = value; }
+        public int intValue() { return _intValue; }
+        public static int parseInt(string s)
+        {
+            int value;
+            if (!int.TryParse(s, System.Globalization.NumberStyles.AllowLeadingSign, System.Globalization.CultureInfo.InvariantCulture, out value)) throw new NumberFormatException(s);
+            return value;
+        }
+        public override string ToString() { return _intValue.ToString(); }
     }
 
     public sealed class Long
@@ -143,6 +194,7 @@ namespace com.almevan.compatibility.java
         long _longValue;
         public static long MIN_VALUE => long.MinValue;
         public static long MAX_VALUE => long.MaxValue;
-        public Long(long value) { }
+        public Long(long value) { _longValue = value; }
+        public long longValue() { return _longValue; }
     }
 }

@@ -9,7 +9,7 @@ namespace com.almevan.compatibility.java
     /// </summary>
     public static class ExceptionExtensions
     {
-        public static void printStackTrace(this Exception _exception) { }
+        public static void printStackTrace(this Exception _exception) { Console.Error.WriteLine(_exception); }
         public static void dummy(this Exception _exception) { }
     }
 }
