@@ -28,5 +28,10 @@ namespace com.almevan.mobile.data
 				}, null
 			);
 		}
+
+		public override com.almevan.compatibility.java.Vector getStopList(bool addPunctuation)
+		{
+			return app.getData().vStops;
+		}
 	}
 }

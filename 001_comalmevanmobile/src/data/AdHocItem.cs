@@ -32,5 +32,10 @@ namespace com.almevan.mobile.data
 			podSign = _podSign;
 			podPhoto = _podPhoto;
 		}
+
+		public string getPersistenceString()
+		{
+			return action + "|" + actionDateTime + "|" + scanValue + "|" + manifestID + "|" + podName + "|" + podDateTime + "|" + podSign + "|" + (podPhoto == null ? "" : podPhoto.ToString());
+		}
 	}
 }

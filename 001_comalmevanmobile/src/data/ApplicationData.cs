@@ -626,6 +626,14 @@ namespace com.almevan.mobile.data {
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			public void reset() {
 			}
+			public bool hasMoreElements() {
+				return nextJobStop != null;
+			}
+			public object nextElement() {
+				JobStopItem jsitem = nextJobStop;
+				getNext();
+				return jsitem;
+			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			public void release() {
 			}

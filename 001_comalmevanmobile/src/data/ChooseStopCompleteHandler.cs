@@ -59,5 +59,10 @@ namespace com.almevan.mobile.data
 				}
 			}
 		}
+
+		public override Vector getStopList(bool addPunctuation)
+		{
+			return app.getData().vStops;
+		}
 	}
 }

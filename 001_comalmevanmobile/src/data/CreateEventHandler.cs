@@ -28,6 +28,23 @@ namespace com.almevan.mobile.data
 
 		public IChoiceBox cbLocation;
 
+		/// <summary>
+		/// Events created on this screen; subclasses load them for display.
+		/// </summary>
+		protected Vector createdEvents = new Vector();
+
+		public virtual void loadContainer()
+		{
+		}
+
+		public virtual void loadCreatedEvents()
+		{
+		}
+
+		public virtual void setInitialFocus()
+		{
+		}
+
 		public IChoiceBox cbEventType;
 
 		public IChoiceBox cbEventReason;

@@ -114,5 +114,25 @@ namespace com.almevan.mobile.data
 				numPhotos = Convert.ToInt32(token[17]);
 			}
 		}
+
+		public string getPersistenceString()
+		{
+			return manifestID + "|" + jobStopID + "|" + eventType + "|" + location + "|" + (note == null ? null : note.Replace("\r\n", Config.MOBILE_NEW_LINE_SYMBOL)) + "|" + eventRef + "|" + containerRef + "|" + pieceRef + "|" + eventRefSource + "|" + tempID + "|" + occurredDateTime + "|" + newPiece + "|" + bStopSelected + "|" + "" + "|" + "" + "|" + "" + "|" + eventTypeID + "|" + numPhotos;
+		}
+
+		public string getDisplayString()
+		{
+			return eventType + " " + occurredDateTime;
+		}
+
+		public string getDisplayString(int mode)
+		{
+			return getDisplayString();
+		}
+
+		public object getUpdateData()
+		{
+			return getPersistenceString();
+		}
 	}
 }

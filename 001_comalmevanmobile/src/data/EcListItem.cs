@@ -336,5 +336,10 @@ namespace com.almevan.mobile.data
 				propertyChanged(this, new PropertyChangedEventArgs(name));
 			}
 		}
+
+		public int compareTo(object o)
+		{
+			return ((IComparable)compareValue).CompareTo(((EcListItem)o).compareValue);
+		}
 	}
 }

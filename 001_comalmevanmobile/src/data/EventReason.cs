@@ -29,5 +29,10 @@ namespace com.almevan.mobile.data
 				description = token[2];
 			}
 		}
+
+		public string getPersistenceString()
+		{
+			return reasonID + "+" + reasonCode + "+" + description;
+		}
 	}
 }

@@ -44,5 +44,10 @@ namespace com.almevan.mobile.data
 				supFormIDs = token[4].split("\n");
 			}
 		}
+
+		public string getPersistenceString()
+		{
+			return eventTypeID + "\t" + eventType + "\t\n" + driverCreateable + "\n\n\n" + lateReason + "\n" + sendMessage + "\t" + string.Join("\n", reasonIDs) + "\t" + string.Join("\n", supFormIDs);
+		}
 	}
 }

@@ -26,5 +26,10 @@ namespace com.almevan.mobile.data
             _text = text;
         }
 
+
+    	public string getPersistenceString()
+    	{
+    		return _text;
+    	}
     }
 }

@@ -40,5 +40,9 @@ namespace com.almevan.mobile.data
       */
       public virtual void debugPrint () {
       }
+
+   	public string getPersistenceString() {
+   		return JobID + "\t" + JobNumber + "\t" + JobSequence + "\t" + JobStatus + "\t" + OrderID + "\t" + OrderNumber + "\t" + RouteNumber;
+   	}
    }
 }

@@ -42,5 +42,9 @@ namespace com.almevan.mobile.data
       */
       public virtual void debugPrint () {
       }
+
+   	public virtual string getPersistenceString() {
+   		return JobStopID + "\t" + JobID + "\t" + StopType + "\t" + ScheduledDate + "\t" + ScheduledTime + "\t" + JobStopStatus + "\t" + ManifestSequence + "\t" + JobStopSequence;
+   	}
    }
 }

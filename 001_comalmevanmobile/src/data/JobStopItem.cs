@@ -137,5 +137,10 @@ namespace com.almevan.mobile.data
         }
 
 
+
+    	public int compareTo(object o)
+    	{
+    	    return string.Compare(JobStopSequence, ((JobStopItem)o).JobStopSequence, StringComparison.Ordinal);
+    	}
     }
 }

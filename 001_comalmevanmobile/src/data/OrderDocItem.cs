@@ -34,5 +34,10 @@ namespace com.almevan.mobile.data
 		{
 			_text = text;
 		}
+
+		public string getPersistenceString()
+		{
+			return _text;
+		}
 	}
 }

@@ -18,5 +18,15 @@ namespace com.almevan.mobile.data
 		{
 			_text = text;
 		}
+
+		public string getPersistenceString()
+		{
+			return _text;
+		}
+
+		public int compareTo(object o)
+		{
+			return orderPriorityID.CompareTo(((OrderPriorityItem)o).orderPriorityID);
+		}
 	}
 }

@@ -48,6 +48,11 @@ namespace com.almevan.mobile.data
 		{
 		}
 
+
+		public string getPersistenceString()
+		{
+			return bOKSendData + "|" + photoType + "|" + IDs + "|" + sequence + "|" + photoURI + "|" + bHaveSignature;
+		}
 	}
 
 }

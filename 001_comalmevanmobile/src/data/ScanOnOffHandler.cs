@@ -588,6 +588,26 @@ namespace com.almevan.mobile.data
             if(tokens.hasMoreTokens())
                 tempID = tokens.nextToken();
         }
+
+        public String getPersistenceString()
+        {
+            return manifestID + FIELD_DELIMITER + eventType + FIELD_DELIMITER + location + FIELD_DELIMITER + note + FIELD_DELIMITER + eventRef + FIELD_DELIMITER + eventRefSource + FIELD_DELIMITER + occurredDateTime + FIELD_DELIMITER + containerRef + (tempID == null ? "" : FIELD_DELIMITER + tempID);
+        }
+
+        public String getDisplayString()
+        {
+            return eventType + " " + occurredDateTime;
+        }
+
+        public String getDisplayString(int mode)
+        {
+            return getDisplayString();
+        }
+
+        public Object getUpdateData()
+        {
+            return getPersistenceString();
+        }
     }
 
     public class SelfAssignHandler : CreateEventHandler

@@ -10,5 +10,10 @@ namespace com.almevan.mobile.data
 		/// Bit flags OR-ed together: time ordering plus the piece list setting.
 		/// </summary>
 		public static int sortOrder = StopList.SORT_BY_TIME | (int)StopList.SORT_PIECE_LIST_0;
+
+		public override Vector getStopList(bool addPunctuation)
+		{
+			return app.getData().vStops;
+		}
 	}
 }

@@ -71,6 +71,11 @@ namespace com.almevan.mobile.data
 			vAllForms.addElement(form);
 		}
 
+
+		public string getPersistenceString()
+		{
+			return formID + "|" + status + "|" + formName + (aElementIDs.Length > 0 ? "|" + string.Join("|", aElementIDs) : "");
+		}
 	}
 
 }

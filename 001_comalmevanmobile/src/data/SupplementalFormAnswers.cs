@@ -37,5 +37,25 @@ namespace com.almevan.mobile.data
 		static SupplementalFormAnswers()
 		{
 		}
+
+		public string getPersistenceString()
+		{
+			return formTrigger + "|" + formID + "|" + eventType + "|" + occurredDateTime + "|" + tempID + "|" + numPhotos;
+		}
+
+		public string getDisplayString()
+		{
+			return eventType + " " + occurredDateTime;
+		}
+
+		public string getDisplayString(int mode)
+		{
+			return getDisplayString();
+		}
+
+		public object getUpdateData()
+		{
+			return getPersistenceString();
+		}
 	}
 }

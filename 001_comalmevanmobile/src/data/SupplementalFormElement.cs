@@ -117,6 +117,11 @@ namespace com.almevan.mobile.data
 			vAllElements.addElement(element);
 		}
 
+
+		public string getPersistenceString()
+		{
+			return formElementID + "|" + formElementName + "|" + formElementLabel + "|" + formElementEditType + "|" + string.Join("|", aFormElementValues ?? new string[0]);
+		}
 	}
 
 }

@@ -31,5 +31,10 @@ namespace com.almevan.mobile.data
 		{
             SetPersistenceString(data);			
         }
+
+		public string getPersistenceString()
+		{
+			return formTrigger + "|" + formID + "|" + formElementID + "|" + formElementAnswer + "|" + formElementAnswerStatus;
+		}
 	}
 }

@@ -68,6 +68,26 @@ namespace com.almevan.mobile.data
 		{
 		}
 
+
+		public string getPersistenceString()
+		{
+			return manifestID + "|" + eventType + "|" + location + "|" + note + "|" + eventRef + "|" + eventRefSource + "|" + occurredDateTime + "|" + tempID + "|" + numPhotos + "|" + triggerType + "|" + formID + "|" + elementID + "|" + jobStopID;
+		}
+
+		public string getDisplayString()
+		{
+			return eventType + " " + occurredDateTime;
+		}
+
+		public string getDisplayString(int mode)
+		{
+			return getDisplayString();
+		}
+
+		public object getUpdateData()
+		{
+			return getPersistenceString();
+		}
 	}
 
 }

@@ -154,6 +154,51 @@ namespace com.almevan.mobile.dotNet
         }
     }
 
+    /// <summary>
+    /// The app's IBarcodeReader over ZXing.Net's reader: decode hands an image on to ZXing, and
+    /// decoded text goes to the registered listeners.
+    /// </summary>
+    public class BarcodeReader : BarcodeReaderGeneric, IBarcodeReader
+    {
+        protected List<IBarcodeListener> listeners = new List<IBarcodeListener> ();
+        protected bool bEnabled;
+
+        public bool isAttached () { return true; }
+        public bool isEnabled () { return bEnabled; }
+        public bool enable () { bEnabled = true; return true; }
+        public bool disable () { bEnabled = false; return true; }
+        public string scan () { return null; }
+        public void addBarcodeListener (IBarcodeListener listener) { listeners.Add (listener); }
+        public void removeBarcodeListener (IBarcodeListener listener) { listeners.Remove (listener); }
+
+        public void notifyBarcodeListeners (string barcodeData)
+        {
+            foreach (var listener in listeners.ToArray ()) listener.onReadBarcode (barcodeData);
+        }
+    }
+
+    public class Utils
+    {
+        /// <summary>
+        /// The app's data files live in its Library folder.
+        /// </summary>
+        public static string getDataDir ()
+        {
+            var dir = Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.Personal), "Library");
+            Directory.CreateDirectory (dir);
+            return dir;
+        }
+    }
+
+    public class Logger
+    {
+        public static void log (string msg, bool silent)
+        {
+            if (silent) System.Diagnostics.Trace.WriteLine (msg);
+            else Console.Error.WriteLine (msg);
+        }
+    }
+
     public class OneButtonAlertListener : IOneButtonAlertListener {
         /// <summary>
         /// A no-op default lets the button be pressed before a handler is assigned without raising
@@ -195,6 +240,161 @@ namespace com.almevan.mobile.dotNet
             autoResetEvent = new AutoResetEvent(false);
         }
 
+        public string getStoreName()
+        {
+            return storeName;
+        }
+
+        public bool supportsKeys()
+        {
+            return bUseKeys;
+        }
+
+        public bool open(int mode, bool bUseKeys)
+        {
+            this.bUseKeys = bUseKeys;
+            filePath = Path.Combine(app.getDevice().getDataDir(), storeName + FILENAME_EXTENSION);
+            return true;
+        }
+
+        public bool close()
+        {
+            lock (locker)
+            {
+                if (reader != null) reader.Close();
+                if (writer != null) writer.Close();
+                reader = null;
+                writer = null;
+            }
+            return true;
+        }
+
+        public compatibility.java.Enumeration getEnumeration()
+        {
+            readNextRecordEnumerator = new RecordEnumerator(this);
+            return readNextRecordEnumerator;
+        }
+
+        protected List<string> readLines()
+        {
+            return File.Exists(filePath) ? new List<string>(File.ReadAllText(filePath, encoding()).Split(new string[] { NEWLINE }, StringSplitOptions.RemoveEmptyEntries)) : new List<string>();
+        }
+
+        protected void writeLines(List<string> lines)
+        {
+            var sb = new StringBuilder();
+            foreach (var line in lines) sb.Append(line).Append(NEWLINE);
+            File.WriteAllText(filePath, sb.ToString(), encoding());
+            numRecordsWritten = lines.Count;
+        }
+
+        protected static Encoding encoding()
+        {
+            return new UTF8Encoding(false);
+        }
+
+        /// <summary>
+        /// Record values are kept on one line: backslashes, newlines and tabs are escaped.
+        /// </summary>
+        protected static string escape(string s)
+        {
+            return s.Replace("\\", "\\\\").Replace("\n", "\\n").Replace("\t", "\\t");
+        }
+
+        protected static string unescape(string s)
+        {
+            var sb = new StringBuilder();
+            for (int i = 0; i < s.Length; i++)
+            {
+                if (s[i] == '\\' && i + 1 < s.Length)
+                {
+                    char c = s[++i];
+                    sb.Append(c == 'n' ? '\n' : c == 't' ? '\t' : c);
+                }
+                else sb.Append(s[i]);
+            }
+            return sb.ToString();
+        }
+
+        public string readStringRecord(string key, string defaultValue)
+        {
+            lock (locker)
+            {
+                foreach (var line in readLines())
+                {
+                    int tab = line.IndexOf(FIELD_DELIMITER);
+                    if (tab >= 0 && unescape(line.Substring(0, tab)) == key) return unescape(line.Substring(tab + 1));
+                }
+            }
+            return defaultValue;
+        }
+
+        public int readIntRecord(string key, int defaultValue)
+        {
+            string s = readStringRecord(key, null);
+            int value;
+            return s != null && int.TryParse(s, out value) ? value : defaultValue;
+        }
+
+        public int writeStringRecord(string key, string record)
+        {
+            lock (locker)
+            {
+                var lines = readLines();
+                string line = escape(key) + FIELD_DELIMITER + escape(record);
+                int i = lines.FindIndex(l => l.StartsWith(escape(key) + FIELD_DELIMITER));
+                if (i >= 0) lines[i] = line;
+                else lines.Add(line);
+                writeLines(lines);
+                return i >= 0 ? i : lines.Count - 1;
+            }
+        }
+
+        public int writeIntRecord(string key, int record)
+        {
+            return writeStringRecord(key, record.ToString());
+        }
+
+        public bool save(compatibility.java.Vector v)
+        {
+            lock (locker)
+            {
+                var lines = new List<string>();
+                foreach (var o in v) lines.Add(escape(o is IPersistable ? ((IPersistable)o).getPersistenceString() : o.ToString()));
+                writeLines(lines);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Writes the chosen dictionary entries first, one line each, then the vector's records.
+        /// </summary>
+        public bool save(Dictionary d, int[] dictionaryItemsToSave, compatibility.java.Vector v)
+        {
+            var all = new compatibility.java.Vector();
+            if (d != null && dictionaryItemsToSave != null)
+                foreach (int i in dictionaryItemsToSave) all.addElement(d.getPersistenceString(i));
+            if (v != null) all.AddRange(v);
+            return save(all);
+        }
+
+        public bool deleteAllRecords()
+        {
+            lock (locker)
+            {
+                writeLines(new List<string>());
+            }
+            return true;
+        }
+
+        public bool delete()
+        {
+            close();
+            if (!File.Exists(filePath)) return false;
+            File.Delete(filePath);
+            return true;
+        }
+
         #region Record enumerator
 
         protected class RecordEnumerator : compatibility.java.Enumeration
@@ -207,8 +407,27 @@ namespace com.almevan.mobile.dotNet
                 persistenceStore = _outerClass;
             }
 
+            private List<string> lines;
+            private int index;
+
             private void readPendingLine()
             {
+                if (lines == null) lines = persistenceStore.readLines();
+                pendingLine = index < lines.Count ? unescape(lines[index++]) : null;
+            }
+
+            public bool hasMoreElements()
+            {
+                if (pendingLine == null) readPendingLine();
+                return pendingLine != null;
+            }
+
+            public object nextElement()
+            {
+                if (pendingLine == null) readPendingLine();
+                string line = pendingLine;
+                pendingLine = null;
+                return line;
             }
         }
         #endregion
@@ -229,6 +448,16 @@ namespace com.almevan.mobile.dotNet
             {
                 input = _input;
                 match = _match;
+            }
+
+            public string getSubMatch (int index)
+            {
+                return match.Groups[index].Success ? match.Groups[index].Value : null;
+            }
+
+            public string replace (string replacement)
+            {
+                return input.Substring (0, match.Index) + match.Result (replacement) + input.Substring (match.Index + match.Length);
             }
         }
 
@@ -252,6 +481,22 @@ namespace com.almevan.mobile.dotNet
 
         public RegExpDotNet ()
         {
+        }
+
+        public IRegularExpressionMatch match (string input)
+        {
+            var m = regEx.Match (input);
+            return m.Success ? new RegExpMatchDotNet (input, m) : null;
+        }
+
+        public string getPattern ()
+        {
+            return regEx.ToString ();
+        }
+
+        public int getFlags ()
+        {
+            return (int) regEx.Options;
         }
     }
 
