@@ -1,5 +1,4 @@
 using System;
-using com.almevan.mobile.barcode;
 using com.almevan.compatibility.java;
 using com.almevan.mobile; using com.almevan.mobile.data;
 

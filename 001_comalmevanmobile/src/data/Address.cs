@@ -19,6 +19,15 @@ namespace com.almevan.mobile.data
 		protected internal int zipPointer;
 		protected internal int dispatchZonePointer;
 
+		public string name;
+		public string streetNumber;
+		public string streetName;
+		public string city;
+		public string state;
+		public string postalCode;
+		public string country;
+		public GPSFix geoCoords;
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected Address()
 		{

@@ -4,7 +4,6 @@ namespace com.almevan.mobile.data
 	using System.Runtime.CompilerServices;
 	using com.almevan.compatibility.java;
 	using com.almevan.mobile.ui;
-	using com.almevan.mobile.json;
 
 	public partial class ArriveLocationHandler : DataHandler
 	{

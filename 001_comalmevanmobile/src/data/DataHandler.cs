@@ -11,6 +11,13 @@ namespace com.almevan.mobile.data
 
 		protected ApplicationData appData;
 
+		/// <summary>
+		/// Handlers made without an app use the one the app registered in ApplicationData.
+		/// </summary>
+		protected DataHandler() : this(ApplicationData.app)
+		{
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public DataHandler(IApplication app)
 		{

@@ -3,7 +3,6 @@ namespace com.almevan.mobile.data
 	using System.Runtime.CompilerServices;
 	using com.almevan.compatibility.java;
 	using com.almevan.mobile.ui;
-	using com.almevan.mobile.json;
 
 	/// <summary>
 	/// Handler for the depart-location screen; it only holds the location code field.

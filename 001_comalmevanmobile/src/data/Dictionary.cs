@@ -3,7 +3,6 @@ namespace com.almevan.mobile.data
 	using System;
 	using System.Runtime.CompilerServices;
 	using com.almevan.compatibility.java;
-	using com.almevan.mobile.json;
 
 	/// <summary>
 	/// Single instance holding lookup lists. The type constants (0 to 8) pick the list, and
@@ -189,6 +188,16 @@ namespace com.almevan.mobile.data
 			{
 				clear(types[i]);
 			}
+		}
+
+		/// <summary>
+		/// The values of one list, one per line, as add(type, values) takes them.
+		/// </summary>
+		public string getPersistenceString(int type)
+		{
+			Vector[] lists = { vName, vAddress, vCity, vState, vZip, vDispatchZone, vService };
+			if (type >= lists.Length) return type + DEFAULT_DELIMITER;
+			return type + DEFAULT_DELIMITER + string.Join(DEFAULT_DELIMITER, lists[type].ConvertAll(o => (string)o));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

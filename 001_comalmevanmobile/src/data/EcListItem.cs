@@ -279,6 +279,10 @@ namespace com.almevan.mobile.data
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected EcListItem()
+		{
+		}
+
 		public EcListItem(string text, int intData, object objData)
 		{
 			this.text = text.split("\n");

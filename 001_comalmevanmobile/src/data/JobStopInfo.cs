@@ -27,6 +27,9 @@ namespace com.almevan.mobile.data
       /**
       *  JobStopInfo constructor.
       */
+      protected JobStopInfo () {
+      }
+
       public JobStopInfo (string text) {
       }
 

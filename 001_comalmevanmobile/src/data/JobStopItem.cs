@@ -18,6 +18,32 @@ namespace com.almevan.mobile.data
         public static readonly System.Type type = typeof(JobStopItem);
 
         /// <summary>
+        /// Stop type values of StopType.
+        /// </summary>
+        public const string PICKUP = "P";
+        public const string DELIVERY = "D";
+        /// <summary>
+        /// The parameter set of MSIS customers, whose scans count one piece each.
+        /// </summary>
+        public const int MSIS_PARAM_SET_ID = 1;
+
+        public string deliveryService;
+        public bool bAllowConsolidation;
+        public bool bHasOrderPriority;
+        public string consolidationStreetNumber;
+        public string consolidationStreetName;
+        public string consolidationName;
+        public string consolidationRoom;
+
+        public string Id { get { return JobStopID; } set { JobStopID = value; } }
+        public int stopIndex { get { return vStopIndex; } set { vStopIndex = value; } }
+        public string customerCode { get { return CustomerCode; } set { CustomerCode = value; } }
+        public string customerName { get { return CustomerName; } set { CustomerName = value; } }
+        public string StopStatus { get { return JobStopStatus; } set { JobStopStatus = value; } }
+        public string ProjTime { get { return ProjectedTime; } set { ProjectedTime = value; } }
+        public int paramSetID { get { return customerParamSetID; } set { customerParamSetID = value; } }
+
+        /// <summary>
         /// Counts and weights arrive as strings; parse them before doing any arithmetic.
         /// </summary>
         public string Pieces;

@@ -18,6 +18,11 @@ namespace com.almevan.mobile.data
 		public string orderID;
 
 		/// <summary>
+		/// The document's reference is its order file ID.
+		/// </summary>
+		public string @ref { get { return orderFileID; } }
+
+		/// <summary>
 		/// Used for a new document. The parsed fields such as md5sum stay null.
 		/// </summary>
 		public OrderDocItem(string filename, string orderID, string desc)

@@ -44,6 +44,17 @@ namespace com.almevan.mobile.data
 
 		}
 
+		public PhotoInfo(StringReader reader)
+		{
+			var token = reader.ReadToEnd().Split('|');
+			bOKSendData = bool.Parse(token[0]);
+			photoType = int.Parse(token[1]);
+			IDs = token[2];
+			sequence = int.Parse(token[3]);
+			photoURI = token[4].Length > 0 ? new System.Uri(token[4]) : null;
+			bHaveSignature = bool.Parse(token[5]);
+		}
+
 		static PhotoInfo()
 		{
 		}

@@ -34,6 +34,17 @@ namespace com.almevan.mobile.data
 		{
 		}
 
+		public SupplementalFormAnswers(StringReader reader)
+		{
+			var token = reader.ReadToEnd().Split('|');
+			formTrigger = int.Parse(token[0]);
+			formID = token[1];
+			eventType = token[2];
+			occurredDateTime = token[3];
+			tempID = token[4];
+			numPhotos = int.Parse(token[5]);
+		}
+
 		static SupplementalFormAnswers()
 		{
 		}

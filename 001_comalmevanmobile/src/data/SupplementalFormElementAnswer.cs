@@ -27,6 +27,16 @@ namespace com.almevan.mobile.data
 		/// Rebuilds the answer from a persisted string; the format is whatever SetPersistenceString
 		/// parses.
 		/// </summary>
+		public void SetPersistenceString (String data)
+		{
+			var token = data.Split('|');
+			formTrigger = int.Parse(token[0]);
+			formID = token[1];
+			formElementID = token[2];
+			formElementAnswer = token[3];
+			formElementAnswerStatus = int.Parse(token[4]);
+		}
+
 		public SupplementalFormElementAnswer (String data) 
 		{
             SetPersistenceString(data);			

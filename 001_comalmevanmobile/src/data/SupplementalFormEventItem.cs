@@ -64,6 +64,24 @@ namespace com.almevan.mobile.data
 
 		}
 
+		public SupplementalFormEventItem(StringReader reader)
+		{
+			var token = reader.ReadToEnd().Split('|');
+			manifestID = token[0];
+			eventType = token[1];
+			location = token[2];
+			note = token[3];
+			eventRef = token[4];
+			eventRefSource = token[5];
+			occurredDateTime = token[6];
+			tempID = token[7];
+			numPhotos = int.Parse(token[8]);
+			triggerType = int.Parse(token[9]);
+			formID = token[10];
+			elementID = token[11];
+			jobStopID = token[12];
+		}
+
 		static SupplementalFormEventItem()
 		{
 		}

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Diagnostics;
+using com.almevan.mobile.data;
 
 namespace com.almevan.mobile.dotNet
 {

@@ -177,6 +177,15 @@ namespace com.almevan.mobile.dotNet
         }
     }
 
+    /// <summary>
+    /// ZXing's decoding options plus the app's choice between one reader and several; this
+    /// reader always decodes with one.
+    /// </summary>
+    public class DecodingOptions : ZXing.Common.DecodingOptions
+    {
+        public bool UseMultipleReaders { get; set; }
+    }
+
     public class Utils
     {
         /// <summary>

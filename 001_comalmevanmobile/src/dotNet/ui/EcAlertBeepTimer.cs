@@ -12,6 +12,15 @@ using System.Threading;
 
 namespace com.almevan.mobile.dotNet.ui
 {
+	/// <summary>
+	/// The timer states under the name the beep callback uses.
+	/// </summary>
+	public class Buzzers
+	{
+		public const int STATUS_STARTED = EcAlertBeepTimer.STATUS_STARTED;
+		public const int STATUS_RUNNING = EcAlertBeepTimer.STATUS_RUNNING;
+	}
+
 	public class EcAlertBeepTimer : IDisposable
 	{
 		public const int STATUS_NOT_STARTED = 0;

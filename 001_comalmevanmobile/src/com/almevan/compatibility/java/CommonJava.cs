@@ -68,6 +68,10 @@ namespace com.almevan.compatibility.java
         public int size() { return Count; }
         public int Size() { return Count; }
         public bool isEmpty() { return Count == 0; }
+        public bool contains(object obj) { return Contains(obj); }
+        public int indexOf(object obj) { return IndexOf(obj); }
+        public void copyInto(object[] anArray) { CopyTo(anArray); }
+        public void copyInto(string[] anArray) { for (int i = 0; i < Count; i++) anArray[i] = (string)this[i]; }
         public Enumeration elements() { return new VectorEnumeration(this); }
         class VectorEnumeration : Enumeration
         {
@@ -77,6 +81,28 @@ namespace com.almevan.compatibility.java
             public bool hasMoreElements() { return i < v.Count; }
             public object nextElement() { return v[i++]; }
         }
+    }
+    /// <summary>
+    /// Java StringTokenizer: splits at any of the delimiter characters and skips empty tokens.
+    /// </summary>
+    public class StringTokenizer
+    {
+        private string[] tokens;
+        private int position;
+
+        public StringTokenizer(string str) : this(str, " \t\n\r\f") { }
+        public StringTokenizer(string str, string delim)
+        {
+            tokens = str.Split(delim.ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+        }
+
+        public bool hasMoreTokens() { return position < tokens.Length; }
+        public string nextToken()
+        {
+            if (position >= tokens.Length) throw new InvalidOperationException("no more tokens");
+            return tokens[position++];
+        }
+        public int countTokens() { return tokens.Length - position; }
     }
     /// <summary>
     /// Java StringBuffer calls for shared code, mapped onto StringBuilder.

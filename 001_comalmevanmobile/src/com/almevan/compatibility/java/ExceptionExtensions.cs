@@ -13,3 +13,15 @@ namespace com.almevan.compatibility.java
         public static void dummy(this Exception _exception) { }
     }
 }
+
+namespace com.almevan.compatibility
+{
+    /// <summary>
+    /// Java's IOException under the name the streams throw.
+    /// </summary>
+    public class IOException : System.IO.IOException
+    {
+        public IOException() : base() { }
+        public IOException(string message) : base(message) { }
+    }
+}

@@ -1,0 +1,180 @@
+using System;
+using System.Threading;
+using com.almevan.compatibility.java;
+
+namespace com.almevan.mobile.data
+{
+    /// <summary>
+    /// Log calls of the code written for the Brightpoint design, onto the console.
+    /// </summary>
+    public class Log
+    {
+        public static bool DEBUG = false;
+
+        public static void write(String message)
+        {
+            Console.Error.WriteLine(message);
+        }
+
+        public static void alert(String message)
+        {
+            Console.Error.WriteLine("ALERT: " + message);
+        }
+
+        /// <summary>
+        /// The key a scanned reference is hashed under: trimmed and upper case.
+        /// </summary>
+        public static String clean(String reference)
+        {
+            return reference == null ? null : reference.Trim().ToUpperInvariant();
+        }
+    }
+
+    public delegate void BrightpointHandler(object data);
+    public delegate void BrightpointHandler<T>(T data);
+
+    /// <summary>
+    /// Runs a handler on a worker thread.
+    /// </summary>
+    public class BrightpointThread
+    {
+        private Thread thread;
+
+        public BrightpointThread(BrightpointHandler handler)
+        {
+            thread = new Thread(() => handler(null));
+            thread.IsBackground = true;
+        }
+
+        public void Start()
+        {
+            thread.Start();
+        }
+    }
+
+    /// <summary>
+    /// Server access of the Brightpoint design: a request message is sent to the app's server
+    /// through IDevice.sendHttp and the message reads its answer.
+    /// </summary>
+    public class DataAccessor
+    {
+        public const String STRING_DELIMITER = "|";
+        public const String INT_DELIMITER = "|";
+
+        protected IApplication app;
+
+        public DataAccessor(IApplication app)
+        {
+            this.app = app;
+        }
+
+        public static StringTokenizer parseMessageString(String message)
+        {
+            return new StringTokenizer(message, STRING_DELIMITER);
+        }
+
+        public void sendMessage(com.almevan.servicesapi.messages.RequestMessage message)
+        {
+            HttpResult result = app.getDevice().sendHttp(app.getData().Server, message.getRequestString());
+            if (result.httpException != null) throw result.httpException;
+            message.setResponse(result.response);
+        }
+    }
+
+    /// <summary>
+    /// The app's run state as the message poll asks for it.
+    /// </summary>
+    public class ApplicationState
+    {
+        protected IApplication app;
+
+        public ApplicationState(IApplication app)
+        {
+            this.app = app;
+        }
+
+        public bool getMainIsInForeground()
+        {
+            return app.getData().InSuspend == 0;
+        }
+    }
+
+    /// <summary>
+    /// The screen side of the Brightpoint design: its active tab is the app itself, whose bleep
+    /// is the device's beep.
+    /// </summary>
+    public class BrightpointUI
+    {
+        protected IApplication app;
+
+        public BrightpointUI(IApplication app)
+        {
+            this.app = app;
+        }
+
+        public BrightpointUI getActiveTab()
+        {
+            return this;
+        }
+
+        public void playBleep()
+        {
+            app.getDevice().playSound(null, Device.DEFINITE_BEEP);
+        }
+    }
+
+    /// <summary>
+    /// Sort orders of the stop list, from StopListHandlerBase's.
+    /// </summary>
+    public class StopList
+    {
+        public const int SORT_BY_TIME = StopListHandlerBase.SORT_DISPATCH;
+        public const int SORT_PIECE_LIST_0 = 0;
+    }
+
+    /// <summary>
+    /// Type handle of the Brightpoint design: stands for the type it is made from.
+    /// </summary>
+    public class RuntimeHandleClass : System.Reflection.TypeDelegator
+    {
+        public RuntimeHandleClass(Type type) : base(type)
+        {
+        }
+    }
+
+    /// <summary>
+    /// Server-side settings (ApplicationData.hNvConfig) under the names the code asks for.
+    /// </summary>
+    public class Config
+    {
+        /// <summary>
+        /// Stands for a line break inside a '|'-delimited record.
+        /// </summary>
+        public const String MOBILE_NEW_LINE_SYMBOL = "~~";
+
+        public static bool getBoolean(String name)
+        {
+            Hashtable h = ApplicationData.app.getData().hNvConfig;
+            object value = h == null ? null : h.get(name);
+            return value != null && (value.ToString() == "1" || value.ToString().ToLowerInvariant() == "true");
+        }
+    }
+
+    public class JavaHelpers
+    {
+        public const String TRIP_LOGIN = "LOGIN";
+        public const String TRIP_SUPP_FORM = "SUPP_FORM";
+
+        public static bool isStringSet(String s)
+        {
+            return s != null && s.Length > 0;
+        }
+
+        public static Vector toVector(String[] values)
+        {
+            Vector v = new Vector(values.Length);
+            foreach (String s in values) v.addElement(s);
+            return v;
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+
+namespace com.almevan.mobile.application
+{
+    /// <summary>
+    /// The one app-wide holder of the Brightpoint design; it keeps the last messaging error.
+    /// </summary>
+    public class BrightpointApp
+    {
+        private static readonly BrightpointApp app = new BrightpointApp();
+
+        public String strMessagingDebug;
+
+        public static BrightpointApp instance()
+        {
+            return app;
+        }
+    }
+}

@@ -1,0 +1,149 @@
+using System;
+using com.almevan.compatibility.java;
+using com.almevan.mobile.ui;
+
+namespace com.almevan.mobile.data
+{
+    public class StopItem : Address
+    {
+        public static readonly Type type;
+        public const String PICKUP = JobStopItem.PICKUP;
+        public const String DELIVERY = JobStopItem.DELIVERY;
+        public const String LINE_HAUL = "L";
+        public String Id;
+        public int stopIndex;
+        public String StopType;
+        public String Room;
+        public String See;
+        public String CustomerShipToCode;
+        public String CustomerCode;
+        public String ScheduledDate;
+        public String ScheduledTime;
+        public String ArriveDateTime;
+        public String ArriveDateTimeSource;
+        public String DepartDateTime;
+        public String DepartDateTimeSource;
+        public int paramSetID;
+        public bool bAllowConsolidation;
+        public bool bHasOrderPriority;
+        public String consolidationStreetNumber;
+        public String consolidationStreetName;
+        public String consolidationName;
+        public String consolidationRoom;
+        public int numJobStops;        // this is used only to provide a cleaner interface to ScanOnOffHandler
+        public Vector vJobStops;       // corresponding job stop items
+        public Vector[] supFormTriggers;    // dynamically generated: [0] vector = Vector of job stop indices (as Integer objects) for each piece requiring form, [1] vector = list of all contacts that apply
+        public Vector vRegExPieceFormatID4;  // dynamically generated: [i] vectors = Vector of RegExPieceFormatID4 vectors containing "{[regExPieceFormatID4][supForm]}" for each formName, [j] = total number of scans required for each supForm
+        public Vector vViewedOrderDocs;  // each attemptPod keeps track of the docs it reviews
+        public double cachedLatitude;
+        public double cachedLongitude;		
+
+        public StopItem(JobStopItem jsitem)
+        {
+            vJobStops = new Vector();
+            supFormTriggers = new Vector[2];
+            vRegExPieceFormatID4 = new Vector();
+            vViewedOrderDocs = new Vector();
+            this.Id = jsitem.Id;
+            this.stopIndex = jsitem.stopIndex;
+            this.name = jsitem.name;
+            this.streetNumber = jsitem.streetNumber;
+            this.streetName = jsitem.streetName;
+            this.city = jsitem.city;
+            this.state = jsitem.state;
+            this.postalCode = jsitem.postalCode;
+            this.country = jsitem.country;
+            this.geoCoords = jsitem.geoCoords;
+            this.StopType = jsitem.StopType;
+            this.Room = jsitem.Room;
+            this.See = jsitem.See;
+            this.CustomerShipToCode = jsitem.CustomerShipToCode;
+            this.CustomerCode = jsitem.customerCode;
+            this.ScheduledDate = jsitem.ScheduledDate;
+            this.ScheduledTime = jsitem.ScheduledTime;
+            this.ArriveDateTime = jsitem.ArriveDateTime;
+            this.ArriveDateTimeSource = jsitem.ArriveDateTimeSource;
+            this.stopIndex = jsitem.stopIndex;
+            this.DepartDateTime = jsitem.DepartDateTime;
+            this.DepartDateTimeSource = jsitem.DepartDateTimeSource;
+            this.paramSetID = jsitem.paramSetID;
+            this.bAllowConsolidation = jsitem.bAllowConsolidation;
+            this.bHasOrderPriority = jsitem.bHasOrderPriority;
+            this.consolidationStreetNumber = jsitem.consolidationStreetNumber;
+            this.consolidationStreetName = jsitem.consolidationStreetName;
+            this.consolidationName = jsitem.consolidationName;
+            this.consolidationRoom = jsitem.consolidationRoom;
+			
+            // The constructor passes its own type, which covers the first-assignment case.
+            // StopType must not be null here because Equals is called on it.
+            addStopType(this.StopType);
+        }
+		
+        public void addJobStop(JobStopItem jsitem)
+        {
+            // The counter and the vector are updated together; ScanOnOffHandler loops over
+            // numJobStops as the vector's length.
+            ++this.numJobStops;
+			
+            this.vJobStops.addElement(jsitem);
+			
+            addStopType(jsitem.StopType);
+            addFormsForJobstop(jsitem);
+        }
+		
+        protected void addStopType(string stopType)
+        {
+            if(Log.DEBUG) { Log.write("StopItem address: \n" + this); }
+			
+            // A line-haul stop never changes type. Otherwise a pickup switches to delivery, or a
+            // delivery to pickup, when the other type is added, and any line haul wins. For
+            // example, pickup then delivery gives delivery; pickup, delivery, line haul gives line
+            // haul.
+            if(!this.StopType.Equals(StopItem.LINE_HAUL))
+            {
+                if(this.StopType.Equals(JobStopItem.PICKUP))		// first set to pickup...
+                {
+                    if(stopType.Equals(StopItem.DELIVERY))
+                        this.StopType = stopType;
+                    else if(stopType.Equals(StopItem.LINE_HAUL))	// any single linehaul in the jobstop means the entire arriveStop should be linehaul
+                        this.StopType = stopType;
+                }
+                else if(this.StopType.Equals(JobStopItem.DELIVERY))	// first set to delivery...
+                {
+                    if(stopType.Equals(StopItem.PICKUP))
+                        this.StopType = stopType;
+                    else if(stopType.Equals(StopItem.LINE_HAUL))	// any single linehaul in the jobstop means the entire arriveStop should be linehaul
+                        this.StopType = stopType;
+                }
+                else	// first assignment
+                {
+                    this.StopType = stopType;
+                }
+            }
+        }
+		
+        protected void addFormsForJobstop(JobStopItem jsitem)		// add forms not duplicated - address section - for each jobstop within arrive stop
+        {
+        }
+		
+        public void addViewedDocument(OrderDocItem orderDoc)
+        {
+            // if a copy of the same order doc is already there...
+            for(int i = vViewedOrderDocs.size() - 1; i >= 0; --i)
+            {
+                OrderDocItem doc = (OrderDocItem)vViewedOrderDocs.elementAt(i);
+                // ...remove the original
+                if(doc.@ref == orderDoc.@ref)
+                {
+                    vViewedOrderDocs.remove(doc);
+                }
+            }
+            vViewedOrderDocs.add(orderDoc);
+        }
+
+        static StopItem()
+        {
+            type = typeof(com.almevan.mobile.data.StopItem);
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+
+namespace lorraLor.utility
+{
+    /// <summary>
+    /// Reads a record string; the record classes take one in their string constructors.
+    /// </summary>
+    public class StringReader : System.IO.StringReader
+    {
+        public StringReader(String s) : base(s)
+        {
+        }
+    }
+}
+
+namespace lorraLor.utility
+{
+    using com.almevan.compatibility.java;
+
+    /// <summary>
+    /// Photo lists are kept as a Vector of URIs in an object field.
+    /// </summary>
+    public class AppUtility
+    {
+        public static Vector toVector(object photoURIs)
+        {
+            return photoURIs == null ? new Vector() : (Vector)photoURIs;
+        }
+
+        public static void removePhoto(object photoURIs, System.Uri photoURI)
+        {
+            toVector(photoURIs).remove((object)photoURI);
+        }
+    }
+}
