@@ -36,26 +36,6 @@ namespace com.almevan.mobile
         /// </summary>
         public UIKit.UIViewController viewController = new ios.StateMachineIOS.MasterUIViewController();
 
-        public int getStateID()
-        {
-            return stateID;
-        }
-
-        public virtual object exitState()
-        {
-            return stateOutput;
-        }
-
-        public object getStateOutput()
-        {
-            return stateOutput;
-        }
-
-        public bool isActive()
-        {
-            return bActive;
-        }
-
         /// <summary>
         /// Stores the app, ID and config only; no view work happens here, so this may run before
         /// the state is shown.
@@ -97,5 +77,10 @@ namespace com.almevan.mobile
         {
             this.stateOutput = output;
         }
+
+        public virtual int getStateID() { return stateID; }
+        public virtual object exitState() { bActive = false; return stateOutput; }
+        public virtual object getStateOutput() { return stateOutput; }
+        public virtual bool isActive() { return bActive; }
     }
 }

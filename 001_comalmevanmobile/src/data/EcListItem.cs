@@ -279,6 +279,10 @@ namespace com.almevan.mobile.data
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected EcListItem()
+		{
+		}
+
 		public EcListItem(string text, int intData, object objData)
 		{
 			this.text = text.split("\n");
@@ -335,6 +339,11 @@ namespace com.almevan.mobile.data
 			{
 				propertyChanged(this, new PropertyChangedEventArgs(name));
 			}
+		}
+
+		public int compareTo(object o)
+		{
+			return ((IComparable)compareValue).CompareTo(((EcListItem)o).compareValue);
 		}
 	}
 }

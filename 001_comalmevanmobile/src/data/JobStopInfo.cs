@@ -27,6 +27,9 @@ namespace com.almevan.mobile.data
       /**
       *  JobStopInfo constructor.
       */
+      protected JobStopInfo () {
+      }
+
       public JobStopInfo (string text) {
       }
 
@@ -42,5 +45,9 @@ namespace com.almevan.mobile.data
       */
       public virtual void debugPrint () {
       }
+
+   	public virtual string getPersistenceString() {
+   		return JobStopID + "\t" + JobID + "\t" + StopType + "\t" + ScheduledDate + "\t" + ScheduledTime + "\t" + JobStopStatus + "\t" + ManifestSequence + "\t" + JobStopSequence;
+   	}
    }
 }

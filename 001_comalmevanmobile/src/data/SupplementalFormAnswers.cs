@@ -34,8 +34,39 @@ namespace com.almevan.mobile.data
 		{
 		}
 
+		public SupplementalFormAnswers(StringReader reader)
+		{
+			var token = reader.ReadToEnd().Split('|');
+			formTrigger = int.Parse(token[0]);
+			formID = token[1];
+			eventType = token[2];
+			occurredDateTime = token[3];
+			tempID = token[4];
+			numPhotos = int.Parse(token[5]);
+		}
+
 		static SupplementalFormAnswers()
 		{
+		}
+
+		public string getPersistenceString()
+		{
+			return formTrigger + "|" + formID + "|" + eventType + "|" + occurredDateTime + "|" + tempID + "|" + numPhotos;
+		}
+
+		public string getDisplayString()
+		{
+			return eventType + " " + occurredDateTime;
+		}
+
+		public string getDisplayString(int mode)
+		{
+			return getDisplayString();
+		}
+
+		public object getUpdateData()
+		{
+			return getPersistenceString();
 		}
 	}
 }

@@ -9,7 +9,19 @@ namespace com.almevan.compatibility.java
     /// </summary>
     public static class ExceptionExtensions
     {
-        public static void printStackTrace(this Exception _exception) { }
+        public static void printStackTrace(this Exception _exception) { Console.Error.WriteLine(_exception); }
         public static void dummy(this Exception _exception) { }
+    }
+}
+
+namespace com.almevan.compatibility
+{
+    /// <summary>
+    /// Java's IOException under the name the streams throw.
+    /// </summary>
+    public class IOException : System.IO.IOException
+    {
+        public IOException() : base() { }
+        public IOException(string message) : base(message) { }
     }
 }
