@@ -5,7 +5,7 @@ namespace Evsanix.DataCapture.Core.Capture
     /// <summary>
     /// A builder class for <see cref="DataCaptureContext"/>.
     /// </summary>
-    public sealed class DataCaptureContextBuilder
+    public sealed partial class DataCaptureContextBuilder
     {
         /// <summary>
         /// The key is kept read-only once set; externalId and deviceName are not assigned anywhere

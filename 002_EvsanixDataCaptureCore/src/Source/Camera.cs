@@ -128,7 +128,7 @@ namespace Evsanix.DataCapture.Core.Source
         /// Write-only from .NET; the getter is private.
         /// </summary>
         [Export("setDesiredTorchState:", ArgumentSemantic.Assign)]
-        public TorchState DesiredTorchState { private get; set; }
+        public TorchState DesiredTorchState { private get => Torch.State; set => SetDesiredTorchState(value); }
 
         [Export("position")]
         public CameraPosition Position { get; }

@@ -3,7 +3,7 @@ namespace Evsanix.DataCapture.Core.Common.Geometry
     /// <summary>
     /// A point whose coordinates carry measure units.
     /// </summary>
-    public struct PointWithUnit
+    public partial struct PointWithUnit
     {
     }
 }
