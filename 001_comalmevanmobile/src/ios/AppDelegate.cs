@@ -5,8 +5,6 @@ using UIKit;
 
 
 using com.almevan.mobile.data;
-using Com.Almevan.Mobile.Components;
-using com.almevan.initialization;
 using UserNotifications;
 using Firebase.Core;
 

@@ -4,13 +4,9 @@ using UIKit;
 using IntPtr = System.IntPtr;
 
 using com.almevan.mobile.data;
-using java.util;
 using com.almevan.mobile;
 using com.almevan.mobile.ios.ui;
 
-using Com.Almevan.Mobile.Components;
-using com.almevan.initialization;
-using com.almevan.mobile.ecservice;
 
 namespace com.almevan.mobile.ios
 {

@@ -4,7 +4,6 @@ using UIKit;
 using Foundation;
 using CoreGraphics;
 using com.almevan.mobile.ui;
-using com.almevan.mobile.Views;
 using com.almevan.compatibility.java;
 using com.almevan.mobile.data;
 

@@ -1,7 +1,6 @@
 using Foundation;
 using UIKit;
 
-using com.almevan.mobile.ut;
 using com.almevan.mobile.dotNet;
 
 namespace com.almevan.mobile.ios.ui

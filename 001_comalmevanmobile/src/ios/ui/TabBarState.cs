@@ -60,11 +60,11 @@ namespace com.almevan.mobile.ios.ui
         /// <summary>
         /// The delegate reports the index as nint, so this overload is the one called on taps.
         /// </summary>
-        public virtual void selectTab(System.nint tabIndex)
+        public virtual void selectTab(nint tabIndex)
         {
         }
 
-        protected virtual void resizeTabContent(System.nint tabIndex)
+        protected virtual void resizeTabContent(nint tabIndex)
         {
         }
 
@@ -128,7 +128,7 @@ namespace com.almevan.mobile.ios.ui
             /// </summary>
             public override void ItemSelected(UITabBar tabbar, UITabBarItem item)
             {
-                System.nint n = 0;
+                nint n = 0;
                 foreach (UITabBarItem tbi in tabbar.Items)
                 {
                     if (tbi == item)
