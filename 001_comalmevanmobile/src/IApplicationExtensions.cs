@@ -14,6 +14,17 @@ namespace com.almevan.mobile
             return app.getData().DriverCode;
         }
 
+        /// <summary>
+        /// Sends the driver's login to the server; the HTTP state shows its progress and result.
+        /// </summary>
+        public static void checkLogin(this IApplication app)
+        {
+            ApplicationData appData = app.getData();
+            appData.httpHandler.setMode(HttpHandler.MODE_LOGIN);
+            app.transitionState(StateMachine.HTTP_STATE, HttpHandler.MODE_LOGIN);
+            appData.httpHandler.startHttp(null);
+        }
+
         public static DataAccessor getDataAccessor(this IApplication app)
         {
             return new DataAccessor(app);

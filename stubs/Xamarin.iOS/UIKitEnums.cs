@@ -77,3 +77,54 @@ namespace UIKit
 
     public partial class UIEvent : NSObject { }
 }
+
+namespace UIKit
+{
+    public interface IUITextFieldDelegate { }
+
+    public partial class UITextFieldDelegate : NSObject, IUITextFieldDelegate
+    {
+        public virtual bool ShouldChangeCharacters(UITextField textField, NSRange range, string replacementString) { return true; }
+        public virtual bool ShouldReturn(UITextField textField) { return true; }
+        public virtual bool ShouldBeginEditing(UITextField textField) { return true; }
+        public virtual void EditingStarted(UITextField textField) { }
+        public virtual void EditingEnded(UITextField textField) { }
+    }
+
+    public partial class UITextField
+    {
+        public UITextField(IntPtr handle) { }
+        public void ReloadInputViews() { }
+    }
+
+    public partial class UIDevice
+    {
+        public static class Notifications
+        {
+            public static NSObject ObserveOrientationDidChange(EventHandler<NSNotificationEventArgs> handler) { return new NSObject(); }
+        }
+    }
+}
+
+namespace Foundation
+{
+    public class NSNotificationEventArgs : EventArgs
+    {
+        public NSNotification Notification { get; private set; }
+        public NSNotificationEventArgs(NSNotification notification) { Notification = notification; }
+    }
+}
+
+namespace UIKit
+{
+    public static class UIKeyboard
+    {
+        public static class Notifications
+        {
+            public static NSObject ObserveWillShow(Action<NSNotification> handler) { return new NSObject(); }
+            public static NSObject ObserveWillHide(Action<NSNotification> handler) { return new NSObject(); }
+            public static NSObject ObserveDidShow(Action<NSNotification> handler) { return new NSObject(); }
+            public static NSObject ObserveDidHide(Action<NSNotification> handler) { return new NSObject(); }
+        }
+    }
+}

@@ -27,6 +27,8 @@ namespace com.almevan.mobile.data
 		public string postalCode;
 		public string country;
 		public GPSFix geoCoords;
+		public string address1 { get { return (streetNumber + " " + streetName).Trim(); } }
+		public string zip { get { return postalCode; } }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected Address()

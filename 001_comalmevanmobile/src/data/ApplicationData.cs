@@ -393,6 +393,8 @@ namespace com.almevan.mobile.data {
 		public String WebSite;
 		public String Server;
 		public String DriverCode;
+		public String PhoneNumber;
+		public String CurrentLocation;
 		public String DriverID;
 		public String SiteName;
         /// <summary>
@@ -450,6 +452,8 @@ namespace com.almevan.mobile.data {
         //
 	    public IGPS gps;
 	    public MessageHandler messageHandler;
+	    public HttpHandler httpHandler;
+	    public MapHandler mapHandler;
 		/// <summary>
 		/// While this is true, alerts about new messages are held back. setDeferMessageAlert and
 		/// checkShowMessageAlert work with it.
@@ -592,6 +596,14 @@ namespace com.almevan.mobile.data {
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void selectStop(int stopIndex) {
+		}
+		/// <summary>
+		/// The selected stop, or null when none is selected.
+		/// </summary>
+		public StopItem getCurrentStop() {
+			if (iStopIndex == NO_STOP_SELECTED || vStops == null || iStopIndex >= vStops.size())
+				return null;
+			return (StopItem)vStops.elementAt(iStopIndex);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void showNotesDialog() {

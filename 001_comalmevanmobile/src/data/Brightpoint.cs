@@ -73,6 +73,21 @@ namespace com.almevan.mobile.data
             return new StringTokenizer(message, STRING_DELIMITER);
         }
 
+        public static StringTokenizer parseData(String data)
+        {
+            return parseMessageString(data);
+        }
+
+        public void setPhoneNumber(String phoneNumber)
+        {
+            app.getData().PhoneNumber = phoneNumber;
+        }
+
+        public void setCurrentLocation(String location)
+        {
+            app.getData().CurrentLocation = location;
+        }
+
         public void sendMessage(com.almevan.servicesapi.messages.RequestMessage message)
         {
             HttpResult result = app.getDevice().sendHttp(app.getData().Server, message.getRequestString());
@@ -120,6 +135,38 @@ namespace com.almevan.mobile.data
         public void playBleep()
         {
             app.getDevice().playSound(null, Device.DEFINITE_BEEP);
+        }
+
+        /// <summary>
+        /// Asks the driver for one value a prompt: the handler gets a dictionary of prompt to value,
+        /// or false when the driver cancels.
+        /// </summary>
+        public void getDataValues(bool bCancelable, int inputID, Vector vPrompts, BrightpointHandler<object> handler)
+        {
+            UIKit.UIApplication.SharedApplication.BeginInvokeOnMainThread(delegate
+            {
+                UIKit.UIAlertController alert = UIKit.UIAlertController.Create(null, null, UIKit.UIAlertControllerStyle.Alert);
+                for (int i = 0; i < vPrompts.size(); ++i)
+                {
+                    String prompt = (String)vPrompts.elementAt(i);
+                    alert.AddTextField(tf => tf.Placeholder = prompt);
+                }
+                alert.AddAction(UIKit.UIAlertAction.Create("OK", UIKit.UIAlertActionStyle.Default, a =>
+                {
+                    System.Collections.Generic.Dictionary<string, object> values = new System.Collections.Generic.Dictionary<string, object>();
+                    for (int i = 0; i < vPrompts.size(); ++i)
+                        values[(String)vPrompts.elementAt(i)] = alert.TextFields[i].Text;
+                    handler(values);
+                }));
+                if (bCancelable)
+                    alert.AddAction(UIKit.UIAlertAction.Create("Cancel", UIKit.UIAlertActionStyle.Cancel, a => handler(false)));
+                UIKit.UIApplication.SharedApplication.KeyWindow.RootViewController.PresentViewController(alert, true, null);
+            });
+        }
+
+        public void showModalActivity(Object activity)
+        {
+            app.setWaitCursor(activity != null);
         }
     }
 
@@ -176,5 +223,34 @@ namespace com.almevan.mobile.data
             foreach (String s in values) v.addElement(s);
             return v;
         }
+    }
+
+    /// <summary>
+    /// Text lookups of the Brightpoint design: a lookup hands back its key as it is.
+    /// </summary>
+    public static class BrightpointStrings
+    {
+        public static String translate(String key)
+        {
+            return key;
+        }
+    }
+
+    /// <summary>
+    /// The login prompt of the Brightpoint design.
+    /// </summary>
+    public static class LoginInputState
+    {
+        public const int LOGIN_INPUT = 1;
+        public const String PROMPT_PHONE_NUMBER = "Phone number";
+        public const String PROMPT_LOGIN_CURRENT_LOCATION = "Current location";
+    }
+
+    /// <summary>
+    /// A tab's node: the parameter indexes of the tab's child fields.
+    /// </summary>
+    public class TabNode
+    {
+        public Vector childTokens = new Vector();
     }
 }

@@ -92,6 +92,38 @@ namespace com.almevan.mobile.data
         public IUI ui;
         public string uiMessage;
 
+        public const string STR_NEW_MANIFEST = "Creating new manifest...";
+        public const string STR_JOB_STOP_LIST = "Getting job stop list...";
+        public const string STR_MANIFEST_LIST = "Manifest ";
+        public const string STR_ERROR_CLOSE_MANIFEST = "Could not close manifest ";
+        public const string STR_ERROR_READY_TO_LEAVE = "Could not alert dispatch: ";
+        public const string STR_SENDING_MESSAGE_OK = "Message sent";
+        public const string STR_SENDING_MESSAGE_ERROR = "Message could not be sent";
+        public const string STR_MANIFEST_OPTIMIZATION_OK = "Manifest optimization started";
+        public const string STR_MANIFEST_OPTIMIZATION_ERROR = "Manifest optimization could not be started";
+
+        private int modeResult;
+        private Object transition;
+
+        protected void setModeResult (int result) {
+            modeResult = result;
+        }
+
+        public int getModeResult () {
+            return modeResult;
+        }
+
+        /// <summary>
+        /// The named transition the screen change takes.
+        /// </summary>
+        protected void setTransition (Object transition) {
+            this.transition = transition;
+        }
+
+        protected void setUIMessageManifestList () {
+            uiMessage = STR_MANIFEST_LIST + ec.getApplicationData().SelectedManifestNumber;
+        }
+
         public void setMode (int _mode) {
             mode = _mode;
         }
@@ -117,13 +149,19 @@ namespace com.almevan.mobile.data
         public void run () {
             httpState = HTTP_STATE_IN_PROGRESS;
 
-            doUpdate();
+            doUpdate(RESULT_FAILURE);
 
             httpState = HTTP_STATE_COMPLETE;
         }
 
+        /// <summary>
+        /// Ends a mode: shows its result and hands over to the screen the mode chose.
+        /// </summary>
         protected void doUpdate () {
-            doUpdate(RESULT_FAILURE);
+            if (ui != null)
+                ui.setMessage (uiMessage);
+            if (transitionToMenuState != null)
+                transitionToMenuState (null);
         }
 
         /// <summary>
@@ -224,11 +262,9 @@ namespace com.almevan.mobile.data
                 }
 
                 setTransition (ec.EC_TRANSITION_NAMED_FROM_SPLASH);
-                transitionToMenuState = new ButtonListener (ec,
+                transitionToMenuState = ec.buttonListener (
                                                             menuState,
                                                             this);
-                // The overload without arguments passes RESULT_FAILURE as stateID; in this mode
-                // that value is never read, but it is the same dispatch entry point.
                 doUpdate ();
 
                 // clean up background activities...
@@ -241,7 +277,7 @@ namespace com.almevan.mobile.data
             } else {
                 GenericState loginState = app.getState (typeof (LoginState));
                 setTransition (ec.EC_TRANSITION_NAMED_FROM_SPLASH);
-                transitionToMenuState = new ButtonListener (ec,
+                transitionToMenuState = ec.buttonListener (
                                                             loginState);
 
                 doUpdate();
@@ -255,8 +291,9 @@ namespace com.almevan.mobile.data
             // A stateID of zero or less falls back to the named transition from splash; doUpdate()
             // always passes RESULT_FAILURE (0), so logout from there always takes the fallback.
             setTransition (transitionToState > 0 ? transitionToState : ec.EC_TRANSITION_NAMED_FROM_SPLASH);
-            transitionToMenuState = new ButtonListener (ec,
+            transitionToMenuState = ec.buttonListener (
                                                         app.getState (typeof (LoginState)));
+            doUpdate();
         }
 
         protected void getManifests (int manifestsFor, String driverOrRoute) {
@@ -275,7 +312,7 @@ namespace com.almevan.mobile.data
             IApplication app = ec.getApplication();
             GenericState manifestListState = app.getState (typeof (ManifestListState));
             setTransition (ec.EC_TRANSITION_NAMED_FROM_SPLASH);
-            transitionToMenuState = new ButtonListener (ec,
+            transitionToMenuState = ec.buttonListener (
                                                         manifestListState);
             // ui is replaced here with the manifest list state, so later modes that use ui act on
             // that screen unless the caller sets ui again.
@@ -311,7 +348,7 @@ namespace com.almevan.mobile.data
                 IApplication app = ec.getApplication();
                 GenericState origin = (GenericState)ui;
                 setTransition (ec.EC_TRANSITION_NAMED_FROM_SPLASH);
-                transitionToMenuState = new ButtonListener (ec,
+                transitionToMenuState = ec.buttonListener (
                                                             app.getState (typeof (MenuState)));
             }
             doUpdate();
@@ -349,12 +386,12 @@ namespace com.almevan.mobile.data
                     // job stops.
                     appData.SelectionForJobStops = false;
                     setTransition (ec.EC_TRANSITION_NAMED_FROM_MENU);
-                    transitionToMenuState = new ButtonListener (ec,
+                    transitionToMenuState = ec.buttonListener (
                                                                 origin);
                 } else {
                     origin = (GenericState)ui;
                     setTransition (origin.getBackScreenName());
-                    transitionToMenuState = origin;
+                    transitionToMenuState = ec.buttonListener (origin);
                 }
             }
 
@@ -379,7 +416,7 @@ namespace com.almevan.mobile.data
             }
             // This cast runs after the try block, so a ui that is not a ButtonListener throws even
             // when the request succeeded.
-            transitionToMenuState = (ButtonListener) ui;
+            transitionToMenuState = ec.buttonListener (ui);
 
             doUpdate();
         }
@@ -395,9 +432,9 @@ namespace com.almevan.mobile.data
             GenericState origin = (GenericState)ui;
             setTransition (origin.getBackScreenName());
             if (ui is ButtonListener) {
-                transitionToMenuState = (ButtonListener) ui;
+                transitionToMenuState = ec.buttonListener (ui);
             } else {
-                transitionToMenuState = origin;
+                transitionToMenuState = ec.buttonListener (origin);
             }
 
             doUpdate();
@@ -416,7 +453,7 @@ namespace com.almevan.mobile.data
             // this lookup always returns to the menu.
             stopState.setBackScreenName (app.getState (typeof (MenuState)));
             setTransition (stopState.getBackScreenName());
-            transitionToMenuState = new ButtonListener (ec,
+            transitionToMenuState = ec.buttonListener (
                                                         stopState);
 
             doUpdate();
@@ -438,9 +475,9 @@ namespace com.almevan.mobile.data
             GenericState origin = (GenericState)ui;
             setTransition (origin.getBackScreenName());
             if (ui is ButtonListener) {
-                transitionToMenuState = (ButtonListener) ui;
+                transitionToMenuState = ec.buttonListener (ui);
             } else {
-                transitionToMenuState = origin;
+                transitionToMenuState = ec.buttonListener (origin);
             }
 
             doUpdate();
@@ -466,7 +503,7 @@ namespace com.almevan.mobile.data
             GenericState origin = (GenericState)ui;
             setTransition(origin.getBackScreenName());
             // ui must also be a ButtonListener or this cast throws.
-            transitionToMenuState = (ButtonListener)ui;
+            transitionToMenuState = ec.buttonListener (ui);
 
             doUpdate();
         }

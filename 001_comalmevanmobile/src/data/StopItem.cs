@@ -36,6 +36,12 @@ namespace com.almevan.mobile.data
         public Vector vRegExPieceFormatID4;  // dynamically generated: [i] vectors = Vector of RegExPieceFormatID4 vectors containing "{[regExPieceFormatID4][supForm]}" for each formName, [j] = total number of scans required for each supForm
         public Vector vViewedOrderDocs;  // each attemptPod keeps track of the docs it reviews
         public double cachedLatitude;
+        public double latitude { get { return cachedLatitude; } }
+        public double longitude { get { return cachedLongitude; } }
+        /// <summary>
+        /// The sites of the stop, as the map dialogs read them: the stop is its own single site.
+        /// </summary>
+        public StopItem[] sitestops { get { return new StopItem[] { this }; } }
         public double cachedLongitude;		
 
         public StopItem(JobStopItem jsitem)

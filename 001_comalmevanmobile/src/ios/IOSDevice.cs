@@ -170,6 +170,21 @@ namespace com.almevan.mobile.ios
         }
         #endregion Overrides
 
+        /// <summary>
+        /// The UIColor of one of ApplicationData's COLOR_ values.
+        /// </summary>
+        public static UIColor getColorForColorId(int color)
+        {
+            switch (color)
+            {
+                case ApplicationData.COLOR_BLUE: return LandeVo.COLOR_BLUE;
+                case ApplicationData.COLOR_GREEN: return LandeVo.COLOR_GREEN;
+                case ApplicationData.COLOR_RED: return LandeVo.COLOR_RED;
+                case ApplicationData.COLOR_YELLOW: return LandeVo.COLOR_YELLOW;
+                default: return UIColor.Black;
+            }
+        }
+
         #region Files
         public override string getDataDir()
         {

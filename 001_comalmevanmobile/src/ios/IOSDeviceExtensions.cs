@@ -2,6 +2,16 @@ namespace com.almevan.mobile.ios
 {
     public static class IOSDeviceExtensions
     {
+        public static void WriteLine(this IApplication app, string message)
+        {
+            Trace.WriteLine(message);
+        }
+
+        public static void runOnUIThread(this IApplication app, System.Action action)
+        {
+            UIKit.UIApplication.SharedApplication.BeginInvokeOnMainThread(action);
+        }
+
         extension(IDevice device)
         {
             /// <summary>

@@ -374,25 +374,28 @@ namespace com.almevan.mobile.ios
             return stateMachine.currentState;
         }
 
+        /// <summary>
+        /// Record stores are the .txt files of the app's data folder.
+        /// </summary>
         public bool persistenceStoreExists(String name)
         {
-            return System.IO.File.Exists(PersistenceStoreFile.getFilePath(this, name));
+            return System.IO.File.Exists(device.getFilePath(name + ".txt"));
         }
 
         public IPersistenceStore openPersistenceStore(String name, int mode, bool bUseKeys)
         {
-            IPersistenceStore store = new PersistenceStoreFile(this, name);
+            IPersistenceStore store = new dotNet.PersistenceStoreFile(this, name);
             return store.open(mode, bUseKeys) ? store : null;
         }
 
         public bool deletePersistenceStore(String name)
         {
-            return device.deleteFile(PersistenceStoreFile.getFilePath(this, name));
+            return device.deleteFile(device.getFilePath(name + ".txt"));
         }
 
         public String[] listPersistenceStoreNames(String prefix)
         {
-            return PersistenceStoreFile.listStoreNames(this, prefix);
+            return System.IO.Directory.GetFiles(device.getDataDir(), prefix + "*.txt").Select(f => System.IO.Path.GetFileNameWithoutExtension(f)).ToArray();
         }
 
         #endregion
@@ -424,11 +427,6 @@ namespace com.almevan.mobile.ios
         public void runOnMainUIThread(com.almevan.compatibility.slf4j.Runnable runnable)
         {
             iosApp.BeginInvokeOnMainThread(runnable.run);
-        }
-
-        public void runOnUIThread(Action action)
-        {
-            iosApp.BeginInvokeOnMainThread(action);
         }
 
         public void WriteLine(String message)

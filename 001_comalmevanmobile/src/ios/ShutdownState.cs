@@ -16,5 +16,20 @@ namespace com.almevan.mobile.ios
             removeDynamicButtons();
             removeNavButtons();
         }
+
+        /// <summary>
+        /// Removes the buttons a dialog added to the state's view.
+        /// </summary>
+        private void removeDynamicButtons()
+        {
+            foreach (UIKit.UIView view in viewController.View.Subviews)
+                if (view is UIKit.UIButton)
+                    view.RemoveFromSuperview();
+        }
+
+        private void removeNavButtons()
+        {
+            ((ui.PopOverRootUI)LandeVo.window.RootViewController).iPhoneNavBar.Items = new UIKit.UINavigationItem[0];
+        }
     }
 }

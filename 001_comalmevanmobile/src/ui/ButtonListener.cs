@@ -4,4 +4,15 @@ namespace com.almevan.mobile.ui
 	/// Callback for a button press; data is the object the button carries.
 	/// </summary>
 	public delegate void ButtonListener(object data);
+
+	public static class ButtonListenerExtensions
+	{
+		/// <summary>
+		/// The dialog's ID does not reach the listener; it gets the button's data.
+		/// </summary>
+		public static void onButtonPressed(this ButtonListener listener, int dialogID, object data)
+		{
+			listener(data);
+		}
+	}
 }

@@ -59,6 +59,16 @@ namespace com.almevan.mobile.ui
 			this.listener = listener;
 		}
 
+		public string buttonText
+		{
+			get { return text; }
+		}
+
+		public ButtonListener buttonListener
+		{
+			get { return listener; }
+		}
+
 		public void setListener(ButtonListener listener)
 		{
 			this.listener = listener;

@@ -56,9 +56,7 @@ namespace com.almevan.mobile.ios.ui
             ApplicationData appData = app.getData();
             appData.UserName = userName;
             appData.Password = password;
-            appData.httpHandler.setMode(HttpHandler.MODE_LOGIN);
-            app.transitionState(StateMachine.HTTP_STATE, HttpHandler.MODE_LOGIN);
-            appData.httpHandler.startHttp(udid);
+            app.checkLogin();
         }
     }
 }

@@ -280,6 +280,94 @@ namespace com.almevan.mobile.ios.ui
         {
             ReloadInputViews();
         }
+
+        /// <summary>
+        /// Opens the picker, as a tap on the field does.
+        /// </summary>
+        public void Open()
+        {
+            BecomeFirstResponder();
+            showPicker();
+        }
+
+        public int getItemCount()
+        {
+            return vData.size();
+        }
+
+        public int size()
+        {
+            return getItemCount();
+        }
+
+        public int append(String text, Object obj)
+        {
+            vData.addElement(new ChoiceBoxItemInternal(text, obj));
+            picker.ReloadAllComponents();
+            return vData.size() - 1;
+        }
+
+        public int append(Object obj)
+        {
+            return append(obj.ToString(), obj);
+        }
+
+        public int getSelectedIndex()
+        {
+            return selectedIndex;
+        }
+
+        public Object getSelectedObject()
+        {
+            return selectedIndex == ComboBox.NONE ? null : getObject(selectedIndex);
+        }
+
+        public String getSelectedString()
+        {
+            return selectedIndex == ComboBox.NONE ? null : getString(selectedIndex);
+        }
+
+        public Object getObject(int index)
+        {
+            return ((ChoiceBoxItemInternal)vData.elementAt(index)).data;
+        }
+
+        public String getString(int index)
+        {
+            return ((ChoiceBoxItemInternal)vData.elementAt(index)).text;
+        }
+
+        public bool isEnabled()
+        {
+            return Enabled;
+        }
+
+        public String getText()
+        {
+            return Text;
+        }
+
+        public bool isVisible()
+        {
+            return !Hidden;
+        }
+
+        public bool requestFocus()
+        {
+            return BecomeFirstResponder();
+        }
+    }
+
+    /// <summary>
+    /// Indexes and button titles of a combo box's picker.
+    /// </summary>
+    public static class ComboBox
+    {
+        public const int NONE = -1;
+        public const int OK = 0;
+        public const int CANCEL = 1;
+        public const string BTN_ONE_DEFAULT = "OK";
+        public const string BTN_TWO_DEFAULT = "Cancel";
     }
 
 }

@@ -1,0 +1,170 @@
+namespace com.almevan.mobile.data
+{
+    using System;
+
+    using com.almevan.mobile.ui;
+
+    /// <summary>
+    /// The screens as the HttpHandler's design names them: each is a state of the state machine,
+    /// found by its state ID.
+    /// </summary>
+    public interface GenericState
+    {
+        Object getBackScreenName();
+        void setBackScreenName(Object backScreen);
+    }
+
+    public interface SplashState : GenericState
+    {
+        const String STATE_NAME = "Http";
+    }
+
+    public interface LoginState : GenericState
+    {
+        const String STATE_NAME = "Login";
+    }
+
+    public interface MenuState : GenericState
+    {
+        const String STATE_NAME = "Menu";
+        const int iMainMenu = 0;
+
+        void setDestinationScreenName(String screenName);
+    }
+
+    public interface ManifestListState : GenericState
+    {
+        const String STATE_NAME = "ManifestList";
+    }
+
+    public interface StopListState : GenericState
+    {
+        const String STATE_NAME = "StopList";
+
+        Vector getReadyToLeaveList();
+    }
+
+    public interface StopState : GenericState
+    {
+        const String STATE_NAME = "Stop";
+    }
+
+    public interface MessageListState : GenericState
+    {
+        const String STATE_NAME = "MessageList";
+
+        void setJumpToNewMessage();
+    }
+
+    /// <summary>
+    /// The application as the HttpHandler's design reaches it.
+    /// </summary>
+    public static class ec
+    {
+        public const String EC_TRANSITION_NAMED_FROM_SPLASH = "fromSplash";
+        public const String EC_TRANSITION_NAMED_FROM_MENU = "fromMenu";
+
+        public static IApplication getApplication()
+        {
+            return ApplicationData.app;
+        }
+
+        public static ApplicationData getApplicationData()
+        {
+            return ApplicationData.app.getData();
+        }
+
+        public static IState getTopState()
+        {
+            return ApplicationData.app.getCurrentState();
+        }
+
+        public static void printError(String message)
+        {
+            Console.Error.WriteLine(message);
+        }
+
+        /// <summary>
+        /// The state ID of a screen named by its type or its STATE_NAME.
+        /// </summary>
+        public static int getStateID(Object screen)
+        {
+            if (screen is Type) {
+                Type type = (Type) screen;
+                if (type == typeof(SplashState)) return StateMachine.HTTP_STATE;
+                if (type == typeof(LoginState)) return StateMachine.LOGIN_STATE;
+                if (type == typeof(MenuState)) return StateMachine.MENU_STATE;
+                if (type == typeof(ManifestListState)) return StateMachine.LIST_MANIFESTS_STATE;
+                if (type == typeof(StopListState)) return StateMachine.LIST_STOPS_STATE;
+                if (type == typeof(StopState)) return StateMachine.STOP_DETAIL_STATE;
+                if (type == typeof(MessageListState)) return StateMachine.LIST_MESSAGES_STATE;
+                return StateMachine.UNKNOWN_STATE;
+            }
+            if (screen is IState)
+                return ((IState) screen).getStateID();
+            switch ((String) screen) {
+                case SplashState.STATE_NAME: return StateMachine.HTTP_STATE;
+                case LoginState.STATE_NAME: return StateMachine.LOGIN_STATE;
+                case MenuState.STATE_NAME: return StateMachine.MENU_STATE;
+                case ManifestListState.STATE_NAME: return StateMachine.LIST_MANIFESTS_STATE;
+                case StopListState.STATE_NAME: return StateMachine.LIST_STOPS_STATE;
+                case StopState.STATE_NAME: return StateMachine.STOP_DETAIL_STATE;
+                case MessageListState.STATE_NAME: return StateMachine.LIST_MESSAGES_STATE;
+                default: return StateMachine.UNKNOWN_STATE;
+            }
+        }
+
+        /// <summary>
+        /// A listener that moves to the screen when pressed.
+        /// </summary>
+        public static ButtonListener buttonListener(Object screen)
+        {
+            return data => getApplication().transitionState(getStateID(screen));
+        }
+
+        /// <summary>
+        /// A listener that moves to the screen when the handler's request succeeded, and back to
+        /// the login screen with the request's message when it failed.
+        /// </summary>
+        public static ButtonListener buttonListener(Object screen, HttpHandler handler)
+        {
+            return data => {
+                if (handler.getModeResult() == HttpHandler.RESULT_SUCCESS) {
+                    getApplication().transitionState(getStateID(screen));
+                } else {
+                    getApplication().transitionState(StateMachine.LOGIN_STATE);
+                    getApplication().showOkDialog(ApplicationData.DIALOG_HTTP_FAIL, null, handler.uiMessage);
+                }
+            };
+        }
+    }
+
+    /// <summary>
+    /// The requests a screen may ask the HTTP state to make, as the HttpUI's design numbers them.
+    /// </summary>
+    public static class StateIDs
+    {
+        public const int INCOMING_PACKAGE = 2001;
+        public const int PICKUP = 2002;
+        public const int AD_HOC_MANIFEST = 2003;
+    }
+
+    public static class ServerCommands
+    {
+        public const int GETMANIFEST = HttpHandler.MODE_GET_MANIFESTS;
+    }
+
+    /// <summary>
+    /// Holds the map data the GPS sends.
+    /// </summary>
+    public class MapHandler : DataHandler
+    {
+    }
+
+    /// <summary>
+    /// A countdown shown while a request runs.
+    /// </summary>
+    public interface ICountDown
+    {
+    }
+}
