@@ -280,3 +280,30 @@ namespace Foundation
 
     public interface INSCopying { }
 }
+
+namespace Foundation
+{
+    using ObjCRuntime;
+
+    public partial class NSError
+    {
+        public static readonly NSString LocalizedDescriptionKey = new NSString("NSLocalizedDescription");
+
+        public static NSError FromDomain(NSString domain, nint code, NSDictionary userInfo)
+        {
+            return new NSError(domain, code) { description = userInfo?.ValueForKey(LocalizedDescriptionKey)?.ToString() };
+        }
+    }
+
+    public partial class NSArray : NSObject
+    {
+        internal readonly NSObject[] items;
+        public NSArray(params NSObject[] items) { this.items = items; }
+
+        public static T[] ArrayFromHandle<T>(IntPtr handle) where T : NSObject
+        {
+            if (handle == IntPtr.Zero) return null;
+            return System.Array.ConvertAll(((NSArray)Runtime.objects[handle]).items, o => Runtime.GetNSObject<T>(o.Handle));
+        }
+    }
+}

@@ -238,7 +238,7 @@ namespace Evsanix.DataCapture.Core.Serialization
 {
 }
 
-namespace ApiDefinition
+namespace ObjCRuntime
 {
     /// <summary>
     /// Generated: the trampolines that let native code call the managed delegates of blocks.

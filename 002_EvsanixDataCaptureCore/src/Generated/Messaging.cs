@@ -23,7 +23,7 @@ namespace ApiDefinition
         public static IntPtr IntPtr_objc_msgSend_IntPtr_CGRect(IntPtr receiver, IntPtr selector, IntPtr arg1, CGRect arg2) { return (IntPtr)(Runtime.Send(receiver, selector, arg1, arg2) ?? IntPtr.Zero); }
         public static IntPtr IntPtr_objc_msgSend_IntPtr_IntPtr_IntPtr(IntPtr receiver, IntPtr selector, IntPtr arg1, IntPtr arg2, IntPtr arg3) { return (IntPtr)(Runtime.Send(receiver, selector, arg1, arg2, arg3) ?? IntPtr.Zero); }
         public static IntPtr IntPtr_objc_msgSend_IntPtr_IntPtr_nfloat(IntPtr receiver, IntPtr selector, IntPtr arg1, IntPtr arg2, nfloat arg3) { return (IntPtr)(Runtime.Send(receiver, selector, arg1, arg2, arg3) ?? IntPtr.Zero); }
-        public static nuint nuint_objc_msgSend(IntPtr receiver, IntPtr selector) { return (nuint)Convert.ToUInt64(Runtime.Send(receiver, selector)); }
+        public static nuint nuint_objc_msgSend(IntPtr receiver, IntPtr selector) { var r = Runtime.Send(receiver, selector); return r is nuint u ? u : (nuint)Convert.ToUInt64(r); }
         public static bool bool_objc_msgSend(IntPtr receiver, IntPtr selector) { return (bool)Runtime.Send(receiver, selector); }
     }
 }

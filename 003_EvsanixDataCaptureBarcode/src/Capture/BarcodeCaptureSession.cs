@@ -5,7 +5,7 @@ namespace Evsanix.DataCapture.Barcode.Capture
 {
 	/// <include file="Barcode/Capture/BarcodeCaptureSession.xml" path='docs/member[@name="BarcodeCaptureSession"]/summary/*'/>
 	[Register("SDCBarcodeCaptureSession", true)]
-	unsafe public sealed class BarcodeCaptureSession : NSObject
+	unsafe public sealed partial class BarcodeCaptureSession : NSObject
 	{
 
 		/// <include file="Barcode/Capture/BarcodeCaptureSession.xml" path='docs/member[@name="BarcodeCaptureSession.Reset"]/summary/*'/>
