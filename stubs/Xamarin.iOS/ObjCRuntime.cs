@@ -140,7 +140,13 @@ namespace ObjCRuntime
                 if (type == typeof(string)) return o.ToString();
                 if (type.IsInstanceOfType(o)) return o;
                 if (wrappers.TryGetValue(h, out NSObject w) && type.IsInstanceOfType(w)) return w;
-                if (!typeof(NSObject).IsAssignableFrom(type)) return w ?? o;
+                if (!typeof(NSObject).IsAssignableFrom(type))
+                {
+                    // A protocol parameter gets the wrapper class registered under the native class's name.
+                    if (type.IsInstanceOfType(w) || !(o is NSObject)) return w ?? o;
+                    type = AppDomain.CurrentDomain.GetAssemblies().SelectMany(typesOf)
+                        .FirstOrDefault(t => type.IsAssignableFrom(t) && t.GetCustomAttribute<RegisterAttribute>()?.Name == o.GetType().Name) ?? o.GetType();
+                }
                 return typeof(Runtime).GetMethod("GetNSObject", 1, new[] { typeof(IntPtr) }).MakeGenericMethod(type).Invoke(null, new object[] { h });
             }
             if (type.IsEnum) return Enum.ToObject(type, Convert.ToInt64(arg is nuint u ? (ulong)u : arg is nint n ? (long)n : arg));

@@ -238,6 +238,13 @@ namespace Evsanix.DataCapture.Core.Source
             return Runtime.GetNSObject<ImageFrameSource>(Messaging.IntPtr_objc_msgSend_IntPtr(class_ptr, Selector.GetHandle("frameSourceWithImage:"), image.Handle));
         }
 
+        public Task<bool> SwitchToDesiredStateAsync(FrameSourceState state)
+        {
+            var tcs = new TaskCompletionSource<bool>();
+            SwitchToDesiredState(state, tcs.SetResult);
+            return tcs.Task;
+        }
+
         private void SetDesiredState(FrameSourceState state)
         {
             Messaging.void_objc_msgSend_nuint(Handle, Selector.GetHandle("setDesiredState:"), (nuint)(ulong)state);
