@@ -36,6 +36,14 @@ namespace com.almevan.mobile
         void transitionState(IState callingState, int newStateID);
         void transitionState(IState callingState, int newStateID, Object stateConfig);
         IState getCurrentState();
+        /// <summary>
+        /// The state object the state machine holds for the ID.
+        /// </summary>
+        IState getState(int stateID);
+        /// <summary>
+        /// The handler of the given type the app holds; made on first use.
+        /// </summary>
+        DataHandler getHandler(Type handlerType);
 
         void resumeApp();
         void exit();

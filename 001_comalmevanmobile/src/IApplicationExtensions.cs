@@ -25,6 +25,66 @@ namespace com.almevan.mobile
             appData.httpHandler.startHttp(null);
         }
 
+        /// <summary>
+        /// The screen a GenericState type names.
+        /// </summary>
+        public static GenericState getState(this IApplication app, Type stateType)
+        {
+            return app.getState(ec.getStateID(stateType)) as GenericState;
+        }
+
+        public static GenericState getMenuState(this IApplication app)
+        {
+            return app.getState(typeof(MenuState));
+        }
+
+        public static void transitionToLocation(this IApplication app, Object screen, Object origin)
+        {
+            app.transitionState(ec.getStateID(screen));
+        }
+
+        /// <summary>
+        /// The app has no countdown to show while a request runs.
+        /// </summary>
+        public static ICountDown getCountDown(this IApplication app)
+        {
+            return null;
+        }
+
+        private const String PERSISTED_VALUES_STORE = "persistedValues";
+
+        /// <summary>
+        /// Values kept across restarts, in a keyed record store.
+        /// </summary>
+        public static bool hasPersistedValue(this IApplication app, String key)
+        {
+            return getPersistedValue(app, key) != null;
+        }
+
+        public static Object getPersistedValue(this IApplication app, String key)
+        {
+            IPersistenceStore store = app.openPersistenceStore(PERSISTED_VALUES_STORE, ApplicationData.PERSISTENCE_STORE_READ, true);
+            String value = store.readStringRecord(key, null);
+            store.close();
+            return value;
+        }
+
+        public static void setPersistedValue(this IApplication app, String key, Object value)
+        {
+            IPersistenceStore store = app.openPersistenceStore(PERSISTED_VALUES_STORE, ApplicationData.PERSISTENCE_STORE_WRITE, true);
+            store.writeStringRecord(key, value.ToString());
+            store.close();
+        }
+
+        /// <summary>
+        /// Each persisted value is written when it is set; the app state and preferences are saved here.
+        /// </summary>
+        public static void commitEntirePersistence(this IApplication app)
+        {
+            app.getData().saveAppState();
+            app.getData().saveUserPrefs();
+        }
+
         public static DataAccessor getDataAccessor(this IApplication app)
         {
             return new DataAccessor(app);

@@ -107,6 +107,11 @@ namespace com.almevan.mobile
             return currentState;
         }
 
+        public IState getState(int stateID)
+        {
+            return stateID < 0 || stateID >= stateConfigs.Length || stateConfigs[stateID] == null ? null : stateConfigs[stateID].state;
+        }
+
         public void transitionState(int newStateID)
         {
             transitionState(newStateID, null);

@@ -464,7 +464,108 @@ namespace com.almevan.mobile.data {
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public ApplicationData(IApplication app) {
+			ApplicationData.app = app;
+			httpHandler = (HttpHandler) app.getHandler (typeof (HttpHandler));
+			messageHandler = new MessageHandler (app);
         }
+
+		//
+		// Server requests
+		//
+		public HttpResult httpResult = new HttpResult();
+		public String mobileDeviceID;
+		public long mobileXferID;
+		public bool showMessageListState = false;
+		/// <summary>
+		/// While this is true, a selection from the manifest list picks its job stops rather than the
+		/// manifest.
+		/// </summary>
+		public bool SelectionForJobStops = false;
+
+		public String SelectedManifestNumber {
+			get { return ManifestID; }
+			set { ManifestID = value; }
+		}
+
+		public bool isSelectingFromManifestList() {
+			return ManifestID == null;
+		}
+
+		public bool isSelectingFromMessageList() {
+			return showMessageListState;
+		}
+
+		/// <summary>
+		/// Sends one request to the server set in Setup: the request's name, then its fields, each
+		/// after a DataAccessor.STRING_DELIMITER. A 2xx status is success; the answer is in httpResult.
+		/// </summary>
+		protected bool sendRequest(String request, params String[] fields) {
+			System.Text.StringBuilder sb = new System.Text.StringBuilder(request);
+			foreach (String field in fields)
+				sb.Append(DataAccessor.STRING_DELIMITER).Append(field);
+			httpResult = app.getDevice().sendHttp(Server, sb.ToString());
+			totalBytesSent += sb.Length;
+			if (httpResult.response != null)
+				totalBytesReceived += httpResult.response.Length;
+			return httpResult.httpException == null && httpResult.statusCode >= 200 && httpResult.statusCode < 300;
+		}
+
+		/// <summary>
+		/// Logs the driver in. The server answers with the driver's ID, code, site name and session
+		/// GUID.
+		/// </summary>
+		public bool mobileServerConnect() {
+			if (!sendRequest("login", UserName, Password, app.getDevice().getDeviceID()))
+				return false;
+			StringTokenizer tokens = DataAccessor.parseData(httpResult.response.Trim());
+			DriverID = tokens.nextToken();
+			DriverCode = tokens.nextToken();
+			SiteName = tokens.nextToken();
+			UserGUID = tokens.nextToken();
+			saveAppState();
+			return true;
+		}
+
+		public bool replyManifestListForDriver() {
+			return sendRequest("manifests", UserGUID, DriverID);
+		}
+
+		public bool replyJobStopsFromManifest(String manifestNumber) {
+			return sendRequest("jobStops", UserGUID, manifestNumber);
+		}
+
+		public bool replyCreateNewManifest(String driverID, String startZone, String startZip, String startMileage, String driverCode) {
+			return sendRequest("createManifest", UserGUID, driverID, startZone, startZip, startMileage, driverCode);
+		}
+
+		public bool replyCloseManifest() {
+			return sendRequest("closeManifest", UserGUID, ManifestID);
+		}
+
+		public void setJobReadyToLeave(Vector vReadyToLeave) {
+			String[] ids = new String[vReadyToLeave.size() + 1];
+			ids[0] = UserGUID;
+			for (int i = 0; i < vReadyToLeave.size(); ++i)
+				ids[i + 1] = vReadyToLeave.elementAt(i).ToString();
+			if (!sendRequest("readyToLeave", ids))
+				throw new Exception(httpResult.response);
+		}
+
+		public bool replyRejectJob(String jobStopIDs) {
+			return sendRequest("rejectJob", UserGUID, jobStopIDs);
+		}
+
+		public bool replyValidEventRefs(String sFilter) {
+			return sendRequest("validEventRefs", UserGUID, sFilter);
+		}
+
+		public bool replyMessageSend(String message) {
+			return sendRequest("sendMessage", UserGUID, message);
+		}
+
+		public bool replyManifestOptimization() {
+			return sendRequest("optimizeManifest", UserGUID, ManifestID);
+		}
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static void runGC() {
@@ -668,9 +769,27 @@ namespace com.almevan.mobile.data {
 		//
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getAppState() {
+			IPersistenceStore store = app.openPersistenceStore(PERSISTENCE_STORE_APP_STATE, PERSISTENCE_STORE_READ, true);
+			UserName = store.readStringRecord("UserName", UserName);
+			DriverID = store.readStringRecord("DriverID", DriverID);
+			DriverCode = store.readStringRecord("DriverCode", DriverCode);
+			SiteName = store.readStringRecord("SiteName", SiteName);
+			UserGUID = store.readStringRecord("UserGUID", UserGUID);
+			ManifestID = store.readStringRecord("ManifestID", ManifestID);
+			iStopIndex = store.readIntRecord("iStopIndex", NO_STOP_SELECTED);
+			store.close();
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void saveAppState() {
+			IPersistenceStore store = app.openPersistenceStore(PERSISTENCE_STORE_APP_STATE, PERSISTENCE_STORE_WRITE, true);
+			store.writeStringRecord("UserName", UserName);
+			store.writeStringRecord("DriverID", DriverID);
+			store.writeStringRecord("DriverCode", DriverCode);
+			store.writeStringRecord("SiteName", SiteName);
+			store.writeStringRecord("UserGUID", UserGUID);
+			store.writeStringRecord("ManifestID", ManifestID);
+			store.writeIntRecord("iStopIndex", iStopIndex);
+			store.close();
 		}
 
 		//
@@ -678,9 +797,21 @@ namespace com.almevan.mobile.data {
 		//
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getUserPrefs() {
+			IPersistenceStore store = app.openPersistenceStore(PERSISTENCE_STORE_USER_PREFS, PERSISTENCE_STORE_READ, true);
+			WebSite = store.readStringRecord("WebSite", WebSite);
+			Server = store.readStringRecord("Server", Server);
+			bProvisionDevice = store.readIntRecord("bProvisionDevice", bProvisionDevice ? 1 : 0) == 1;
+			UserPrefLoginAlphaNumeric = store.readIntRecord("UserPrefLoginAlphaNumeric", UserPrefLoginAlphaNumeric);
+			store.close();
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void saveUserPrefs() {
+			IPersistenceStore store = app.openPersistenceStore(PERSISTENCE_STORE_USER_PREFS, PERSISTENCE_STORE_WRITE, true);
+			store.writeStringRecord("WebSite", WebSite);
+			store.writeStringRecord("Server", Server);
+			store.writeIntRecord("bProvisionDevice", bProvisionDevice ? 1 : 0);
+			store.writeIntRecord("UserPrefLoginAlphaNumeric", UserPrefLoginAlphaNumeric);
+			store.close();
 		}
 
 		//

@@ -2,6 +2,7 @@ namespace com.almevan.mobile.data
 {
     using System;
 
+    using com.almevan.compatibility.java;
     using com.almevan.mobile.ui;
 
     /// <summary>

@@ -350,8 +350,15 @@ namespace com.almevan.mobile.dotNet
             lock (locker)
             {
                 var lines = readLines();
-                string line = escape(key) + FIELD_DELIMITER + escape(record);
                 int i = lines.FindIndex(l => l.StartsWith(escape(key) + FIELD_DELIMITER));
+                // A null record leaves the key with no record.
+                if (record == null)
+                {
+                    if (i >= 0) lines.RemoveAt(i);
+                    writeLines(lines);
+                    return i;
+                }
+                string line = escape(key) + FIELD_DELIMITER + escape(record);
                 if (i >= 0) lines[i] = line;
                 else lines.Add(line);
                 writeLines(lines);

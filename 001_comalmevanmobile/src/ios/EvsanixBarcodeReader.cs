@@ -215,6 +215,45 @@ namespace com.almevan.mobile.ios
             camera.SwitchToDesiredStateAsync(FrameSourceState.Off);
         }
 
+        /// <summary>
+        /// The camera and capture exist only once a licensed context was made.
+        /// </summary>
+        public bool isAttached()
+        {
+            return camera != null;
+        }
+
+        public bool isEnabled()
+        {
+            return barcodeCapture != null && barcodeCapture.Enabled;
+        }
+
+        public bool enable()
+        {
+            if (barcodeCapture == null)
+                return false;
+            barcodeCapture.Enabled = true;
+            start();
+            return true;
+        }
+
+        public bool disable()
+        {
+            if (barcodeCapture == null)
+                return false;
+            barcodeCapture.Enabled = false;
+            stop();
+            return true;
+        }
+
+        /// <summary>
+        /// Scans arrive through the barcode listeners; there is no scan to wait for here.
+        /// </summary>
+        public string scan()
+        {
+            return null;
+        }
+
         // Barcode Listeners
         public void addBarcodeListener(IBarcodeListener listener)
         {

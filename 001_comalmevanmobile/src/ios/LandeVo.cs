@@ -39,6 +39,7 @@ namespace com.almevan.mobile.ios
         /// One PersistenceStore per key, created lazily through getPersistenceStore.
         /// </summary>
         private Hashtable hPersistenceStores;
+        private Hashtable hHandlers = new Hashtable();
 
         public bool bInDebugger;
 
@@ -372,6 +373,22 @@ namespace com.almevan.mobile.ios
         public IState getCurrentState()
         {
             return stateMachine.currentState;
+        }
+
+        public IState getState(int stateID)
+        {
+            return stateMachine.getState(stateID);
+        }
+
+        public DataHandler getHandler(Type handlerType)
+        {
+            DataHandler handler = (DataHandler)hHandlers.get(handlerType);
+            if (handler == null)
+            {
+                handler = (DataHandler)Activator.CreateInstance(handlerType);
+                hHandlers.put(handlerType, handler);
+            }
+            return handler;
         }
 
         /// <summary>

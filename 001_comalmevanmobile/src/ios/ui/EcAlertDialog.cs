@@ -1,13 +1,10 @@
 using System;
 using UIKit;
 using com.almevan.mobile.dotNet;
-using com.almevan.mobile.compatibility.java;
-using com.almevan.mobile.compatibility.javax;
+using com.almevan.compatibility.java;
 using com.almevan.mobile.ui;
 using com.almevan.mobile.data;
 using com.almevan.mobile.dotNet.ui;
-using com.almevan.mobile.compatibility;
-using com.almevan.mobile.compatibility.dotNet;
 using System.Drawing;
 
 namespace com.almevan.mobile.ios.ui
