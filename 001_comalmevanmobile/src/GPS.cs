@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using com.almevan.compatibility.java;
 
 namespace com.almevan.mobile
@@ -57,23 +58,221 @@ namespace com.almevan.mobile
         protected int ConnectionCount;
 
         public abstract bool start();
-        public abstract void stop();
+        public virtual void stop()
+        {
+            status = STATUS_STOPPED;
+        }
         public abstract bool isEnabled();
         public abstract int getEnabledStatus();
-        public abstract void enable();
+        public virtual void enable()
+        {
+            // the stored ApplicationData replaces the first one after the device is created
+            appData = app.getData();
+            resetIntervalValues();
+            status = STATUS_RUNNING;
+        }
         public abstract GPSFix getLastKnownLocation();
         public abstract double[] geoCode(string address);
 
-        public GPS(IApplication app) { }
-        public virtual void promptToEnable() { }
-        protected virtual void setConnectionStatusString() { }
-        protected virtual void resetIntervalValues() { }
-        protected virtual void processGpsFix(GPSFix fix) { }
-        protected virtual void saveMapData(GPSFix fix) { }
-        public virtual void sendMapData() { }
-        protected virtual void log(int level, string message) { }
-        protected virtual void logDebug(string message) { }
-        protected virtual void logException(Exception e, string prefix) { }
+        /// <summary>
+        /// Whether the reading last given to setCurrentLocation was good enough to be the current
+        /// location; the altitude and speed broadcasts that follow it apply only then.
+        /// </summary>
+        private bool bCurrentLocationGood;
+        private double lastBroadcastAltitude;
+        private double lastBroadcastSpeed = -1.0;
+
+        public GPS(IApplication app)
+        {
+            this.app = app;
+            this.appData = app.getData();
+            status = STATUS_STOPPED;
+            fakeGpsDialogInterval = 5 * 60 * 1000;
+            resetIntervalValues();
+        }
+
+        /// <summary>
+        /// True between enable and stop.
+        /// </summary>
+        protected bool currentlyRunning
+        {
+            get { return status == STATUS_RUNNING; }
+        }
+
+        public virtual void promptToEnable()
+        {
+            app.showOkDialog(data.ApplicationData.DIALOG_ENABLE_GPS, "Location", "Please allow this app to use your location in the device settings.");
+        }
+
+        public virtual bool allowFakeLocations()
+        {
+            return bAllowFakeLocations;
+        }
+
+        public virtual string getFakeLocationMessage()
+        {
+            return "Fake locations are not allowed. Please turn off any app that changes your location.";
+        }
+
+        public virtual GPSFix getLastFix()
+        {
+            return lastFix;
+        }
+
+        public virtual double getLatitude()
+        {
+            return lastFix != null ? lastFix.getLatitude() : 0.0;
+        }
+
+        public virtual double getLongitude()
+        {
+            return lastFix != null ? lastFix.getLongitude() : 0.0;
+        }
+
+        protected virtual void setConnectionStatusString()
+        {
+            ConnectionStatusString = lastFix != null && lastFix.ResponseCodeString != null ? lastFix.ResponseCodeString : "";
+        }
+
+        /// <summary>
+        /// A fix is saved at most once per updateInterval and the saved fixes sent once per
+        /// sendInterval.
+        /// </summary>
+        protected virtual void resetIntervalValues()
+        {
+            updateInterval = 60 * 1000;
+            sendInterval = 5 * 60 * 1000;
+            updateSendRatio = sendInterval / updateInterval;
+            lastSave = 0L;
+            lastSend = 0L;
+        }
+
+        protected bool isGoodLocation(double horizontalAccuracy)
+        {
+            return horizontalAccuracy >= 0 && horizontalAccuracy <= Constants.MAX_HORIZ_ACCURACY;
+        }
+
+        /// <summary>
+        /// A good reading becomes the last fix; a poor one is dropped.
+        /// </summary>
+        protected void setCurrentLocation(bool bGoodLocation, double latitude, double longitude)
+        {
+            bCurrentLocationGood = bGoodLocation;
+            if (!bGoodLocation)
+            {
+                logDebug("location not accurate enough: " + latitude + "," + longitude);
+                return;
+            }
+            GPSFix fix = GPSFix.getFromPool();
+            fix.setLatitude(latitude);
+            fix.setLongitude(longitude);
+            fix.TimeStamp = fix.FixReceivedTimeStamp = currentTimeMillis();
+            fix.TimeStampString = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+            processGpsFix(fix);
+        }
+
+        /// <summary>
+        /// Location changes are broadcast as ApplicationData.GPSDebug ("latitude,longitude") and
+        /// the GPS log.
+        /// </summary>
+        protected void detectAndBroadcastLocationChanges(double latitude, double longitude)
+        {
+            if (!bCurrentLocationGood)
+                return;
+            string location = latitude.ToString(CultureInfo.InvariantCulture) + "," + longitude.ToString(CultureInfo.InvariantCulture);
+            if (location == appData.GPSDebug)
+                return;
+            appData.GPSDebug = location;
+            logDebug("location changed: " + location);
+        }
+
+        protected void detectAndBroadcastAltitudeChanges(double altitude)
+        {
+            if (!bCurrentLocationGood)
+                return;
+            lastFix.Altitude = (float) altitude;
+            lastFix.bHasAltitude = true;
+            if (altitude == lastBroadcastAltitude)
+                return;
+            lastBroadcastAltitude = altitude;
+            logDebug("altitude changed: " + altitude);
+        }
+
+        protected void detectAndBroadcastSpeedChanges(double speedInMetersPerSecond)
+        {
+            if (!bCurrentLocationGood)
+                return;
+            lastFix.Speed = (float) (speedInMetersPerSecond * 3.6);
+            if (speedInMetersPerSecond == lastBroadcastSpeed)
+                return;
+            lastBroadcastSpeed = speedInMetersPerSecond;
+            logDebug("speed changed: " + lastFix.Speed + " kph");
+        }
+
+        protected virtual void processGpsFix(GPSFix fix)
+        {
+            long now = fix.FixReceivedTimeStamp;
+            if (fix.bIsFakeLocation && !allowFakeLocations())
+            {
+                if (now - lastFakeGpsDialog >= fakeGpsDialogInterval)
+                {
+                    lastFakeGpsDialog = now;
+                    app.showOkDialog(data.ApplicationData.DIALOG_ENABLE_GPS, "Location", getFakeLocationMessage());
+                }
+                GPSFix.returnToPool(fix);
+                return;
+            }
+            lastFix = fix;
+            if (now - lastSave >= updateInterval)
+            {
+                saveMapData(fix);
+                lastSave = now;
+            }
+            if (now - lastSend >= sendInterval)
+                sendMapData();
+        }
+
+        /// <summary>
+        /// Keeps the fix in the GPS history of ApplicationData.
+        /// </summary>
+        protected virtual void saveMapData(GPSFix fix)
+        {
+            if (appData.vGPS == null)
+                appData.vGPS = new Vector();
+            appData.vGPS.addElement(fix);
+            appData.GPSCount++;
+        }
+
+        /// <summary>
+        /// The server has no map data request (HttpHandler has no MODE_SEND_MAP_DATA branch), so
+        /// the saved fixes stay in ApplicationData.vGPS; only the send time is kept.
+        /// </summary>
+        public virtual void sendMapData()
+        {
+            lastSend = currentTimeMillis();
+            setConnectionStatusString();
+        }
+
+        protected virtual void log(int level, string message)
+        {
+            if (bDebug || level <= data.ApplicationData.LEVEL_INFO)
+                app.log(data.ApplicationData.LOG_GPS, message);
+        }
+
+        protected virtual void logDebug(string message)
+        {
+            log(data.ApplicationData.LEVEL_DEBUG, message);
+        }
+
+        protected virtual void logException(Exception e, string prefix)
+        {
+            log(data.ApplicationData.LEVEL_ERROR, prefix + e);
+        }
+
+        protected static long currentTimeMillis()
+        {
+            return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        }
 
         private void co(object data) { }
     }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using com.almevan.compatibility.java;
 
 namespace com.almevan.mobile
@@ -73,12 +74,124 @@ namespace com.almevan.mobile
         public bool bIsFakeLocation;
         public string DebugInfo;
 
-        public GPSFix() { }
+        public GPSFix() { init(); }
 
-        public static void returnToPool(GPSFix fix) { }
-        public virtual void init() { }
-        public virtual void setValuesFrom(GPSFix other) { }
-        public virtual void setLatitude(double lat) { }
-        public virtual void setLongitude(double lon) { }
+        /// <summary>
+        /// A cleared fix from the pool, or a new one when the pool is empty.
+        /// </summary>
+        public static GPSFix getFromPool()
+        {
+            lock (pool)
+            {
+                if (pool.size() > 0)
+                {
+                    GPSFix fix = (GPSFix) pool.remove(pool.size() - 1);
+                    fix.init();
+                    return fix;
+                }
+            }
+            return new GPSFix();
+        }
+
+        public static void returnToPool(GPSFix fix)
+        {
+            lock (pool)
+            {
+                if (pool.size() < maxPoolSize && !pool.contains(fix))
+                    pool.addElement(fix);
+            }
+        }
+
+        public virtual void init()
+        {
+            setLatitude(0.0);
+            setLongitude(0.0);
+            Altitude = 0.0f;
+            bHasAltitude = false;
+            Speed = 0.0f;
+            TravelDirection = 0.0f;
+            bTravelDirection = false;
+            StatusCode = null;
+            ConnectionStatus = 0;
+            ResponseCode = 0;
+            ResponseCodeString = null;
+            NumberOfSatsUsed = 0;
+            ServingCellLatitude = 0;
+            ServingCellLongitude = 0;
+            ServingCellLatitudeDegMinSec = null;
+            ServingCellLongitudeDegMinSec = null;
+            ServingCellLatitudeDegrees = null;
+            ServingCellLongitudeDegrees = null;
+            TimeStamp = 0L;
+            TimeStampString = null;
+            FixReceivedTimeStamp = 0L;
+            provider = null;
+            AssistanceUsed = false;
+            LatLonAccuracy = 0.0f;
+            bIsScheduledUpdate = false;
+            bIsFakeLocation = false;
+            DebugInfo = null;
+        }
+
+        public virtual void setValuesFrom(GPSFix other)
+        {
+            setLatitude(other.Latitude);
+            setLongitude(other.Longitude);
+            Altitude = other.Altitude;
+            bHasAltitude = other.bHasAltitude;
+            Speed = other.Speed;
+            TravelDirection = other.TravelDirection;
+            bTravelDirection = other.bTravelDirection;
+            StatusCode = other.StatusCode;
+            ConnectionStatus = other.ConnectionStatus;
+            ResponseCode = other.ResponseCode;
+            ResponseCodeString = other.ResponseCodeString;
+            NumberOfSatsUsed = other.NumberOfSatsUsed;
+            ServingCellLatitude = other.ServingCellLatitude;
+            ServingCellLongitude = other.ServingCellLongitude;
+            ServingCellLatitudeDegMinSec = other.ServingCellLatitudeDegMinSec;
+            ServingCellLongitudeDegMinSec = other.ServingCellLongitudeDegMinSec;
+            ServingCellLatitudeDegrees = other.ServingCellLatitudeDegrees;
+            ServingCellLongitudeDegrees = other.ServingCellLongitudeDegrees;
+            TimeStamp = other.TimeStamp;
+            TimeStampString = other.TimeStampString;
+            FixReceivedTimeStamp = other.FixReceivedTimeStamp;
+            provider = other.provider;
+            AssistanceUsed = other.AssistanceUsed;
+            LatLonAccuracy = other.LatLonAccuracy;
+            bIsScheduledUpdate = other.bIsScheduledUpdate;
+            bIsFakeLocation = other.bIsFakeLocation;
+            DebugInfo = other.DebugInfo;
+        }
+
+        public virtual void setLatitude(double lat)
+        {
+            Latitude = lat;
+            LatitudeDegrees = lat.ToString(CultureInfo.InvariantCulture);
+            LatitudeDegMinSec = toDegMinSec(lat, 'N', 'S');
+        }
+
+        public virtual void setLongitude(double lon)
+        {
+            Longitude = lon;
+            LongitudeDegrees = lon.ToString(CultureInfo.InvariantCulture);
+            LongitudeDegMinSec = toDegMinSec(lon, 'E', 'W');
+        }
+
+        public double getLatitude() { return Latitude; }
+        public double getLongitude() { return Longitude; }
+
+        /// <summary>
+        /// Degrees, minutes and seconds with the hemisphere letter, e.g. 51°30'26.5"N.
+        /// </summary>
+        private static string toDegMinSec(double value, char positive, char negative)
+        {
+            double abs = System.Math.Abs(value);
+            int degrees = (int) abs;
+            double minutesFull = (abs - degrees) * 60.0;
+            int minutes = (int) minutesFull;
+            double seconds = (minutesFull - minutes) * 60.0;
+            return degrees + "\u00b0" + minutes + "'" + seconds.ToString("0.0", CultureInfo.InvariantCulture) + "\"" + (value < 0 ? negative : positive);
+        }
     }
 }

@@ -15,6 +15,12 @@ namespace com.almevan.mobile
         public const int CPCL_PRINTER_TYPE = 1;
         public const string COLOR_BUTTON_GREY = "#808080";
         public const string BOLD_FONT_NAME = "Helvetica-Bold";
+
+        // GPS: a fix is good when its accuracy, in meters, is within these
+        public const double MAX_HORIZ_ACCURACY = 100.0;
+        public const double MAX_VERT_ACCURACY = 100.0;
+        // Above 1.0 only consistent speed changes would be broadcast; at 1.0 every change is
+        public const double CONSISTENT_SPEED_CHANGE_THRESHOLD = 1.0;
     }
 }
 

@@ -19,6 +19,68 @@ namespace com.almevan.mobile.ios
         int identicalLocationCount = 0;
         int identicalAltitudeCount = 0;
 
+        public GpsIOS(IApplication app) : base(app)
+        {
+            locationManager = new CLLocationManager();
+            locationManager.Delegate = new EcLocationManagerDelegate(this);
+        }
+
+        public override bool start()
+        {
+            if (!isEnabled())
+                return false;
+            enable();
+            return true;
+        }
+
+        public override bool isEnabled()
+        {
+            return getEnabledStatus() == LOCATION_ENABLED;
+        }
+
+        public override int getEnabledStatus()
+        {
+            if (!CLLocationManager.LocationServicesEnabled)
+                return LOCATION_DISABLED_DEVICE;
+            switch (CLLocationManager.Status)
+            {
+                case CLAuthorizationStatus.Denied:
+                case CLAuthorizationStatus.Restricted:
+                    return LOCATION_DISABLED_APP;
+                case CLAuthorizationStatus.NotDetermined:
+                    return LOCATION_DISABLED_RESOLVABLE;
+                case CLAuthorizationStatus.AuthorizedWhenInUse:
+                    return LOCATION_DISABLED_BACKGROUND;
+            }
+            return LOCATION_ENABLED;
+        }
+
+        public override GPSFix getLastKnownLocation()
+        {
+            CLLocation location = locationManager.Location;
+            if (location == null)
+                return null;
+            GPSFix fix = GPSFix.getFromPool();
+            fix.setLatitude(location.Coordinate.Latitude);
+            fix.setLongitude(location.Coordinate.Longitude);
+            fix.LatLonAccuracy = (float) location.HorizontalAccuracy;
+            fix.provider = "iphone";
+            return fix;
+        }
+
+        /// <summary>
+        /// There is no geocoding service here: no address resolves.
+        /// </summary>
+        public override double[] geoCode(string address)
+        {
+            return null;
+        }
+
+        internal void invokeOnUIThread(EventHandler handler)
+        {
+            locationManager.InvokeOnMainThread(() => handler(this, EventArgs.Empty));
+        }
+
         /// <summary>
         /// stop and enable are idempotent through currentlyRunning.
         /// </summary>
@@ -53,7 +115,7 @@ namespace com.almevan.mobile.ios
 
         protected override void setConnectionStatusString()
         {
-            connectionStatusString = "";
+            ConnectionStatusString = "";
         }
 
         /// <summary>
