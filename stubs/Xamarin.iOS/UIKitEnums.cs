@@ -128,3 +128,27 @@ namespace UIKit
         }
     }
 }
+
+namespace UIKit
+{
+    /// <summary>Posts to the host's main thread.</summary>
+    public class UIKitSynchronizationContext : System.Threading.SynchronizationContext
+    {
+        public override void Post(System.Threading.SendOrPostCallback d, object state) { UIApplication.Host.post(() => d(state)); }
+        public override void Send(System.Threading.SendOrPostCallback d, object state) { UIApplication.Host.run(() => d(state)); }
+    }
+
+    public partial class UIApplication
+    {
+        public static readonly NSString DidBecomeActiveNotification = new NSString("UIApplicationDidBecomeActiveNotification");
+        public static readonly NSString WillResignActiveNotification = new NSString("UIApplicationWillResignActiveNotification");
+    }
+}
+
+namespace Foundation
+{
+    public partial class NSNotificationCenter
+    {
+        public NSObject AddObserver(NSString name, Action<NSNotificationEventArgs> notify) { return new NSObject(); }
+    }
+}

@@ -319,6 +319,16 @@ namespace com.almevan.mobile.data
 			}
 		}
 
+		/// <summary>
+		/// The text encoding list items are read and written with.
+		/// </summary>
+		public static System.Text.Encoding encoding = System.Text.Encoding.UTF8;
+
+		public static void setEncoding()
+		{
+			encoding = System.Text.Encoding.UTF8;
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void restoreCheckStates(Vector vEcListItems, bool[] aInitialCheckStates)
 		{

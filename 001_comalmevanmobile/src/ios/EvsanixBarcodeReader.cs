@@ -225,14 +225,16 @@ namespace com.almevan.mobile.ios
 
         public bool isEnabled()
         {
-            return barcodeCapture != null && barcodeCapture.Enabled;
+            return bEnabled;
         }
+
+        private bool bEnabled;
 
         public bool enable()
         {
             if (barcodeCapture == null)
                 return false;
-            barcodeCapture.Enabled = true;
+            barcodeCapture.Enabled = bEnabled = true;
             start();
             return true;
         }
@@ -241,7 +243,7 @@ namespace com.almevan.mobile.ios
         {
             if (barcodeCapture == null)
                 return false;
-            barcodeCapture.Enabled = false;
+            barcodeCapture.Enabled = bEnabled = false;
             stop();
             return true;
         }
@@ -277,7 +279,7 @@ namespace com.almevan.mobile.ios
 
             foreach (IBarcodeListener listener in lptrBarcodeListeners)
             {
-                listener.onBarcodeData(barcodeData);
+                listener.onReadBarcode(barcodeData);
             }
         }
 

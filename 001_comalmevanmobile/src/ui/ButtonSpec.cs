@@ -69,6 +69,16 @@ namespace com.almevan.mobile.ui
 			get { return listener; }
 		}
 
+		public string label
+		{
+			get { return text; }
+		}
+
+		public System.Action callback
+		{
+			get { return invokeListener; }
+		}
+
 		public void setListener(ButtonListener listener)
 		{
 			this.listener = listener;

@@ -143,6 +143,35 @@ namespace com.almevan.mobile.ios.ui
             }
         }
 
+        /// <summary>
+        /// A dialog shown over the given view controller: its message, with an OK button when
+        /// no buttons are given.
+        /// </summary>
+        public class EcAlertDialogDefinition
+        {
+            internal UIViewController presentingViewController;
+            internal string message;
+            internal ButtonSpec buttonOneSpec, buttonTwoSpec;
+
+            public EcAlertDialogDefinition(UIViewController presentingViewController, string message, ButtonSpec buttonOneSpec, ButtonSpec buttonTwoSpec)
+            {
+                this.presentingViewController = presentingViewController;
+                this.message = message;
+                this.buttonOneSpec = buttonOneSpec;
+                this.buttonTwoSpec = buttonTwoSpec;
+            }
+        }
+
+        public EcAlertDialog(EcAlertDialogDefinition definition)
+            : this(ios.LandeVo.app, 0, null, definition.message, definition.buttonOneSpec ?? ButtonSpec.Ok.NoOp, definition.buttonTwoSpec, null, null)
+        {
+        }
+
+        public void display()
+        {
+            show();
+        }
+
         public EcAlertDialog(IApplication app, int dialogID, string title, string message,
              ButtonSpec buttonOneSpec, ButtonSpec buttonTwoSpec, ButtonSpec buttonThreeSpec, object data)
             : this(app, dialogID, title, message, buttonOneSpec, buttonTwoSpec, buttonThreeSpec, data, null, EcConstants.DEFAULT_FALLBACK, 0)
@@ -222,6 +251,7 @@ namespace com.almevan.mobile.ios.ui
                 // A new timer replaces beepTimer without finishing the previous one, so call
                 // cancelSound first when calling this twice.
                 beepTimer = new EcAlertBeepTimer(this.app, GlobalValues.instance.getAlertDialog(soundKey), fallback, soundTimeout);
+                beepTimer.start();
             }
         }
 
@@ -229,7 +259,7 @@ namespace com.almevan.mobile.ios.ui
         {
             if (beepTimer != null)
             {
-                beepTimer.finish();
+                beepTimer.stop();
                 beepTimer = null;
             }
         }

@@ -61,6 +61,7 @@ namespace com.almevan.mobile.ios.ui
             this.AddChildViewController(tabBarController);
             loginTab.init(dataHandler, scrollView);
             setupTab.init(dataHandler, scrollView);
+            base.enterState(stateInput);
         }
 
         /**

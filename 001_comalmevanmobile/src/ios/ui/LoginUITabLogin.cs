@@ -41,7 +41,7 @@ namespace com.almevan.mobile.ios.ui
 
 		internal void initTabBar ()
 		{
-			TabBarItem.Title = "Login";
+			Title = "Login";
 		}
 
 		internal void focusUserName ()

@@ -40,7 +40,7 @@ namespace com.almevan.mobile.ios.ui
 
 		internal void initTabBar ()
 		{
-			TabBarItem.Title = "Setup";
+			Title = "Setup";
 		}
 
 		internal void focusWebSite ()
