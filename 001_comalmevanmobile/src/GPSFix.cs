@@ -186,11 +186,10 @@ namespace com.almevan.mobile
         /// </summary>
         private static string toDegMinSec(double value, char positive, char negative)
         {
-            double abs = System.Math.Abs(value);
-            int degrees = (int) abs;
-            double minutesFull = (abs - degrees) * 60.0;
-            int minutes = (int) minutesFull;
-            double seconds = (minutesFull - minutes) * 60.0;
+            long tenthsOfSeconds = (long) System.Math.Round(System.Math.Abs(value) * 36000.0);
+            long degrees = tenthsOfSeconds / 36000;
+            long minutes = tenthsOfSeconds % 36000 / 600;
+            double seconds = tenthsOfSeconds % 600 / 10.0;
             return degrees + "\u00b0" + minutes + "'" + seconds.ToString("0.0", CultureInfo.InvariantCulture) + "\"" + (value < 0 ? negative : positive);
         }
     }
