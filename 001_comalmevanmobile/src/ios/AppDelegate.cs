@@ -113,6 +113,7 @@ namespace com.almevan.mobile.ios
 			// Clearing the stored device token on termination makes the next launch register it
 			// again.
 			Preference.setPreference(com.almevan.mobile.data.Constants.DEVICE_TOKEN_ID, "");
+			lorraLor.transitionState (StateMachine.SHUTDOWN_STATE);
 		}
 
 		/// <summary>
