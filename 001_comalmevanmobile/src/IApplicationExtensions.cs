@@ -21,8 +21,10 @@ namespace com.almevan.mobile
         {
             ApplicationData appData = app.getData();
             appData.httpHandler.setMode(HttpHandler.MODE_LOGIN);
+            appData.httpHandler.ui = (com.almevan.mobile.ui.IUI)app.getState(StateMachine.HTTP_STATE);
             app.transitionState(StateMachine.HTTP_STATE, HttpHandler.MODE_LOGIN);
-            appData.httpHandler.startHttp(null);
+            // The request starts once the HTTP state is the current state.
+            UIKit.UIApplication.SharedApplication.BeginInvokeOnMainThread(() => appData.httpHandler.startHttp(null));
         }
 
         /// <summary>

@@ -99,6 +99,7 @@ namespace UIKit
             private volatile bool dirty = true;
             private DateTime lastWork = DateTime.Now;
             private Screen screen = new Screen();
+            private string lastShown;
 
             /// <summary>How long the host waits for queued work to settle before it reads the next command.</summary>
             public int quietMilliseconds = 300;
@@ -160,6 +161,7 @@ namespace UIKit
                     if (lines.TryTake(out line))
                     {
                         lastWork = DateTime.Now;
+                        lastShown = null;
                         Console.WriteLine("> " + line);
                         try { execute(line.Trim()); }
                         catch (Exception e) { Console.Error.WriteLine("unhandled exception: " + e); }
@@ -191,7 +193,7 @@ namespace UIKit
                 string title = shown.Title ?? shown.NavigationItem.Title;
                 screen.text.Append("=== ").Append(registeredName(shown.GetType())).Append(string.IsNullOrEmpty(title) ? "" : ": " + title).Append(" ===\n");
                 screen.walk(root.View);
-                for (UIViewController p = topPresenter(root).PresentedViewController; p != null; p = p.PresentedViewController)
+                for (UIViewController p = root.PresentedViewController; p != null; p = p.PresentedViewController)
                 {
                     screen.text.Append("--- ").Append(p.Title ?? registeredName(p.GetType())).Append(" ---\n");
                     screen.walk(p.View);
@@ -201,16 +203,11 @@ namespace UIKit
                     alert.describe(screen);
                 foreach (UIActionSheet sheet in UIActionSheet.visible.ToArray())
                     sheet.describe(screen);
-                Console.Write(screen.text.ToString());
+                string text = screen.text.ToString();
+                if (text == lastShown) return;
+                lastShown = text;
+                Console.Write(text);
                 Console.Out.Flush();
-            }
-
-            private static UIViewController topPresenter(UIViewController root)
-            {
-                UIViewController c = root;
-                foreach (UIViewController child in root.ChildViewControllers)
-                    if (child.PresentedViewController != null) return child;
-                return c;
             }
 
             /// <summary>The first controller below the root whose view is on screen: the current state.</summary>

@@ -335,7 +335,9 @@ namespace UIKit
 
         public virtual void PresentViewController(UIViewController viewControllerToPresent, bool animated, Action completionHandler)
         {
-            UIViewController top = this;
+            // Presented controllers stack on the key window's root, where the host shows them.
+            UIWindow window = UIApplication.SharedApplication.KeyWindow;
+            UIViewController top = window != null && window.RootViewController != null ? window.RootViewController : this;
             while (top.PresentedViewController != null) top = top.PresentedViewController;
             top.PresentedViewController = viewControllerToPresent;
             viewControllerToPresent.PresentingViewController = top;

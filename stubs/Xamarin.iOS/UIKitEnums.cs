@@ -2,6 +2,7 @@
 using System;
 using CoreGraphics;
 using Foundation;
+using nfloat = System.Runtime.InteropServices.NFloat;
 
 namespace UIKit
 {
@@ -150,5 +151,88 @@ namespace Foundation
     public partial class NSNotificationCenter
     {
         public NSObject AddObserver(NSString name, Action<NSNotificationEventArgs> notify) { return new NSObject(); }
+    }
+}
+
+namespace UIKit
+{
+    [Flags] public enum UIAccessibilityTrait : long { None = 0, Button = 1, Link = 2, Image = 4, Selected = 8, StaticText = 64 }
+
+    public partial class UIView
+    {
+        public CoreAnimation.CALayer Layer { get; } = new CoreAnimation.CALayer();
+        public UIAccessibilityTrait AccessibilityTraits { get; set; }
+        public string AccessibilityLabel { get; set; }
+        public bool AccessibilityElementsHidden { get; set; }
+        public virtual bool CanBecomeFirstResponder { get { return true; } }
+    }
+
+    public partial class UITextField
+    {
+        public event EventHandler Started
+        {
+            add { EditingDidBegin += value; }
+            remove { EditingDidBegin -= value; }
+        }
+
+        public event EventHandler Ended
+        {
+            add { EditingDidEnd += value; }
+            remove { EditingDidEnd -= value; }
+        }
+
+        public bool Editing { get { return IsFirstResponder; } }
+
+        private IUITextFieldDelegate textFieldDelegate;
+
+        /// <summary>The delegate's answers are asked through the field's own callbacks.</summary>
+        public IUITextFieldDelegate Delegate
+        {
+            get { return textFieldDelegate; }
+            set
+            {
+                textFieldDelegate = value;
+                UITextFieldDelegate d = value as UITextFieldDelegate;
+                if (d == null) return;
+                ShouldReturn = d.ShouldReturn;
+                ShouldBeginEditing = d.ShouldBeginEditing;
+                ShouldChangeCharacters = d.ShouldChangeCharacters;
+                EditingDidBegin += (s, e) => d.EditingStarted(this);
+                EditingDidEnd += (s, e) => d.EditingEnded(this);
+            }
+        }
+    }
+
+    public partial class UINavigationController
+    {
+        public UINavigationBar NavigationBar { get; } = new UINavigationBar();
+    }
+
+    public partial class UIViewController
+    {
+        public void Add(UIView view) { View.AddSubview(view); }
+    }
+
+    public abstract partial class UITableViewSource
+    {
+        public virtual void MoveRow(UITableView tableView, NSIndexPath sourceIndexPath, NSIndexPath destinationIndexPath) { }
+    }
+}
+
+namespace CoreAnimation
+{
+    public partial class CALayer : Foundation.NSObject
+    {
+        public nfloat CornerRadius { get; set; }
+        public nfloat BorderWidth { get; set; }
+        public bool MasksToBounds { get; set; }
+    }
+}
+
+namespace UIKit
+{
+    public partial class UIBarItem
+    {
+        public string AccessibilityIdentifier { get; set; }
     }
 }

@@ -9,7 +9,7 @@ namespace com.almevan.mobile.data
 	/// A list row whose display text is split on "\n". Checked state and attached data travel with
 	/// the row.
 	/// </summary>
-	public class EcListItem : Comparable, INotifyPropertyChanged
+	public class EcListItem : Comparable, INotifyPropertyChanged, com.almevan.mobile.uicommon.IListItem
 	{
 		public static readonly Type type = new RuntimeHandleClass(typeof(EcListItem));
 
@@ -323,6 +323,19 @@ namespace com.almevan.mobile.data
 		/// The text encoding list items are read and written with.
 		/// </summary>
 		public static System.Text.Encoding encoding = System.Text.Encoding.UTF8;
+
+		/// <summary>
+		/// A row of fewer than six text parts shows them on one line.
+		/// </summary>
+		public String getText()
+		{
+			return text.Length < 6 ? String.Join(" ", text) : Text;
+		}
+
+		public void setChecked(bool bChecked)
+		{
+			IsChecked = bChecked;
+		}
 
 		public static void setEncoding()
 		{

@@ -124,6 +124,14 @@ namespace com.almevan.mobile.data
             uiMessage = STR_MANIFEST_LIST + ec.getApplicationData().SelectedManifestNumber;
         }
 
+        /// <summary>
+        /// Starts the request a screen asks for.
+        /// </summary>
+        public void HttpRequest (int _mode) {
+            setMode (_mode);
+            startHttp (null);
+        }
+
         public void setMode (int _mode) {
             mode = _mode;
         }

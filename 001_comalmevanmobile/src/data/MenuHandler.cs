@@ -58,6 +58,73 @@ namespace com.almevan.mobile.data
 		protected IUI ui;
         protected IGPS gps;
 
+        // The menu IDs of the rows, as the menu screen switches on them.
+        public const int MENU_MANIFESTS = 1;
+        public const int MENU_MESSAGES = 2;
+        public const int MENU_RUNMAP = 3;
+        public const int MENU_HISTORY = 4;
+        public const int MENU_PENDING = 5;
+        public const int MENU_SETTINGS = 6;
+        public const int MENU_EXIT = 7;
+        /// <summary>
+        /// Leaving the app's work: the state that checks for unsent data first.
+        /// </summary>
+        public const string MENU_EXIT_STATE = "Exit";
+
+        public bool useTabs;
+        public long LastSyncTime;
+        private int menu;
+        private Vector vMenuItems = new Vector();
+        private Action stateRefreshListener;
+
+        public MenuHandler (IUI ui) {
+            this.ui = ui;
+            this.appData = app.getData();
+        }
+
+        public void setMenu (int menu) {
+            this.menu = menu;
+        }
+
+        public void registerStateRefreshListener (Action listener) {
+            stateRefreshListener = listener;
+        }
+
+        /// <summary>
+        /// The rows of the menu; the same Vector is refilled on each load.
+        /// </summary>
+        public Vector getMenuItems () {
+            return vMenuItems;
+        }
+
+        public void loadListData () {
+            vMenuItems.removeAllElements();
+            if (appData.ManifestID == null)
+                manifestNotSelectedMenu(vMenuItems);
+            else if (appData.iStopIndex == ApplicationData.NO_STOP_SELECTED)
+                stopNotSelectedMenu(vMenuItems);
+            else
+                stopSelectedMenu(vMenuItems);
+            LastSyncTime = DateTime.UtcNow.Ticks / Date.TICKS_PER_MILLISECOND;
+            if (stateRefreshListener != null)
+                stateRefreshListener();
+        }
+
+        public void LoadData () {
+            loadListData();
+        }
+
+        /// <summary>
+        /// The main menu takes no scans: a scan there beeps.
+        /// </summary>
+        public void onDecodeBarcode (String barcodeData) {
+            app.getDevice().playSound(null, Device.DEFINITE_BEEP);
+        }
+
+        public void onBackKeyPressed () {
+            onBackPressed(app.getCurrentState(), true);
+        }
+
 		/// <summary>
 		/// Static, so one transition target is shared by all menu handlers.
 		/// </summary>
@@ -70,6 +137,10 @@ namespace com.almevan.mobile.data
         }
 
         private void  manifestNotSelectedMenu (Vector vMenuItems) {
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_CHOOSE_MANIFEST, MENU_MANIFESTS));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem("Messages", MENU_MESSAGES));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_SETTINGS, MENU_SETTINGS));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_LOGOFF, MENU_EXIT));
         }
 
         private void  stopNotSelectedMenu (Vector vMenuItems) {
@@ -78,7 +149,14 @@ namespace com.almevan.mobile.data
         private void  stopSelectedMenu (Vector vMenuItems) {
         }
 
+        /// <summary>
+        /// Back on the main menu asks whether to quit; quitting checks for unsent data first.
+        /// </summary>
         public virtual void  onBackPressed (IState state, bool bButtonOneIsYes) {
+            ButtonSpec yes = new ButtonSpec(ButtonSpec.YES, data => app.transitionState(state, StateMachine.CHECK_SEND_DATA_STATE, MENUITEM_QUIT));
+            ButtonSpec no = new ButtonSpec(ButtonSpec.NO);
+            app.showDialog(ApplicationData.DIALOG_CONFIRM_LOGOFF, MENUITEM_QUIT, "Do you want to quit?",
+                           bButtonOneIsYes ? yes : no, bButtonOneIsYes ? no : yes);
         }
 
         private void  promptForEventFilter () {

@@ -50,6 +50,26 @@ namespace com.almevan.mobile.data
         const String STATE_NAME = "Stop";
     }
 
+    public interface RunMapState : GenericState
+    {
+        const String STATE_NAME = "Map";
+    }
+
+    public interface HistoryListState : GenericState
+    {
+        const String STATE_NAME = "HistoryList";
+    }
+
+    public interface PendingListState : GenericState
+    {
+        const String STATE_NAME = "PendingList";
+    }
+
+    public class SettingsState
+    {
+        public const String STATE_NAME = "Settings";
+    }
+
     public interface MessageListState : GenericState
     {
         const String STATE_NAME = "MessageList";
@@ -101,8 +121,13 @@ namespace com.almevan.mobile.data
                 if (type == typeof(MessageListState)) return StateMachine.LIST_MESSAGES_STATE;
                 return StateMachine.UNKNOWN_STATE;
             }
-            if (screen is IState)
+            if (screen is IState) {
+                // A screen is named by the state type it implements.
+                foreach (Type type in screen.GetType().GetInterfaces())
+                    if (getStateID(type) != StateMachine.UNKNOWN_STATE)
+                        return getStateID(type);
                 return ((IState) screen).getStateID();
+            }
             switch ((String) screen) {
                 case SplashState.STATE_NAME: return StateMachine.HTTP_STATE;
                 case LoginState.STATE_NAME: return StateMachine.LOGIN_STATE;
@@ -111,8 +136,27 @@ namespace com.almevan.mobile.data
                 case StopListState.STATE_NAME: return StateMachine.LIST_STOPS_STATE;
                 case StopState.STATE_NAME: return StateMachine.STOP_DETAIL_STATE;
                 case MessageListState.STATE_NAME: return StateMachine.LIST_MESSAGES_STATE;
+                case MenuHandler.MENU_EXIT_STATE: return StateMachine.CHECK_SEND_DATA_STATE;
+                case RunMapState.STATE_NAME: return StateMachine.MAP_STATE;
+                case SettingsState.STATE_NAME: return StateMachine.SETTINGS_STATE;
                 default: return StateMachine.UNKNOWN_STATE;
             }
+        }
+
+        private static readonly String[] stateNames = {
+            SplashState.STATE_NAME, LoginState.STATE_NAME, MenuState.STATE_NAME, ManifestListState.STATE_NAME,
+            StopListState.STATE_NAME, StopState.STATE_NAME, MessageListState.STATE_NAME, MenuHandler.MENU_EXIT_STATE
+        };
+
+        /// <summary>
+        /// The name of the screen with the state ID, or null when it has none.
+        /// </summary>
+        public static String getStateName(int stateID)
+        {
+            foreach (String name in stateNames)
+                if (getStateID(name) == stateID)
+                    return name;
+            return null;
         }
 
         /// <summary>

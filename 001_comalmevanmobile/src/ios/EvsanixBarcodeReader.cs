@@ -216,6 +216,23 @@ namespace com.almevan.mobile.ios
         }
 
         /// <summary>
+        /// Reads one code for the listener with the camera.
+        /// </summary>
+        public void readCode(IBarcodeListener listener)
+        {
+            addBarcodeListener(listener);
+            enable();
+        }
+
+        /// <summary>
+        /// Stops the camera until the next read.
+        /// </summary>
+        public void blank()
+        {
+            pause();
+        }
+
+        /// <summary>
         /// The camera and capture exist only once a licensed context was made.
         /// </summary>
         public bool isAttached()

@@ -12,6 +12,33 @@ namespace com.almevan.mobile.ios
             UIKit.UIApplication.SharedApplication.BeginInvokeOnMainThread(action);
         }
 
+        public static void hideKeyboard(this IApplication app)
+        {
+            LandeVo.window.EndEditing(true);
+        }
+
+        /// <summary>
+        /// While suspended, the screen does not lock by itself.
+        /// </summary>
+        public static void suspendAutoLock(this IApplication app, bool bSuspend)
+        {
+            UIKit.UIApplication.SharedApplication.IdleTimerDisabled = bSuspend;
+        }
+
+        /// <summary>
+        /// Runs the action on the main thread; the name tells the work in a trace.
+        /// </summary>
+        public static void doInvokeOnMainThread(this object caller, string name, System.Action action)
+        {
+            Trace.WriteLine("main thread: " + name);
+            UIKit.UIApplication.SharedApplication.BeginInvokeOnMainThread(action);
+        }
+
+        public static void doInvokeOnMainThreadAlways(this object caller, System.Action action)
+        {
+            UIKit.UIApplication.SharedApplication.BeginInvokeOnMainThread(action);
+        }
+
         private static readonly System.Threading.SynchronizationContext uiContext = new UIKit.UIKitSynchronizationContext();
 
         extension(IApplication app)
@@ -25,6 +52,11 @@ namespace com.almevan.mobile.ios
             /// The view controller dialogs are presented from.
             /// </summary>
             public UIKit.UIViewController UIViewController => LandeVo.window.RootViewController;
+
+            /// <summary>
+            /// The handler of the HTTP state.
+            /// </summary>
+            public data.DataHandler dataHandler => app.getData().httpHandler;
         }
 
         extension(IDevice device)

@@ -143,6 +143,10 @@ namespace com.almevan.mobile.ios
 
         public void showOkDialog(int dialogID, String title, String message)
         {
+            UIApplication.SharedApplication.BeginInvokeOnMainThread(delegate
+            {
+                (new UIAlertView(title, message, null, "OK", null)).Show();
+            });
         }
 
         // calls common OkCancel dialog that handles Xamarin.iOS main thread limitations
@@ -209,6 +213,9 @@ namespace com.almevan.mobile.ios
                 // can tell the dialogs apart.
                 theButtons[0].TouchUpInside += (object sender, EventArgs e) =>
                 {
+                    // Answering takes the dialog's buttons away.
+                    foreach (UIButton button in theButtons)
+                        button.RemoveFromSuperview();
                     if (buttonOneSpec.buttonListener != null)
                         buttonOneSpec.buttonListener.onButtonPressed(dialogID, data);
                 };
@@ -220,15 +227,14 @@ namespace com.almevan.mobile.ios
                 theButtons[1].SetTitle(buttonTwoSpec.buttonText, UIControlState.Normal);
                 theButtons[1].TouchUpInside += (object sender, EventArgs e) =>
                 {
+                    foreach (UIButton button in theButtons)
+                        button.RemoveFromSuperview();
                     if (buttonTwoSpec.buttonListener != null)
                         buttonTwoSpec.buttonListener.onButtonPressed(dialogID, data);
                 };
 
-                // The buttons are added to the current state's view, so the current state must be
-                // an AbstractState whose viewController is a MasterUIViewController, or the cast
-                // throws.
-                AbstractState abState = (AbstractState)stateMachine.currentState;
-                UIView uiTarget = ((StateMachineIOS.MasterUIViewController)abState.viewController).View;
+                // The buttons are added to the current state's view.
+                UIView uiTarget = StateMachineIOS.viewControllerOf(stateMachine.currentState).View;
 
                 foreach (UIButton button in theButtons)
                 {

@@ -21,6 +21,9 @@ namespace com.almevan.mobile.ios
             stateConfigs[SHUTDOWN_STATE] = new StateConfig(new ShutdownState());
             stateConfigs[INITIAL_STATE] = new StateConfig(new InitialState());
             stateConfigs[LOGIN_STATE] = new StateConfig(new ui.LoginUI());
+            stateConfigs[HTTP_STATE] = new StateConfig(new ui.HttpUI());
+            stateConfigs[CHECK_SEND_DATA_STATE] = new StateConfig(new CheckSendDataState());
+            stateConfigs[MENU_STATE] = new StateConfig(new ui.MenuUI());
         }
 
         private IDevice device
@@ -59,6 +62,17 @@ namespace com.almevan.mobile.ios
             this.currentState = state;
             this.currentStateObj = state;
             this.nextStateObj = state;
+        }
+
+        /// <summary>
+        /// Without a calling state, the transition leaves whichever state is current when it runs.
+        /// </summary>
+        public override void transitionState(int newStateID, Object stateConfig)
+        {
+            UIApplication.SharedApplication.BeginInvokeOnMainThread(delegate
+            {
+                doTransition(currentState, newStateID, stateConfig);
+            });
         }
 
         /// <summary>
@@ -114,7 +128,7 @@ namespace com.almevan.mobile.ios
                 newState.initState(device.app, newStateID, stateConfig);
                 to = viewControllerOf(newState).View;
 
-                Object output = newState.getStateOutput();
+                Object output = stateConfig;
                 // Always true, so the else branch below never runs.
                 bool bDoInitAndEnterStateInCompletionHandler = true;
 

@@ -41,6 +41,42 @@ namespace com.almevan.mobile.ios.ui
             this.bShowDetails = _bShowDetails;
         }
 
+        public override nint RowsInSection(UITableView tableview, nint section)
+        {
+            return vListItems.size();
+        }
+
+        /// <summary>
+        /// A cell shows its item's text, with the accessory the listener gives the row.
+        /// </summary>
+        public override UITableViewCell GetCell(UITableView tableView, NSIndexPath indexPath)
+        {
+            int row = (int)indexPath.Row;
+            object item = vListItems.elementAt(row);
+            UITableViewCell cell = new UITableViewCell(bShowDetails ? UITableViewCellStyle.Subtitle : UITableViewCellStyle.Default, "EcTableViewCell");
+            cell.TextLabel.Text = ((IListItem)item).getText();
+            if (font != null)
+                cell.TextLabel.Font = font;
+            cell.Accessory = listListener.getCellAccessory(row, item);
+            return cell;
+        }
+
+        public int append(object obj)
+        {
+            vListItems.addElement(obj);
+            return vListItems.size() - 1;
+        }
+
+        public object getObject(int index)
+        {
+            return vListItems.elementAt(index);
+        }
+
+        public int size()
+        {
+            return vListItems.size();
+        }
+
         public void setEditable(bool _bEditable)
         {
             this.bEditable = _bEditable;

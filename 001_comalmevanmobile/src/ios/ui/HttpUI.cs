@@ -9,7 +9,7 @@ using com.almevan.mobile.ui;
 namespace com.almevan.mobile.ios.ui
 {
     [Register("HttpUI")]
-	public class HttpUI : UIViewControllerState
+	public class HttpUI : UIViewControllerState, SplashState
 	{
 		HttpHandler dataHandler;
 		int mode;
@@ -56,6 +56,11 @@ namespace com.almevan.mobile.ios.ui
 						return;
 					}
 			}
+		}
+
+		public override void setMessage(string message)
+		{
+			InvokeOnMainThread(() => _lblStatus.Text = message);
 		}
 
 		public override void ViewWillDisappear(bool animated)

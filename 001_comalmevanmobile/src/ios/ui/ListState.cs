@@ -2,7 +2,6 @@ using UIKit;
 
 using com.almevan.compatibility.java;
 using com.almevan.mobile.dotNet;
-using com.almevan.mobile.ut;
 
 using com.almevan.mobile.ui;
 
@@ -22,6 +21,14 @@ namespace com.almevan.mobile.ios.ui
          * Implements <code>IListListener</code> method to interact with an <code>EcTableViewSource</code> passed in <code>initUI</code>
          */
         public abstract void listItemSelected(int index, object item);
+
+        /**
+         * Rows show no accessory unless the state gives one
+         */
+        public virtual UITableViewCellAccessory getCellAccessory(int row, object item)
+        {
+            return UITableViewCellAccessory.None;
+        }
 
         /**
          * If the <code>TableView</code> and <code>NavigationBar</code> require non-default behavior in this state then

@@ -9,7 +9,7 @@ using com.almevan.mobile.data;
 namespace com.almevan.mobile.ios.ui
 {
     [Register("LoginUI")]
-    public class LoginUI : TabBarState
+    public class LoginUI : TabBarState, LoginState
     {
         // View controls.
         [Outlet]

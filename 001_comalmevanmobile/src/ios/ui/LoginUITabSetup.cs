@@ -22,6 +22,20 @@ namespace com.almevan.mobile.ios.ui
 		{
 			// Get the web site name and store it as the server nane
 			tfServer.Text = AppHandler.ServerWebSite; 
+			cbWebSite.Text = LandeVo.app.getData().WebSite;
+			bProvision = LandeVo.app.getData().bProvisionDevice;
+		}
+
+		/// <summary>
+		/// Each change is kept in the user preferences at once.
+		/// </summary>
+		private void saveSetup ()
+		{
+			ApplicationData appData = LandeVo.app.getData ();
+			appData.Server = tfServer.Text;
+			appData.WebSite = cbWebSite.Text;
+			appData.bProvisionDevice = chkProvision.On;
+			appData.saveUserPrefs ();
 		}
 
 		LoginHandler handler;
@@ -68,6 +82,9 @@ namespace com.almevan.mobile.ios.ui
 			base.ViewDidLoad ();
 
 			cbWebSite.TouchUpInside += this.OnCbWebsite_Clicked;
+			tfServer.EditingChanged += (sender, e) => saveSetup ();
+			cbWebSite.EditingChanged += (sender, e) => saveSetup ();
+			chkProvision.ValueChanged += (sender, e) => saveSetup ();
 
 			initUI ();
 		}

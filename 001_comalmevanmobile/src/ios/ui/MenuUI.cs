@@ -11,7 +11,7 @@ namespace com.almevan.mobile.ios.ui
 	/// keyboard focus.
 	/// </summary>
 	[Register ("MenuUI")]
-	public class MenuUI : ListState 
+	public class MenuUI : ListState, MenuState
 	{
 		MenuHandler dataHandler = null;
 		UITextField scanField = null;
@@ -49,13 +49,14 @@ namespace com.almevan.mobile.ios.ui
 		protected override void initUI()
 		{
 			createDataHandler();
+			initUI(navBar);
 
 			ViewWrapper.ApplyStyle(navBar, StyleHandler.STYLE_UI_TITLE);
 			navBar.Items[0].Title = AppConstants.TITLE_MAIN_MENU;
 
 			tableView.AllowsSelection = true;
 			tableView.UserInteractionEnabled = true;
-			tableView.Source = dataHandler;
+			tableView.Source = new EcTableViewSource(tableView, this);
 			tableView.AccessibilityIdentifier = "menu.tableview";
 
 			navBar.Items[0].RightBarButtonItem = new UIBarButtonItem(
@@ -111,6 +112,30 @@ namespace com.almevan.mobile.ios.ui
 
 		protected override void showUI(bool bSetVisible)
 		{
+		}
+
+		public override com.almevan.compatibility.java.Vector getListItems()
+		{
+			return dataHandler.getMenuItems();
+		}
+
+		public override UITableViewCellAccessory getCellAccessory(int row, object item)
+		{
+			return UITableViewCellAccessory.DisclosureIndicator;
+		}
+
+		/// <summary>
+		/// Shows the menu's rows again once the handler loaded them.
+		/// </summary>
+		private void _loadData()
+		{
+			reloadList(tableView);
+			navBar.Items[0].RightBarButtonItem.Enabled = true;
+		}
+
+		public void setDestinationScreenName(string screenName)
+		{
+			setBackScreenName(screenName);
 		}
 
 		/// <summary>

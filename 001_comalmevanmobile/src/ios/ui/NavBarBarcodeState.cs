@@ -5,7 +5,6 @@ using Foundation;
 using com.almevan.mobile.uicommon;
 
 using System.Runtime.CompilerServices;
-using com.almevan.mobile.ios.api;
 
 namespace com.almevan.mobile.ios.ui
 {
@@ -18,6 +17,41 @@ namespace com.almevan.mobile.ios.ui
         protected EvsanixBarcodeReader embeddedEvsanix;
 
         private NSObject orientationNotification;
+
+        /// <summary>
+        /// Whether the camera scanner turns the screen to portrait while it reads.
+        /// </summary>
+        protected bool bUsePortrait = false;
+        protected bool bPortrait = true;
+
+        protected void changeViewOrientation(bool _bPortrait)
+        {
+            bPortrait = _bPortrait;
+        }
+
+        /// <summary>
+        /// Runs the action once the app may use the camera; this device always allows it.
+        /// </summary>
+        protected void checkAccessToCamera(Action action)
+        {
+            action();
+        }
+
+        /// <summary>
+        /// A keyboard-style scanner types into the hidden scan field: its text is the barcode once
+        /// editing ends.
+        /// </summary>
+        protected void BarcodeStarted(object sender, EventArgs e)
+        {
+            ((UITextField)sender).Text = "";
+        }
+
+        protected void BarcodeEnded(object sender, EventArgs e)
+        {
+            UITextField tf = (UITextField)sender;
+            if (tf.Text.Trim().Length > 0)
+                onReadBarcode(tf.Text.Trim());
+        }
 
         public override void initState(IApplication app, int stateID, object stateConfig)
         {

@@ -22,6 +22,7 @@ namespace com.almevan.mobile.ios.ui
             {
                 this.navBarState = _navBarState;
             }
+
         }
 
         protected UINavigationItem backNavigationItem;
@@ -36,6 +37,9 @@ namespace com.almevan.mobile.ios.ui
          */
         protected virtual void initUI(UINavigationBar navBar)
         {
+            // The back button runs the state's own back action.
+            backNavigationItem = navBar.TopItem;
+            backNavigationItem.LeftBarButtonItem = new UIBarButtonItem("Back", UIBarButtonItemStyle.Plain, (sender, e) => backButtonPressed());
         }
     }
 }

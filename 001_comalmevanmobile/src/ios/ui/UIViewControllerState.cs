@@ -51,6 +51,58 @@ namespace com.almevan.mobile.ios.ui
             return stateOutput;
         }
 
+        protected Object backScreenName;
+
+        /// <summary>
+        /// The screen's data handler.
+        /// </summary>
+        protected com.almevan.mobile.data.DataHandler handler;
+
+        /// <summary>
+        /// The screen's name, as state names go.
+        /// </summary>
+        public string StateName
+        {
+            get { return com.almevan.mobile.data.ec.getStateName(stateID); }
+        }
+
+        /// <summary>
+        /// Moves to the named screen; bForward tells a move on from a move back.
+        /// </summary>
+        protected void setNextState(string stateName, bool bForward)
+        {
+            app.transitionState(this, com.almevan.mobile.data.ec.getStateID(stateName));
+        }
+
+        /// <summary>
+        /// Leaving the screen: its keyboard goes away.
+        /// </summary>
+        protected void OnBackPressed()
+        {
+            View.EndEditing(true);
+        }
+
+        /// <summary>
+        /// The view that holds the screen's content.
+        /// </summary>
+        protected UIView getCurrentView()
+        {
+            return View.Subviews.Length > 0 ? View.Subviews[0] : View;
+        }
+
+        /// <summary>
+        /// The screen the back button leads to.
+        /// </summary>
+        public Object getBackScreenName()
+        {
+            return backScreenName;
+        }
+
+        public void setBackScreenName(Object backScreen)
+        {
+            backScreenName = backScreen;
+        }
+
         public bool isActive()
         {
             return bActive;

@@ -56,6 +56,9 @@ namespace com.almevan.compatibility.java
 
         public void addElement(object obj) { Add(obj); }
         public void insertElementAt(object obj, int index) { Insert(index, obj); }
+        public void insert(int index, object obj) { Insert(index, obj); }
+        public void setElementAtValue(int index, object obj) { this[index] = obj; }
+        public void removeAt(int index) { RemoveAt(index); }
         public void setElementAt(object obj, int index) { this[index] = obj; }
         public void removeElementAt(int index) { RemoveAt(index); }
         public void removeAllElements() { Clear(); }
