@@ -22,6 +22,11 @@ namespace com.almevan.mobile.ios
 		private LandeVo lorraLor;
 		private UIWindow window;
 
+		internal IOSDevice device
+		{
+			get { return (IOSDevice)lorraLor.getDevice (); }
+		}
+
 		public override bool FinishedLaunching (UIApplication application, NSDictionary launchOptions)
 		{
 			window = new UIWindow (UIScreen.MainScreen.Bounds);

@@ -170,6 +170,11 @@ namespace com.almevan.mobile.ios
         }
         #endregion Overrides
 
+        public CGRect deviceBounds
+        {
+            get { return UIScreen.MainScreen.Bounds; }
+        }
+
         /// <summary>
         /// The UIColor of one of ApplicationData's COLOR_ values.
         /// </summary>

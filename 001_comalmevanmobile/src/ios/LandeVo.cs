@@ -442,6 +442,16 @@ namespace com.almevan.mobile.ios
             return ps;
         }
 
+        public static UIColor getColor(int color)
+        {
+            return IOSDevice.getColorForColorId(color);
+        }
+
+        public static DateTime ToDateTime(NSDate date)
+        {
+            return date.ToDateTime();
+        }
+
         public static String getScreenBackTask()
         {
             return app.getCurrentState() == null ? "" : app.getCurrentState().GetType().Name;
