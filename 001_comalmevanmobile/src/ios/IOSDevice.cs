@@ -55,6 +55,9 @@ namespace com.almevan.mobile.ios
         public override void initDevice()
         {
             Trace.WriteLine("IOSDevice, initDevice");
+            gps = new GpsIOS(app);
+            gps.start();
+            app.getData().gps = gps;
         }
 
         public override void deinitDevice()
