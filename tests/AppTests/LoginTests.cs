@@ -5,13 +5,13 @@ namespace AppTests
     public class LoginTests
     {
         /// <summary>Points Setup at the server and logs in; returns the screen shown after Login.</summary>
-        private static string login(AppHost app, Server server, string password)
+        private static string login(AppHost app, string url, string password)
         {
             app.WaitFor("tab: Setup");
             app.Send("tap " + app.Number("tab: Setup"));
             app.WaitFor("text field: Server");
-            app.Send("type " + app.Number("text field: Server") + " " + server.url);
-            app.WaitFor(server.url);
+            app.Send("type " + app.Number("text field: Server") + " " + url);
+            app.WaitFor(url);
             app.Send("tap " + app.Number("tab: Login"));
             app.WaitFor("text field: Password");
             app.Send("type " + app.Number("User name") + " driver1");
@@ -28,7 +28,7 @@ namespace AppTests
             using (Server server = new Server())
             using (AppHost app = new AppHost())
             {
-                string menu = login(app, server, "secret");
+                string menu = login(app, server.url, "secret");
                 Assert.Contains("=== MenuUI", menu);
                 Assert.Contains("row: Choose Manifest", menu);
             }
@@ -40,9 +40,23 @@ namespace AppTests
             using (Server server = new Server())
             using (AppHost app = new AppHost())
             {
-                string screen = login(app, server, "wrong");
+                string screen = login(app, server.url, "wrong");
                 Assert.Contains("=== LoginUI", screen);
                 Assert.Contains("message: Invalid user name or password", screen);
+            }
+        }
+
+        [Fact]
+        public void UnreachableServerShowsTheConnectFailureAndStaysOnLogin()
+        {
+            string url;
+            using (Server server = new Server())
+                url = server.url;
+            using (AppHost app = new AppHost())
+            {
+                string screen = login(app, url, "secret-but-no-server");
+                Assert.Contains("=== LoginUI", screen);
+                Assert.Contains("Failed to connect to server.", screen);
             }
         }
 
@@ -69,7 +83,7 @@ namespace AppTests
                 using (AppHost app = new AppHost())
                 {
                     home = app.home;
-                    login(app, server, "secret");
+                    login(app, server.url, "secret");
                     app.Send("quit");
                     Assert.Equal(0, app.Exit());
                 }
@@ -80,7 +94,7 @@ namespace AppTests
                     Assert.Contains("User name: \"driver1\"", app.Output);
                     app.Send("tap " + app.Number("tab: Setup"));
                     Assert.Contains("Server: \"" + server.url + "\"", app.WaitFor("text field: Server"));
-                    login(app, server, "secret");
+                    login(app, server.url, "secret");
                 }
                 Assert.Equal(deviceID, System.IO.File.ReadAllText(System.IO.Path.Combine(home, "Library", "AppDir", "persistedValues.txt")));
             }
@@ -92,7 +106,7 @@ namespace AppTests
             using (Server server = new Server())
             using (AppHost app = new AppHost())
             {
-                login(app, server, "secret");
+                login(app, server.url, "secret");
                 app.Send("tap " + app.Number("row: Log Off"));
                 app.WaitFor("=== LoginUI");
                 app.Send("tap " + app.Number("button: Login"));
