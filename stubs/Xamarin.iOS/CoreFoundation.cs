@@ -13,8 +13,6 @@ namespace CoreFoundation
 
         public DispatchQueue(string label) { }
 
-        public static DispatchQueue GetGlobalQueue(DispatchQueuePriority priority) { return new DispatchQueue(false); }
-
         public void DispatchAsync(Action action)
         {
             if (bMain)
@@ -31,6 +29,4 @@ namespace CoreFoundation
                 action();
         }
     }
-
-    public enum DispatchQueuePriority { High = 2, Default = 0, Low = -2, Background = -32768 }
 }

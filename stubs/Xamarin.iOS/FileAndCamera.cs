@@ -12,8 +12,6 @@ namespace Foundation
 
     public partial class NSFileManager : NSObject
     {
-        public static NSFileManager DefaultManager { get; } = new NSFileManager();
-
         public NSUrl[] GetUrls(NSSearchPathDirectory directory, NSSearchPathDomain domains)
         {
             string home = Environment.GetEnvironmentVariable("HOME") ?? Path.GetTempPath();
@@ -50,11 +48,6 @@ namespace UIKit
         public NSData AsJPEG(nfloat compressionQuality)
         {
             return NSData.FromArray(data ?? (fileName != null && File.Exists(fileName) ? File.ReadAllBytes(fileName) : new byte[0]));
-        }
-
-        public NSData AsPNG()
-        {
-            return AsJPEG(1);
         }
     }
 

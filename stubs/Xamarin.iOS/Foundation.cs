@@ -34,7 +34,6 @@ namespace Foundation
     public sealed class OutletAttribute : Attribute
     {
         public OutletAttribute() { }
-        public OutletAttribute(string name) { }
     }
 
     [AttributeUsage(AttributeTargets.Method | AttributeTargets.Property | AttributeTargets.Constructor | AttributeTargets.Interface | AttributeTargets.Class, AllowMultiple = true)]
@@ -51,7 +50,6 @@ namespace Foundation
     public sealed class ActionAttribute : Attribute
     {
         public ActionAttribute() { }
-        public ActionAttribute(string selector) { }
     }
 }
 
@@ -130,15 +128,6 @@ namespace Foundation
     public partial class NSBundle : NSObject
     {
         public static NSBundle MainBundle { get; } = new NSBundle();
-        public string BundlePath { get { return AppContext.BaseDirectory; } }
-        public string ResourcePath { get { return System.IO.Path.Combine(AppContext.BaseDirectory, "Resources"); } }
-        public NSDictionary InfoDictionary { get; } = new NSDictionary();
-        public string PathForResource(string name, string ofType)
-        {
-            string p = System.IO.Path.Combine(ResourcePath, ofType == null ? name : name + "." + ofType);
-            return System.IO.File.Exists(p) ? p : null;
-        }
-        public NSObject ObjectForInfoDictionary(string key) { return null; }
     }
 
     public partial class NSDate : NSObject
@@ -156,12 +145,6 @@ namespace Foundation
 
     public partial class NSTimeZone : NSObject
     {
-        public static NSTimeZone LocalTimeZone { get; } = new NSTimeZone();
-    }
-
-    public partial class NSLocale : NSObject
-    {
-        public static NSLocale CurrentLocale { get; } = new NSLocale();
     }
 
     public partial class NSUrl : NSObject
@@ -169,9 +152,7 @@ namespace Foundation
         private readonly string url;
         public NSUrl(string urlString) { url = urlString; }
         public static NSUrl FromFilename(string path) { return path == null ? null : new NSUrl("file://" + System.IO.Path.GetFullPath(path)); }
-        public static NSUrl FromString(string s) { return s == null ? null : new NSUrl(s); }
         public string Path { get { return url.StartsWith("file://") ? url.Substring(7) : new Uri(url).AbsolutePath; } }
-        public string AbsoluteString { get { return url; } }
         public NSUrl Append(string pathComponent, bool isDirectory) { return new NSUrl(url.TrimEnd('/') + "/" + pathComponent + (isDirectory ? "/" : "")); }
         public override string ToString() { return url; }
     }
@@ -181,9 +162,7 @@ namespace Foundation
     public partial class NSUrlRequest : NSObject
     {
         public NSUrl Url { get; private set; }
-        public NSUrlRequest(NSUrl url) { Url = url; }
         public NSUrlRequest(NSUrl url, NSUrlRequestCachePolicy cachePolicy, double timeoutInterval) { Url = url; }
-        public static NSUrlRequest FromUrl(NSUrl url) { return new NSUrlRequest(url); }
     }
 
     public partial class NSSet : NSObject
@@ -199,7 +178,6 @@ namespace Foundation
     {
         public NSString Name { get; set; }
         public NSObject Object { get; set; }
-        public NSDictionary UserInfo { get; set; }
     }
 
     public partial class NSNotificationCenter : NSObject
@@ -207,7 +185,5 @@ namespace Foundation
         public static NSNotificationCenter DefaultCenter { get; } = new NSNotificationCenter();
         public NSObject AddObserver(NSString name, Action<NSNotification> notify) { return new NSObject(); }
         public NSObject AddObserver(NSString name, Action<NSNotification> notify, NSObject fromObject) { return new NSObject(); }
-        public void RemoveObserver(NSObject observer) { }
-        public void PostNotificationName(string name, NSObject obj) { }
     }
 }

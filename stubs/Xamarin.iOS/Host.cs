@@ -25,18 +25,11 @@ namespace UIKit
         public nint ApplicationIconBadgeNumber { get; set; }
         public UIApplicationState ApplicationState { get; internal set; } = UIApplicationState.Active;
         public bool IdleTimerDisabled { get; set; }
-        public bool NetworkActivityIndicatorVisible { get; set; }
 
         public static void Main(string[] args, string principalClassName, string delegateClassName)
         {
             Host.run(args, delegateClassName);
         }
-
-        public bool OpenUrl(NSUrl url) { Console.WriteLine("(open url " + url + ")"); return true; }
-        public bool CanOpenUrl(NSUrl url) { return false; }
-        public void RegisterForRemoteNotifications() { }
-
-        public static void EnsureUIThread() { }
 
         /// <summary>Finds a class by its [Register] name, else by its type name.</summary>
         internal static Type findRegistered(string name)
@@ -293,12 +286,9 @@ namespace UIKit
 
     public partial class UIApplicationDelegate : UIResponder
     {
-        public virtual UIWindow Window { get; set; }
         public virtual bool FinishedLaunching(UIApplication application, NSDictionary launchOptions) { return true; }
         public virtual void OnActivated(UIApplication application) { }
-        public virtual void OnResignActivation(UIApplication application) { }
         public virtual void DidEnterBackground(UIApplication application) { }
-        public virtual void WillEnterForeground(UIApplication application) { }
         public virtual void WillTerminate(UIApplication application) { }
         public virtual void ReceivedLocalNotification(UIApplication application, UILocalNotification notification) { }
         public virtual void DidReceiveRemoteNotification(UIApplication application, NSDictionary userInfo, Action<UIBackgroundFetchResult> completionHandler) { }
@@ -380,7 +370,6 @@ namespace UIKit
 
         public nint AddButton(string title) { buttons.Add(title); return buttons.Count - 1; }
         public string ButtonTitle(nint index) { return buttons[(int)index]; }
-        public void ShowInView(UIView view) { visible.Add(this); UIApplication.Host.changed(); }
         public void DismissWithClickedButtonIndex(nint index, bool animated) { visible.Remove(this); UIApplication.Host.changed(); }
 
         internal override void describe(UIApplication.Screen screen)

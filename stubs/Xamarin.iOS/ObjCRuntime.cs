@@ -275,8 +275,6 @@ namespace Foundation
         public NSNumber(double value) { this.value = value; }
         public NSNumber(bool value) { this.value = value ? 1 : 0; }
         public int Int32Value { get { return (int)value; } }
-        public double DoubleValue { get { return value; } }
-        public bool BoolValue { get { return value != 0; } }
     }
 
     public class NSSet<T> : NSSet where T : NSObject

@@ -32,10 +32,7 @@ namespace UIKit
         public static UIColor White { get { return new UIColor("white"); } }
         public static UIColor Black { get { return new UIColor("black"); } }
         public static UIColor Clear { get { return new UIColor("clear"); } }
-        public static UIColor Gray { get { return new UIColor("gray"); } }
-        public static UIColor LightGray { get { return new UIColor("lightGray"); } }
         public static UIColor DarkGray { get { return new UIColor("darkGray"); } }
-        public static UIColor Green { get { return new UIColor("green"); } }
     }
 
     public partial class UIView : UIResponder
@@ -70,8 +67,6 @@ namespace UIKit
 
         public void Add(UIView view) { AddSubview(view); }
 
-        public void AddSubviews(params UIView[] views) { foreach (UIView v in views) AddSubview(v); }
-
         public void InsertSubview(UIView view, nint index)
         {
             view.RemoveFromSuperview();
@@ -79,8 +74,6 @@ namespace UIKit
             view.Superview = this;
             UIApplication.Host.changed();
         }
-
-        public void BringSubviewToFront(UIView view) { if (subviews.Remove(view)) subviews.Add(view); }
 
         public virtual void RemoveFromSuperview()
         {
@@ -111,7 +104,6 @@ namespace UIKit
         }
 
         public virtual void SetNeedsDisplay() { }
-        public virtual void SetNeedsLayout() { }
         public virtual void LayoutSubviews() { }
         public virtual void SizeToFit() { }
         public virtual bool EndEditing(bool force) { UIResponder.firstResponder = null; return true; }
@@ -136,10 +128,6 @@ namespace UIKit
             }
             completion?.Invoke(true);
         }
-
-        public static void BeginAnimations(string animationID) { }
-        public static void CommitAnimations() { }
-        public static void SetAnimationDuration(double duration) { }
 
         /// <summary>Lines the host prints for this view itself; its subviews are walked after.</summary>
         internal virtual void describe(UIApplication.Screen screen) { }
@@ -171,7 +159,6 @@ namespace UIKit
     {
         public static UIScreen MainScreen { get; } = new UIScreen();
         public CGRect Bounds { get { return new CGRect(0, 0, 375, 667); } }
-        public nfloat Scale { get { return 2; } }
     }
 
     public partial class UIDevice : NSObject
@@ -181,10 +168,8 @@ namespace UIKit
         public string SystemVersion { get { return "12.0"; } }
         public string Model { get { return "iPhone"; } }
         public string Name { get { return "iPhone"; } }
-        public string SystemName { get { return "iOS"; } }
         public NSUuid IdentifierForVendor { get; } = new NSUuid();
         public void PlayInputClick() { }
-        public bool CheckSystemVersion(int major, int minor) { return major < 12 || (major == 12 && minor == 0); }
     }
 
     public partial class UIFont : NSObject
@@ -193,7 +178,6 @@ namespace UIKit
         public nfloat PointSize { get; private set; }
         public static UIFont FromName(string name, nfloat size) { return new UIFont { FontName = name, PointSize = size }; }
         public static UIFont SystemFontOfSize(nfloat size) { return FromName("System", size); }
-        public static UIFont BoldSystemFontOfSize(nfloat size) { return FromName("System-Bold", size); }
         public UIFont WithSize(nfloat size) { return FromName(FontName, size); }
     }
 
@@ -301,11 +285,8 @@ namespace UIKit
         public UITextSpellCheckingType SpellCheckingType { get; set; }
         public UIView InputView { get; set; }
         public UIView InputAccessoryView { get; set; }
-        public UIView LeftView { get; set; }
-        public UIView RightView { get; set; }
         public Func<UITextField, bool> ShouldReturn { get; set; }
         public Func<UITextField, bool> ShouldBeginEditing { get; set; }
-        public Func<UITextField, bool> ShouldEndEditing { get; set; }
         public ShouldChangeCharacters ShouldChangeCharacters { get; set; }
 
         /// <summary>What the host's `type` command does: focus, set the text, raise the editing events.</summary>
@@ -338,12 +319,9 @@ namespace UIKit
     {
         private string text = "";
         public UITextView() { }
-        public UITextView(CGRect frame) : base(frame) { }
         public virtual string Text { get { return text; } set { text = value ?? ""; UIApplication.Host.changed(); } }
         public UIFont Font { get; set; }
         public UIColor TextColor { get; set; }
-        public bool Editable { get; set; } = true;
-        public bool Selectable { get; set; } = true;
         public UIKeyboardType KeyboardType { get; set; }
         public event EventHandler Changed;
         public event EventHandler Started;
@@ -368,7 +346,6 @@ namespace UIKit
     public partial class UISwitch : UIControl
     {
         public UISwitch() { }
-        public UISwitch(CGRect frame) : base(frame) { }
         private bool on;
         public bool On { get { return on; } set { on = value; UIApplication.Host.changed(); } }
         public void SetState(bool newState, bool animated) { On = newState; }
@@ -384,13 +361,10 @@ namespace UIKit
         private readonly List<string> segments = new List<string>();
         private nint selected = -1;
         public UISegmentedControl() { }
-        public UISegmentedControl(params string[] titles) { segments.AddRange(titles); }
         public nint SelectedSegment { get { return selected; } set { selected = value; UIApplication.Host.changed(); } }
         public nint NumberOfSegments { get { return segments.Count; } }
         public void InsertSegment(string title, nint pos, bool animated) { segments.Insert(Math.Min((int)pos, segments.Count), title); }
         public void SetTitle(string title, nint segment) { while (segments.Count <= segment) segments.Add(""); segments[(int)segment] = title; }
-        public string TitleAt(nint segment) { return segments[(int)segment]; }
-        public void RemoveAllSegments() { segments.Clear(); }
 
         internal override void describe(UIApplication.Screen screen)
         {
@@ -413,15 +387,12 @@ namespace UIKit
     public partial class UIScrollView : UIView
     {
         public UIScrollView() { }
-        public UIScrollView(CGRect frame) : base(frame) { }
         public CGSize ContentSize { get; set; }
         public CGPoint ContentOffset { get; set; }
         public UIEdgeInsets ContentInset { get; set; }
-        public UIEdgeInsets ScrollIndicatorInsets { get; set; }
         public bool ScrollEnabled { get; set; } = true;
         public bool Bounces { get; set; }
         public void SetContentOffset(CGPoint offset, bool animated) { ContentOffset = offset; }
-        public void ScrollRectToVisible(CGRect rect, bool animated) { }
     }
 
     public struct UIEdgeInsets
@@ -467,12 +438,8 @@ namespace UIKit
         public UIBarButtonItem RightBarButtonItem { get; set; }
         public UIBarButtonItem[] LeftBarButtonItems { get; set; }
         public UIBarButtonItem[] RightBarButtonItems { get; set; }
-        public UIBarButtonItem BackBarButtonItem { get; set; }
         public UIView TitleView { get; set; }
         public bool HidesBackButton { get; set; }
-        public void SetLeftBarButtonItem(UIBarButtonItem item, bool animated) { LeftBarButtonItem = item; }
-        public void SetRightBarButtonItem(UIBarButtonItem item, bool animated) { RightBarButtonItem = item; }
-        public void SetHidesBackButton(bool hides, bool animated) { HidesBackButton = hides; }
 
         internal IEnumerable<UIBarButtonItem> buttons()
         {

@@ -14,11 +14,9 @@ namespace UIKit
     {
         private readonly List<UINavigationItem> items = new List<UINavigationItem>();
         public UINavigationBar() { }
-        public UINavigationBar(CGRect frame) : base(frame) { }
         public UINavigationBarDelegate Delegate { get; set; }
         public UIBarStyle BarStyle { get; set; }
         public UIColor TintColor { get; set; }
-        public UIColor BarTintColor { get; set; }
         public UIImage ShadowImage { get; set; }
         public bool Translucent { get; set; }
         public UINavigationItem[] Items { get { return items.ToArray(); } set { items.Clear(); if (value != null) items.AddRange(value); UIApplication.Host.changed(); } }
@@ -83,7 +81,6 @@ namespace UIKit
         private UITabBarItem[] items = new UITabBarItem[0];
         private UITabBarItem selectedItem;
         public UITabBar() { }
-        public UITabBar(CGRect frame) : base(frame) { }
         public UITabBarDelegate Delegate { get; set; }
         /// <summary>Set by a UITabBarController that owns this bar.</summary>
         internal Action<UITabBarItem> onSelect;
@@ -122,7 +119,6 @@ namespace UIKit
     public partial class UITableViewCell : UIView
     {
         public UITableViewCell() { TextLabel = new UILabel(); DetailTextLabel = new UILabel(); }
-        public UITableViewCell(CGRect frame) : base(frame) { TextLabel = new UILabel(); DetailTextLabel = new UILabel(); }
         public UITableViewCell(UITableViewCellStyle style, string reuseIdentifier) : this() { ReuseIdentifier = reuseIdentifier; }
         public UITableViewCell(UITableViewCellStyle style, NSString reuseIdentifier) : this() { ReuseIdentifier = reuseIdentifier?.ToString(); }
         public UITableViewCell(IntPtr handle) : this() { }
@@ -132,10 +128,6 @@ namespace UIKit
         public UIView ContentView { get { return this; } }
         public string ReuseIdentifier { get; private set; }
         public UITableViewCellAccessory Accessory { get; set; }
-        public UITableViewCellSelectionStyle SelectionStyle { get; set; }
-        public UIView AccessoryView { get; set; }
-        public UIView BackgroundView { get; set; }
-        public UIView SelectedBackgroundView { get; set; }
 
         internal string rowText()
         {
@@ -156,10 +148,7 @@ namespace UIKit
         public abstract nint RowsInSection(UITableView tableview, nint section);
         public abstract UITableViewCell GetCell(UITableView tableView, NSIndexPath indexPath);
         public virtual void RowSelected(UITableView tableView, NSIndexPath indexPath) { }
-        public virtual void RowDeselected(UITableView tableView, NSIndexPath indexPath) { }
-        public virtual nfloat GetHeightForRow(UITableView tableView, NSIndexPath indexPath) { return 44; }
         public virtual string TitleForHeader(UITableView tableView, nint section) { return null; }
-        public virtual void AccessoryButtonTapped(UITableView tableView, NSIndexPath indexPath) { }
     }
 
     public partial class UITableView : UIScrollView
@@ -167,25 +156,16 @@ namespace UIKit
         private UITableViewSource source;
         private NSIndexPath selected;
         public UITableView() { }
-        public UITableView(CGRect frame) : base(frame) { }
-        public UITableView(CGRect frame, UITableViewStyle style) : base(frame) { }
         public UITableViewSource Source { get { return source; } set { source = value; UIApplication.Host.changed(); } }
         public bool AllowsSelection { get; set; } = true;
-        public bool AllowsMultipleSelection { get; set; }
         public UIView TableFooterView { get; set; }
-        public UIView TableHeaderView { get; set; }
-        public nfloat RowHeight { get; set; }
-        public UITableViewCellSeparatorStyle SeparatorStyle { get; set; }
         public NSIndexPath IndexPathForSelectedRow { get { return selected; } }
         public nint NumberOfSections() { return source == null ? 0 : source.NumberOfSections(this); }
-        public nint NumberOfRowsInSection(nint section) { return source == null ? 0 : source.RowsInSection(this, section); }
         public void ReloadData() { UIApplication.Host.changed(); }
         public UITableViewCell DequeueReusableCell(string identifier) { return null; }
         public UITableViewCell DequeueReusableCell(NSString identifier) { return null; }
         public UITableViewCell CellAt(NSIndexPath indexPath) { return source == null ? null : source.GetCell(this, indexPath); }
         public void SelectRow(NSIndexPath indexPath, bool animated, UITableViewScrollPosition scrollPosition) { selected = indexPath; }
-        public void DeselectRow(NSIndexPath indexPath, bool animated) { selected = null; }
-        public void ScrollToRow(NSIndexPath indexPath, UITableViewScrollPosition atScrollPosition, bool animated) { }
 
         internal override void describe(UIApplication.Screen screen)
         {
@@ -213,23 +193,18 @@ namespace UIKit
 
     public abstract partial class UIPickerViewModel : NSObject
     {
-        public virtual nint GetComponentCount(UIPickerView pickerView) { return 1; }
         public virtual nint GetRowsInComponent(UIPickerView pickerView, nint component) { return 0; }
         public virtual string GetTitle(UIPickerView pickerView, nint row, nint component) { return null; }
         public virtual void Selected(UIPickerView pickerView, nint row, nint component) { }
-        public virtual nfloat GetComponentWidth(UIPickerView pickerView, nint component) { return 100; }
-        public virtual nfloat GetRowHeight(UIPickerView pickerView, nint component) { return 40; }
     }
 
     public partial class UIPickerView : UIView
     {
         private readonly Dictionary<nint, nint> selectedRows = new Dictionary<nint, nint>();
         public UIPickerView() { }
-        public UIPickerView(CGRect frame) : base(frame) { }
         public UIPickerViewModel Model { get; set; }
         public bool ShowSelectionIndicator { get; set; }
         public void ReloadAllComponents() { UIApplication.Host.changed(); }
-        public void ReloadComponent(nint component) { UIApplication.Host.changed(); }
         public nint SelectedRowInComponent(nint component) { nint r; return selectedRows.TryGetValue(component, out r) ? r : 0; }
         public void Select(nint row, nint component, bool animated) { selectedRows[component] = row; UIApplication.Host.changed(); }
 
@@ -280,8 +255,6 @@ namespace UIKit
             set { view = value; if (value != null) value.controller = this; UIApplication.Host.changed(); }
         }
 
-        public bool IsViewLoaded { get { return view != null; } }
-
         public virtual void LoadView()
         {
             XibLoader.load(this);
@@ -293,12 +266,6 @@ namespace UIKit
         public UIViewController ParentViewController { get; private set; }
         public UIViewController PresentedViewController { get; private set; }
         public UIViewController PresentingViewController { get; private set; }
-        public UIViewController[] ChildViewControllers { get { return children.ToArray(); } }
-        public UIModalPresentationStyle ModalPresentationStyle { get; set; }
-        public UIModalTransitionStyle ModalTransitionStyle { get; set; }
-        public bool DefinesPresentationContext { get; set; }
-        public CGSize PreferredContentSize { get; set; }
-        public UIInterfaceOrientation InterfaceOrientation { get { return UIInterfaceOrientation.Portrait; } }
         public UINavigationController NavigationController { get; internal set; }
 
         public virtual void ViewDidLoad() { }
@@ -306,16 +273,9 @@ namespace UIKit
         public virtual void ViewDidAppear(bool animated) { }
         public virtual void ViewWillDisappear(bool animated) { }
         public virtual void ViewDidDisappear(bool animated) { }
-        public virtual void ViewWillLayoutSubviews() { }
-        public virtual void ViewDidLayoutSubviews() { }
         public virtual void DidReceiveMemoryWarning() { }
         public virtual void WillAnimateRotation(UIInterfaceOrientation toInterfaceOrientation, double duration) { }
-        public virtual void DidRotate(UIInterfaceOrientation fromInterfaceOrientation) { }
-        public virtual bool ShouldAutorotateToInterfaceOrientation(UIInterfaceOrientation toInterfaceOrientation) { return true; }
-        public virtual bool ShouldAutorotate() { return true; }
-        public virtual UIInterfaceOrientationMask GetSupportedInterfaceOrientations() { return UIInterfaceOrientationMask.All; }
         public virtual void DidMoveToParentViewController(UIViewController parent) { }
-        public virtual void WillMoveToParentViewController(UIViewController parent) { }
         public virtual void TouchesBegan(NSSet touches, UIEvent evt) { }
         public virtual void TouchesMoved(NSSet touches, UIEvent evt) { }
         public virtual void TouchesEnded(NSSet touches, UIEvent evt) { }
@@ -325,12 +285,6 @@ namespace UIKit
             if (childController.ParentViewController != null) childController.ParentViewController.children.Remove(childController);
             children.Add(childController);
             childController.ParentViewController = this;
-        }
-
-        public void RemoveFromParentViewController()
-        {
-            if (ParentViewController != null) ParentViewController.children.Remove(this);
-            ParentViewController = null;
         }
 
         public virtual void PresentViewController(UIViewController viewControllerToPresent, bool animated, Action completionHandler)
@@ -366,29 +320,14 @@ namespace UIKit
             }
             completionHandler?.Invoke();
         }
-
-        public void DismissModalViewController(bool animated) { DismissViewController(animated, null); }
     }
 
     public partial class UINavigationController : UIViewController
     {
         private readonly List<UIViewController> stack = new List<UIViewController>();
         public UINavigationController() { }
-        public UINavigationController(UIViewController rootViewController) { PushViewController(rootViewController, false); }
         public UIViewController TopViewController { get { return stack.Count > 0 ? stack[stack.Count - 1] : null; } }
         public UIViewController[] ViewControllers { get { return stack.ToArray(); } }
-        public virtual void PushViewController(UIViewController viewController, bool animated)
-        {
-            stack.Add(viewController);
-            viewController.NavigationController = this;
-            View.AddSubview(viewController.View);
-        }
-        public virtual UIViewController PopViewController(bool animated)
-        {
-            UIViewController top = TopViewController;
-            if (top != null) { stack.Remove(top); top.View.RemoveFromSuperview(); }
-            return top;
-        }
     }
 
     public partial class UITabBarController : UIViewController
@@ -403,7 +342,6 @@ namespace UIKit
         }
 
         public UITabBarControllerDelegate Delegate { get; set; }
-        public UITabBar TabBar { get { return tabBar; } }
         public UIViewController[] ViewControllers { get { return controllers; } set { SetViewControllers(value, false); } }
 
         public void SetViewControllers(UIViewController[] viewControllers, bool animated)
@@ -465,7 +403,6 @@ namespace UIKit
         private readonly List<UITextField> textFields = new List<UITextField>();
         public string Message { get; set; }
         public UIAlertControllerStyle PreferredStyle { get; private set; }
-        public UIAlertAction[] Actions { get { return actions.ToArray(); } }
         public UITextField[] TextFields { get { return textFields.ToArray(); } }
 
         public static UIAlertController Create(string title, string message, UIAlertControllerStyle preferredStyle)

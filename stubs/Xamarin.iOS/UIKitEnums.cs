@@ -23,19 +23,13 @@ namespace UIKit
     public enum UIBarStyle { Default = 0, Black = 1, BlackTranslucent = 2 }
     public enum UITableViewCellStyle { Default = 0, Value1, Value2, Subtitle }
     public enum UITableViewCellAccessory { None = 0, DisclosureIndicator, DetailDisclosureButton, Checkmark }
-    public enum UITableViewCellSelectionStyle { None = 0, Blue, Gray, Default }
-    public enum UITableViewCellSeparatorStyle { None = 0, SingleLine, SingleLineEtched }
-    public enum UITableViewStyle { Plain = 0, Grouped }
     public enum UITableViewScrollPosition { None = 0, Top, Middle, Bottom }
     public enum UIAlertActionStyle { Default = 0, Cancel, Destructive }
     public enum UIAlertControllerStyle { ActionSheet = 0, Alert }
     public enum UIInterfaceOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeRight = 3, LandscapeLeft = 4 }
-    [Flags] public enum UIInterfaceOrientationMask : ulong { Portrait = 2, LandscapeLeft = 16, LandscapeRight = 8, PortraitUpsideDown = 4, Landscape = 24, All = 30, AllButUpsideDown = 26 }
     [Flags] public enum UIViewAutoresizing : ulong { None = 0, FlexibleLeftMargin = 1, FlexibleWidth = 2, FlexibleRightMargin = 4, FlexibleTopMargin = 8, FlexibleHeight = 16, FlexibleBottomMargin = 32, FlexibleMargins = 45, FlexibleDimensions = 18, All = 63 }
     public enum UIViewContentMode { ScaleToFill = 0, ScaleAspectFit, ScaleAspectFill, Redraw, Center, Top, Bottom, Left, Right }
     [Flags] public enum UIViewAnimationOptions : ulong { LayoutSubviews = 1, CurveEaseInOut = 0, CurveEaseIn = 65536, CurveEaseOut = 131072, CurveLinear = 196608, TransitionNone = 0, TransitionFlipFromLeft = 1048576, TransitionFlipFromRight = 2097152, TransitionCrossDissolve = 5242880 }
-    public enum UIModalPresentationStyle { FullScreen = 0, PageSheet, FormSheet, CurrentContext, Custom, OverFullScreen, OverCurrentContext, Popover, None = -1 }
-    public enum UIModalTransitionStyle { CoverVertical = 0, FlipHorizontal, CrossDissolve, PartialCurl }
     public enum UIApplicationState { Active = 0, Inactive, Background }
     public enum UIBackgroundFetchResult { NewData = 0, NoData, Failed }
     public enum UIDatePickerMode { Time = 0, Date, DateAndTime, CountDownTimer }
@@ -44,20 +38,16 @@ namespace UIKit
     {
         private NSDate date = NSDate.Now;
         public UIDatePicker() { }
-        public UIDatePicker(CGRect frame) : base(frame) { }
         public UIDatePickerMode Mode { get; set; } = UIDatePickerMode.DateAndTime;
         public NSDate Date { get { return date; } set { date = value; UIApplication.Host.changed(); } }
         public NSDate MinimumDate { get; set; }
         public NSDate MaximumDate { get; set; }
         public NSTimeZone TimeZone { get; set; }
-        public NSLocale Locale { get; set; }
-        public void SetDate(NSDate date, bool animated) { Date = date; }
     }
 
     public partial class UIWebView : UIView
     {
         public UIWebView() { }
-        public UIWebView(CGRect frame) : base(frame) { }
         public NSUrlRequest Request { get; private set; }
         public bool ScalesPageToFit { get; set; }
         public void LoadRequest(NSUrlRequest request) { Request = request; UIApplication.Host.changed(); }
@@ -112,7 +102,6 @@ namespace Foundation
     public class NSNotificationEventArgs : EventArgs
     {
         public NSNotification Notification { get; private set; }
-        public NSNotificationEventArgs(NSNotification notification) { Notification = notification; }
     }
 }
 

@@ -25,7 +25,6 @@ namespace SystemConfiguration
 
     public class NetworkReachability : IDisposable
     {
-        public NetworkReachability(string address) { }
         public void Dispose() { }
     }
 }
