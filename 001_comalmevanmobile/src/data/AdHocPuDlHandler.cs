@@ -1,0 +1,163 @@
+using com.almevan.servicesapi.messages;
+using System;
+using com.almevan.compatibility.java;
+using com.almevan.mobile.application;
+using com.almevan.mobile.ui;
+using System.Collections.Generic;
+using UIKit;
+
+namespace com.almevan.mobile.data
+{
+    public class AdHocPuDlHandler : DataHandler
+    {
+        public ITabController tabController;
+        public ITextField tfPiece;
+        public ITextField tfPodName;
+        public IChoiceBox cbScanned;
+        public ISignaturePad signaturePad;
+        bool bDeclinedToSign;
+
+        public virtual void processPickup(bool bFromScanner, Uri photoURI)          // pickup
+        {
+            if(Log.DEBUG) { Log.write("Entering AdHocPuDlHandler.processPickup(" + bFromScanner + ", URI: " + photoURI + ")"); }
+            tfPiece.setText(BrightpointStrings.translate(2304));
+			
+            string title = TextProvider.getText(TextProvider.ADHOC_PU_DL_PROMPT);
+            if(bFromScanner) title = title + "^" + TextProvider.getText38Alpha(ApiConstants.CODE_PIECE_454) + ":  " + tfPiece.getText();
+            if(Log.DEBUG) { Log.write("prompt OK - recording pickup for AdHoc"); }
+
+            // Compressed jpeg image sizes will (slightly) vary depending on the
+            // details of which camera firmware version takes the photo so there
+            // isn't much reliance on the size to determine whether or not image
+            // data has been provided - but it is used to determine if image data
+            // has NOT been provided.  When no image has been taken, the page sets
+            // a size of 50 to foil the autograsp feature (the more critical con-
+            // dition is whether or not photoURI is null).
+            BrightpointHandler outer = (BrightpointHandler)handler;
+            if(photoURI == null || Photo.takePhotoByteArrayAsyncLength == 50)
+            {
+                getUI().show1OptionYesNoNotice(AdHocPuDlInputState.ADHOC_PU_DL_INPUT, TextProvider.getText(3004), new BrightpointHandler<string>((promptResult) =>{
+                    if(promptResult == TextProvider.OK)
+                        outer.handle(null);
+                    else
+                        DataHandler.ignoreAction();
+                }));	// "You have not taken a photo. ^ Recorded this Pickup without one?"
+            }
+            else
+                outer.handle(null);
+        }
+		
+        public virtual void processDelivery(Date podDateTime, bool bFromScanner, Uri photoURI)		// delivery
+        {
+            tfPiece.setText(BrightpointStrings.translate(2305));
+			
+            var podName = tfPodName.getText().Trim();
+            // Whitespace-only names are treated as no name, so no name line is added to the prompt
+            // title.
+            if(podName != null && podName.Length == 0) podName = null;
+			
+            if(Log.DEBUG) { Log.write("AdHocPuDlHandler.processDelivery: dc = " + DataAccessor.instance().getDriverCode()); }
+			
+            // The customer is queried only when the driver has neither signed nor declined to
+            // sign. A decline with no signature asks for confirmation first.
+            if((bDeclinedToSign == false) && (signaturePad.getData() == null))
+            {
+                Date zPodDateTime = podDateTime;
+                var zCameFromScanner = bFromScanner;
+                var zPhotoURI = photoURI;
+                getUI().queryCustomer(true, new BrightpointHandler<object>((data) =>{
+					var cr = (GenerationalCarrierDataResponseMessage.CarrierDataResponse)data;
+					if(Log.DEBUG) { Log.write(" Annotough Signature: \"" + cr.MobileSignatureAnnotation + "\""); }
+					if(cr.MobileSignatureRequired.Equals("1"))
+					{
+						getUI().show1OptionYesNoNotice(AdHocPuDlInputState.ADHOC_PU_DL_INPUT, cr.MobileSignatureAnnotation,
+							new BrightpointHandler((confirm) => 
+							{
+								if(confirm.Equals(TextProvider.OK))
+									completeDelivery(null);
+							}));
+					}
+					else
+					{
+						// last minute check for blank driver code
+						String dc = DataAccessor.instance().getDriverCode();
+						// A blank driver code stops the delivery and shows the backend error
+						// options instead.
+						if(dc == null || dc.Equals(""))
+						{
+							BrightpointApp.instance().showBackendErrorOptions(DataAccessor.DRIVER_CODE_ERROR);
+						}
+						else completeDelivery(null);
+					}
+				}));
+            }
+            else
+            {
+                if((bDeclinedToSign == true) && (signaturePad.getData() == null))
+                {
+                    String title = TextProvider.getText(TextProvider.ADHOC_PU_DL_PROMPT);
+					
+                    if(podName != null) title = title + "^" + podName;
+                    if(bFromScanner) title = title + "^" + TextProvider.getText38Alpha(ApiConstants.CODE_PIECE_454) + ":  " + tfPiece.getText();
+					
+                    BrightpointHandler outer = (BrightpointHandler)handler;
+                    getUI().show1OptionYesNoNotice(AdHocPuDlInputState.ADHOC_PU_DL_INPUT, TextProvider.getText(3006), new BrightpointHandler<string>((promptResult) =>{
+                        if(promptResult == TextProvider.OK)
+                            ((BrightpointHandler)outer).handle(null);
+                        else
+                            DataHandler.ignoreAction();
+                    }));	// "You have not taken a signature. ^ Recorded this Delivery without one?"
+                }
+                else
+                {
+                    completeDelivery(null);
+                }
+            }
+        }
+
+        public void clearSignaturePad()
+        {
+            signaturePad.clear();
+        }
+
+        public void declineToSign()
+        {
+            getUI().show1OptionYesNoNotice(TextProvider.getText(PromptStandardInputState.PROMPT_USER_DECLINE_TO_SIGN), AdHocPuDlInputState.ADHOC_PU_DL_INPUT, new BrightpointHandler<string>((confirmResult) =>{
+                if(confirmResult.Equals(PromptStandardInputState.PROMPT_OK))
+                {
+                    bDeclinedToSign = true;
+                    ((BrightpointHandler)handler).handle(tabController);
+                }
+                else if(confirmResult.Equals(PromptStandardInputState.PROMPT_CANCEL))
+                    DataHandler.ignoreAction();
+            }));
+        }
+
+
+        private void handleDeclinedSignature(object data) {
+            var res = (ITabController) data;
+
+            String title = TextProvider.getText(TextProvider.ADHOC_PU_DL_PROMPT);
+            var podName = tfPodName.getText().Trim();
+
+            if (podName.Length == 0) podName = null;
+            if (podName != null) title = title + "^" + podName;
+        }
+
+        private void completeDelivery(object data)
+        {
+            String title;
+            title = TextProvider.getText(TextProvider.ADHOC_PU_DL_PROMPT);
+            var podName = tfPodName.getText().Trim();
+            if(podName.Length == 0) podName = null;
+            if(podName != null) title = title + "^" + podName;
+            var cr = DataAccessor.instance().getSessionCustomerData();
+            if(cr.MobileSignatureRequired.Equals("1"))
+            {
+                if(Log.DEBUG) { Log.write("Adhoc signature required: \"" + cr.MobileSignatureAnnotation + "\""); }
+                getUI().show1OptionYesNoNotice(AdHocPuDlInputState.ADHOC_PU_DL_INPUT, cr.MobileSignatureAnnotation, new BrightpointHandler<string>((confirm) =>{
+                }));
+            }
+        }
+    }
+}
