@@ -4,6 +4,8 @@
 //
 // usage: CourierServer PORT SEED.json
 //
+// Each request it receives is printed, after "received: ".
+//
 // A request is the POST body "NAME|FIELD|FIELD..."; the answer is "|"-separated records, one a
 // line, with status 200, or an error text with status 4xx.
 using System.Net;
@@ -47,6 +49,7 @@ public class CourierServer
         {
             HttpListenerContext context = listener.GetContext();
             string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
+            Console.WriteLine("received: " + body);
             int status;
             string answer;
             lock (server)

@@ -70,6 +70,24 @@ namespace AppTests
             throw new Exception("no element '" + text + "' on screen:\n" + o.Substring(screen));
         }
 
+        /// <summary>Points Setup at the server and logs in; returns the screen shown after Login.</summary>
+        public string login(string url, string password)
+        {
+            WaitFor("tab: Setup");
+            Send("tap " + Number("tab: Setup"));
+            WaitFor("text field: Server");
+            Send("type " + Number("text field: Server") + " " + url);
+            WaitFor(url);
+            Send("tap " + Number("tab: Login"));
+            WaitFor("text field: Password");
+            Send("type " + Number("User name") + " driver1");
+            WaitFor("\"driver1\"");
+            Send("type " + Number("Password") + " " + password);
+            WaitFor("\"" + new string('*', password.Length) + "\"");
+            Send("tap " + Number("button: Login"));
+            return password == "secret" ? WaitFor("row: Log Off") : WaitFor("alert button: OK");
+        }
+
         public int Exit(int seconds = 20)
         {
             process.StandardInput.Close();

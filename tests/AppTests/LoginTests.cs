@@ -4,31 +4,13 @@ namespace AppTests
 {
     public class LoginTests
     {
-        /// <summary>Points Setup at the server and logs in; returns the screen shown after Login.</summary>
-        private static string login(AppHost app, string url, string password)
-        {
-            app.WaitFor("tab: Setup");
-            app.Send("tap " + app.Number("tab: Setup"));
-            app.WaitFor("text field: Server");
-            app.Send("type " + app.Number("text field: Server") + " " + url);
-            app.WaitFor(url);
-            app.Send("tap " + app.Number("tab: Login"));
-            app.WaitFor("text field: Password");
-            app.Send("type " + app.Number("User name") + " driver1");
-            app.WaitFor("\"driver1\"");
-            app.Send("type " + app.Number("Password") + " " + password);
-            app.WaitFor("\"" + new string('*', password.Length) + "\"");
-            app.Send("tap " + app.Number("button: Login"));
-            return password == "secret" ? app.WaitFor("row: Log Off") : app.WaitFor("alert button: OK");
-        }
-
         [Fact]
         public void GoodCredentialsOpenTheMainMenu()
         {
             using (Server server = new Server())
             using (AppHost app = new AppHost())
             {
-                string menu = login(app, server.url, "secret");
+                string menu = app.login(server.url, "secret");
                 Assert.Contains("=== MenuUI", menu);
                 Assert.Contains("row: Choose Manifest", menu);
             }
@@ -40,7 +22,7 @@ namespace AppTests
             using (Server server = new Server())
             using (AppHost app = new AppHost())
             {
-                string screen = login(app, server.url, "wrong");
+                string screen = app.login(server.url, "wrong");
                 Assert.Contains("=== LoginUI", screen);
                 Assert.Contains("message: Invalid user name or password", screen);
             }
@@ -54,7 +36,7 @@ namespace AppTests
                 url = server.url;
             using (AppHost app = new AppHost())
             {
-                string screen = login(app, url, "secret-but-no-server");
+                string screen = app.login(url, "secret-but-no-server");
                 Assert.Contains("=== LoginUI", screen);
                 Assert.Contains("Failed to connect to server.", screen);
             }
@@ -83,7 +65,7 @@ namespace AppTests
                 using (AppHost app = new AppHost())
                 {
                     home = app.home;
-                    login(app, server.url, "secret");
+                    app.login(server.url, "secret");
                     app.Send("quit");
                     Assert.Equal(0, app.Exit());
                 }
@@ -94,7 +76,7 @@ namespace AppTests
                     Assert.Contains("User name: \"driver1\"", app.Output);
                     app.Send("tap " + app.Number("tab: Setup"));
                     Assert.Contains("Server: \"" + server.url + "\"", app.WaitFor("text field: Server"));
-                    login(app, server.url, "secret");
+                    app.login(server.url, "secret");
                 }
                 Assert.Equal(deviceID, System.IO.File.ReadAllText(System.IO.Path.Combine(home, "Library", "AppDir", "persistedValues.txt")));
             }
@@ -106,7 +88,7 @@ namespace AppTests
             using (Server server = new Server())
             using (AppHost app = new AppHost())
             {
-                login(app, server.url, "secret");
+                app.login(server.url, "secret");
                 app.Send("tap " + app.Number("row: Log Off"));
                 app.WaitFor("=== LoginUI");
                 app.Send("tap " + app.Number("button: Login"));
