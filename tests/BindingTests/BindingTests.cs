@@ -238,5 +238,19 @@ namespace BindingTests
             Assert.Same(focus, view.FocusGesture);
             Assert.IsType<ZoomGesture>(view.ZoomGesture);
         }
+
+        [Fact]
+        public void ExamplePrintsTheRefusedLicenceAndWhatEachPartGaveBack()
+        {
+            var output = new System.IO.StringWriter();
+            var console = Console.Out;
+            Console.SetOut(output);
+            try { Program.Main(new string[0]); } finally { Console.SetOut(console); }
+
+            Assert.Contains("context: licence valid False: License refused", output.ToString());
+            Assert.Contains("torch: On\ntorch: Off\n", output.ToString().Replace("\r", ""));
+            Assert.Contains("enabled symbologies: Ean13Upca, Code128, Qr", output.ToString());
+            Assert.Contains("view: context is ours True, overlays 1", output.ToString());
+        }
     }
 }
