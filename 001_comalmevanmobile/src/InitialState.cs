@@ -19,7 +19,8 @@ namespace com.almevan.mobile
             if (appData.bUseEvsanix)
                 appData.getEvsanixLicense(this, null, 0);
 
-            app.transitionState(this, StateMachine.LOGIN_STATE);
+            // The licence agreement comes first; each of its buttons leads on to the login.
+            app.transitionState(this, StateMachine.EULA_STATE, new string[] { ApplicationData.EULA_URL, StateMachine.LOGIN_STATE.ToString() });
         }
     }
 }

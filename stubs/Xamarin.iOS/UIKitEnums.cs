@@ -48,16 +48,40 @@ namespace UIKit
     public partial class UIWebView : UIView
     {
         public UIWebView() { }
+        private string html;
         public NSUrlRequest Request { get; private set; }
         public bool ScalesPageToFit { get; set; }
-        public void LoadRequest(NSUrlRequest request) { Request = request; UIApplication.Host.changed(); }
-        public void LoadHtmlString(string html, NSUrl baseUrl) { UIApplication.Host.changed(); }
+        public UIWebViewDelegate Delegate { get; set; }
+
+        /// <summary>Nothing is fetched: the page is its address, and a file that is not there fails to load.</summary>
+        public void LoadRequest(NSUrlRequest request)
+        {
+            Request = request;
+            html = null;
+            UIApplication.Host.changed();
+            if (Delegate == null) return;
+            Delegate.LoadStarted(this);
+            if (request.Url.ToString().StartsWith("file://") && !System.IO.File.Exists(request.Url.Path))
+                Delegate.LoadFailed(this, new NSError(new NSString("NSURLErrorDomain"), (nint)(long)NSUrlError.FileDoesNotExist));
+            else
+                Delegate.LoadingFinished(this);
+        }
+
+        public void LoadHtmlString(string html, NSUrl baseUrl) { this.html = html; UIApplication.Host.changed(); }
         public void StopLoading() { }
 
         internal override void describe(UIApplication.Screen screen)
         {
-            if (Request != null) screen.line("web page", Request.Url.ToString(), null);
+            if (html != null) screen.line("web page", html, null);
+            else if (Request != null) screen.line("web page", Request.Url.ToString(), null);
         }
+    }
+
+    public partial class UIWebViewDelegate : NSObject
+    {
+        public virtual void LoadStarted(UIWebView webView) { }
+        public virtual void LoadingFinished(UIWebView webView) { }
+        public virtual void LoadFailed(UIWebView webView, NSError error) { }
     }
 
     public partial class UILocalNotification : NSObject

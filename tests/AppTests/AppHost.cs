@@ -73,6 +73,7 @@ namespace AppTests
         /// <summary>Points Setup at the server and logs in; returns the screen shown after Login.</summary>
         public string login(string url, string password)
         {
+            if (!Output.Contains("=== LoginUI")) agree();
             WaitFor("tab: Setup");
             Send("tap " + Number("tab: Setup"));
             WaitFor("text field: Server");
@@ -86,6 +87,13 @@ namespace AppTests
             WaitFor("\"" + new string('*', password.Length) + "\"");
             Send("tap " + Number("button: Login"));
             return password == "secret" ? WaitFor("row: Log Off") : WaitFor("alert button: OK");
+        }
+
+        /// <summary>Taps Agree on the licence agreement the app opens on.</summary>
+        public void agree()
+        {
+            WaitFor("button: Agree");
+            Send("tap " + Number("button: Agree"));
         }
 
         public int Exit(int seconds = 20)

@@ -47,6 +47,7 @@ namespace AppTests
         {
             using (AppHost app = new AppHost())
             {
+                app.agree();
                 app.WaitFor("tab: Setup");
                 app.Send("type " + app.Number("User name") + " driver1");
                 app.WaitFor("\"driver1\"");
@@ -72,6 +73,7 @@ namespace AppTests
                 string deviceID = System.IO.File.ReadAllText(System.IO.Path.Combine(home, "Library", "AppDir", "persistedValues.txt"));
                 using (AppHost app = new AppHost(home))
                 {
+                    app.agree();
                     app.WaitFor("tab: Setup");
                     Assert.Contains("User name: \"driver1\"", app.Output);
                     app.Send("tap " + app.Number("tab: Setup"));

@@ -9,6 +9,7 @@ namespace AppTests
         {
             using (AppHost app = new AppHost())
             {
+                app.agree();
                 string screen = app.WaitFor("=== LoginUI");
                 app.WaitFor("tab: Setup");
                 Assert.Contains("text field: User name", app.Output);

@@ -139,6 +139,9 @@ namespace com.almevan.mobile.data
                 case MenuHandler.MENU_EXIT_STATE: return StateMachine.CHECK_SEND_DATA_STATE;
                 case RunMapState.STATE_NAME: return StateMachine.MAP_STATE;
                 case SettingsState.STATE_NAME: return StateMachine.SETTINGS_STATE;
+                case "LogonUI": return StateMachine.LOGIN_STATE;
+                case "StopsUI": return StateMachine.LIST_STOPS_STATE;
+                case "SignatureCaptureState": return StateMachine.SIGNATURE_CAPTURE_STATE;
                 default: return StateMachine.UNKNOWN_STATE;
             }
         }

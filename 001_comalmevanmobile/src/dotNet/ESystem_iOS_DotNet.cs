@@ -188,6 +188,28 @@ namespace com.almevan.mobile.dotNet
 
     public class Utils
     {
+        // Photo widths and the padding of the photos on a screen, in points
+        public const int SCALED_WIDTH_512 = 512;
+        public const int PAD_TOP = 10;
+        public const int PAD_STANDARD = 10;
+        public const int PAD_COL_LEFT = 10;
+        public const int PAD_COL_CENTER = 100;
+        public const int PAD_COL_RIGHT = 190;
+
+        /// <summary>
+        /// An image view for each photo file, scaled to the width.
+        /// </summary>
+        public static compatibility.java.Vector loadPhotos (IApplication app, int width, List<Uri> photoURIs)
+        {
+            var vPhotos = new compatibility.java.Vector (photoURIs.Count);
+            foreach (Uri uri in photoURIs) {
+                var image = UIImage.FromFile (uri.LocalPath);
+                image.Size = new CoreGraphics.CGSize (width, width);
+                vPhotos.addElement (new UIImageView (image) { Frame = new CoreGraphics.CGRect (PAD_STANDARD, 0, width, width) });
+            }
+            return vPhotos;
+        }
+
         /// <summary>
         /// The app's data files live in its Library folder.
         /// </summary>

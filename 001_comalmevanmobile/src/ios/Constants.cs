@@ -33,5 +33,10 @@ namespace com.almevan.mobile.data
     {
         public const string AUTHORIZATION_KEY_ID = "authorizationKey";
         public const string DEVICE_TOKEN_ID = "deviceToken";
+        /// <summary>
+        /// The status bar of a large display (with a notch), in points.
+        /// </summary>
+        public const int DEVICE_LARGE_HEIGHT = 44;
+        public const string EC_EARROW = "Icons40x40/back.png";
     }
 }

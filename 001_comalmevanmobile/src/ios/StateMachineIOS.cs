@@ -24,6 +24,10 @@ namespace com.almevan.mobile.ios
             stateConfigs[HTTP_STATE] = new StateConfig(new ui.HttpUI());
             stateConfigs[CHECK_SEND_DATA_STATE] = new StateConfig(new CheckSendDataState());
             stateConfigs[MENU_STATE] = new StateConfig(new ui.MenuUI());
+            stateConfigs[WEB_STATE] = new StateConfig(new ui.WebUI());
+            stateConfigs[PDF_STATE] = new StateConfig(new ui.PdfUI());
+            stateConfigs[MAP_STATE] = new StateConfig(new ui.MapUI());
+            stateConfigs[EULA_STATE] = new StateConfig(new ui.EulaUI());
         }
 
         private IDevice device

@@ -9,5 +9,15 @@ namespace com.almevan.mobile.ui
 	{
 		int getFirstPhotoY();
 		void removePhoto(Uri photoURI);
+		/// <summary>
+		/// The photos waiting to be sent, as the screen shows them.
+		/// </summary>
+		System.Collections.Generic.List<Uri> photoURIs { set; }
+		void positionPhotos();
+		/// <summary>
+		/// The columns of the step counter beside the photos: the first shown and how many.
+		/// </summary>
+		int firstVisibleCol();
+		int countVisibleCols();
 	}
 }

@@ -8,11 +8,23 @@ using Google.Maps;
 using PdfKit;
 using UIKit;
 using com.almevan.mobile.ui;
+using com.almevan.mobile.dotNet;
+using static com.almevan.compatibility.java.ListExtensions;
 
 namespace com.almevan.mobile.ios.ui
 {
     public abstract class NavBarPhotoState : NavBarState, IPhotoState {
         public nfloat photoPadY { get; set; }
+        public List<Uri> photoURIs { get; set; }
+
+        void IPhotoState.positionPhotos () => positionPhotos ();
+
+        /// <summary>
+        /// No step counter is shown beside the photos.
+        /// </summary>
+        public virtual int firstVisibleCol () => 0;
+
+        public virtual int countVisibleCols () => 0;
 
         // Callbacks
         protected NSObject orientationNotification;
@@ -420,7 +432,7 @@ namespace com.almevan.mobile.ios.ui
             float zoom = markerSize == 1 ? 15.0F : 13.4F; // default zoom for multiple points
 
             // zoom relative to the difference between different spots
-            float differenceZoom = markerSize == 1 ? 0 : com.almevan.compatibility.Math.min (10F, (float) (0.75F * (Math.Abs (maxLat - minLat) + Math.Abs (maxLong - minLong)))) * 100;
+            float differenceZoom = markerSize == 1 ? 0 : com.almevan.compatibility.java.Math.min (10F, (float) (0.75F * (Math.Abs (maxLat - minLat) + Math.Abs (maxLong - minLong)))) * 100;
 
             // Offset new Value to 20% of its height
             var newValue = new CLLocationCoordinate2D ((minLat + maxLat) / 2.0F, (minLong + maxLong) / 2.0F);
@@ -516,9 +528,22 @@ namespace com.almevan.mobile.ios.ui
         {
         }
 
+        // This app shows no phone connection and captures no contact on the agreement.
+        protected UIView phoneConnection;
+        protected UILabel phoneConnectionLabel;
+
+        protected void setupContactCaptureLogic ()
+        {
+        }
+
+        protected void deinitContactCaptureLogic ()
+        {
+        }
+
         protected override void initUI ()
         {
-            base.initUI ();
+            // The screen's own nav bar and web view: WebUI's outlets of the same names stay unset.
+            initUI (navBar, webView);
 
             navBar.ShadowImage = new UIImage ();
 
@@ -543,7 +568,7 @@ namespace com.almevan.mobile.ios.ui
 
         protected override void showUI (bool bSetVisible)
         {
-            base.showUI (bSetVisible);
+            showUI (bSetVisible, webView);
 
             if (phoneConnection is not null) phoneConnection.Hidden = !bSetVisible;
             if (phoneConnectionLabel is not null) phoneConnectionLabel.Hidden = !bSetVisible;

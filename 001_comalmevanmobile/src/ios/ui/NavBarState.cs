@@ -28,6 +28,12 @@ namespace com.almevan.mobile.ios.ui
         protected UINavigationItem backNavigationItem;
 
         /// <summary>
+        /// The status bar's and the nav bar's heights, in points.
+        /// </summary>
+        protected const int iAppStatusBarHeight = 20;
+        protected const int iAppNavBarHeight = 44;
+
+        /// <summary>
         /// Each state with a navigation bar must define what the back button does.
         /// </summary>
         protected abstract void backButtonPressed();
@@ -40,6 +46,37 @@ namespace com.almevan.mobile.ios.ui
             // The back button runs the state's own back action.
             backNavigationItem = navBar.TopItem;
             backNavigationItem.LeftBarButtonItem = new UIBarButtonItem("Back", UIBarButtonItemStyle.Plain, (sender, e) => backButtonPressed());
+        }
+
+        /// <summary>
+        /// The nav bar in the colour given, with a back button (backAction, else the state's own
+        /// back action) and a forward button running forwardAction; the images are their icons.
+        /// </summary>
+        protected void initMainNavBar(UINavigationBar navBar, UIColor color, string backImage, string forwardImage, System.EventHandler forwardAction, System.EventHandler backAction)
+        {
+            navBar.TintColor = color;
+            initUI(navBar);
+            if (backAction != null)
+                backNavigationItem.LeftBarButtonItem = new UIBarButtonItem("Back", UIBarButtonItemStyle.Plain, backAction);
+            backNavigationItem.LeftBarButtonItem.Image = UIImage.FromBundle(backImage);
+            backNavigationItem.RightBarButtonItem = new UIBarButtonItem("Forward", UIBarButtonItemStyle.Plain, forwardAction);
+            backNavigationItem.RightBarButtonItem.Image = UIImage.FromBundle(forwardImage);
+        }
+
+        /// <summary>
+        /// A nav bar button showing the image, imageOn while pressed and imageOff while disabled;
+        /// a tap runs the handler.
+        /// </summary>
+        protected UIButton createNavButton(UIImage image, string imageOn, string imageOff, System.EventHandler handler = null, bool bSelected = false)
+        {
+            UIButton button = new UIButton(new CoreGraphics.CGRect(0, 0, 40, 40));
+            button.SetImage(image, UIControlState.Normal);
+            button.SetImage(UIImage.FromBundle(imageOn), UIControlState.Highlighted);
+            button.SetImage(UIImage.FromBundle(imageOff), UIControlState.Disabled);
+            button.Selected = bSelected;
+            if (handler != null)
+                button.TouchUpInside += handler;
+            return button;
         }
     }
 }

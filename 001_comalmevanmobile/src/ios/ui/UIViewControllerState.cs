@@ -75,6 +75,48 @@ namespace com.almevan.mobile.ios.ui
         }
 
         /// <summary>
+        /// Moves on to the named screen.
+        /// </summary>
+        protected void transition(string screenName)
+        {
+            setNextState(screenName, true);
+        }
+
+        private Intent _intent;
+
+        /// <summary>
+        /// What the screen was entered with, and the data it puts for the screens after it.
+        /// </summary>
+        protected Intent intent
+        {
+            get { return _intent ?? (_intent = new Intent(this)); }
+        }
+
+        protected class Intent
+        {
+            private UIViewControllerState state;
+            private com.almevan.compatibility.java.Hashtable hData = new com.almevan.compatibility.java.Hashtable();
+
+            internal Intent(UIViewControllerState state)
+            {
+                this.state = state;
+            }
+
+            /// <summary>
+            /// The input the screen was entered with.
+            /// </summary>
+            public Object getResult()
+            {
+                return state.stateInput;
+            }
+
+            public void putIData(string key, Object value)
+            {
+                hData.put(key, value);
+            }
+        }
+
+        /// <summary>
         /// Leaving the screen: its keyboard goes away.
         /// </summary>
         protected void OnBackPressed()

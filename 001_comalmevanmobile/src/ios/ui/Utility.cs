@@ -41,6 +41,12 @@ namespace com.almevan.mobile.ios.ui
         public const string label = "Print Label";
         public const string model_num_is = "Model: ";
         public const string os_is = "OS: ";
+        public const string PARAM_IOS_DRAWING = "iosDrawing";
+        public const string PARAM_IOS_DRAWING_SAVEOFF = "iosDrawingSaveOff";
+        public const string DLG_SAVE_TITLE = "Save";
+        public const string DLG_SAVE_MSG = "Save the changes to the document?";
+        public const string DLG_SAVE_YES = "Yes";
+        public const string DLG_SAVE_NO = "No";
     }
 
     /// <summary>

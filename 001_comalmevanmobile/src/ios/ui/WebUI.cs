@@ -32,6 +32,7 @@ namespace com.almevan.mobile.ios.ui
 		protected int transitionToState;
 		private UINavigationBar pageNavBar;
 		private UIWebView pageWebView;
+		protected static WaitSession session = new WaitSession();
 		protected class WebViewDelegate : UIWebViewDelegate
         {
 	        #region Constructors
@@ -105,8 +106,8 @@ namespace com.almevan.mobile.ios.ui
 
 				Object[] ostateConfig = (Object[]) stateConfig;
 				// The last element of the config array is read as the state to return to, so
-				// callers must put an Int32 there.
-				transitionToState = (Int32) ostateConfig[ostateConfig.Length - 1];
+				// callers must put a state ID there.
+				transitionToState = Convert.ToInt32(ostateConfig[ostateConfig.Length - 1]);
 				// The base state is set up only when a config is given, so a null config leaves
 				// this state without any setup.
 				base.initState(app, stateID, stateConfig);
@@ -230,6 +231,22 @@ namespace com.almevan.mobile.ios.ui
 			if(wv != null && wv.Request != null)
 				if(wv.Request.Url != null)
 					wv.StopLoading();
+		}
+
+		/// <summary>
+		/// The forward button moves on to the state the config names.
+		/// </summary>
+		protected void Action_Success(Object sender, EventArgs e)
+		{
+			handleAction(null, null);
+		}
+
+		/// <summary>
+		/// handleAction moves to transitionToState.
+		/// </summary>
+		protected void handleAction(Object next, FinishedArguments args)
+		{
+			app.transitionState(this, transitionToState);
 		}
 
 		/// <summary>

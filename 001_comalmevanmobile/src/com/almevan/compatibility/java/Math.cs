@@ -6,5 +6,10 @@ namespace com.almevan.compatibility.java
 		/// Same value as System.Math.PI, kept under the Java-style name.
 		/// </summary>
 		public const double PI = 3.141592653589793;
+
+		public static float min(float a, float b)
+		{
+			return System.Math.Min(a, b);
+		}
 	}
 }
