@@ -410,8 +410,24 @@ namespace com.almevan.mobile.ios.ui
 
             View = map;
             View.SendSubviewToBack (map);
+            // The nav bar of the view that the map takes the place of stays on top of it.
+            map.AddSubview (navBar);
 
             base.initUI ();
+            initUI (navBar);
+        }
+
+        /// <summary>
+        /// The map shows the selected stop.
+        /// </summary>
+        protected override void showUI (bool bSetVisible) {
+            var stop = app.getData ().getCurrentStop ();
+            var marker = Marker.FromPosition (new CLLocationCoordinate2D (stop.latitude, stop.longitude));
+            marker.Title = stop.name;
+            marker.Map = map;
+            aMarkers = new List<Marker> { marker };
+
+            centerMapOnMarkers ();
         }
 
         protected void centerMapOnMarkers () {
@@ -436,6 +452,8 @@ namespace com.almevan.mobile.ios.ui
 
             // Offset new Value to 20% of its height
             var newValue = new CLLocationCoordinate2D ((minLat + maxLat) / 2.0F, (minLong + maxLong) / 2.0F);
+            // The projection is the camera's: the camera first goes to the markers at the new zoom.
+            map.Camera = CameraPosition.FromCamera (newValue, zoom + differenceZoom);
             CGPoint point = map.Projection.PointForCoordinate (newValue);
             point.Y = (int) (View.Frame.Y + (View.Frame.Height * 0.2));
             CLLocationCoordinate2D newLocation = map.Projection.CoordinateForPoint (point);
