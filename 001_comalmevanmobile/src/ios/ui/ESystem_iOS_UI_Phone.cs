@@ -246,6 +246,18 @@ namespace com.almevan.mobile.ios.ui
 
             btnEdit = new UIBarButtonItem (createNavButton (UIImage.FromBundle ("Icons40x40/edit.png"), "Icons40x40/editOn.png", "Icons40x40/editOff.png", editDocument, false));
             navBar.TopItem.RightBarButtonItem = btnEdit;
+            initUI (navBar);
+
+            // The document fills the content view.
+            pdfView = new PdfView (uiView.Bounds);
+            uiView.AddSubview (pdfView);
+        }
+
+        /// <summary>
+        /// The document shown is the file the screen is entered with.
+        /// </summary>
+        protected override void showUI (bool bSetVisible) {
+            pdfView.Document = new PdfDocument (NSUrl.FromFilename ((string) stateInput));
         }
 
         protected virtual void editDocument (object sender, EventArgs args) => transition ("SignatureCaptureState");
