@@ -129,5 +129,29 @@ namespace com.almevan.mobile
         {
             app.getDevice().playSound(soundFilename, fallback);
         }
+
+        extension(IApplication app)
+        {
+            /// <summary>
+            /// The external keyboard scanner paired with the device; none is paired here.
+            /// </summary>
+            public ASIScanner MyASIScanner { get { return null; } }
+        }
+
+        /// <summary>
+        /// A read of the external scanner reaches the barcode reader's listeners.
+        /// </summary>
+        public static void fireASIScannerRead(this IApplication app, String barcodeData)
+        {
+            app.getDevice().getBarcodeReader().notifyBarcodeListeners(barcodeData);
+        }
+    }
+
+    /// <summary>
+    /// An external keyboard scanner; SLS2200 marks the model whose reads end with a return.
+    /// </summary>
+    public class ASIScanner
+    {
+        public bool SLS2200;
     }
 }

@@ -41,6 +41,7 @@ namespace UIKit
 
         public UIView() { }
         public UIView(CGRect frame) { Frame = frame; }
+        public UIView(IntPtr handle) { }
 
         public virtual CGRect Frame { get; set; }
         public virtual CGRect Bounds { get { return new CGRect(0, 0, Frame.Width, Frame.Height); } set { Frame = new CGRect(Frame.X, Frame.Y, value.Width, value.Height); } }
@@ -179,6 +180,8 @@ namespace UIKit
         public static UIFont FromName(string name, nfloat size) { return new UIFont { FontName = name, PointSize = size }; }
         public static UIFont SystemFontOfSize(nfloat size) { return FromName("System", size); }
         public UIFont WithSize(nfloat size) { return FromName(FontName, size); }
+        public string Name { get { return FontName; } }
+        public static nfloat SmallSystemFontSize { get { return 12; } }
     }
 
     public partial class UIImage : NSObject

@@ -330,6 +330,10 @@ namespace UIKit
         public UIViewController[] ViewControllers { get { return stack.ToArray(); } }
     }
 
+    public partial class UITableViewController : UIViewController
+    {
+    }
+
     public partial class UITabBarController : UIViewController
     {
         private UIViewController[] controllers = new UIViewController[0];

@@ -86,7 +86,13 @@ namespace UIKit
     {
         public UITextField(IntPtr handle) { }
         public void ReloadInputViews() { }
+        public UITextRange SelectedTextRange { get; set; }
+        public UITextPosition BeginningOfDocument { get; } = new UITextPosition();
+        public UITextRange GetTextRange(UITextPosition fromPosition, UITextPosition toPosition) { return new UITextRange(); }
     }
+
+    public partial class UITextPosition : NSObject { }
+    public partial class UITextRange : NSObject { }
 
     public partial class UIDevice
     {

@@ -14,5 +14,13 @@ namespace com.almevan.mobile.ui
 		{
 			listener(data);
 		}
+
+		/// <summary>
+		/// A tapped button hands its data on; the sender and its tag do not reach the listener.
+		/// </summary>
+		public static void clicked(this ButtonListener listener, object sender, object data, int tag)
+		{
+			listener(data);
+		}
 	}
 }

@@ -6,10 +6,7 @@ namespace com.almevan.mobile.ios.ui
     using Foundation;
 
     // json
-    using com.almevan.mobile.json;
     using com.almevan.mobile.ui;
-    using com.almevan.mobile.utils;
-    using com.almevan.mobile.exception;
 
     /// <summary>
     /// Adapts a UIButton to the shared button interfaces and forwards taps to a ButtonListener
@@ -93,6 +90,41 @@ namespace com.almevan.mobile.ios.ui
         public void setVisible(bool bVisible)
         {
             button.Hidden = !bVisible;
+        }
+
+        public Object getWrappedObject()
+        {
+            return button;
+        }
+
+        public bool isEnabled()
+        {
+            return button.Enabled;
+        }
+
+        public Object getData()
+        {
+            return data;
+        }
+
+        public ButtonListener getListener()
+        {
+            return listener;
+        }
+
+        public String getText()
+        {
+            return button.Title(UIControlState.Normal);
+        }
+
+        public bool isVisible()
+        {
+            return !button.Hidden;
+        }
+
+        public bool requestFocus()
+        {
+            return button.BecomeFirstResponder();
         }
 
         // pass the click on to the listener

@@ -5,13 +5,10 @@ namespace com.almevan.mobile.ios.ui
     using UIKit;
 
     // json
-    using com.almevan.mobile.json;
     // data
     using com.almevan.mobile.data;
-    using com.almevan.mobile.exception;
     using com.almevan.compatibility.java;
     using com.almevan.mobile.ui;
-    using com.almevan.mobile.utils;
 
     //
     // a choice box with a label above it.  the entire component
@@ -20,6 +17,10 @@ namespace com.almevan.mobile.ios.ui
     //
     public class ChoiceBoxWithLabelAbove : UIViewWithLabel, IChoiceBox, IFocusable, IVisibility, ILabel
     {
+        public ChoiceBoxWithLabelAbove(string labelText) : base(labelText, typeof(EcChoiceBox))
+        {
+        }
+
         /// <summary>
         /// Each member casts the wrapped control with "as"; if it is not an EcChoiceBox the cast
         /// gives null and the call throws NullReferenceException.
@@ -76,6 +77,66 @@ namespace com.almevan.mobile.ios.ui
         public void insert(int index, object obj)
         {
             (control as EcChoiceBox).insert(index, obj);
+        }
+
+        public int append(string text, object obj)
+        {
+            return (control as EcChoiceBox).append(text, obj);
+        }
+
+        public int append(object obj)
+        {
+            return (control as EcChoiceBox).append(obj);
+        }
+
+        public int getSelectedIndex()
+        {
+            return (control as EcChoiceBox).getSelectedIndex();
+        }
+
+        public object getSelectedObject()
+        {
+            return (control as EcChoiceBox).getSelectedObject();
+        }
+
+        public string getSelectedString()
+        {
+            return (control as EcChoiceBox).getSelectedString();
+        }
+
+        public object getObject(int index)
+        {
+            return (control as EcChoiceBox).getObject(index);
+        }
+
+        public string getString(int index)
+        {
+            return (control as EcChoiceBox).getString(index);
+        }
+
+        public bool isEnabled()
+        {
+            return (control as EcChoiceBox).isEnabled();
+        }
+
+        public int size()
+        {
+            return (control as EcChoiceBox).size();
+        }
+
+        public bool requestFocus()
+        {
+            return (control as EcChoiceBox).requestFocus();
+        }
+
+        public bool isVisible()
+        {
+            return (control as EcChoiceBox).isVisible();
+        }
+
+        public string getText()
+        {
+            return (control as EcChoiceBox).Text;
         }
 
         public void delete(int index)

@@ -194,6 +194,77 @@ namespace com.almevan.mobile.ios.ui
             }
         }
 
+        public void insert(int index, object obj)
+        {
+            insert(index, obj.ToString(), obj);
+        }
+
+        public int append(string text, object obj)
+        {
+            insert(vData.size(), text, obj);
+            return vData.size() - 1;
+        }
+
+        public int append(object obj)
+        {
+            return append(obj.ToString(), obj);
+        }
+
+        public int getSelectedIndex()
+        {
+            return selectedIndex;
+        }
+
+        public object getSelectedObject()
+        {
+            return getObject(selectedIndex);
+        }
+
+        public string getSelectedString()
+        {
+            return getString(selectedIndex);
+        }
+
+        public object getObject(int index)
+        {
+            return ((ChoiceBoxItemInternal)vData.elementAt(index)).data;
+        }
+
+        public string getString(int index)
+        {
+            return ((ChoiceBoxItemInternal)vData.elementAt(index)).text;
+        }
+
+        public bool isEnabled()
+        {
+            return Enabled;
+        }
+
+        public int size()
+        {
+            return vData.size();
+        }
+
+        public bool requestFocus()
+        {
+            return BecomeFirstResponder();
+        }
+
+        public bool isVisible()
+        {
+            return !Hidden;
+        }
+
+        public void setText(string text)
+        {
+            Text = text;
+        }
+
+        public void setTextColor(int color)
+        {
+            TextColor = UIColor.FromRGBA((color >> 16) & 0xFF, (color >> 8) & 0xFF, color & 0xFF, 0xFF);
+        }
+
         public void setBackgroundColor(UIColor color)
         {
             BackgroundColor = color;

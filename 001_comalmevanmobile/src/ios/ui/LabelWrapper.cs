@@ -27,6 +27,21 @@ namespace com.almevan.mobile.ios.ui
 			uiLabel =(UILabel)objectToWrap;
 		}
 
+		public Object getWrappedObject()
+		{
+			return uiLabel;
+		}
+
+		public String getText()
+		{
+			return uiLabel.Text;
+		}
+
+		public bool isVisible()
+		{
+			return uiLabel.Alpha != 0;
+		}
+
 		public void setText(String text){
 		    uiLabel.Text = text;
 		}

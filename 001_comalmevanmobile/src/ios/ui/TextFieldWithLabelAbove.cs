@@ -5,13 +5,10 @@ namespace com.almevan.mobile.ios.ui
     using UIKit;
 
     // json
-    using com.almevan.mobile.json;
     // data
     using com.almevan.mobile.data;
-    using com.almevan.mobile.exception;
     using com.almevan.compatibility.java;
     using com.almevan.mobile.ui;
-    using com.almevan.mobile.utils;
 
     //
     // a text field with a label above it.  the entire component
@@ -20,6 +17,25 @@ namespace com.almevan.mobile.ios.ui
     //
     public class TextFieldWithLabelAbove : UIViewWithLabel, ITextField, ILabel, IVisibility, IFocusable
     {
+        public TextFieldWithLabelAbove(string labelText) : base(labelText, typeof(UITextField))
+        {
+        }
+
+        public string getText()
+        {
+            return (control as UITextField).Text;
+        }
+
+        public bool isVisible()
+        {
+            return !(control as UITextField).Hidden;
+        }
+
+        public bool requestFocus()
+        {
+            return (control as UITextField).BecomeFirstResponder();
+        }
+
         public void setEnabled(bool bEnabled)
         {
             (control as UITextField).Enabled = bEnabled;

@@ -113,6 +113,26 @@ namespace com.almevan.mobile.ios.ui
             uiTextField = (UITextField)objectToWrap;
         }
 
+        public Object getWrappedObject()
+        {
+            return uiTextField;
+        }
+
+        public string getText()
+        {
+            return uiTextField.Text;
+        }
+
+        public bool isVisible()
+        {
+            return uiTextField.Alpha != 0;
+        }
+
+        public bool requestFocus()
+        {
+            return uiTextField.BecomeFirstResponder();
+        }
+
         public void setText(string text)
         {
             uiTextField.Text = text;

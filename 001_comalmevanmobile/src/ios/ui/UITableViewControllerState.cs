@@ -2,13 +2,7 @@ namespace com.almevan.mobile.ios.ui
 {
 	using System;
 
-	using ApplicationException = com.almevan.mobile.ApplicationException;
-	using ClientException = com.almevan.mobile.data.ClientException;
-	using ClientMessageExchange = com.almevan.mobile.data.ClientMessageExchange;
 	using DataHandler = com.almevan.mobile.data.DataHandler;
-	using Packager = com.almevan.mobile.data.Packager;
-	using ResponseHandler = com.almevan.mobile.ResponseHandler;
-	using ExceptionUtil = com.almevan.mobile.util.ExceptionUtil;
 	using IUI = com.almevan.mobile.ui.IUI;
 
 	/// <summary>
@@ -58,6 +52,11 @@ namespace com.almevan.mobile.ios.ui
 		public virtual void deinitState()
 		{
 		}
+
+		public abstract int getStateID();
+		public abstract object exitState();
+		public abstract object getStateOutput();
+		public abstract bool isActive();
 
 		public virtual void setStateOutput(object output)
 		{

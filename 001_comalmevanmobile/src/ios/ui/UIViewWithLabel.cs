@@ -28,6 +28,19 @@ namespace com.almevan.mobile.ios.ui
         }
 
         /// <summary>
+        /// The label and the control beside it, for the subclasses.
+        /// </summary>
+        protected UILabel uiLabel
+        {
+            get { return _label; }
+        }
+
+        protected UIView control
+        {
+            get { return _view; }
+        }
+
+        /// <summary>
         /// Can only reduce the control's height; larger values leave it as it is.
         /// </summary>
         internal nfloat maxViewHeight
