@@ -125,6 +125,20 @@ namespace com.almevan.mobile
             return Config.getBoolean(key);
         }
 
+        /// <summary>
+        /// Runs the mode's server request while the HTTP state shows its progress; ui gets the
+        /// mode's messages and is the screen the mode may go back to.
+        /// </summary>
+        public static void startHttp(this IApplication app, int mode, com.almevan.mobile.ui.IUI ui, Object input)
+        {
+            HttpHandler httpHandler = app.getData().httpHandler;
+            httpHandler.setMode(mode);
+            httpHandler.ui = ui;
+            ((com.almevan.mobile.ui.IUI)app.getState(StateMachine.HTTP_STATE)).setMessage("");
+            app.transitionState(StateMachine.HTTP_STATE, mode);
+            UIKit.UIApplication.SharedApplication.BeginInvokeOnMainThread(() => httpHandler.startHttp(input));
+        }
+
         public static void playSound(this IApplication app, String soundFilename, int fallback)
         {
             app.getDevice().playSound(soundFilename, fallback);

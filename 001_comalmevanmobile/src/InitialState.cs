@@ -15,6 +15,8 @@ namespace com.almevan.mobile
             ApplicationData appData = app.getData();
             appData.getAppState();
             appData.getUserPrefs();
+            appData.getJobs();
+            appData.getStops();
             // The scanner SDK's licence is renewed only while the SDK is in use.
             if (appData.bUseEvsanix)
                 appData.getEvsanixLicense(this, null, 0);

@@ -21,9 +21,73 @@ public class Driver
     public string siteName { get; set; }
 }
 
+/// <summary>A place job stops go to; job stops name it by stopID.</summary>
+public class Stop
+{
+    public string stopID { get; set; }
+    public string name { get; set; }
+    public string streetNumber { get; set; }
+    public string streetName { get; set; }
+    public string city { get; set; }
+    public string state { get; set; }
+    public string postalCode { get; set; }
+    public string country { get; set; }
+}
+
+public class Piece
+{
+    public string pieceRef { get; set; }
+    public string containerRef { get; set; } = "";
+}
+
+/// <summary>A job's pickup ("P") or delivery ("D") at a stop; sequence is its place in the manifest.</summary>
+public class JobStop
+{
+    public string jobStopID { get; set; }
+    public string stopID { get; set; }
+    public string stopType { get; set; }
+    public int sequence { get; set; }
+    public string scheduledDate { get; set; } = "";
+    public string scheduledTime { get; set; } = "";
+    public string status { get; set; } = "Open";
+    public string customerName { get; set; } = "";
+    public string weight { get; set; } = "";
+    public string note { get; set; } = "";
+    public string arriveDateTime { get; set; } = "";
+    public string departDateTime { get; set; } = "";
+    public List<Piece> pieces { get; set; } = new List<Piece>();
+}
+
+public class Job
+{
+    public string jobID { get; set; }
+    public string jobNumber { get; set; } = "";
+    public string status { get; set; } = "Open";
+    public string orderID { get; set; } = "";
+    public string orderNumber { get; set; } = "";
+    public List<JobStop> jobStops { get; set; } = new List<JobStop>();
+}
+
+public class Manifest
+{
+    public string manifestID { get; set; }
+    public string date { get; set; } = "";
+    public string type { get; set; } = "";
+    public string route { get; set; } = "";
+    public string driverID { get; set; }
+    public bool closed { get; set; }
+    public string startZip { get; set; } = "";
+    public string startMileage { get; set; } = "";
+    public string outDateTime { get; set; } = "";
+    public string endMileage { get; set; } = "";
+    public List<Job> jobs { get; set; } = new List<Job>();
+}
+
 public class Seed
 {
     public List<Driver> drivers { get; set; } = new List<Driver>();
+    public List<Stop> stops { get; set; } = new List<Stop>();
+    public List<Manifest> manifests { get; set; } = new List<Manifest>();
 }
 
 public class CourierServer
@@ -66,10 +130,36 @@ public class CourierServer
     {
         string[] fields = request.Split('|');
         status = 200;
+        if (fields[0] != "login" && (fields.Length < 2 || !sessions.ContainsKey(fields[1])))
+        {
+            status = 401;
+            return "Not logged in";
+        }
+        Manifest manifest = fields.Length > 2 ? seed.manifests.FirstOrDefault(m => m.manifestID == fields[2]) : null;
+        if (manifest == null && (fields[0] == "jobStops" || fields[0] == "closeManifest" || fields[0] == "optimizeManifest"))
+        {
+            status = 404;
+            return "Unknown manifest " + (fields.Length > 2 ? fields[2] : "");
+        }
         switch (fields[0])
         {
             case "login":
                 return login(fields, out status);
+            case "manifests":
+                return manifests(int.Parse(fields[2]), fields[3]);
+            case "jobStops":
+                return jobStops(manifest);
+            case "createManifest":
+                return createManifest(fields);
+            case "closeManifest":
+                manifest.closed = true;
+                manifest.outDateTime = fields[3];
+                manifest.endMileage = fields[4];
+                return "Manifest " + manifest.manifestID + " closed";
+            case "optimizeManifest":
+                return optimize(manifest);
+            case "readyToLeave":
+                return readyToLeave(fields.Skip(2).ToList());
             default:
                 status = 400;
                 return "Unknown request " + fields[0];
@@ -89,5 +179,77 @@ public class CourierServer
         string session = Guid.NewGuid().ToString();
         sessions[session] = driver;
         return string.Join("|", driver.driverID, driver.driverCode, driver.siteName, session);
+    }
+
+    /// <summary>manifests|SESSION|FOR|VALUE, FOR 0 a driver ID, 1 a driver code, 2 a route -> the open
+    /// manifests, a record a line: ID, date, type, route, first stop ID, tab-separated</summary>
+    private string manifests(int manifestsFor, string value)
+    {
+        string driverID = manifestsFor == 1 ? seed.drivers.FirstOrDefault(d => d.driverCode == value)?.driverID : value;
+        return string.Concat(seed.manifests
+            .Where(m => !m.closed && (manifestsFor == 2 ? m.route == value : m.driverID == driverID))
+            .Select(m => string.Join("\t", m.manifestID, m.date, m.type, m.route,
+                                     sequenced(m).Select(js => js.jobStop.stopID).FirstOrDefault() ?? "") + "\n"));
+    }
+
+    /// <summary>The manifest's job stops, each with its job, in the manifest's order.</summary>
+    private static IEnumerable<(Job job, JobStop jobStop)> sequenced(Manifest m)
+    {
+        return m.jobs.SelectMany(j => j.jobStops.Select(js => (j, js))).OrderBy(x => x.js.sequence);
+    }
+
+    /// <summary>jobStops|SESSION|MANIFEST -> "J" and a job record a line, then "S" and a job stop
+    /// record, each followed by "P" and its pieces' records (see README)</summary>
+    private string jobStops(Manifest m)
+    {
+        StringBuilder sb = new StringBuilder();
+        for (int i = 0; i < m.jobs.Count; i++)
+        {
+            Job j = m.jobs[i];
+            sb.Append(string.Join("\t", "J", j.jobID, j.jobNumber, i + 1, j.status, j.orderID, j.orderNumber, m.route)).Append('\n');
+        }
+        foreach ((Job j, JobStop js) in sequenced(m))
+        {
+            Stop s = seed.stops.First(st => st.stopID == js.stopID);
+            sb.Append(string.Join("\t", "S", js.jobStopID, j.jobID, js.stopType, js.scheduledDate, js.scheduledTime, js.status,
+                js.sequence, j.jobStops.IndexOf(js) + 1, s.name, s.streetNumber, s.streetName, s.city, s.state, s.postalCode, s.country,
+                j.jobNumber, j.orderNumber, js.customerName, js.pieces.Count, js.weight, js.note, js.arriveDateTime, js.departDateTime)).Append('\n');
+            foreach (Piece p in js.pieces)
+                sb.Append(string.Join("\t", "P", p.pieceRef, p.containerRef)).Append('\n');
+        }
+        return sb.ToString();
+    }
+
+    /// <summary>createManifest|SESSION|DRIVERID|ZONE|ZIP|MILEAGE|DRIVERCODE -> the new manifest's record;
+    /// its route is the start zone</summary>
+    private string createManifest(string[] fields)
+    {
+        int n = seed.manifests.Count + 1;
+        while (seed.manifests.Any(m => m.manifestID == "M" + n)) n++;
+        Manifest created = new Manifest { manifestID = "M" + n, date = DateTime.Now.ToString("yyyy-MM-dd"), type = "Created",
+                                          route = fields[3], driverID = fields[2], startZip = fields[4], startMileage = fields[5] };
+        seed.manifests.Add(created);
+        return string.Join("\t", created.manifestID, created.date, created.type, created.route, "");
+    }
+
+    /// <summary>optimizeManifest|SESSION|MANIFEST: the job stops are sequenced anew, all pickups
+    /// before all deliveries, each by postal code and stop name</summary>
+    private string optimize(Manifest m)
+    {
+        int sequence = 1;
+        foreach ((Job j, JobStop js) in sequenced(m).OrderBy(x => x.jobStop.stopType == "P" ? 0 : 1)
+                     .ThenBy(x => seed.stops.First(s => s.stopID == x.jobStop.stopID).postalCode, StringComparer.Ordinal)
+                     .ThenBy(x => seed.stops.First(s => s.stopID == x.jobStop.stopID).name, StringComparer.Ordinal).ToList())
+            js.sequence = sequence++;
+        return "Manifest " + m.manifestID + " optimized";
+    }
+
+    /// <summary>readyToLeave|SESSION|JOBID|JOBID...: those jobs' status becomes "Ready"</summary>
+    private string readyToLeave(List<string> jobIDs)
+    {
+        List<Job> jobs = seed.manifests.SelectMany(m => m.jobs).Where(j => jobIDs.Contains(j.jobID)).ToList();
+        foreach (Job j in jobs)
+            j.status = "Ready";
+        return "Dispatch alerted: " + jobs.Count + " jobs ready to leave";
     }
 }

@@ -50,6 +50,8 @@ namespace Foundation
     public sealed class ActionAttribute : Attribute
     {
         public ActionAttribute() { }
+        public string Selector;
+        public ActionAttribute(string selector) { Selector = selector; }
     }
 }
 

@@ -228,6 +228,7 @@ namespace UIKit
         public event EventHandler EditingChanged;
         public event EventHandler EditingDidBegin;
         public event EventHandler EditingDidEnd;
+        public event EventHandler EditingDidEndOnExit;
         public event EventHandler AllEditingEvents;
 
         public void SendActionForControlEvents(UIControlEvent events)
@@ -237,6 +238,7 @@ namespace UIKit
             if ((events & UIControlEvent.ValueChanged) != 0) ValueChanged?.Invoke(this, EventArgs.Empty);
             if ((events & UIControlEvent.EditingDidBegin) != 0) { EditingDidBegin?.Invoke(this, EventArgs.Empty); AllEditingEvents?.Invoke(this, EventArgs.Empty); }
             if ((events & UIControlEvent.EditingChanged) != 0) { EditingChanged?.Invoke(this, EventArgs.Empty); AllEditingEvents?.Invoke(this, EventArgs.Empty); }
+            if ((events & UIControlEvent.EditingDidEndOnExit) != 0) EditingDidEndOnExit?.Invoke(this, EventArgs.Empty);
             if ((events & UIControlEvent.EditingDidEnd) != 0) { EditingDidEnd?.Invoke(this, EventArgs.Empty); AllEditingEvents?.Invoke(this, EventArgs.Empty); }
         }
     }
@@ -306,13 +308,15 @@ namespace UIKit
         internal void pressReturn()
         {
             if (ShouldReturn != null) ShouldReturn(this);
-            SendActionForControlEvents(UIControlEvent.EditingDidEnd);
+            SendActionForControlEvents(UIControlEvent.EditingDidEndOnExit | UIControlEvent.EditingDidEnd);
         }
 
         internal override void describe(UIApplication.Screen screen)
         {
             string shown = SecureTextEntry ? new string('*', Text.Length) : Text;
             screen.element("text field", (Placeholder ?? "") + ": \"" + shown + "\"", () => typeText(Text), this);
+            // a field being edited shows its input view (a picker instead of the keyboard) and the bar above it
+            if (IsFirstResponder) { screen.walk(InputView); screen.walk(InputAccessoryView); }
         }
     }
 
@@ -443,6 +447,8 @@ namespace UIKit
         public UIBarButtonItem[] RightBarButtonItems { get; set; }
         public UIView TitleView { get; set; }
         public bool HidesBackButton { get; set; }
+        public string Prompt { get { return prompt; } set { prompt = value; UIApplication.Host.changed(); } }
+        private string prompt;
 
         internal IEnumerable<UIBarButtonItem> buttons()
         {

@@ -41,6 +41,7 @@ namespace UIKit
             if (top == null) return;
             if (BackItem != null && !top.HidesBackButton && top.LeftBarButtonItem == null)
                 screen.element("back", BackItem.Title ?? "Back", () => PopNavigationItem(true), null);
+            if (!string.IsNullOrEmpty(top.Prompt)) screen.line("prompt", top.Prompt, null);
             if (!string.IsNullOrEmpty(top.Title)) screen.line("title", top.Title, null);
             foreach (UIBarButtonItem b in top.buttons())
                 screen.element("bar button", b.Title ?? "", b.press, null);

@@ -526,20 +526,54 @@ namespace com.almevan.mobile.data {
 			return true;
 		}
 
-		public bool replyManifestListForDriver() {
-			return sendRequest("manifests", UserGUID, DriverID);
+		/// <summary>
+		/// The manifests the server listed last, as the manifest list's rows.
+		/// </summary>
+		public Vector vManifests = null;
+
+		/// <summary>
+		/// The open manifests of a driver ID, a driver code or a route name (MANIFESTS_FOR_*): the
+		/// server answers with a manifest record a line.
+		/// </summary>
+		public bool replyManifestListForDriver(int manifestsFor, String driverOrRoute) {
+			if (!sendRequest("manifests", UserGUID, manifestsFor.ToString(), driverOrRoute))
+				return false;
+			vManifests = new Vector();
+			foreach (String record in httpResult.response.Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries))
+				vManifests.addElement(new BaseHandler.DrvManifest(record));
+			return true;
 		}
 
+		/// <summary>
+		/// The manifest's jobs, job stops and their pieces, kept as the current manifest's.
+		/// </summary>
 		public bool replyJobStopsFromManifest(String manifestNumber) {
-			return sendRequest("jobStops", UserGUID, manifestNumber);
+			if (!sendRequest("jobStops", UserGUID, manifestNumber))
+				return false;
+			getStopsByManifest(httpResult.response);
+			return true;
 		}
 
+		/// <summary>
+		/// The server answers with the new manifest's record; it becomes the current manifest.
+		/// </summary>
 		public bool replyCreateNewManifest(String driverID, String startZone, String startZip, String startMileage, String driverCode) {
-			return sendRequest("createManifest", UserGUID, driverID, startZone, startZip, startMileage, driverCode);
+			if (!sendRequest("createManifest", UserGUID, driverID, startZone, startZip, startMileage, driverCode))
+				return false;
+			SelectedManifestNumber = new BaseHandler.DrvManifest(httpResult.response.Trim()).ManifestID;
+			return replyJobStopsFromManifest(SelectedManifestNumber);
 		}
 
+		/// <summary>
+		/// Sends the out date and time and the end mileage; a closed manifest leaves the app.
+		/// </summary>
 		public bool replyCloseManifest() {
-			return sendRequest("closeManifest", UserGUID, ManifestID);
+			if (!sendRequest("closeManifest", UserGUID, ManifestID, ManifestOutServiceDateTime, ManifestEndMileage))
+				return false;
+			if (vManifests != null)
+				vManifests.RemoveAll(m => ((BaseHandler.DrvManifest)m).ManifestID == ManifestID);
+			abandonManifest();
+			return true;
 		}
 
 		public void setJobReadyToLeave(Vector vReadyToLeave) {
@@ -633,15 +667,53 @@ namespace com.almevan.mobile.data {
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		protected void processAutoAck() {
 		}
+		/// <summary>
+		/// Job stops at the same address (name, street and postal code) make one stop, in the
+		/// order of their first job stop.
+		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void consolidateStops() {
+			vStops = new Vector();
+			foreach (JobStopItem jsitem in vJobStops) {
+				StopItem stop = null;
+				foreach (StopItem s in vStops)
+					if (s.name == jsitem.name && s.streetNumber == jsitem.streetNumber && s.streetName == jsitem.streetName && s.postalCode == jsitem.postalCode)
+						stop = s;
+				if (stop == null) {
+					jsitem.stopIndex = vStops.size();
+					stop = new StopItem(jsitem);
+					vStops.addElement(stop);
+				}
+				jsitem.stopIndex = stop.stopIndex;
+				stop.addJobStop(jsitem);
+			}
         }
+		/// <summary>
+		/// The jobs and job stops of the current manifest, as the server sent them, replace those
+		/// kept before.
+		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		internal void getStopsByManifest(String response) {
+			vJobInfo = new Vector();
+			vJobStops = new Vector();
+			addRecords(response);
+			consolidateStops();
+			LastDateTimeGetStopsByManifest = DateHelper.getSapTimestamp();
+			saveJobs();
+			saveStops();
+			saveAppState();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void abandonManifest() {
+			ManifestID = null;
+			iStopIndex = NO_STOP_SELECTED;
+			vJobInfo = new Vector();
+			vJobStops = new Vector();
+			vStops = new Vector();
+			saveJobs();
+			saveStops();
+			saveAppState();
 		}
 
 		//
@@ -691,9 +763,13 @@ namespace com.almevan.mobile.data {
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void setSelectedStop(int stopIndex) {
+			setSelectedStop(stopIndex, true);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void setSelectedStop(int stopIndex, bool bSaveAppState) {
+			iStopIndex = stopIndex;
+			if (bSaveAppState)
+				saveAppState();
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void selectStop(int stopIndex) {
@@ -819,9 +895,13 @@ namespace com.almevan.mobile.data {
 		//
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getStops() {
+			vJobStops = new Vector();
+			loadVector(PERSISTENCE_STORE_STOPS);
+			consolidateStops();
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void saveStops() {
+			saveVector(PERSISTENCE_STORE_STOPS);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void saveAllStops() {
@@ -849,17 +929,60 @@ namespace com.almevan.mobile.data {
 		//
 		// Vector support
 		//
+		/// <summary>
+		/// A store keeps its records one a line, as the server sends them: "J" and a job record in
+		/// the jobs store, "S" and a job stop record, each followed by "P" and its pieces' records,
+		/// in the stops store.
+		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void loadVector(String storeName) {
+			IPersistenceStore store = app.openPersistenceStore(storeName, PERSISTENCE_STORE_READ, false);
+			System.Text.StringBuilder records = new System.Text.StringBuilder();
+			for (Enumeration e = store.getEnumeration(); e.hasMoreElements(); )
+				records.Append(e.nextElement()).Append('\n');
+			store.close();
+			addRecords(records.ToString());
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void saveVector(String storeName) {
+			Vector v = new Vector();
+			if (storeName == PERSISTENCE_STORE_JOBS) {
+				foreach (JobInfo job in vJobInfo)
+					v.addElement("J\t" + job.getPersistenceString());
+			} else {
+				foreach (JobStopItem jsitem in vJobStops) {
+					v.addElement("S\t" + jsitem.getPersistenceString());
+					foreach (PieceItem piece in jsitem.vPieces)
+						v.addElement("P\t" + piece.getPersistenceString());
+				}
+			}
+			IPersistenceStore store = app.openPersistenceStore(storeName, PERSISTENCE_STORE_WRITE, false);
+			store.save(v);
+			store.close();
+		}
+		/// <summary>
+		/// Adds the jobs, job stops and pieces of the records, one a line; a piece belongs to the
+		/// job stop above it.
+		/// </summary>
+		private void addRecords(String records) {
+			JobStopItem jsitem = null;
+			foreach (String line in records.Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries)) {
+				if (line.StartsWith("J\t"))
+					vJobInfo.addElement(new JobInfo(line.Substring(2)));
+				else if (line.StartsWith("S\t"))
+					vJobStops.addElement(jsitem = new JobStopItem(line.Substring(2)));
+				else if (line.StartsWith("P\t"))
+					jsitem.addPiece(new PieceItem(line.Substring(2)));
+			}
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getJobs() {
+			vJobInfo = new Vector();
+			loadVector(PERSISTENCE_STORE_JOBS);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void saveJobs() {
+			saveVector(PERSISTENCE_STORE_JOBS);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void addEvent(CreateEventItem eventItem) {

@@ -13,6 +13,36 @@ namespace com.almevan.mobile.data
 		public ITextField tfStartZone;
 		public ITextField tfStartZip;
 		public ITextField tfStartMileage;
+
+		/// <summary>
+		/// The state the driver came from, which was current while this screen was set up.
+		/// </summary>
+		public int previousState;
+
+		public CreateManifestHandler()
+		{
+			previousState = app.getCurrentState().getStateID();
+			appData = app.getData();
+			runtime = new HOTRuntime(previousState);
+		}
+
+		/// <summary>
+		/// Reads the fields as the screen's input: a mileage that is not a number (or no
+		/// mileage) is refused; otherwise the server creates the manifest.
+		/// </summary>
+		public virtual void createManifest(string startMileage, string startZip, string startZone)
+		{
+			try
+			{
+				loadStateInput(new object[] { manifestsFor.ToString(), driverOrRoute });
+			}
+			catch (FormatException)
+			{
+				app.showOkDialog(ApplicationData.DIALOG_INPUT_REQUIRED, "Operations Error", "Mileage number not entered in correct format.");
+				return;
+			}
+			PHTRuntime.poCreateManifest.createAndDownloadManifests(manifestsFor, driverOrRoute);
+		}
 		
 		public virtual void initUI()
 		{

@@ -12,6 +12,11 @@ namespace com.almevan.mobile.data
 		protected ApplicationData appData;
 
 		/// <summary>
+		/// The PHT design's runtime, for the handlers written against it.
+		/// </summary>
+		protected PHTRuntime runtime;
+
+		/// <summary>
 		/// Handlers made without an app use the one the app registered in ApplicationData.
 		/// </summary>
 		protected DataHandler() : this(ApplicationData.app)
@@ -22,6 +27,11 @@ namespace com.almevan.mobile.data
 		public DataHandler(IApplication app)
 		{
 			this.app = app;
+		}
+
+		protected void debugMessage(string message)
+		{
+			Trace.WriteLine(message);
 		}
 	}
 }

@@ -186,9 +186,11 @@ namespace com.almevan.mobile.data
             } else if (mode == MODE_LOGOUT) {
                 processLogout (stateID);
             } else if (mode == MODE_GET_MANIFESTS) {
-                getManifests (ManifestListHandler.SORT_MANIFEST, (string) input);
+                // Manifests input: the MANIFESTS_FOR_* kind, then the driver ID, driver code or route.
+                object [] oInput = (object []) input;
+                getManifests ((int) oInput[0], (string) oInput[1]);
             } else if (mode == MODE_GET_STOPS) {
-                appData.replyJobStopsFromManifest(appData.SelectedManifestNumber);
+                processGetStops (appData.replyJobStopsFromManifest(appData.SelectedManifestNumber));
             } else if (mode == MODE_CREATE_MANIFEST) {
                 // Create-manifest input must be an object array of at least five strings: driver
                 // ID, start zone, zip, mileage and driver code, in that order.
@@ -311,7 +313,7 @@ namespace com.almevan.mobile.data
             // failure keeps the first text.
             setUIMessageManifestList ();
 
-            bool httpResult = appData.replyManifestListForDriver();
+            bool httpResult = appData.replyManifestListForDriver(manifestsFor, driverOrRoute);
             if (httpResult) {
                 setUIMessageManifestList();
             }
@@ -326,6 +328,25 @@ namespace com.almevan.mobile.data
             // that screen unless the caller sets ui again.
             ui = (IUI) manifestListState;
             ui.setMessage (uiMessage);
+            doUpdate();
+        }
+
+        /// <summary>
+        /// Once the chosen manifest's jobs and stops are kept, the menu shows the manifest's menu;
+        /// when they could not be had, the manifest is dropped and a dialog tells why.
+        /// </summary>
+        protected void processGetStops (bool httpResult) {
+            ApplicationData appData = ec.getApplicationData();
+            IApplication app = ec.getApplication();
+            if (httpResult) {
+                setUIMessageManifestList();
+            } else {
+                uiMessage = appData.httpResult.httpException == null ? appData.httpResult.response : MSG_CONNECT_FAILED;
+                appData.abandonManifest();
+                app.showOkDialog(ApplicationData.DIALOG_HTTP_FAIL, null, uiMessage);
+            }
+            setModeResult (httpResult ? RESULT_SUCCESS : RESULT_FAILURE);
+            transitionToMenuState = ec.buttonListener (app.getState (typeof (MenuState)));
             doUpdate();
         }
 
@@ -413,6 +434,7 @@ namespace com.almevan.mobile.data
 
             try {
                 appData.setJobReadyToLeave(stopListState.getReadyToLeaveList());
+                uiMessage = appData.httpResult.response;
                 setModeResult (RESULT_SUCCESS);
                 GenericState origin = (GenericState)ui;
                 setTransition (origin.getBackScreenName());
@@ -501,6 +523,8 @@ namespace com.almevan.mobile.data
 
             if (httpResult) {
                 uiMessage = STR_MANIFEST_OPTIMIZATION_OK;
+                // The stops come again, in their new order.
+                appData.replyJobStopsFromManifest(appData.SelectedManifestNumber);
             } else {
                 uiMessage = STR_MANIFEST_OPTIMIZATION_ERROR;
             }

@@ -25,7 +25,7 @@ namespace com.almevan.mobile.data
       /**
       *  JobInfo constructor.
       */
-      public JobInfo (string text) {
+      public JobInfo (string text) : this (text.Split ('\t')) {
       }
 
       /**
@@ -33,6 +33,13 @@ namespace com.almevan.mobile.data
       *  @param  aInfo   and array of strings which are parsed into address components
       */
       public JobInfo (string[] aInfo) {
+         JobID = aInfo[0];
+         JobNumber = aInfo[1];
+         JobSequence = aInfo[2];
+         JobStatus = aInfo[3];
+         OrderID = aInfo[4];
+         OrderNumber = aInfo[5];
+         RouteNumber = aInfo[6];
       }
 
       /**

@@ -30,7 +30,7 @@ namespace com.almevan.mobile.data
       protected JobStopInfo () {
       }
 
-      public JobStopInfo (string text) {
+      public JobStopInfo (string text) : this (text.Split ('\t')) {
       }
 
       /**
@@ -38,6 +38,21 @@ namespace com.almevan.mobile.data
       *  @param  aInfo   and array of strings which are parsed into address components
       */
       public JobStopInfo (string[] aInfo) {
+         JobStopID = aInfo[0];
+         JobID = aInfo[1];
+         StopType = aInfo[2];
+         ScheduledDate = aInfo[3];
+         ScheduledTime = aInfo[4];
+         JobStopStatus = aInfo[5];
+         ManifestSequence = aInfo[6];
+         JobStopSequence = aInfo[7];
+         name = aInfo[8];
+         streetNumber = aInfo[9];
+         streetName = aInfo[10];
+         city = aInfo[11];
+         state = aInfo[12];
+         postalCode = aInfo[13];
+         country = aInfo[14];
       }
 
       /**
@@ -47,7 +62,8 @@ namespace com.almevan.mobile.data
       }
 
    	public virtual string getPersistenceString() {
-   		return JobStopID + "\t" + JobID + "\t" + StopType + "\t" + ScheduledDate + "\t" + ScheduledTime + "\t" + JobStopStatus + "\t" + ManifestSequence + "\t" + JobStopSequence;
+   		return JobStopID + "\t" + JobID + "\t" + StopType + "\t" + ScheduledDate + "\t" + ScheduledTime + "\t" + JobStopStatus + "\t" + ManifestSequence + "\t" + JobStopSequence
+   		     + "\t" + name + "\t" + streetNumber + "\t" + streetName + "\t" + city + "\t" + state + "\t" + postalCode + "\t" + country;
    	}
    }
 }

@@ -146,7 +146,36 @@ namespace com.almevan.mobile.data
         /// </summary>
         public string transferIDs;
 
+        public JobStopItem() {
+        }
+
+        /// <summary>
+        /// A job stop record: the JobStopInfo fields, then the job, order, customer, pieces,
+        /// weight, note, arrive and depart fields below, tab-separated.
+        /// </summary>
+        public JobStopItem(string text) : this(text.Split('\t')) {
+        }
+
+        public JobStopItem(string[] aInfo) : base(aInfo) {
+            JobNumber = aInfo[15];
+            OrderNumber = aInfo[16];
+            CustomerName = aInfo[17];
+            Pieces = aInfo[18];
+            Weight = aInfo[19];
+            Note = aInfo[20];
+            ArriveDateTime = aInfo[21];
+            DepartDateTime = aInfo[22];
+            vPieces = new Vector();
+        }
+
+        public override string getPersistenceString() {
+            return base.getPersistenceString() + "\t" + JobNumber + "\t" + OrderNumber + "\t" + CustomerName + "\t" + Pieces
+                 + "\t" + Weight + "\t" + Note + "\t" + ArriveDateTime + "\t" + DepartDateTime;
+        }
+
         public virtual void addPiece(PieceItem piece) {
+            piece.stop = this;
+            vPieces.addElement(piece);
         }
 
         public virtual void registerTransferIDs (ApplicationData appData) {

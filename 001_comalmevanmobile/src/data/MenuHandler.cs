@@ -58,14 +58,16 @@ namespace com.almevan.mobile.data
 		protected IUI ui;
         protected IGPS gps;
 
-        // The menu IDs of the rows, as the menu screen switches on them.
-        public const int MENU_MANIFESTS = 1;
-        public const int MENU_MESSAGES = 2;
-        public const int MENU_RUNMAP = 3;
-        public const int MENU_HISTORY = 4;
-        public const int MENU_PENDING = 5;
-        public const int MENU_SETTINGS = 6;
-        public const int MENU_EXIT = 7;
+        // The menu IDs of the rows, as the menu screen switches on them: each row's ID is the
+        // state it leads to. Choosing a manifest first asks whose manifests to list. History and
+        // pending lists are no screens of this app: their IDs lie past the state table.
+        public const int MENU_MANIFESTS = StateMachine.GET_MANIFESTS_FOR_STATE;
+        public const int MENU_MESSAGES = StateMachine.LIST_MESSAGES_STATE;
+        public const int MENU_RUNMAP = StateMachine.MAP_STATE;
+        public const int MENU_HISTORY = StateMachine.EULA_STATE + 1;
+        public const int MENU_PENDING = StateMachine.EULA_STATE + 2;
+        public const int MENU_SETTINGS = StateMachine.SETTINGS_STATE;
+        public const int MENU_EXIT = StateMachine.CHECK_SEND_DATA_STATE;
         /// <summary>
         /// Leaving the app's work: the state that checks for unsent data first.
         /// </summary>
@@ -138,15 +140,68 @@ namespace com.almevan.mobile.data
 
         private void  manifestNotSelectedMenu (Vector vMenuItems) {
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_CHOOSE_MANIFEST, MENU_MANIFESTS));
+            addCommonMenuItems(vMenuItems);
+        }
+
+        /// <summary>
+        /// A manifest but no stop selected: the next stop not yet departed (choosing it selects
+        /// it), then the manifest's work.
+        /// </summary>
+        private void  stopNotSelectedMenu (Vector vMenuItems) {
+            for (int i = 0; i < appData.vStops.size(); ++i) {
+                StopItem stop = (StopItem)appData.vStops.elementAt(i);
+                if (String.IsNullOrEmpty(stop.DepartDateTime)) {
+                    vMenuItems.addElement(new BaseHandler.DrvMenuItem("Next Stop: " + stop.name, StateMachine.MENU_STATE, i));
+                    break;
+                }
+            }
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem("Stops", StateMachine.LIST_STOPS_STATE));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_CREATE_EVENT, StateMachine.CREATE_EVENT_STATE));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_ADD_STOPS, StateMachine.ADD_STOPS_STATE));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_AD_HOC_SUBMENU, StateMachine.AD_HOC_MENU_STATE));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_SELF_ASSIGN, StateMachine.SELF_ASSIGN_STATE));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_OPTIMIZE_MANIFEST, StateMachine.HTTP_STATE, HttpHandler.MODE_OPTIMIZE_MANIFEST));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_READY_TO_LEAVE, StateMachine.HTTP_STATE, HttpHandler.MODE_READY_TO_LEAVE));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_CLOSE_MANIFEST, StateMachine.CLOSE_MANIFEST_STATE));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_MAPS, MENU_RUNMAP));
+            addCommonMenuItems(vMenuItems);
+        }
+
+        /// <summary>
+        /// A stop selected: the work at the stop, its pickups and deliveries as its job stops have
+        /// them.
+        /// </summary>
+        private void  stopSelectedMenu (Vector vMenuItems) {
+            StopItem stop = appData.getCurrentStop();
+            bool bPickup = false, bDelivery = false;
+            foreach (JobStopItem jsitem in stop.vJobStops) {
+                bPickup |= jsitem.StopType == JobStopItem.PICKUP;
+                bDelivery |= jsitem.StopType == JobStopItem.DELIVERY;
+            }
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_STOP_DETAIL + ": " + stop.name, StateMachine.STOP_DETAIL_STATE, appData.iStopIndex));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_ARRIVE_LOCATION, StateMachine.ARRIVE_LOCATION_STATE, appData.iStopIndex));
+            if (bPickup)
+                vMenuItems.addElement(new BaseHandler.DrvMenuItem("Pickup Pieces", StateMachine.SCAN_MATCH_STATE, JobStopItem.PICKUP));
+            if (bDelivery)
+                vMenuItems.addElement(new BaseHandler.DrvMenuItem("Deliver Pieces", StateMachine.SCAN_MATCH_STATE, JobStopItem.DELIVERY));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_CREATE_PIECES, StateMachine.ADD_PIECE_STATE));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem("Stop Complete", StateMachine.CHOOSE_STOP_COMPLETE_STATE));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_REJECT_JOB, StateMachine.CHOOSE_REJECT_JOBS_STATE));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_CREATE_EVENT, StateMachine.CREATE_EVENT_STATE));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem("Stops", StateMachine.LIST_STOPS_STATE));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_MAPS, MENU_RUNMAP));
+            addCommonMenuItems(vMenuItems);
+        }
+
+        /// <summary>
+        /// The rows every menu ends with.
+        /// </summary>
+        private void  addCommonMenuItems (Vector vMenuItems) {
             vMenuItems.addElement(new BaseHandler.DrvMenuItem("Messages", MENU_MESSAGES));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_SETTINGS, MENU_SETTINGS));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem("GPS", StateMachine.GPS_INFO_STATE));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_ABOUT, StateMachine.ABOUT_STATE));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_LOGOFF, MENU_EXIT));
-        }
-
-        private void  stopNotSelectedMenu (Vector vMenuItems) {
-        }
-
-        private void  stopSelectedMenu (Vector vMenuItems) {
         }
 
         /// <summary>

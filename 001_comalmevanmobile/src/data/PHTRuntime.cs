@@ -1,4 +1,6 @@
 using System;
+using com.almevan.compatibility.java;
+using com.almevan.mobile.ui;
 
 namespace com.almevan.mobile.data
 {
@@ -8,6 +10,42 @@ namespace com.almevan.mobile.data
     public class PHTRuntime
     {
         public static readonly Ben poBen = new Ben();
+
+        /// <summary>
+        /// The manifest the driver is creating.
+        /// </summary>
+        public static NewManifestData poCreateManifest;
+
+        /// <summary>
+        /// The screens as the PHT design names them, by their state IDs.
+        /// </summary>
+        protected static readonly Hashtable hScreens = new Hashtable();
+
+        static PHTRuntime()
+        {
+            hScreens.put("MENU", StateMachine.MENU_STATE);
+            hScreens.put("MANIFEST_TAB", StateMachine.LIST_MANIFESTS_STATE);
+        }
+
+        public readonly TextFields sjTextField = new TextFields();
+
+        public class TextFields
+        {
+            public void setFocussed(ITextField textField)
+            {
+                textField.requestFocus();
+            }
+        }
+
+        public void hideWaitDialog()
+        {
+            ApplicationData.app.setWaitCursor(false);
+        }
+
+        public void setCurrentScreen(String screenName)
+        {
+            ApplicationData.app.transitionState((int)hScreens.get(screenName));
+        }
 
         public class Ben
         {
@@ -21,6 +59,54 @@ namespace com.almevan.mobile.data
                 GPSFix fix = device.getGPS().getLastFix();
                 return fix.LatitudeDegrees + "," + fix.LongitudeDegrees;
             }
+        }
+    }
+
+    /// <summary>
+    /// The runtime of a handler, which knows the screen the driver came from.
+    /// </summary>
+    public class HOTRuntime : PHTRuntime
+    {
+        private int previousState;
+
+        public HOTRuntime(int previousState)
+        {
+            this.previousState = previousState;
+        }
+
+        public String getPreviousScreenName()
+        {
+            foreach (Object name in hScreens.Keys)
+                if ((int)hScreens.get(name) == previousState)
+                    return (String)name;
+            return "";
+        }
+    }
+
+    public static class RuntimeConstants
+    {
+        public const int UI_TRANSITION_PREVIOUS_TO_NEXT = 1;
+    }
+
+    /// <summary>
+    /// A new manifest: its start zone, ZIP and odometer reading.
+    /// </summary>
+    public class NewManifestData
+    {
+        public String beginningZone;
+        public String beginningZipCode;
+        public int odometerStart;
+
+        /// <summary>
+        /// Asks the server for the new manifest of the logged-in driver; it becomes the current
+        /// manifest, with the jobs and stops the server gives it.
+        /// </summary>
+        public void createAndDownloadManifests(int manifestsFor, String driverOrRoute)
+        {
+            IApplication app = ApplicationData.app;
+            ApplicationData appData = app.getData();
+            app.startHttp(HttpHandler.MODE_CREATE_MANIFEST, (IUI)app.getState(StateMachine.HTTP_STATE),
+                          new object[] { appData.DriverID, beginningZone, beginningZipCode, odometerStart.ToString(), appData.DriverCode });
         }
     }
 

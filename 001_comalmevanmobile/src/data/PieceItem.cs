@@ -16,6 +16,25 @@ namespace com.almevan.mobile.data
 		public string sysGenAction;
 		public string sysGenActionStatus;
 
+		public PieceItem()
+		{
+		}
+
+		/// <summary>
+		/// A piece record: piece and container reference, tab-separated.
+		/// </summary>
+		public PieceItem(string text)
+		{
+			string[] aInfo = text.Split('\t');
+			pieceRef = aInfo[0];
+			containerRef = aInfo[1].Length > 0 ? aInfo[1] : null;
+		}
+
+		public string getPersistenceString()
+		{
+			return pieceRef + "\t" + containerRef;
+		}
+
 		public virtual string getScannedDisplayInfo()
 		{
 			return pieceRef;

@@ -27,6 +27,14 @@ namespace lorraLor.utility
             return photoURIs == null ? new Vector() : (Vector)photoURIs;
         }
 
+        /// <summary>
+        /// A screen's input as strings: an array of them, or the one value.
+        /// </summary>
+        public static object[] toStringArray(object stateInput)
+        {
+            return stateInput is object[] ? (object[])stateInput : new object[] { stateInput.ToString() };
+        }
+
         public static void removePhoto(object photoURIs, System.Uri photoURI)
         {
             toVector(photoURIs).remove((object)photoURI);

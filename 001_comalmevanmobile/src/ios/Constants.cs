@@ -15,6 +15,8 @@ namespace com.almevan.mobile
         public const int CPCL_PRINTER_TYPE = 1;
         public const string COLOR_BUTTON_GREY = "#808080";
         public const string BOLD_FONT_NAME = "Helvetica-Bold";
+        public const string REGULAR_FONT_NAME = "Helvetica";
+        public const string COLOR_BUTTON_BLUE = "#1E90FF";
 
         // GPS: a fix is good when its accuracy, in meters, is within these
         public const double MAX_HORIZ_ACCURACY = 100.0;

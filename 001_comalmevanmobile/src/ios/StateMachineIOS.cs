@@ -24,6 +24,10 @@ namespace com.almevan.mobile.ios
             stateConfigs[HTTP_STATE] = new StateConfig(new ui.HttpUI());
             stateConfigs[CHECK_SEND_DATA_STATE] = new StateConfig(new CheckSendDataState());
             stateConfigs[MENU_STATE] = new StateConfig(new ui.MenuUI());
+            stateConfigs[LIST_MANIFESTS_STATE] = new StateConfig(new ui.ManifestListUI());
+            stateConfigs[CREATE_MANIFEST_STATE] = new StateConfig(new ui.CreateManifestUI());
+            stateConfigs[CLOSE_MANIFEST_STATE] = new StateConfig(new ui.CloseManifestUI());
+            stateConfigs[GET_MANIFESTS_FOR_STATE] = new StateConfig(new ui.GetManifestsForUI());
         }
 
         private IDevice device

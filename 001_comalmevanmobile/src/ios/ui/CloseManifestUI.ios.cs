@@ -39,6 +39,7 @@ namespace com.almevan.mobile.ios.ui
 
         protected override void initUI ()
 		{
+			initUI (navBar);
 			btnEnter.TouchUpInside += (sender, e) => {
 				processCloseManifest ();
 			};
@@ -182,5 +183,17 @@ namespace com.almevan.mobile.ios.ui
 
             processCloseManifest (requestMap);
         }
+
+		/// <summary>
+		/// The out date and time and the end mileage go to the server; once it closed the
+		/// manifest, the manifest list shows the driver's remaining manifests.
+		/// </summary>
+		void processCloseManifest (Dictionary<String, String> requestMap)
+		{
+			ApplicationData appData = app.getData ();
+			appData.ManifestOutServiceDateTime = requestMap [CloseManifestHandler.LINEUP_TIME];
+			appData.ManifestEndMileage = requestMap [CloseManifestHandler.MILEAGE_FACT];
+			app.startHttp (HttpHandler.MODE_CLOSE_MANIFEST, (com.almevan.mobile.ui.IUI)app.getState (StateMachine.LIST_MANIFESTS_STATE), null);
+		}
     }
 }

@@ -40,6 +40,9 @@ namespace com.almevan.mobile.ios.ui
         {
             this.dataHandler = new CreateManifestHandler();
             BaseController.baseHandler = this.dataHandler;
+            this.dataHandler.tfStartZone = new TextFieldWrapper(this.tfStartZone);
+            this.dataHandler.tfStartZip = new TextFieldWrapper(this.tfStartZip);
+            this.dataHandler.tfStartMileage = new TextFieldWrapper(this.tfStartMileage);
         }
 
         /// <summary>
@@ -48,6 +51,7 @@ namespace com.almevan.mobile.ios.ui
         /// </summary>
         protected override void initUI()
         {
+            initUI(navBar);
             int inputFontSize = Utility.getInputBoxFontSizeByDeviceType();
 
             AppDelegate appDelegate = (AppDelegate)UIApplication.SharedApplication.Delegate;
@@ -121,6 +125,22 @@ namespace com.almevan.mobile.ios.ui
         protected override void backButtonPressed()
         {
             transitionToState(this.dataHandler.previousState);
+        }
+
+        /// <summary>
+        /// After the ZIP the driver goes on to the zone.
+        /// </summary>
+        private void OnEditZip(object sender, EventArgs e)
+        {
+            this.tfStartZone.BecomeFirstResponder();
+        }
+
+        /// <summary>
+        /// The controls keep the frames initUI gave them.
+        /// </summary>
+        private void PositionControls()
+        {
+            this.scrollView.ContentSize = new CGSize(this.View.Frame.Width, ViewUIConstants.STANDARD_HEIGHT_208 + ViewUIConstants.STANDARD_HEIGHT_120);
         }
 
         private void ReleaseDesignerOutlets()

@@ -25,12 +25,12 @@ namespace com.almevan.mobile.ios.ui
         public ItemSelected itemSelectedDelegate {
             set { itemSelectedCallback = value; }
         }
-        string btnOneLabel;
+        string btnOneLabel = ComboBox.BTN_ONE_DEFAULT;
         public string btnOneText
         {
             set { btnOneLabel = value; }
         }
-        string btnTwoLabel;
+        string btnTwoLabel = ComboBox.BTN_TWO_DEFAULT;
         public string btnTwoText
         {
             set { btnTwoLabel = value; }
@@ -78,9 +78,19 @@ namespace com.almevan.mobile.ios.ui
                 this.ecChoiceBox = _ecChoiceBox;
             }
 
+            public override nint GetRowsInComponent(UIPickerView pickerView, nint component)
+            {
+                return ecChoiceBox.vData.size();
+            }
+
+            public override string GetTitle(UIPickerView pickerView, nint row, nint component)
+            {
+                return ((ChoiceBoxItemInternal)ecChoiceBox.vData.elementAt((int)row)).text;
+            }
+
             /// <summary>
-            /// Selecting a row only updates the text; selectedIndex changes only through
-            /// setSelectedIndex, so a button callback reports the last value set there.
+            /// Selecting a row only updates the text; the first button commits the row as the
+            /// selection.
             /// </summary>
             public override void Selected(UIPickerView picker, nint row, nint component)
             {
@@ -142,6 +152,8 @@ namespace com.almevan.mobile.ios.ui
 
         private void itemSelected(int buttonIndex)
         {
+            if (buttonIndex == 0)
+                selectedIndex = (int)picker.SelectedRowInComponent(0);
             if (this.itemSelectedCallback != null)
             {
                 itemSelectedCallback(this, selectedIndex, buttonIndex);
@@ -223,6 +235,11 @@ namespace com.almevan.mobile.ios.ui
         public string getSelectedString()
         {
             return getString(selectedIndex);
+        }
+
+        public object ItemAtIndex(int index)
+        {
+            return getObject(index);
         }
 
         public object getObject(int index)

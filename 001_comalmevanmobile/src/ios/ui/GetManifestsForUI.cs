@@ -4,7 +4,7 @@ using Foundation;
 using UIKit;
 
 using com.almevan.mobile.ui;
-using com.almevan.mobile.ios.data;
+using com.almevan.mobile.data;
 
 namespace com.almevan.mobile.ios.ui
 {
@@ -28,7 +28,13 @@ namespace com.almevan.mobile.ios.ui
         {
             base.initUI();
 
-            _cbDriverRoute.ItemSelected += cbDriverRoute_ItemSelected;
+            initUI(_navBar);
+            // The box's rows are the kinds of value, in the order of ApplicationData.MANIFESTS_FOR_*.
+            _cbDriverRoute.append("Driver ID", ApplicationData.MANIFESTS_FOR_DRIVER_ID);
+            _cbDriverRoute.append("Driver code", ApplicationData.MANIFESTS_FOR_DRIVER_CODE);
+            _cbDriverRoute.append("Route name", ApplicationData.MANIFESTS_FOR_ROUTE_NAME);
+            _cbDriverRoute.setSelectedIndex(ApplicationData.MANIFESTS_FOR_DRIVER_ID);
+            _cbDriverRoute.itemSelectedDelegate = cbDriverRoute_ItemSelected;
             _btnEnter.TouchUpInside += EnterButton_TouchUpInside;
         }
 
@@ -36,6 +42,20 @@ namespace com.almevan.mobile.ios.ui
 		{
 			setStateOutput(EcMessage.Cancel);
 		}
+
+        /// <summary>
+        /// The screen's result is handed on at once: the server lists the manifests for the kind
+        /// chosen in the box and the value typed; Cancel goes back to the menu.
+        /// </summary>
+        public override void setStateOutput(object output)
+        {
+            // Not kept: the machine would read a kept output as the menu's redirect.
+            if (((EcMessage)output).status == EcMessage.Status.cancel)
+                app.transitionState(this, StateMachine.MENU_STATE);
+            else
+                app.startHttp(HttpHandler.MODE_GET_MANIFESTS, (IUI)app.getState(StateMachine.HTTP_STATE),
+                              new object[] { _cbDriverRoute.getSelectedIndex(), _tfDriverRoute.Text });
+        }
 
         [Outlet]
         UINavigationBar navBar

@@ -8,11 +8,11 @@ using com.almevan.mobile.data;
 namespace com.almevan.mobile.ios.ui
 {
 	/// <summary>
-	/// Manifest list screen; selecting a row opens the manifest detail state, in view-only mode
-	/// when the handler says so.
+	/// Manifest list screen; selecting a row makes that manifest the current one, or opens the
+	/// screen that creates one.
 	/// </summary>
 	[Register ("ManifestListUI")]
-	public class ManifestListUI : ListState
+	public class ManifestListUI : ListState, ManifestListState
 	{
 		ManifestListHandler dataHandler = null;
 
@@ -38,9 +38,8 @@ namespace com.almevan.mobile.ios.ui
 
 			navBar.Items[0].Title = AppConstants.TITLE_MANIFEST_LIST;
 
-			// The data handler doubles as the table source, so its list order is what the rows
-			// show.
-			tableView.Source = dataHandler;
+			// The rows are the data handler's list, so its order is what the rows show.
+			tableView.Source = new EcTableViewSource (tableView, this);
 
 			createBackButton (ManifestListState.STATE_NAME);
 		}
@@ -63,6 +62,7 @@ namespace com.almevan.mobile.ios.ui
 		/// Segment 0 sorts by manifest ID, 1 by manifest type, and any other index by stop ID. The
 		/// current ascending flag is kept.
 		/// </summary>
+		[Action ("setSortOrder:")]
 		internal void setSortOrder(object sender, EventArgs args)
 		{
 			UISegmentedControl segCtrl = (UISegmentedControl)sender;
@@ -92,6 +92,19 @@ namespace com.almevan.mobile.ios.ui
 		{
 		}
 
+		public override com.almevan.compatibility.java.Vector getListItems()
+		{
+			return dataHandler.getListItems();
+		}
+
+		/// <summary>
+		/// Shows the rows once the handler loaded them.
+		/// </summary>
+		private void _loadData()
+		{
+			reloadList (tableView);
+		}
+
 		public override void listItemSelected(int index, object item)
 		{
 			BaseHandler.DrvManifest selectedManifest = (BaseHandler.DrvManifest)item;
@@ -103,12 +116,11 @@ namespace com.almevan.mobile.ios.ui
 				viewOnly = true;
 			}
 			
-			// The detail state reads the chosen manifest and view-only flag from ProvisionContext,
-			// so both must be set before the state change.
+			// ProvisionContext keeps the chosen manifest and the view-only flag.
 			ProvisionContext.LastViewManifest = selectedManifest.ManifestID;
 			ProvisionContext.ViewManifestOnly = viewOnly;
 			
-			setNextState (ManifestDetailState.STATE_NAME, true);
+			dataHandler.selectManifest (selectedManifest);
 		}
 
 		protected override void backButtonPressed()

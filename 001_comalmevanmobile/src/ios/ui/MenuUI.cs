@@ -11,7 +11,7 @@ namespace com.almevan.mobile.ios.ui
 	/// keyboard focus.
 	/// </summary>
 	[Register ("MenuUI")]
-	public class MenuUI : ListState, MenuState
+	public class MenuUI : ListState, MenuState, StopListState
 	{
 		MenuHandler dataHandler = null;
 		UITextField scanField = null;
@@ -30,6 +30,9 @@ namespace com.almevan.mobile.ios.ui
 				dataHandler.useTabs = false;
 				
 				dataHandler.setMenu(MenuState.iMainMenu);
+				// The menu entered with a stop's index selects that stop.
+				if (stateInput is int)
+					app.getData().setSelectedStop((int)stateInput);
 				
 				dataHandler.registerStateRefreshListener(_loadData);
 				dataHandler.loadListData(); 
@@ -139,8 +142,8 @@ namespace com.almevan.mobile.ios.ui
 		}
 
 		/// <summary>
-		/// Maps the menu ID to the next state name; unknown IDs fall back to the menu itself.
-		/// ItemText is only a starting value and is always overwritten.
+		/// Goes to the state of the row's menu ID; the state names below tell whether the row
+		/// leaves the menu. ItemText is only a starting value and is always overwritten.
 		/// </summary>
 		public override void listItemSelected(int index, object item)
 		{
@@ -181,7 +184,32 @@ namespace com.almevan.mobile.ios.ui
 			if (uiState != StateName)
 				this.OnBackPressed ();
 
-			setNextState (uiState, true);
+			// A row's menu ID is the state it leads to and its data that state's input; a request
+			// row starts its request here. A state whose screen has not joined the state table yet
+			// leaves the menu as it is.
+			if (selectedItem.MenuID == StateMachine.HTTP_STATE)
+				app.startHttp ((int)selectedItem.objData, this, null);
+			else if (app.getState (selectedItem.MenuID) != null)
+				app.transitionState (this, selectedItem.MenuID, selectedItem.objData);
+		}
+
+		/// <summary>
+		/// A request's answer shows above the menu's title.
+		/// </summary>
+		public override void setMessage(string message)
+		{
+			InvokeOnMainThread (() => navBar.Items[0].Prompt = message);
+		}
+
+		/// <summary>
+		/// Alerting dispatch from the menu tells it all the manifest's jobs are ready to leave.
+		/// </summary>
+		public com.almevan.compatibility.java.Vector getReadyToLeaveList()
+		{
+			com.almevan.compatibility.java.Vector vJobIDs = new com.almevan.compatibility.java.Vector ();
+			foreach (JobInfo job in app.getData ().vJobInfo)
+				vJobIDs.addElement (job.JobID);
+			return vJobIDs;
 		}
 
 		protected override void backButtonPressed()

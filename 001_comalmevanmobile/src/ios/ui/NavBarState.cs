@@ -23,6 +23,14 @@ namespace com.almevan.mobile.ios.ui
                 this.navBarState = _navBarState;
             }
 
+            /// <summary>
+            /// The bar's own back button runs the state's back action; the bar keeps its items.
+            /// </summary>
+            public override bool ShouldPopItem(UINavigationBar navigationBar, UINavigationItem item)
+            {
+                navBarState.backButtonPressed();
+                return false;
+            }
         }
 
         protected UINavigationItem backNavigationItem;
@@ -40,6 +48,17 @@ namespace com.almevan.mobile.ios.ui
             // The back button runs the state's own back action.
             backNavigationItem = navBar.TopItem;
             backNavigationItem.LeftBarButtonItem = new UIBarButtonItem("Back", UIBarButtonItemStyle.Plain, (sender, e) => backButtonPressed());
+            navBar.Delegate = new MyUINavigationBarDelegate(this);
+        }
+
+        /// <summary>
+        /// The Back button on the navigation bar of the screen named.
+        /// </summary>
+        protected void createBackButton(string screenName)
+        {
+            foreach (UIView view in View.Subviews)
+                if (view is UINavigationBar)
+                    initUI((UINavigationBar)view);
         }
     }
 }

@@ -67,11 +67,33 @@ namespace com.almevan.mobile.ios.ui
         }
 
         /// <summary>
-        /// Moves to the named screen; bForward tells a move on from a move back.
+        /// Moves on to the named screen; a move back from it goes to its back screen, else to
+        /// the main menu.
         /// </summary>
         protected void setNextState(string stateName, bool bForward)
         {
-            app.transitionState(this, com.almevan.mobile.data.ec.getStateID(stateName));
+            if (bForward)
+                app.transitionState(this, com.almevan.mobile.data.ec.getStateID(stateName));
+            else
+                app.transitionState(this, backScreenName == null ? StateMachine.MENU_STATE : com.almevan.mobile.data.ec.getStateID(backScreenName));
+        }
+
+        protected void transitionToState(int newStateID)
+        {
+            app.transitionState(this, newStateID);
+        }
+
+        protected void transitionToNewState(int newStateID, Object stateObject = null)
+        {
+            app.transitionState(this, newStateID, stateObject);
+        }
+
+        /// <summary>
+        /// The screen's message box.
+        /// </summary>
+        protected SystemMessageBox systemMessageBox
+        {
+            get { return new SystemMessageBox(app); }
         }
 
         /// <summary>
@@ -207,8 +229,14 @@ namespace com.almevan.mobile.ios.ui
 
             LoadViewIfNeeded();
             createDataHandler();
-            initUI();
+            // The screen is set up once: the machine calls initState on each transition, and a
+            // second initUI would hook the screen's buttons once more.
+            if (!bUIInitialized)
+                initUI();
+            bUIInitialized = true;
         }
+
+        private bool bUIInitialized;
 
         /// <summary>
         /// Called by UIManager before enter (UIManager) and before input is sent.

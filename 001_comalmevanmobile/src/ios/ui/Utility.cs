@@ -22,6 +22,11 @@ namespace com.almevan.mobile.ios.ui
         {
             return UIDevice.CurrentDevice.UserInterfaceIdiom == UIUserInterfaceIdiom.Pad ? 24 : 18;
         }
+
+        public static int getInputBoxFontSizeByDeviceType()
+        {
+            return UIDevice.CurrentDevice.UserInterfaceIdiom == UIUserInterfaceIdiom.Pad ? 22 : 16;
+        }
     }
 
     public static class ViewUIConstants
@@ -31,6 +36,11 @@ namespace com.almevan.mobile.ios.ui
         public const int STANDARD_HEIGHT_96 = 96;
         public const int X_POSITION_EIGHTH = 20;
         public const int X_POSITION_32 = 32;
+        public const int X_POSITION_16 = 16;
+        public const int STANDARD_HEIGHT_32 = 32;
+        public const int STANDARD_HEIGHT_88 = 88;
+        public const int STANDARD_HEIGHT_120 = 120;
+        public const int STANDARD_HEIGHT_208 = 208;
     }
 
     /// <summary>
@@ -41,6 +51,58 @@ namespace com.almevan.mobile.ios.ui
         public const string label = "Print Label";
         public const string model_num_is = "Model: ";
         public const string os_is = "OS: ";
+        public const string create_manifest = "Create Manifest";
+        public const string start_mileage = "Start mileage";
+        public const string zone = "Start zone";
+        public const string enter = "Enter";
+    }
+
+    public static class SystemMessageTypes
+    {
+        public const int ERROR = 3;
+    }
+
+    /// <summary>
+    /// A screen's message box: an OK dialog with the title and message.
+    /// </summary>
+    public class SystemMessageBox
+    {
+        private IApplication app;
+
+        public SystemMessageBox(IApplication app)
+        {
+            this.app = app;
+        }
+
+        public void showOkDialog(object screen, int messageType, string title, string message, string details)
+        {
+            app.showOkDialog(com.almevan.mobile.data.ApplicationData.DIALOG_INPUT_REQUIRED, title, message);
+        }
+    }
+
+    /// <summary>
+    /// The screens as the action controller's design names them, by state ID.
+    /// </summary>
+    public static class ZENRIVEXActionController
+    {
+        /// <summary>
+        /// The screen that offers a stop's choices, which here is the main menu.
+        /// </summary>
+        public const int FD_VIEW_CHOOSE_STOP_DETAIL = StateMachine.MENU_STATE;
+    }
+
+    public static class ChooseStopDetail
+    {
+        /// <summary>
+        /// The input that reopens the stop choices: the mode and the tab to show.
+        /// </summary>
+        public static Foundation.NSDictionary GetEnterStateObject(int mode, int tab)
+        {
+            Foundation.NSMutableDictionary stateObject = new Foundation.NSMutableDictionary();
+            stateObject.Add(new Foundation.NSString("mode"), new Foundation.NSString(mode.ToString()));
+            stateObject.Add(new Foundation.NSString("tab"), new Foundation.NSString(tab.ToString()));
+            return stateObject;
+        }
     }
 
     /// <summary>

@@ -20,6 +20,7 @@ namespace com.almevan.mobile.ios.ui
     public static class AppConstants
     {
         public const string TITLE_MAIN_MENU = "Main Menu";
+        public const string TITLE_MANIFEST_LIST = "Manifests";
     }
 
     public static class PlatformConstants
