@@ -30,11 +30,17 @@ namespace AppTests
             process = Process.Start(psi);
             process.OutputDataReceived += (s, e) => { if (e.Data != null) lock (output) output.Append(e.Data).Append('\n'); };
             process.ErrorDataReceived += (s, e) => { };
+            process.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (errors) errors.Append(e.Data).Append('\n'); };
             process.BeginOutputReadLine();
             process.BeginErrorReadLine();
         }
 
         public string Output { get { lock (output) return output.ToString(); } }
+
+        private readonly StringBuilder errors = new StringBuilder();
+
+        /// <summary>What the app wrote to standard error (the host's unhandled exceptions among it).</summary>
+        public string Errors { get { lock (errors) return errors.ToString(); } }
 
         /// <summary>Waits until the output since the last mark holds the text; returns that part.</summary>
         public string WaitFor(string text, int seconds = 20)
