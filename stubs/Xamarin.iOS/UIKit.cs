@@ -41,6 +41,7 @@ namespace UIKit
 
         public UIView() { }
         public UIView(CGRect frame) { Frame = frame; }
+        public UIView(IntPtr handle) { }
 
         public virtual CGRect Frame { get; set; }
         public virtual CGRect Bounds { get { return new CGRect(0, 0, Frame.Width, Frame.Height); } set { Frame = new CGRect(Frame.X, Frame.Y, value.Width, value.Height); } }
@@ -179,6 +180,8 @@ namespace UIKit
         public static UIFont FromName(string name, nfloat size) { return new UIFont { FontName = name, PointSize = size }; }
         public static UIFont SystemFontOfSize(nfloat size) { return FromName("System", size); }
         public UIFont WithSize(nfloat size) { return FromName(FontName, size); }
+        public string Name { get { return FontName; } }
+        public static nfloat SmallSystemFontSize { get { return 12; } }
     }
 
     public partial class UIImage : NSObject
@@ -225,6 +228,7 @@ namespace UIKit
         public event EventHandler EditingChanged;
         public event EventHandler EditingDidBegin;
         public event EventHandler EditingDidEnd;
+        public event EventHandler EditingDidEndOnExit;
         public event EventHandler AllEditingEvents;
 
         public void SendActionForControlEvents(UIControlEvent events)
@@ -234,6 +238,7 @@ namespace UIKit
             if ((events & UIControlEvent.ValueChanged) != 0) ValueChanged?.Invoke(this, EventArgs.Empty);
             if ((events & UIControlEvent.EditingDidBegin) != 0) { EditingDidBegin?.Invoke(this, EventArgs.Empty); AllEditingEvents?.Invoke(this, EventArgs.Empty); }
             if ((events & UIControlEvent.EditingChanged) != 0) { EditingChanged?.Invoke(this, EventArgs.Empty); AllEditingEvents?.Invoke(this, EventArgs.Empty); }
+            if ((events & UIControlEvent.EditingDidEndOnExit) != 0) EditingDidEndOnExit?.Invoke(this, EventArgs.Empty);
             if ((events & UIControlEvent.EditingDidEnd) != 0) { EditingDidEnd?.Invoke(this, EventArgs.Empty); AllEditingEvents?.Invoke(this, EventArgs.Empty); }
         }
     }
@@ -303,13 +308,15 @@ namespace UIKit
         internal void pressReturn()
         {
             if (ShouldReturn != null) ShouldReturn(this);
-            SendActionForControlEvents(UIControlEvent.EditingDidEnd);
+            SendActionForControlEvents(UIControlEvent.EditingDidEndOnExit | UIControlEvent.EditingDidEnd);
         }
 
         internal override void describe(UIApplication.Screen screen)
         {
             string shown = SecureTextEntry ? new string('*', Text.Length) : Text;
             screen.element("text field", (Placeholder ?? "") + ": \"" + shown + "\"", () => typeText(Text), this);
+            // a field being edited shows its input view (a picker instead of the keyboard) and the bar above it
+            if (IsFirstResponder) { screen.walk(InputView); screen.walk(InputAccessoryView); }
         }
     }
 
@@ -440,6 +447,8 @@ namespace UIKit
         public UIBarButtonItem[] RightBarButtonItems { get; set; }
         public UIView TitleView { get; set; }
         public bool HidesBackButton { get; set; }
+        public string Prompt { get { return prompt; } set { prompt = value; UIApplication.Host.changed(); } }
+        private string prompt;
 
         internal IEnumerable<UIBarButtonItem> buttons()
         {

@@ -41,6 +41,7 @@ namespace UIKit
             if (top == null) return;
             if (BackItem != null && !top.HidesBackButton && top.LeftBarButtonItem == null)
                 screen.element("back", BackItem.Title ?? "Back", () => PopNavigationItem(true), null);
+            if (!string.IsNullOrEmpty(top.Prompt)) screen.line("prompt", top.Prompt, null);
             if (!string.IsNullOrEmpty(top.Title)) screen.line("title", top.Title, null);
             foreach (UIBarButtonItem b in top.buttons())
                 screen.element("bar button", b.Title ?? "", b.press, null);
@@ -328,6 +329,10 @@ namespace UIKit
         public UINavigationController() { }
         public UIViewController TopViewController { get { return stack.Count > 0 ? stack[stack.Count - 1] : null; } }
         public UIViewController[] ViewControllers { get { return stack.ToArray(); } }
+    }
+
+    public partial class UITableViewController : UIViewController
+    {
     }
 
     public partial class UITabBarController : UIViewController

@@ -28,6 +28,10 @@ namespace com.almevan.mobile.ios
             stateConfigs[PDF_STATE] = new StateConfig(new ui.PdfUI());
             stateConfigs[MAP_STATE] = new StateConfig(new ui.MapUI());
             stateConfigs[EULA_STATE] = new StateConfig(new ui.EulaUI());
+            stateConfigs[LIST_MANIFESTS_STATE] = new StateConfig(new ui.ManifestListUI());
+            stateConfigs[CREATE_MANIFEST_STATE] = new StateConfig(new ui.CreateManifestUI());
+            stateConfigs[CLOSE_MANIFEST_STATE] = new StateConfig(new ui.CloseManifestUI());
+            stateConfigs[GET_MANIFESTS_FOR_STATE] = new StateConfig(new ui.GetManifestsForUI());
         }
 
         private IDevice device
