@@ -986,12 +986,31 @@ namespace com.almevan.mobile.data {
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void addEvent(CreateEventItem eventItem) {
+			lock (vEventsLock) {
+				vEvents.addElement(eventItem);
+				saveEvents();
+			}
 		}
+		/// <summary>
+		/// The events not yet sent, one record a line in the events store.
+		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getEvents() {
+			lock (vEventsLock) {
+				vEvents = new Vector();
+				IPersistenceStore store = app.openPersistenceStore(PERSISTENCE_STORE_EVENTS, PERSISTENCE_STORE_READ, false);
+				for (Enumeration e = store.getEnumeration(); e.hasMoreElements(); )
+					vEvents.addElement(new CreateEventItem((String)e.nextElement()));
+				store.close();
+			}
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void saveEvents() {
+			lock (vEventsLock) {
+				IPersistenceStore store = app.openPersistenceStore(PERSISTENCE_STORE_EVENTS, PERSISTENCE_STORE_WRITE, false);
+				store.save(vEvents);
+				store.close();
+			}
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void addSelfAssign(SelfAssignEventItem eventItem) {

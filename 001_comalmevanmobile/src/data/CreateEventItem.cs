@@ -4,6 +4,7 @@ namespace com.almevan.mobile.data
 	using System.Runtime.CompilerServices;
 	using com.almevan.compatibility.java;
 	using com.almevan.mobile.db;
+	using com.almevan.mobile.util;
 
 	/// <summary>
 	/// An event created on the device. It can be serialized as fields joined by "|".
@@ -14,13 +15,13 @@ namespace com.almevan.mobile.data
 
 		public const string FIELD_DELIMITER = "|";
 
-		private String manifestID;
+		private String manifestID = ec.getApplicationData().ManifestID;
 		protected String eventType;
 		protected String location;
 		protected String note;
 		protected String eventRef;
 		protected String eventRefSource;
-		protected String occurredDateTime;
+		protected String occurredDateTime = DateHelper.getSapTimestamp();
 		protected String containerRef;
 		protected String tempID;
 		private String jobStopID;
@@ -104,12 +105,18 @@ namespace com.almevan.mobile.data
 			{
 				var token = data.split("\\"+FIELD_DELIMITER);
 				manifestID = token[0];
+				jobStopID = token[1];
 				eventType = token[2];
 				location = token[3];
 				note = token[4].Replace(Config.MOBILE_NEW_LINE_SYMBOL, "\r\n");
 				eventRef = token[5];
+				containerRef = token[6];
+				pieceRef = token[7];
 				eventRefSource = token[8];
 				tempID = token[9];
+				occurredDateTime = token[10];
+				newPiece = token[11];
+				bStopSelected = token[12] == "True";
 				eventTypeID = token[16];
 				numPhotos = Convert.ToInt32(token[17]);
 			}
