@@ -412,10 +412,12 @@ namespace com.almevan.mobile.ios
 
         #region overrides
         /// <summary>
-        /// A fallback alert shown on the main thread, in place of sound.
+        /// A fallback alert shown on the main thread, in place of sound. As on the other devices,
+        /// only DEFINITE_BEEP has a fallback.
         /// </summary>
         protected override void playFallback(int fallback)
         {
+            if (fallback == DEFINITE_BEEP)
             device.app.runOnMainUIThread(new com.almevan.compatibility.slf4j.Runnable(() => new UIAlertView("Notice!", "Please look for an alert",
                         null, "OK", null).Show(), "playFallback() runnable"));
         }

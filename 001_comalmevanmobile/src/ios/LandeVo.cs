@@ -203,8 +203,11 @@ namespace com.almevan.mobile.ios
 
             UIApplication.SharedApplication.BeginInvokeOnMainThread(delegate
             {
-                // Only two buttons are built; buttonThreeSpec is never read here.
-                UIButton[] theButtons = new UIButton[2];
+                // The title and message show above the buttons; a third button shows where one
+                // is given.
+                UILabel[] theLabels = { new UILabel { Frame = new CoreGraphics.CGRect(10, 10, 270, 21), Text = title },
+                                        new UILabel { Frame = new CoreGraphics.CGRect(10, 35, 270, 30), Text = message } };
+                UIButton[] theButtons = new UIButton[buttonThreeSpec == null ? 2 : 3];
                 theButtons[0] = UIButton.FromType(UIButtonType.RoundedRect);
                 theButtons[0].Frame = new CoreGraphics.CGRect(10, 70, 130, 44);
                 theButtons[0].TintColor = LandeVo.COLOR_GREEN;
@@ -213,9 +216,9 @@ namespace com.almevan.mobile.ios
                 // can tell the dialogs apart.
                 theButtons[0].TouchUpInside += (object sender, EventArgs e) =>
                 {
-                    // Answering takes the dialog's buttons away.
-                    foreach (UIButton button in theButtons)
-                        button.RemoveFromSuperview();
+                    // Answering takes the dialog away.
+                    foreach (UIView view in theLabels.Concat<UIView>(theButtons))
+                        view.RemoveFromSuperview();
                     if (buttonOneSpec.buttonListener != null)
                         buttonOneSpec.buttonListener.onButtonPressed(dialogID, data);
                 };
@@ -227,16 +230,30 @@ namespace com.almevan.mobile.ios
                 theButtons[1].SetTitle(buttonTwoSpec.buttonText, UIControlState.Normal);
                 theButtons[1].TouchUpInside += (object sender, EventArgs e) =>
                 {
-                    foreach (UIButton button in theButtons)
-                        button.RemoveFromSuperview();
+                    foreach (UIView view in theLabels.Concat<UIView>(theButtons))
+                        view.RemoveFromSuperview();
                     if (buttonTwoSpec.buttonListener != null)
                         buttonTwoSpec.buttonListener.onButtonPressed(dialogID, data);
                 };
 
-                // The buttons are added to the current state's view.
+                if (buttonThreeSpec != null)
+                {
+                    theButtons[2] = UIButton.FromType(UIButtonType.RoundedRect);
+                    theButtons[2].Frame = new CoreGraphics.CGRect(290, 70, 130, 44);
+                    theButtons[2].SetTitle(buttonThreeSpec.buttonText, UIControlState.Normal);
+                    theButtons[2].TouchUpInside += (object sender, EventArgs e) =>
+                    {
+                        foreach (UIView view in theLabels.Concat<UIView>(theButtons))
+                            view.RemoveFromSuperview();
+                        if (buttonThreeSpec.buttonListener != null)
+                            buttonThreeSpec.buttonListener.onButtonPressed(dialogID, data);
+                    };
+                }
+
+                // The title, message and buttons are added to the current state's view.
                 UIView uiTarget = StateMachineIOS.viewControllerOf(stateMachine.currentState).View;
 
-                foreach (UIButton button in theButtons)
+                foreach (UIView button in theLabels.Concat<UIView>(theButtons))
                 {
                     uiTarget.AddSubview(button);
                 }

@@ -197,6 +197,8 @@ namespace com.almevan.mobile.ios.ui
             // The callback is read before Dispose so it is still in hand once the alert has been
             // released.
             var callback = buttonSpec.callback;
+            // An answer ends the dialog's repeating sound.
+            cancelSound();
 
             // Only the legacy alert is disposed here; the UIAlertController stays until Dispose is
             // called by the owner.
