@@ -244,12 +244,15 @@ namespace com.almevan.mobile
         }
 
         /// <summary>
-        /// The server has no map data request (HttpHandler has no MODE_SEND_MAP_DATA branch), so
-        /// the saved fixes stay in ApplicationData.vGPS; only the send time is kept.
+        /// Sends the saved fixes of ApplicationData.vGPS to the server on a worker thread
+        /// (MODE_SEND_MAP_DATA); those not sent stay for the next send.
         /// </summary>
         public virtual void sendMapData()
         {
             lastSend = currentTimeMillis();
+            data.HttpHandler handler = new data.HttpHandler();
+            handler.setMode(data.HttpHandler.MODE_SEND_MAP_DATA);
+            handler.startHttp(null);
             setConnectionStatusString();
         }
 

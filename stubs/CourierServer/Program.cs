@@ -21,9 +21,22 @@ public class Driver
     public string siteName { get; set; }
 }
 
+/// <summary>A dispatcher's text to a driver; read once the driver opens it.</summary>
+public class Message
+{
+    public string driverID { get; set; }
+    public string messageID { get; set; }
+    public string timestamp { get; set; }
+    public string text { get; set; }
+    public bool allowReply { get; set; }
+    public bool read { get; set; }
+    public bool polled;
+}
+
 public class Seed
 {
     public List<Driver> drivers { get; set; } = new List<Driver>();
+    public List<Message> messages { get; set; } = new List<Message>();
 }
 
 public class CourierServer
@@ -31,6 +44,10 @@ public class CourierServer
     private readonly Seed seed;
     /// <summary>Session GUID to driver, made at each login.</summary>
     private readonly Dictionary<string, Driver> sessions = new Dictionary<string, Driver>();
+    /// <summary>What the drivers sent: texts, map points; the push tokens by device.</summary>
+    private readonly List<string> sentTexts = new List<string>();
+    private readonly List<string> mapPoints = new List<string>();
+    private readonly Dictionary<string, string> tokens = new Dictionary<string, string>();
 
     public CourierServer(Seed seed)
     {
@@ -70,6 +87,35 @@ public class CourierServer
         {
             case "login":
                 return login(fields, out status);
+            case "token":
+                // token|DEVICE|TOKEN: the device's push token
+                tokens[fields[1]] = fields[2];
+                return "OK";
+        }
+        Driver driver;
+        if (fields.Length < 2 || !sessions.TryGetValue(fields[1], out driver))
+        {
+            status = 401;
+            return "Not logged in";
+        }
+        switch (fields[0])
+        {
+            case "getMessages":
+                return getMessages(driver);
+            case "writeMessages":
+                return writeMessages(driver, fields, out status);
+            case "sendMessage":
+                // sendMessage|SESSION|TEXT: a new text to dispatch
+                sentTexts.Add(driver.driverID + ": " + fields[2]);
+                return "OK";
+            case "mapData":
+                // mapData|SESSION|LAT,LON,TIME...: the driver's GPS points
+                mapPoints.AddRange(fields.Skip(2).Select(f => driver.driverID + " " + f));
+                return (fields.Length - 2).ToString();
+            case "license":
+                // license|SESSION|TYPE|DEVICE: no licence is ever granted
+                status = 403;
+                return "No licence is available for this device";
             default:
                 status = 400;
                 return "Unknown request " + fields[0];
@@ -89,5 +135,64 @@ public class CourierServer
         string session = Guid.NewGuid().ToString();
         sessions[session] = driver;
         return string.Join("|", driver.driverID, driver.driverCode, driver.siteName, session);
+    }
+
+    private List<Message> messagesOf(Driver driver)
+    {
+        return seed.messages.Where(m => m.driverID == driver.driverID).ToList();
+    }
+
+    /// <summary>
+    /// getMessages|SESSION|query -> NEWJOBS|NEWTEXTS|UNREADTEXTS|OPTIMIZEMESSAGE, then a line
+    /// ID|TIMESTAMP|TEXT|UNREAD|ALLOWREPLY per text (1 or 0); a text is new until one poll has
+    /// answered it.
+    /// </summary>
+    private string getMessages(Driver driver)
+    {
+        List<Message> list = messagesOf(driver);
+        StringBuilder sb = new StringBuilder("0|" + list.Count(m => !m.polled) + "|" + list.Count(m => !m.read) + "|");
+        foreach (Message m in list)
+        {
+            sb.Append('\n').Append(string.Join("|", m.messageID, m.timestamp, m.text, m.read ? "0" : "1", m.allowReply ? "1" : "0"));
+            m.polled = true;
+        }
+        return sb.ToString();
+    }
+
+    /// <summary>
+    /// writeMessages|SESSION|ACTION|DRIVERCODE|...: write|TEXT|REPLYINDEX (a text, a reply to the
+    /// text at that index or -1), read|INDEX, delete|INDEX, zap|... (delete all); an index counts
+    /// the driver's texts as the last poll listed them.
+    /// </summary>
+    private string writeMessages(Driver driver, string[] fields, out int status)
+    {
+        status = 200;
+        List<Message> list = messagesOf(driver);
+        int index;
+        switch (fields[2])
+        {
+            case "write":
+                index = int.Parse(fields[5]);
+                sentTexts.Add(driver.driverID + ": " + fields[4] + (index >= 0 && index < list.Count ? " (reply to " + list[index].messageID + ")" : ""));
+                return "OK";
+            case "read":
+            case "delete":
+                index = int.Parse(fields[4]);
+                if (index < 0 || index >= list.Count)
+                {
+                    status = 404;
+                    return "No message " + index;
+                }
+                if (fields[2] == "read")
+                    list[index].read = true;
+                else
+                    seed.messages.Remove(list[index]);
+                return "OK";
+            case "zap":
+                seed.messages.RemoveAll(m => m.driverID == driver.driverID);
+                return "OK";
+        }
+        status = 400;
+        return "Unknown action " + fields[2];
     }
 }

@@ -567,6 +567,25 @@ namespace com.almevan.mobile.data {
 			return sendRequest("optimizeManifest", UserGUID, ManifestID);
 		}
 
+		/// <summary>
+		/// Sends the saved GPS fixes, a LATITUDE,LONGITUDE,TIME field each; the fixes sent leave
+		/// vGPS and the send time is kept in LastDateTimeGPS.
+		/// </summary>
+		public bool replyMapData() {
+			GPSFix[] fixes = new GPSFix[vGPS.size()];
+			vGPS.copyInto(fixes);
+			String[] fields = new String[fixes.Length + 1];
+			fields[0] = UserGUID;
+			for (int i = 0; i < fixes.Length; ++i)
+				fields[i + 1] = fixes[i].LatitudeDegrees + "," + fixes[i].LongitudeDegrees + "," + fixes[i].TimeStampString;
+			if (!sendRequest("mapData", fields))
+				return false;
+			foreach (GPSFix fix in fixes)
+				vGPS.remove((Object) fix);
+			LastDateTimeGPS = DateHelper.getSapTimestamp();
+			return true;
+		}
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static void runGC() {
 		}

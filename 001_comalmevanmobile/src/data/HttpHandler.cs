@@ -210,6 +210,8 @@ namespace com.almevan.mobile.data
                 sendTextMessage ((string) input);
             } else if (mode == MODE_OPTIMIZE_MANIFEST) {
                 initiateManifestOptimization ();
+            } else if (mode == MODE_SEND_MAP_DATA) {
+                setModeResult (appData.replyMapData() ? RESULT_SUCCESS : RESULT_FAILURE);
             }
         }
 ///////////////////////////////////////////////////////////////////////
