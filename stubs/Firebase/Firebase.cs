@@ -33,7 +33,31 @@ namespace Firebase.CloudMessaging
     {
         public static Messaging SharedInstance { get; } = new Messaging();
         public NSData ApnsToken { get; set; }
-        public IMessagingDelegate Delegate { get; set; }
+        private IMessagingDelegate messagingDelegate;
+
+        /// <summary>
+        /// The delegate gets the token at once, as on a first launch, and then each `push TEXT`
+        /// of the host as a message whose data holds TEXT under "message", on the main thread.
+        /// </summary>
+        public IMessagingDelegate Delegate
+        {
+            get { return messagingDelegate; }
+            set
+            {
+                if (messagingDelegate == null)
+                    UIKit.UIApplication.Host.command += onCommand;
+                messagingDelegate = value;
+                value.DidRefreshRegistrationToken(this, Firebase.InstanceID.InstanceId.SharedInstance.Token);
+            }
+        }
+
+        private void onCommand(string verb, string[] args)
+        {
+            if (verb != "push") return;
+            NSMutableDictionary data = new NSMutableDictionary();
+            data.Add(new NSString("message"), new NSString(string.Join(" ", args)));
+            UIKit.UIApplication.Host.post(() => messagingDelegate.ApplicationReceivedRemoteMessage(new RemoteMessage(data)));
+        }
     }
 }
 

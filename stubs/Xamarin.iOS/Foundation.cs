@@ -91,6 +91,7 @@ namespace Foundation
             return null;
         }
         public nuint Count { get { return (nuint)items.Count; } }
+        public override string ToString() { return "{ " + string.Join(", ", System.Linq.Enumerable.Select(items, kv => kv.Key + " = " + kv.Value)) + " }"; }
     }
 
     public partial class NSMutableDictionary : NSDictionary

@@ -22,7 +22,9 @@ namespace UIKit
         public UIWindow KeyWindow { get; internal set; }
         public UIWindow[] Windows { get { return windows.ToArray(); } }
         public UIApplicationDelegate Delegate { get; set; }
-        public nint ApplicationIconBadgeNumber { get; set; }
+        private nint badge;
+        /// <summary>The app icon's badge: the host shows it under the screen while it is not 0.</summary>
+        public nint ApplicationIconBadgeNumber { get { return badge; } set { badge = value; Host.changed(); } }
         public UIApplicationState ApplicationState { get; internal set; } = UIApplicationState.Active;
         public bool IdleTimerDisabled { get; set; }
 
@@ -196,6 +198,8 @@ namespace UIKit
                     alert.describe(screen);
                 foreach (UIActionSheet sheet in UIActionSheet.visible.ToArray())
                     sheet.describe(screen);
+                if (SharedApplication.ApplicationIconBadgeNumber != 0)
+                    screen.line("app badge", SharedApplication.ApplicationIconBadgeNumber.ToString(), null);
                 string text = screen.text.ToString();
                 if (text == lastShown) return;
                 lastShown = text;

@@ -523,6 +523,8 @@ namespace com.almevan.mobile.data {
 			SiteName = tokens.nextToken();
 			UserGUID = tokens.nextToken();
 			saveAppState();
+			// The session is the key that lets a push message poll the server.
+			ios.Preference.setPreference(Constants.AUTHORIZATION_KEY_ID, UserGUID);
 			return true;
 		}
 
@@ -565,6 +567,13 @@ namespace com.almevan.mobile.data {
 
 		public bool replyManifestOptimization() {
 			return sendRequest("optimizeManifest", UserGUID, ManifestID);
+		}
+
+		/// <summary>
+		/// Tells the server the push token of this device.
+		/// </summary>
+		public bool replyDeviceToken(String token) {
+			return sendRequest("token", app.getDevice().getDeviceID(), token);
 		}
 
 		/// <summary>

@@ -4,8 +4,8 @@ using com.almevan.compatibility.java;
 namespace com.almevan.servicesapi.messages
 {
     /// <summary>
-    /// A request of the message service: its request string goes to the server, whose answer
-    /// the message keeps.
+    /// A request of the message service: its request string, after the driver's session, goes to
+    /// the server, whose answer the message keeps.
     /// </summary>
     public abstract class RequestMessage
     {
@@ -33,7 +33,7 @@ namespace com.almevan.servicesapi.messages
 
         public override String getRequestString()
         {
-            return "getMessages|" + request;
+            return "getMessages|" + com.almevan.mobile.data.ec.getApplicationData().UserGUID + "|" + request;
         }
 
         public GetMessagesResponseMessage getResponseMessage()
@@ -50,7 +50,7 @@ namespace com.almevan.servicesapi.messages
 
         public override String getRequestString()
         {
-            return "writeMessages|" + request;
+            return "writeMessages|" + com.almevan.mobile.data.ec.getApplicationData().UserGUID + "|" + request;
         }
     }
 

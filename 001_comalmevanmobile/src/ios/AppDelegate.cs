@@ -34,6 +34,9 @@ namespace com.almevan.mobile.ios
 			window.MakeKeyAndVisible ();
 			lorraLor = new LandeVo (application, window);
 			lorraLor.start ();
+			// Push messages and token refreshes come to this delegate.
+			App.Configure ();
+			Firebase.CloudMessaging.Messaging.SharedInstance.Delegate = this;
 			return true;
 		}
 

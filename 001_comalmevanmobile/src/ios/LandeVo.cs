@@ -503,6 +503,8 @@ namespace com.almevan.mobile.ios
         public void HandleNotificationTokenRefresh(String token, int platformID)
         {
             Preference.setPreference(data.Constants.DEVICE_TOKEN_ID, token);
+            // The server learns the new token; one not set up yet learns it at the next start.
+            new Thread(() => appData.replyDeviceToken(token)).Start();
         }
 
         /// <summary>
