@@ -178,6 +178,16 @@ namespace com.almevan.mobile
             LongitudeDegMinSec = toDegMinSec(lon, 'E', 'W');
         }
 
+        /// <summary>
+        /// The fix's values under the names the GPS screen reads them.
+        /// </summary>
+        public string time { get { return TimeStampString; } }
+        public double latitude { get { return Latitude; } }
+        public double longitude { get { return Longitude; } }
+        public float course { get { return TravelDirection; } }
+        public float altitude { get { return Altitude; } }
+        public float speed { get { return Speed; } }
+
         public double getLatitude() { return Latitude; }
         public double getLongitude() { return Longitude; }
 

@@ -8,7 +8,7 @@ using com.almevan.mobile.ui;
 using com.almevan.mobile.util;
 
 namespace com.almevan.mobile.data {
-	public class ApplicationData
+	public partial class ApplicationData
 	{
         //
         // Application Constants
@@ -830,6 +830,12 @@ namespace com.almevan.mobile.data {
 			Server = store.readStringRecord("Server", Server);
 			bProvisionDevice = store.readIntRecord("bProvisionDevice", bProvisionDevice ? 1 : 0) == 1;
 			UserPrefLoginAlphaNumeric = store.readIntRecord("UserPrefLoginAlphaNumeric", UserPrefLoginAlphaNumeric);
+			UserPrefNavigationApp = store.readStringRecord("UserPrefNavigationApp", UserPrefNavigationApp);
+			UserPrefScannerApp = store.readStringRecord("UserPrefScannerApp", UserPrefScannerApp);
+			UserPrefTheme = store.readStringRecord("UserPrefTheme", UserPrefTheme);
+			UserPrefMenuItemFormat = store.readStringRecord("UserPrefMenuItemFormat", UserPrefMenuItemFormat);
+			languageChoice = store.readIntRecord("languageChoice", languageChoice);
+			serverChoice = store.readIntRecord("serverChoice", serverChoice);
 			store.close();
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -839,6 +845,12 @@ namespace com.almevan.mobile.data {
 			store.writeStringRecord("Server", Server);
 			store.writeIntRecord("bProvisionDevice", bProvisionDevice ? 1 : 0);
 			store.writeIntRecord("UserPrefLoginAlphaNumeric", UserPrefLoginAlphaNumeric);
+			store.writeStringRecord("UserPrefNavigationApp", UserPrefNavigationApp);
+			store.writeStringRecord("UserPrefScannerApp", UserPrefScannerApp);
+			store.writeStringRecord("UserPrefTheme", UserPrefTheme);
+			store.writeStringRecord("UserPrefMenuItemFormat", UserPrefMenuItemFormat);
+			store.writeIntRecord("languageChoice", languageChoice);
+			store.writeIntRecord("serverChoice", serverChoice);
 			store.close();
 		}
 

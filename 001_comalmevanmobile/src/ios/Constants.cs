@@ -7,6 +7,7 @@ namespace com.almevan.mobile
     {
         public const int SHUTDOWN_STATE = StateMachine.SHUTDOWN_STATE;
         public const int MAIN_MENU_STATE = StateMachine.MENU_STATE;
+        public const int MENU = StateMachine.MENU_STATE;
         // This app has no route verification, connection or authorisation error screens.
         public const int ROUTE_VERIFICATION_ERROR_STATE = StateMachine.UNKNOWN_STATE;
         public const int NO_CONNECTION_STATE = StateMachine.UNKNOWN_STATE;

@@ -24,6 +24,8 @@ namespace com.almevan.mobile.ios
             stateConfigs[HTTP_STATE] = new StateConfig(new ui.HttpUI());
             stateConfigs[CHECK_SEND_DATA_STATE] = new StateConfig(new CheckSendDataState());
             stateConfigs[MENU_STATE] = new StateConfig(new ui.MenuUI());
+            stateConfigs[GPS_INFO_STATE] = new StateConfig(new ui.GpsInfoUI());
+            stateConfigs[ABOUT_STATE] = new StateConfig(new ui.AboutUI());
         }
 
         private IDevice device

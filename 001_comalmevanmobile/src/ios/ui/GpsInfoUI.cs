@@ -86,6 +86,11 @@ namespace com.almevan.mobile.ios.ui
                 this.lblAltitude.Text = fix.altitude + "";
                 this.lblSpeed.Text = fix.speed + "";
             }
+            // The counts of the fixes kept to send, received, and the last send.
+            ApplicationData appData = this.app.getData();
+            this.lblFixesQueued.Text = (appData.vGPS == null ? 0 : appData.vGPS.size()) + "";
+            this.lblFixesReceived.Text = appData.GPSCount + "";
+            this.lblLastSent.Text = appData.LastDateTimeGPS;
         }
 
         protected override void backButtonPressed()

@@ -11,8 +11,8 @@ namespace com.almevan.mobile.ios.ui
     public abstract class NavBarState : UIViewControllerState
     {
         /// <summary>
-        /// The delegate only keeps a reference to its state; it overrides no navigation bar
-        /// callbacks.
+        /// A tap on the navigation bar's back item is the state's back button; the state changes
+        /// the screen, so the item stays.
         /// </summary>
         internal class MyUINavigationBarDelegate : UINavigationBarDelegate
         {
@@ -23,6 +23,19 @@ namespace com.almevan.mobile.ios.ui
                 this.navBarState = _navBarState;
             }
 
+            public override bool ShouldPopItem(UINavigationBar navigationBar, UINavigationItem item)
+            {
+                navBarState.backButtonPressed();
+                return false;
+            }
+        }
+
+        public override void ViewDidLoad()
+        {
+            base.ViewDidLoad();
+            foreach (UIView view in View.Subviews)
+                if (view is UINavigationBar)
+                    ((UINavigationBar)view).Delegate = new MyUINavigationBarDelegate(this);
         }
 
         protected UINavigationItem backNavigationItem;

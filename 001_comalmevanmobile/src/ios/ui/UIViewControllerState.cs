@@ -75,6 +75,30 @@ namespace com.almevan.mobile.ios.ui
         }
 
         /// <summary>
+        /// Moves to the state with the ID.
+        /// </summary>
+        protected void transitionToState(int stateID)
+        {
+            app.transitionState(this, stateID);
+        }
+
+        /// <summary>
+        /// Moves to the screen a state object of the design of GenericState stands for.
+        /// </summary>
+        protected void changeState(Object state)
+        {
+            app.transitionState(this, com.almevan.mobile.data.ec.getStateID(state.GetType()));
+        }
+
+        /// <summary>
+        /// Back to the main menu, where these screens are opened.
+        /// </summary>
+        protected void goBack()
+        {
+            app.transitionState(this, StateMachine.MENU_STATE);
+        }
+
+        /// <summary>
         /// Leaving the screen: its keyboard goes away.
         /// </summary>
         protected void OnBackPressed()

@@ -18,6 +18,14 @@ namespace com.almevan.mobile.ios.ui
             return UIColor.FromRGB((rgb >> 16) & 0xFF, (rgb >> 8) & 0xFF, rgb & 0xFF);
         }
 
+        /// <summary>
+        /// A value with one decimal.
+        /// </summary>
+        public static string formatFloat(float value)
+        {
+            return value.ToString("0.0", CultureInfo.InvariantCulture);
+        }
+
         public static nfloat getButtonFontSizeByDeviceType()
         {
             return UIDevice.CurrentDevice.UserInterfaceIdiom == UIUserInterfaceIdiom.Pad ? 24 : 18;

@@ -1,0 +1,89 @@
+using System;
+using System.Linq;
+
+using UIKit;
+
+namespace com.almevan.mobile.Views
+{
+    /// <summary>
+    /// The view helpers of the screens written for a resource-based toolkit: a view is found by
+    /// the tag its XIB gives it, and a text resource hands back its name.
+    /// </summary>
+    public static class GuiToolkit
+    {
+        public const int TNT_APP = 0;
+        public const int CUSTOMER_LOGO_WIDTH_NORMAL = 120;
+
+        public static UIView findViewID(UIView view, int id)
+        {
+            return view.ViewWithTag(id);
+        }
+
+        public static String getText(UIView view, int id)
+        {
+            return typeof(Resource.id).GetFields().First(f => (int)f.GetValue(null) == id).Name;
+        }
+
+        /// <summary>
+        /// The navigation bar's logo; this app draws no images.
+        /// </summary>
+        public static UITitleView CreateLogoImageView(UIView view, int app, UINavigationBar navBar, int logoID, int width)
+        {
+            return new UITitleView();
+        }
+    }
+
+    /// <summary>
+    /// The view a navigation bar shows in place of its title.
+    /// </summary>
+    public class UITitleView : UIImageView
+    {
+    }
+
+    public static class Resource
+    {
+        /// <summary>
+        /// The tags of the views the screens find, and the texts they read.
+        /// </summary>
+        public static class id
+        {
+            public const int navbar_proximio_logo = 4001;
+            public const int evsanix_date_format = 4002;
+            public const int btn_save = 4003;
+            public const int btn_cancel = 4004;
+            public const int btn_ok = 4005;
+            public const int lbl_language_setting_val = 4006;
+            public const int lbl_server_setting_val = 4007;
+            public const int dlg_select_language_setting = 4008;
+            public const int dlg_select_server_setting = 4009;
+        }
+    }
+}
+
+namespace DAC.Location
+{
+    using com.almevan.mobile;
+
+    /// <summary>
+    /// The device's location source as the GPS screen reads it.
+    /// </summary>
+    public class GPSSourceDelegate
+    {
+        private static GPSSourceDelegate instance = new GPSSourceDelegate();
+
+        public static GPSSourceDelegate getInstance()
+        {
+            return instance;
+        }
+
+        public GPSFix lastGPSFix
+        {
+            get { return com.almevan.mobile.ios.LandeVo.app.getDevice().getGPS().getLastFix(); }
+        }
+
+        public String lastGPSState
+        {
+            get { return com.almevan.mobile.ios.LandeVo.app.getDevice().getGPS().isEnabled() ? "Enabled" : "Disabled"; }
+        }
+    }
+}
