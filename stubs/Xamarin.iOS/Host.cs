@@ -188,6 +188,13 @@ namespace UIKit
                 string title = shown.Title ?? shown.NavigationItem.Title;
                 screen.text.Append("=== ").Append(registeredName(shown.GetType())).Append(string.IsNullOrEmpty(title) ? "" : ": " + title).Append(" ===\n");
                 screen.walk(root.View);
+                // The field being edited shows its input view (a picker) and the bar above it.
+                UITextField editing = UIResponder.firstResponder as UITextField;
+                if (editing != null && editing.InputView != null)
+                {
+                    screen.walk(editing.InputView);
+                    screen.walk(editing.InputAccessoryView);
+                }
                 for (UIViewController p = root.PresentedViewController; p != null; p = p.PresentedViewController)
                 {
                     screen.text.Append("--- ").Append(p.Title ?? registeredName(p.GetType())).Append(" ---\n");

@@ -570,6 +570,13 @@ namespace com.almevan.mobile.data {
 		}
 
 		/// <summary>
+		/// Asks the server for the licence of the scanner SDK or of the camera scanner.
+		/// </summary>
+		public bool replyLicense(int licenseType) {
+			return sendRequest("license", UserGUID, licenseType == HttpHandler.MODE_GET_EVSANIX_LICENSE ? "evsanix" : "camscanner", app.getDevice().getEvsanixID());
+		}
+
+		/// <summary>
 		/// Tells the server the push token of this device.
 		/// </summary>
 		public bool replyDeviceToken(String token) {
@@ -694,9 +701,13 @@ namespace com.almevan.mobile.data {
 		//
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		protected void getLicense(int licenseType, IState state, IChoiceBox cb, int previousSelectedIndex) {
+			HttpHandler handler = new HttpHandler();
+			handler.setMode(licenseType);
+			handler.startHttp(new Object[] { cb, previousSelectedIndex });
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getEvsanixLicense(IState state, IChoiceBox cb, int previousSelectedIndex) {
+			getLicense(HttpHandler.MODE_GET_EVSANIX_LICENSE, state, cb, previousSelectedIndex);
         }
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void enableEvsanix(IState state, IChoiceBox cb, int previousSelectedIndex) {
@@ -706,6 +717,7 @@ namespace com.almevan.mobile.data {
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getCamScannerLicense(IState state) {
+			getLicense(HttpHandler.MODE_GET_CAMSCANNER_LICENSE, state, null, 0);
         }
 
 		//

@@ -210,6 +210,8 @@ namespace com.almevan.mobile.data
                 sendTextMessage ((string) input);
             } else if (mode == MODE_OPTIMIZE_MANIFEST) {
                 initiateManifestOptimization ();
+            } else if (mode == MODE_GET_EVSANIX_LICENSE || mode == MODE_GET_CAMSCANNER_LICENSE) {
+                processLicense ((object []) input);
             } else if (mode == MODE_SEND_MAP_DATA) {
                 setModeResult (appData.replyMapData() ? RESULT_SUCCESS : RESULT_FAILURE);
             }
@@ -494,6 +496,30 @@ namespace com.almevan.mobile.data
 
             // return to the main menu
             ec.getApplication().transitionToLocation(origin.getBackScreenName(), origin);
+        }
+
+        /// <summary>
+        /// A licence granted puts the SDK in use; a refusal is shown, and the choice box given
+        /// (input[0], may be null) goes back to the choice before (input[1]), which is kept.
+        /// </summary>
+        protected void processLicense (object [] oInput) {
+            ApplicationData appData = ec.getApplicationData();
+
+            bool httpResult = appData.replyLicense (mode);
+            setModeResult (httpResult ? RESULT_SUCCESS : RESULT_FAILURE);
+            if (httpResult) {
+                appData.setUseEvsanix ();
+                return;
+            }
+            ec.getApplication().showOkDialog (ApplicationData.DIALOG_LICENSE_ACTIVATION, "Licence",
+                                              appData.httpResult.httpException == null ? appData.httpResult.response : MSG_CONNECT_FAILED);
+            IChoiceBox cb = (IChoiceBox) oInput[0];
+            if (cb != null)
+                UIKit.UIApplication.SharedApplication.BeginInvokeOnMainThread (() => {
+                    cb.setSelectedIndex ((int) oInput[1]);
+                    appData.UserPrefScannerApp = cb.getSelectedString ();
+                    appData.saveUserPrefs ();
+                });
         }
 
         protected void initiateManifestOptimization() {

@@ -68,6 +68,13 @@ namespace com.almevan.mobile.data
     public class SettingsState
     {
         public const String STATE_NAME = "Settings";
+
+        /// <summary>
+        /// The settings screen, entered again from the screen given.
+        /// </summary>
+        public SettingsState(Object ui)
+        {
+        }
     }
 
     public interface MessageListState : GenericState
@@ -119,6 +126,7 @@ namespace com.almevan.mobile.data
                 if (type == typeof(StopListState)) return StateMachine.LIST_STOPS_STATE;
                 if (type == typeof(StopState)) return StateMachine.STOP_DETAIL_STATE;
                 if (type == typeof(MessageListState)) return StateMachine.LIST_MESSAGES_STATE;
+                if (type == typeof(SettingsState)) return StateMachine.SETTINGS_STATE;
                 return StateMachine.UNKNOWN_STATE;
             }
             if (screen is IState) {

@@ -26,6 +26,7 @@ namespace com.almevan.mobile.ios
             stateConfigs[MENU_STATE] = new StateConfig(new ui.MenuUI());
             stateConfigs[GPS_INFO_STATE] = new StateConfig(new ui.GpsInfoUI());
             stateConfigs[ABOUT_STATE] = new StateConfig(new ui.AboutUI());
+            stateConfigs[SETTINGS_STATE] = new StateConfig(new ui.SettingsUI());
         }
 
         private IDevice device

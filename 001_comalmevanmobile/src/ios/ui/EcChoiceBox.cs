@@ -28,17 +28,17 @@ namespace com.almevan.mobile.ios.ui
         string btnOneLabel;
         public string btnOneText
         {
-            set { btnOneLabel = value; }
+            set { btnOneLabel = value; setButtons(); }
         }
         string btnTwoLabel;
         public string btnTwoText
         {
-            set { btnTwoLabel = value; }
+            set { btnTwoLabel = value; setButtons(); }
         }
         string popupTitleLabel;
         public string popupTitle
         {
-            set { popupTitleLabel = value; }
+            set { popupTitleLabel = value; setButtons(); }
         }
         public bool selectable
         {
@@ -58,8 +58,8 @@ namespace com.almevan.mobile.ios.ui
         }
 
         Vector vData;
-        int selectedIndex;
-        int highlightedIndex;
+        internal int selectedIndex;
+        internal int highlightedIndex;
         private bool bSelectable;
         UIPickerView picker;
         UIToolbar doneToolbar;
@@ -88,6 +88,16 @@ namespace com.almevan.mobile.ios.ui
                 // not shown here.
                 ChoiceBoxItemInternal selectedItem = (ChoiceBoxItemInternal)ecChoiceBox.vData.elementAt((int)row);
                 ecChoiceBox.Text = selectedItem.text;
+            }
+
+            public override nint GetRowsInComponent(UIPickerView picker, nint component)
+            {
+                return ecChoiceBox.vData.size();
+            }
+
+            public override string GetTitle(UIPickerView picker, nint row, nint component)
+            {
+                return ((ChoiceBoxItemInternal)ecChoiceBox.vData.elementAt((int)row)).text;
             }
         }
 
@@ -142,9 +152,11 @@ namespace com.almevan.mobile.ios.ui
 
         private void itemSelected(int buttonIndex)
         {
+            // A toolbar button ends the picking; the callback gets the row picked.
+            this.EndEditing(true);
             if (this.itemSelectedCallback != null)
             {
-                itemSelectedCallback(this, selectedIndex, buttonIndex);
+                itemSelectedCallback(this, (int)picker.SelectedRowInComponent(0), buttonIndex);
                 return;
             }
         }

@@ -56,6 +56,10 @@ namespace com.almevan.mobile.Views
             public const int lbl_server_setting_val = 4007;
             public const int dlg_select_language_setting = 4008;
             public const int dlg_select_server_setting = 4009;
+            public const int lbl_navigation_app_setting_val = 4010;
+            public const int lbl_scanner_app_setting_val = 4011;
+            public const int lbl_theme_setting_val = 4012;
+            public const int lbl_menu_item_format_setting_val = 4013;
         }
     }
 }

@@ -30,10 +30,13 @@ namespace com.almevan.mobile.ios.ui {
 
 			// save button
 			btnSave = (UIButton)GuiToolkit.findViewID(View, Resource.id.btn_save);
+			// initUI runs on each entry to the screen: the buttons keep one handler each.
+			btnSave.TouchUpInside -= btnSaveClicked;
 			btnSave.TouchUpInside += btnSaveClicked;
 
 			// cancel button
 			btnCancel = (UIButton)GuiToolkit.findViewID(View, Resource.id.btn_cancel);
+			btnCancel.TouchUpInside -= btnCancelClicked;
 			btnCancel.TouchUpInside += btnCancelClicked;
 
 
@@ -41,7 +44,10 @@ namespace com.almevan.mobile.ios.ui {
 			EcChoiceBox cbSettingServer = (EcChoiceBox)GuiToolkit.findViewID(View, Resource.id.lbl_server_setting_val);
 
 			// The insert index is the value stored as the choice. Here 0 means English and 1 means
-			// Spanish, so languageChoice must use the same numbering.
+			// Spanish, so languageChoice must use the same numbering. The boxes are filled anew on
+			// each entry.
+			cbSettingLanguage.deleteAll();
+			cbSettingServer.deleteAll();
 			cbSettingLanguage.insert(0, appData.LANGUAGE_ENG, appData.LANGUAGE_ENG);
 			cbSettingLanguage.insert(1, appData.LANGUAGE_SPA, appData.LANGUAGE_SPA);
 			cbSettingLanguage.popupTitle = GuiToolkit.getText(View, Resource.id.dlg_select_language_setting);
@@ -60,6 +66,19 @@ namespace com.almevan.mobile.ios.ui {
 			cbSettingServer.btnTwoText = GuiToolkit.getText(View, Resource.id.btn_cancel);
             cbSettingServer.setSelectedIndex(appData.getServerChoice());
 			cbSettingServer.itemSelectedDelegate = cbItemSelected;
+
+			// The handler fills and saves the navigation app, scanner app, theme and menu format.
+			dataHandler.cbNavApp = (EcChoiceBox)GuiToolkit.findViewID(View, Resource.id.lbl_navigation_app_setting_val);
+			dataHandler.cbScanApp = (EcChoiceBox)GuiToolkit.findViewID(View, Resource.id.lbl_scanner_app_setting_val);
+			dataHandler.cbTheme = (EcChoiceBox)GuiToolkit.findViewID(View, Resource.id.lbl_theme_setting_val);
+			dataHandler.cbMenuItemFormat = (EcChoiceBox)GuiToolkit.findViewID(View, Resource.id.lbl_menu_item_format_setting_val);
+			foreach (EcChoiceBox cb in new EcChoiceBox[] { (EcChoiceBox)dataHandler.cbNavApp, (EcChoiceBox)dataHandler.cbScanApp, (EcChoiceBox)dataHandler.cbTheme, (EcChoiceBox)dataHandler.cbMenuItemFormat })
+			{
+				cb.btnOneText = GuiToolkit.getText(View, Resource.id.btn_ok);
+				cb.btnTwoText = GuiToolkit.getText(View, Resource.id.btn_cancel);
+				cb.itemSelectedDelegate = cbItemSelected;
+			}
+			dataHandler.loadSettings();
 		}
 
 		protected override void backButtonPressed() {
@@ -103,6 +122,7 @@ namespace com.almevan.mobile.ios.ui {
 				ApplicationData.setServerChoice(cbSettingServer.selectedIndex);
 				EcChoiceBox cbSettingLanguage = (EcChoiceBox)GuiToolkit.findViewID(View, Resource.id.lbl_language_setting_val);
 				ApplicationData.setLanguageChoice(cbSettingLanguage.selectedIndex);
+				dataHandler.saveSettings(this);
 				// Moves to a new SettingsState only if both saves succeed. Otherwise the error is
 				// logged, the error list is dumped, and the screen stays.
 				changeState(new SettingsState(this));
