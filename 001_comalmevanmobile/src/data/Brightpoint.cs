@@ -34,21 +34,32 @@ namespace com.almevan.mobile.data
     public delegate void BrightpointHandler<T>(T data);
 
     /// <summary>
-    /// Runs a handler on a worker thread.
+    /// Runs a handler on the worker thread. The handlers run one after another in the order they
+    /// were started, so the server gets the requests in the order the app made them.
     /// </summary>
     public class BrightpointThread
     {
-        private Thread thread;
+        private static readonly System.Collections.Concurrent.BlockingCollection<BrightpointHandler> queue = new System.Collections.Concurrent.BlockingCollection<BrightpointHandler>();
+        private static Thread thread;
+        private BrightpointHandler handler;
 
         public BrightpointThread(BrightpointHandler handler)
         {
-            thread = new Thread(() => handler(null));
-            thread.IsBackground = true;
+            this.handler = handler;
         }
 
         public void Start()
         {
-            thread.Start();
+            lock (queue)
+            {
+                if (thread == null)
+                {
+                    thread = new Thread(() => { foreach (BrightpointHandler h in queue.GetConsumingEnumerable()) h(null); });
+                    thread.IsBackground = true;
+                    thread.Start();
+                }
+            }
+            queue.Add(handler);
         }
     }
 

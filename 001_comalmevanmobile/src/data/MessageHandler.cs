@@ -101,6 +101,7 @@ namespace com.almevan.mobile.data
 				
                 var mpfea = new MessagePollFinishedEventArgs(nNewJobs, nNewText);
                 app.uiEvent(mpfea);
+                OnMessagePollFinished(mpfea);
             }
             catch(Exception e)
             {
@@ -140,6 +141,15 @@ namespace com.almevan.mobile.data
             this.bFirstPoll = false;    // subsequent polls will not play a bleep
             this.bMessageStatusChanged = true;  // will cause the messages to refresh on the return to the driver message page
             this.bNewItems = false;
+        }
+
+        /// <summary>
+        /// The texts of the last poll, a line ID|TIMESTAMP|TEXT|UNREAD|ALLOWREPLY each, or null
+        /// before the first.
+        /// </summary>
+        public string[] getMessages()
+        {
+            return aMessages;
         }
 
         public void displayMessage(int messageIndex, bool bMarkAsRead, ILabel lblMsgID, ILabel lblTimestamp, ILabel lblMsgBody)
@@ -231,6 +241,52 @@ namespace com.almevan.mobile.data
             })).Start();
         }
 		
+        /// <summary>
+        /// A row of the message list: a text of the last poll and its index there, or the row to
+        /// write a new text (index MessageListHandler.MESSAGE_INDEX_NEW).
+        /// </summary>
+        public class DrvMessage : EcListItem
+        {
+            public bool UnRead;
+            public bool Allow2Way;
+            public String ReplyMessage;
+            private String timestamp = "";
+            private String body = "";
+
+            public DrvMessage(String itemText) : base(itemText, MessageListHandler.MESSAGE_INDEX_NEW, null)
+            {
+                Allow2Way = true;
+            }
+
+            public DrvMessage(String line, int index) : base(new String[1], index, line)
+            {
+                var tokens = DataAccessor.parseMessageString(line);
+                tokens.nextToken();
+                var raw = tokens.nextToken();
+                // The time as displayMessage shows it: "HH:mm" and the zone, in 12-hour form.
+                timestamp = DateHelper.formatTime(raw.Substring(8, 2) + ":" + raw.Substring(10, 2) + raw.Substring(19, 4));
+                body = tokens.nextToken();
+                UnRead = tokens.nextToken() == "1";
+                Allow2Way = tokens.nextToken() == "1";
+                text[0] = (UnRead ? "* " : "") + timestamp + " " + body;
+            }
+
+            public int index
+            {
+                get { return intData; }
+            }
+
+            public String getMessageTimestamp()
+            {
+                return timestamp;
+            }
+
+            public String getMessageBody()
+            {
+                return body;
+            }
+        }
+
         internal class MessagePollFinishedEventArgs : EventArgs
         {
             public readonly int numJobs;

@@ -14,7 +14,46 @@ namespace com.almevan.mobile.data
 		public const int MESSAGE_INDEX_POLL = -2;
 		public const int MESSAGE_INDEX_NEW = -1;
 
+		protected IUI ui;
+		private Vector vListItems = new Vector();
+		private System.Action stateRefreshListener;
+
+		public MessageListHandler (IUI ui) {
+			this.ui = ui;
+			this.appData = app.getData();
+		}
+
+		public void registerStateRefreshListener (System.Action listener) {
+			stateRefreshListener = listener;
+		}
+
+		public Vector getListItems () {
+			return vListItems;
+		}
+
+		/// <summary>
+		/// The rows: one to write a new text, then the texts of the last poll.
+		/// </summary>
+		public void loadListData () {
+			vListItems.removeAllElements();
+			vListItems.addElement(new MessageHandler.DrvMessage(ApplicationData.SELECTION_NEW));
+			string[] aMessages = appData.messageHandler.getMessages();
+			for (int i = 0; aMessages != null && i < aMessages.Length; ++i)
+				vListItems.addElement(new MessageHandler.DrvMessage(aMessages[i], i));
+			if (stateRefreshListener != null)
+				stateRefreshListener();
+		}
+
+		public void LoadData () {
+			loadListData();
+		}
+
+		/// <summary>
+		/// The row to write a new text opens the send screen.
+		/// </summary>
 		public virtual void selectMessage (int messageIndex) {
+			if (messageIndex == MESSAGE_INDEX_NEW)
+				app.transitionState(app.getCurrentState(), StateMachine.MESSAGE_SEND_STATE);
 		}
 
         public virtual void deleteCheckedMessages (IAssociatedObjectList messageList) {

@@ -84,6 +84,11 @@ namespace com.almevan.mobile.data
         void setJumpToNewMessage();
     }
 
+    public interface MessageDetailState : GenericState
+    {
+        const String STATE_NAME = "MessageDetail";
+    }
+
     /// <summary>
     /// The application as the HttpHandler's design reaches it.
     /// </summary>
@@ -144,6 +149,7 @@ namespace com.almevan.mobile.data
                 case StopListState.STATE_NAME: return StateMachine.LIST_STOPS_STATE;
                 case StopState.STATE_NAME: return StateMachine.STOP_DETAIL_STATE;
                 case MessageListState.STATE_NAME: return StateMachine.LIST_MESSAGES_STATE;
+                case MessageDetailState.STATE_NAME: return StateMachine.MESSAGE_DETAIL_STATE;
                 case MenuHandler.MENU_EXIT_STATE: return StateMachine.CHECK_SEND_DATA_STATE;
                 case RunMapState.STATE_NAME: return StateMachine.MAP_STATE;
                 case SettingsState.STATE_NAME: return StateMachine.SETTINGS_STATE;

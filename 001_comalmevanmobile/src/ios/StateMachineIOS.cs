@@ -27,6 +27,9 @@ namespace com.almevan.mobile.ios
             stateConfigs[GPS_INFO_STATE] = new StateConfig(new ui.GpsInfoUI());
             stateConfigs[ABOUT_STATE] = new StateConfig(new ui.AboutUI());
             stateConfigs[SETTINGS_STATE] = new StateConfig(new ui.SettingsUI());
+            stateConfigs[LIST_MESSAGES_STATE] = new StateConfig(new ui.MessageListUI());
+            stateConfigs[MESSAGE_DETAIL_STATE] = new StateConfig(new ui.MessageDetailUI());
+            stateConfigs[MESSAGE_SEND_STATE] = new StateConfig(new ui.MessageSendUI());
         }
 
         private IDevice device

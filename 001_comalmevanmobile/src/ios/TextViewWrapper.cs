@@ -20,6 +20,29 @@ namespace com.almevan.mobile.ios
         }
 
         /// <summary>
+        /// Wraps the view and shows the text in it.
+        /// </summary>
+        public TextViewWrapper(String text, UITextView tv) : this(tv)
+        {
+            setText(text);
+        }
+
+        public Object getWrappedObject()
+        {
+            return uiTextView;
+        }
+
+        public String getText()
+        {
+            return uiTextView.Text;
+        }
+
+        public bool isVisible()
+        {
+            return !uiTextView.Hidden;
+        }
+
+        /// <summary>
         /// The cast throws if the object passed is not a UITextView.
         /// </summary>
         public void setWrappedObject(Object objectToWrap)

@@ -42,6 +42,14 @@ namespace com.almevan.mobile.ios.ui
 			return uiLabel.Alpha != 0;
 		}
 
+		/// <summary>
+		/// The label's text, as the message screens set it.
+		/// </summary>
+		public String Label
+		{
+			set { setText(value); }
+		}
+
 		public void setText(String text){
 		    uiLabel.Text = text;
 		}

@@ -3,6 +3,8 @@ using Foundation;
 using System;
 using UIKit;
 
+using com.almevan.mobile.data;
+
 namespace com.almevan.mobile.ios.ui
 {
 	/// <summary>
@@ -23,23 +25,22 @@ namespace com.almevan.mobile.ios.ui
 			base.enterState (stateInput);
 
 			{
-				// Writes the index back so the shared context matches the message on screen.
-				ProvisionContext.LastMessageIndex = messageIndex;
+				// The screen is set up once, so the message chosen is read on each entry.
+				messageIndex = ProvisionContext.LastMessageIndex;
+				this.btnReply.Hidden = !ProvisionContext.LastMessage.Allow2Way;
+				this.btnReply.Enabled = ProvisionContext.LastMessage.Allow2Way;
 				
 				if (messageIndex >= 0) 
 				{
 					lwTimestamp.Label = ProvisionContext.LastMessage.getMessageTimestamp ();
 					this.tvwMsgBody = new TextViewWrapper(ProvisionContext.LastMessage.getMessageBody(), this.tvMessage);
 					
-					// The read state is cleared before confirming so HandleMessageConfirm receives
-					// the read state. NoOpState is set first so no other state reacts during the
-					// confirm, then the list becomes the next state.
+					// The read state is cleared before confirming; the screen stays on the
+					// message, whose back screen is the list.
 					if(ProvisionContext.LastMessage.UnRead) 
 					{
-						this.setNextState(NoOpState.STATE_NAME, false);
 						ProvisionContext.LastMessage.UnRead = false;
 						ProvisionContext.Handlers.HandleMessageConfirm(ProvisionContext.LastMessage);
-						this.setNextState(MessageListState.STATE_NAME, false);
 					}
 				}
 			}
@@ -48,6 +49,7 @@ namespace com.almevan.mobile.ios.ui
 		protected override void initUI()
 		{
 			createBackButton (MessageListState.STATE_NAME);
+			setBackScreenName (MessageListState.STATE_NAME);
 			
 			navBar.Items[0].Title = AppConstants.TITLE_MESSAGE;
 			btnDelete.SetTitle (AppConstants.BTN_DELETE, UIControlState.Normal);
@@ -57,15 +59,6 @@ namespace com.almevan.mobile.ios.ui
 			btnReply.TouchUpInside += this.OnBtnReply_Clicked;
 
 			lwTimestamp = new LabelWrapper(lblTimestamp);
-			
-			// Messages that do not allow two-way replies get a hidden, disabled Reply button.
-			if (!ProvisionContext.LastMessage.Allow2Way) 
-			{
-				this.btnReply.Hidden = true;
-				this.btnReply.Enabled = false;
-			}
-
-			messageIndex = ProvisionContext.LastMessageIndex;
 		}
 		
 		protected override void showUI(bool bSetVisible)

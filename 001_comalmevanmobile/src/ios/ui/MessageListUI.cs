@@ -12,7 +12,7 @@ namespace com.almevan.mobile.ios.ui
 	/// state.
 	/// </summary>
 	[Register ("MessageListUI")]
-	public class MessageListUI : ListState
+	public class MessageListUI : ListState, MessageListState
 	{
 		MessageListHandler dataHandler = null;
 
@@ -38,7 +38,7 @@ namespace com.almevan.mobile.ios.ui
 			navBar.Items[0].Title = AppConstants.TITLE_MESSAGE_LIST;
 
 			tableView.ReloadData ();
-			tableView.Source = dataHandler;
+			tableView.Source = new EcTableViewSource (tableView, this);
 
 			createBackButton (MessageListState.STATE_NAME);
 		}
@@ -53,6 +53,28 @@ namespace com.almevan.mobile.ios.ui
 			
 			dataHandler.registerStateRefreshListener (_loadData);
 			dataHandler.loadListData ();
+			// The list shows the texts of the last poll, then those of a poll made now.
+			pollMessages (this, EventArgs.Empty);
+		}
+
+		public override com.almevan.compatibility.java.Vector getListItems()
+		{
+			return dataHandler.getListItems();
+		}
+
+		/// <summary>
+		/// Shows the rows once the handler loaded them.
+		/// </summary>
+		private void _loadData()
+		{
+			reloadList (tableView);
+		}
+
+		/// <summary>
+		/// The list already opens on the newest texts.
+		/// </summary>
+		public void setJumpToNewMessage()
+		{
 		}
 		
 		protected override void showUI(bool bSetVisible)
@@ -64,6 +86,11 @@ namespace com.almevan.mobile.ios.ui
 			MessageHandler.DrvMessage selectedMessage = (MessageHandler.DrvMessage)item;
 
 			ProvisionContext.LastMessage = selectedMessage;
+			if (selectedMessage.index == MessageListHandler.MESSAGE_INDEX_NEW)
+			{
+				dataHandler.selectMessage (selectedMessage.index);
+				return;
+			}
 			
 			setNextState (MessageDetailState.STATE_NAME, true);
 		}

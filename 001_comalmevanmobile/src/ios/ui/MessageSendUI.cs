@@ -3,6 +3,8 @@ using Foundation;
 using System;
 using UIKit;
 
+using com.almevan.mobile.data;
+
 namespace com.almevan.mobile.ios.ui
 {
 	/// <summary>
@@ -27,21 +29,28 @@ namespace com.almevan.mobile.ios.ui
 			// the same message keeps the draft.
 			if (ProvisionContext.LastMessageIndex != messageIndex)
 			{
-				ProvisionContext.LastMessageIndex = messageIndex;
+				messageIndex = ProvisionContext.LastMessageIndex;
 				
 				if (messageIndex >= 0) 
 				{
 					lwTimestamp.Label = ProvisionContext.LastMessage.getMessageTimestamp ();
 					this.tvwMsgReceived = new TextViewWrapper(ProvisionContext.LastMessage.getMessageBody(), this.msgReceived);
-					// The draft is cleared only when switching to another message.
-					this.msgSend.Text = "";
 				}
+				else
+				{
+					// A new text answers no message.
+					lwTimestamp.Label = "";
+					this.tvwMsgReceived = new TextViewWrapper("", this.msgReceived);
+				}
+				// The draft is cleared only when switching to another message.
+				this.msgSend.Text = "";
 			}
 		}
 
 		protected override void initUI()
 		{
 			createBackButton (MessageListState.STATE_NAME);
+			setBackScreenName (MessageListState.STATE_NAME);
 			
 			navBar.Items[0].Title = AppConstants.TITLE_MESSAGE;
 			btnSend.SetTitle (AppConstants.BTN_SEND, UIControlState.Normal);

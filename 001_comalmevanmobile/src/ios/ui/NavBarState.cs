@@ -11,8 +11,8 @@ namespace com.almevan.mobile.ios.ui
     public abstract class NavBarState : UIViewControllerState
     {
         /// <summary>
-        /// A tap on the navigation bar's back item is the state's back button; the state changes
-        /// the screen, so the item stays.
+        /// The delegate only keeps a reference to its state; it overrides no navigation bar
+        /// callbacks.
         /// </summary>
         internal class MyUINavigationBarDelegate : UINavigationBarDelegate
         {
@@ -23,19 +23,14 @@ namespace com.almevan.mobile.ios.ui
                 this.navBarState = _navBarState;
             }
 
+            /// <summary>
+            /// The bar's own back button runs the state's back action; the bar keeps its items.
+            /// </summary>
             public override bool ShouldPopItem(UINavigationBar navigationBar, UINavigationItem item)
             {
                 navBarState.backButtonPressed();
                 return false;
             }
-        }
-
-        public override void ViewDidLoad()
-        {
-            base.ViewDidLoad();
-            foreach (UIView view in View.Subviews)
-                if (view is UINavigationBar)
-                    ((UINavigationBar)view).Delegate = new MyUINavigationBarDelegate(this);
         }
 
         protected UINavigationItem backNavigationItem;
@@ -53,6 +48,29 @@ namespace com.almevan.mobile.ios.ui
             // The back button runs the state's own back action.
             backNavigationItem = navBar.TopItem;
             backNavigationItem.LeftBarButtonItem = new UIBarButtonItem("Back", UIBarButtonItemStyle.Plain, (sender, e) => backButtonPressed());
+            navBar.Delegate = new MyUINavigationBarDelegate(this);
+        }
+
+        /// <summary>
+        /// The Back button on the navigation bar of the screen named.
+        /// </summary>
+        protected void createBackButton(string screenName)
+        {
+            foreach (UIView view in View.Subviews)
+                if (view is UINavigationBar)
+                    initUI((UINavigationBar)view);
+        }
+
+        /// <summary>
+        /// A screen whose bar has no Back button of its own (About, Settings, GPS info) goes back
+        /// through the bar's back item.
+        /// </summary>
+        public override void ViewDidLoad()
+        {
+            base.ViewDidLoad();
+            foreach (UIView view in View.Subviews)
+                if (view is UINavigationBar)
+                    ((UINavigationBar)view).Delegate = new MyUINavigationBarDelegate(this);
         }
     }
 }

@@ -30,13 +30,10 @@ namespace com.almevan.mobile.ios.ui {
 
 			// save button
 			btnSave = (UIButton)GuiToolkit.findViewID(View, Resource.id.btn_save);
-			// initUI runs on each entry to the screen: the buttons keep one handler each.
-			btnSave.TouchUpInside -= btnSaveClicked;
 			btnSave.TouchUpInside += btnSaveClicked;
 
 			// cancel button
 			btnCancel = (UIButton)GuiToolkit.findViewID(View, Resource.id.btn_cancel);
-			btnCancel.TouchUpInside -= btnCancelClicked;
 			btnCancel.TouchUpInside += btnCancelClicked;
 
 
@@ -44,10 +41,7 @@ namespace com.almevan.mobile.ios.ui {
 			EcChoiceBox cbSettingServer = (EcChoiceBox)GuiToolkit.findViewID(View, Resource.id.lbl_server_setting_val);
 
 			// The insert index is the value stored as the choice. Here 0 means English and 1 means
-			// Spanish, so languageChoice must use the same numbering. The boxes are filled anew on
-			// each entry.
-			cbSettingLanguage.deleteAll();
-			cbSettingServer.deleteAll();
+			// Spanish, so languageChoice must use the same numbering.
 			cbSettingLanguage.insert(0, appData.LANGUAGE_ENG, appData.LANGUAGE_ENG);
 			cbSettingLanguage.insert(1, appData.LANGUAGE_SPA, appData.LANGUAGE_SPA);
 			cbSettingLanguage.popupTitle = GuiToolkit.getText(View, Resource.id.dlg_select_language_setting);
@@ -66,8 +60,13 @@ namespace com.almevan.mobile.ios.ui {
 			cbSettingServer.btnTwoText = GuiToolkit.getText(View, Resource.id.btn_cancel);
             cbSettingServer.setSelectedIndex(appData.getServerChoice());
 			cbSettingServer.itemSelectedDelegate = cbItemSelected;
+		}
 
-			// The handler fills and saves the navigation app, scanner app, theme and menu format.
+		/// <summary>
+		/// On each entry the screen's handler gets the boxes of the navigation app, scanner app,
+		/// theme and menu format, and fills them with the saved choices.
+		/// </summary>
+		protected override void showUI(bool bSetVisible) {
 			dataHandler.cbNavApp = (EcChoiceBox)GuiToolkit.findViewID(View, Resource.id.lbl_navigation_app_setting_val);
 			dataHandler.cbScanApp = (EcChoiceBox)GuiToolkit.findViewID(View, Resource.id.lbl_scanner_app_setting_val);
 			dataHandler.cbTheme = (EcChoiceBox)GuiToolkit.findViewID(View, Resource.id.lbl_theme_setting_val);

@@ -67,19 +67,20 @@ namespace com.almevan.mobile.ios.ui
         }
 
         /// <summary>
-        /// Moves to the named screen; bForward tells a move on from a move back.
+        /// Moves on to the named screen; a move back from it goes to its back screen, else to
+        /// the main menu.
         /// </summary>
         protected void setNextState(string stateName, bool bForward)
         {
-            app.transitionState(this, com.almevan.mobile.data.ec.getStateID(stateName));
+            if (bForward)
+                app.transitionState(this, com.almevan.mobile.data.ec.getStateID(stateName));
+            else
+                app.transitionState(this, backScreenName == null ? StateMachine.MENU_STATE : com.almevan.mobile.data.ec.getStateID(backScreenName));
         }
 
-        /// <summary>
-        /// Moves to the state with the ID.
-        /// </summary>
-        protected void transitionToState(int stateID)
+        protected void transitionToState(int newStateID)
         {
-            app.transitionState(this, stateID);
+            app.transitionState(this, newStateID);
         }
 
         /// <summary>
@@ -231,8 +232,14 @@ namespace com.almevan.mobile.ios.ui
 
             LoadViewIfNeeded();
             createDataHandler();
-            initUI();
+            // The screen is set up once: the machine calls initState on each transition, and a
+            // second initUI would hook the screen's buttons once more.
+            if (!bUIInitialized)
+                initUI();
+            bUIInitialized = true;
         }
+
+        private bool bUIInitialized;
 
         /// <summary>
         /// Called by UIManager before enter (UIManager) and before input is sent.

@@ -19,6 +19,11 @@ namespace com.almevan.mobile.ios.ui
 
     public static class AppConstants
     {
+        public const string TITLE_MESSAGE_LIST = "Messages";
+        public const string TITLE_MESSAGE = "Message";
+        public const string BTN_DELETE = "Delete";
+        public const string BTN_REPLY = "Reply";
+        public const string BTN_SEND = "Send";
         public const string TITLE_MAIN_MENU = "Main Menu";
     }
 
