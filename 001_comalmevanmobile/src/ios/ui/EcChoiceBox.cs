@@ -25,20 +25,20 @@ namespace com.almevan.mobile.ios.ui
         public ItemSelected itemSelectedDelegate {
             set { itemSelectedCallback = value; }
         }
-        string btnOneLabel;
+        string btnOneLabel = ComboBox.BTN_ONE_DEFAULT;
         public string btnOneText
         {
-            set { btnOneLabel = value; setButtons(); }
+            set { btnOneLabel = value; }
         }
-        string btnTwoLabel;
+        string btnTwoLabel = ComboBox.BTN_TWO_DEFAULT;
         public string btnTwoText
         {
-            set { btnTwoLabel = value; setButtons(); }
+            set { btnTwoLabel = value; }
         }
         string popupTitleLabel;
         public string popupTitle
         {
-            set { popupTitleLabel = value; setButtons(); }
+            set { popupTitleLabel = value; }
         }
         public bool selectable
         {
@@ -78,9 +78,19 @@ namespace com.almevan.mobile.ios.ui
                 this.ecChoiceBox = _ecChoiceBox;
             }
 
+            public override nint GetRowsInComponent(UIPickerView pickerView, nint component)
+            {
+                return ecChoiceBox.vData.size();
+            }
+
+            public override string GetTitle(UIPickerView pickerView, nint row, nint component)
+            {
+                return ((ChoiceBoxItemInternal)ecChoiceBox.vData.elementAt((int)row)).text;
+            }
+
             /// <summary>
-            /// Selecting a row only updates the text; selectedIndex changes only through
-            /// setSelectedIndex, so a button callback reports the last value set there.
+            /// Selecting a row only updates the text; the first button commits the row as the
+            /// selection.
             /// </summary>
             public override void Selected(UIPickerView picker, nint row, nint component)
             {
@@ -88,16 +98,6 @@ namespace com.almevan.mobile.ios.ui
                 // not shown here.
                 ChoiceBoxItemInternal selectedItem = (ChoiceBoxItemInternal)ecChoiceBox.vData.elementAt((int)row);
                 ecChoiceBox.Text = selectedItem.text;
-            }
-
-            public override nint GetRowsInComponent(UIPickerView picker, nint component)
-            {
-                return ecChoiceBox.vData.size();
-            }
-
-            public override string GetTitle(UIPickerView picker, nint row, nint component)
-            {
-                return ((ChoiceBoxItemInternal)ecChoiceBox.vData.elementAt((int)row)).text;
             }
         }
 
@@ -152,11 +152,13 @@ namespace com.almevan.mobile.ios.ui
 
         private void itemSelected(int buttonIndex)
         {
-            // A toolbar button ends the picking; the callback gets the row picked.
+            // A toolbar button ends the picking.
             this.EndEditing(true);
+            if (buttonIndex == 0)
+                selectedIndex = (int)picker.SelectedRowInComponent(0);
             if (this.itemSelectedCallback != null)
             {
-                itemSelectedCallback(this, (int)picker.SelectedRowInComponent(0), buttonIndex);
+                itemSelectedCallback(this, selectedIndex, buttonIndex);
                 return;
             }
         }
@@ -235,6 +237,11 @@ namespace com.almevan.mobile.ios.ui
         public string getSelectedString()
         {
             return getString(selectedIndex);
+        }
+
+        public object ItemAtIndex(int index)
+        {
+            return getObject(index);
         }
 
         public object getObject(int index)

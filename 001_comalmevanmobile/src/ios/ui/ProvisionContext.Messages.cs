@@ -3,7 +3,7 @@ using System;
 using com.almevan.mobile.data;
 using com.almevan.servicesapi.messages;
 
-namespace com.almevan.mobile.ios.ui
+namespace com.almevan.mobile.data
 {
     /// <summary>
     /// What the screens hand on to each other: here the message chosen in the list, and the
@@ -24,8 +24,12 @@ namespace com.almevan.mobile.ios.ui
 
         public static int LastMessageIndex = MessageListHandler.MESSAGE_INDEX_NEW;
 
-        internal static MessageActions Handlers = new MessageActions();
+        internal static ios.ui.MessageActions Handlers = new ios.ui.MessageActions();
     }
+}
+
+namespace com.almevan.mobile.ios.ui
+{
 
     /// <summary>
     /// The message screens' actions, onto the app's MessageHandler; server requests run on the
@@ -85,11 +89,7 @@ namespace com.almevan.mobile.ios.ui
             IApplication app = LandeVo.app;
             GenericState list = app.getState(typeof(MessageListState));
             list.setBackScreenName(MenuState.STATE_NAME);
-            HttpHandler httpHandler = app.getData().httpHandler;
-            httpHandler.setMode(HttpHandler.MODE_SEND_TEXT_MESSAGE);
-            httpHandler.ui = (com.almevan.mobile.ui.IUI)list;
-            app.transitionState(StateMachine.HTTP_STATE, HttpHandler.MODE_SEND_TEXT_MESSAGE);
-            UIKit.UIApplication.SharedApplication.BeginInvokeOnMainThread(() => httpHandler.startHttp(message.ReplyMessage));
+            app.startHttp(HttpHandler.MODE_SEND_TEXT_MESSAGE, (com.almevan.mobile.ui.IUI)list, message.ReplyMessage);
         }
     }
 }

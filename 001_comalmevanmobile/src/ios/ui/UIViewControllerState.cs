@@ -99,6 +99,19 @@ namespace com.almevan.mobile.ios.ui
             app.transitionState(this, StateMachine.MENU_STATE);
         }
 
+        protected void transitionToNewState(int newStateID, Object stateObject = null)
+        {
+            app.transitionState(this, newStateID, stateObject);
+        }
+
+        /// <summary>
+        /// The screen's message box.
+        /// </summary>
+        protected SystemMessageBox systemMessageBox
+        {
+            get { return new SystemMessageBox(app); }
+        }
+
         /// <summary>
         /// Leaving the screen: its keyboard goes away.
         /// </summary>

@@ -25,6 +25,7 @@ namespace com.almevan.mobile.ios.ui
         public const string BTN_REPLY = "Reply";
         public const string BTN_SEND = "Send";
         public const string TITLE_MAIN_MENU = "Main Menu";
+        public const string TITLE_MANIFEST_LIST = "Manifests";
     }
 
     public static class PlatformConstants
