@@ -58,8 +58,8 @@ namespace com.almevan.mobile.ios.ui
         }
 
         Vector vData;
-        int selectedIndex;
-        int highlightedIndex;
+        internal int selectedIndex;
+        internal int highlightedIndex;
         private bool bSelectable;
         UIPickerView picker;
         UIToolbar doneToolbar;
@@ -152,6 +152,8 @@ namespace com.almevan.mobile.ios.ui
 
         private void itemSelected(int buttonIndex)
         {
+            // A toolbar button ends the picking.
+            this.EndEditing(true);
             if (buttonIndex == 0)
                 selectedIndex = (int)picker.SelectedRowInComponent(0);
             if (this.itemSelectedCallback != null)
