@@ -29,3 +29,17 @@ namespace com.almevan.mobile
         }
     }
 }
+
+namespace com.almevan.mobile.dotNet
+{
+    /// <summary>
+    /// Trace lines of the signature pad.
+    /// </summary>
+    public static class EcTraceLog
+    {
+        public static void trace(String message)
+        {
+            Trace.WriteLine(message);
+        }
+    }
+}

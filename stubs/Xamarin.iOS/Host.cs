@@ -278,6 +278,13 @@ namespace UIKit
                         cameraFile = line.Length > 7 ? line.Substring(7) : null;
                         if (command != null) command(verb, new[] { cameraFile });
                         break;
+                    case "touch":
+                        string[] xy = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                        if (xy.Length > 3 && int.TryParse(xy[1], out n) && n >= 1 && n <= screen.targets.Count && screen.targets[n - 1] is UIView)
+                            UITouch.stroke((UIView)screen.targets[n - 1], xy.Skip(2).Select(double.Parse).ToArray());
+                        else
+                            Console.WriteLine("nothing to touch there");
+                        break;
                     default:
                         if (command != null) command(verb, line.Split(' ').Skip(1).ToArray());
                         else Console.WriteLine("unknown command");

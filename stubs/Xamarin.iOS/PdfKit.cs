@@ -98,7 +98,7 @@ namespace UIKit
 
     public partial class UITouch : NSObject
     {
-        public CGPoint LocationInView(UIView view) { return CGPoint.Empty; }
+        public CGPoint LocationInView(UIView view) { return location; }
     }
 
     public partial class UIGestureRecognizer : NSObject { }

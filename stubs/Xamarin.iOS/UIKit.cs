@@ -131,7 +131,7 @@ namespace UIKit
         }
 
         /// <summary>Lines the host prints for this view itself; its subviews are walked after.</summary>
-        internal virtual void describe(UIApplication.Screen screen) { }
+        internal virtual void describe(UIApplication.Screen screen) { describeDrawing(screen); }
     }
 
     public partial class UIWindow : UIView

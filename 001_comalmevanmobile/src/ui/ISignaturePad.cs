@@ -13,5 +13,9 @@ namespace com.almevan.mobile.ui
 		void drawLine(float x1, float y1, float x2, float y2);
 		string getEncodedSignatureData();
 		void loadSignature(string encodedSignatureData);
+		/// <summary>
+		/// The signature, or null when nothing is drawn.
+		/// </summary>
+		string getData();
 	}
 }

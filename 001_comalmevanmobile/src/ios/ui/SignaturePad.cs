@@ -9,9 +9,9 @@ using com.almevan.mobile.ui;
 using com.almevan.mobile.data;
 using com.almevan.mobile.dotNet;
 using com.almevan.compatibility.java;
-using com.almevan.mobile.compatibility.dotNet;
 using System.Runtime.CompilerServices;
 using System;
+using Math = System.Math;
 
 namespace com.almevan.mobile.ios.ui
 {
@@ -137,7 +137,7 @@ namespace com.almevan.mobile.ios.ui
                 CGPoint loc = touch.LocationInView(this);
                 CGPoint prevloc = touch.PreviousLocationInView(this);
 
-                this.drawLine(loc.X, loc.Y, prevloc.X, prevloc.Y);
+                this.drawLine((float)loc.X, (float)loc.Y, (float)prevloc.X, (float)prevloc.Y);
             }
         }
 
@@ -230,6 +230,99 @@ namespace com.almevan.mobile.ios.ui
         public void loadSignature(string encodedSignatureData)
         {
             EcTraceLog.trace("SignaturePad.loadSignature(" + encodedSignatureData + ")");
+            clear();
+            foreach (string segment in encodedSignatureData.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                float[] xy = segment.Split(',').Select(float.Parse).ToArray();
+                drawLine(xy[0], xy[1], xy[2], xy[3]);
+            }
+        }
+
+        /// <summary>
+        /// The title above the pad, the view that holds it and the text below it.
+        /// </summary>
+        public UILabel titleLabel;
+        public UIView sigPadView;
+        public UITextView footerTextView;
+
+        public void CreateNewSignaturePad(UILabel lblHeader, UIView padView, UITextView tvFooter)
+        {
+            titleLabel = lblHeader;
+            sigPadView = padView;
+            footerTextView = tvFooter;
+            CreateNewSignaturePad(padView.Bounds);
+        }
+
+        /// <summary>
+        /// The pad takes the frame given in sigPadView, empty.
+        /// </summary>
+        public void CreateNewSignaturePad(CGRect frame)
+        {
+            Frame = frame;
+            sigPadView.AddSubview(this);
+            init();
+        }
+
+        public bool hasData()
+        {
+            return sigData != null && sigData.paths.OfType<LinePathPoint>().Any();
+        }
+
+        public int getWidth()
+        {
+            return (int)Frame.Width;
+        }
+
+        public int getHeight()
+        {
+            return (int)Frame.Height;
+        }
+
+        /// <summary>
+        /// The segments drawn, "x1,y1,x2,y2" each, separated by spaces; empty when nothing is drawn.
+        /// </summary>
+        public string getEncodedSignatureData()
+        {
+            return sigData == null ? "" : string.Join(" ", sigData.paths.OfType<LinePathPoint>().Select(p => (int)p.x1 + "," + (int)p.y1 + "," + (int)p.x2 + "," + (int)p.y2));
+        }
+
+        /// <summary>
+        /// The signature, or null when nothing is drawn.
+        /// </summary>
+        public string getData()
+        {
+            return hasData() ? getEncodedSignatureData() : null;
+        }
+
+        public string GetSignatureAsString()
+        {
+            return getEncodedSignatureData();
+        }
+
+        public void ClearSignature()
+        {
+            clear();
+        }
+
+        public void SetLineWidth(nfloat width)
+        {
+            if (bitmap != null)
+                bitmap.SetLineWidth(width);
+        }
+
+        /// <summary>
+        /// The signature kept in the file, if there is one, is drawn again.
+        /// </summary>
+        public void LoadImagePath(string path)
+        {
+            if (path != null && System.IO.File.Exists(path))
+                loadSignature(System.IO.File.ReadAllText(path));
+        }
+
+        public void saveDataToFile(string path)
+        {
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
+            System.IO.File.WriteAllText(path, getEncodedSignatureData());
         }
         
         public override void MovedToSuperview()
