@@ -40,6 +40,23 @@ namespace com.almevan.mobile
             return app.getState(typeof(MenuState));
         }
 
+        /// <summary>
+        /// Screens here are not stacked, so there is no state to drop: the next transition leaves it.
+        /// </summary>
+        public static void removeState(this IApplication app, int stateID)
+        {
+        }
+
+        public static void checkState(this IApplication app, int stateID)
+        {
+            app.transitionState(stateID);
+        }
+
+        public static void checkState(this IApplication app, int stateID, Object stateConfig)
+        {
+            app.transitionState(stateID, stateConfig);
+        }
+
         public static void transitionToLocation(this IApplication app, Object screen, Object origin)
         {
             app.transitionState(ec.getStateID(screen));

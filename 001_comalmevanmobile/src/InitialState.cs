@@ -18,6 +18,10 @@ namespace com.almevan.mobile
             appData.getJobs();
             appData.getStops();
             appData.getEvents();
+            appData.getSupFormEvents();
+            appData.getSupFormAnswers();
+            appData.getOrderDocsToSend();
+            appData.getMiscData();
             // The scanner SDK's licence is renewed only while the SDK is in use.
             if (appData.bUseEvsanix)
                 appData.getEvsanixLicense(this, null, 0);

@@ -56,6 +56,13 @@ public class JobStop
     public string arriveDateTime { get; set; } = "";
     public string departDateTime { get; set; } = "";
     public List<Piece> pieces { get; set; } = new List<Piece>();
+    /// <summary>The amount to collect (COD), the window ("yyyy-MM-dd HH:mm"), whether a proof of
+    /// delivery is needed ("1"), the supplemental forms to fill in at completion (form IDs).</summary>
+    public string codAmount { get; set; } = "";
+    public string earlyTime { get; set; } = "";
+    public string lateTime { get; set; } = "";
+    public string podRequired { get; set; } = "";
+    public List<string> supplementalForms { get; set; } = new List<string>();
 }
 
 public class Job
@@ -95,12 +102,71 @@ public class Message
     public bool polled;
 }
 
+/// <summary>An event the driver may record or give as a late reason ("1"), with its reasons.</summary>
+public class EventType
+{
+    public string eventTypeID { get; set; }
+    public string eventType { get; set; }
+    public string driverCreateable { get; set; } = "1";
+    public string lateReason { get; set; } = "0";
+    public int sendMessage { get; set; }
+    public List<string> reasonIDs { get; set; } = new List<string>();
+    public List<string> supFormIDs { get; set; } = new List<string>();
+}
+
+public class EventReason
+{
+    public string reasonID { get; set; }
+    public string reasonCode { get; set; }
+    public string description { get; set; }
+}
+
+/// <summary>A form the driver fills in; its elements are named by ID.</summary>
+public class SupplementalForm
+{
+    public string formID { get; set; }
+    public int status { get; set; }
+    public string formName { get; set; }
+    public List<string> elementIDs { get; set; } = new List<string>();
+}
+
+/// <summary>An input of a form: editType -1 text, -2 date, -3 photo, -4 signature, 0 and up a
+/// choice of values; checkUnit and checkValue say what an answer must be, message why.</summary>
+public class SupplementalFormElement
+{
+    public string elementID { get; set; }
+    public string name { get; set; }
+    public string label { get; set; }
+    public int editType { get; set; } = -1;
+    public List<string> values { get; set; } = new List<string>();
+    public string checkUnit { get; set; } = "";
+    public string checkValue { get; set; } = "";
+    public string message { get; set; } = "";
+}
+
+/// <summary>A reference events may be recorded against: 1 a piece, 2 a container.</summary>
+public class ValidEventRef
+{
+    public string reference { get; set; }
+    public int refType { get; set; }
+    public string routes { get; set; } = "";
+    public string manifests { get; set; } = "";
+    public string drivers { get; set; } = "";
+}
+
 public class Seed
 {
     public List<Driver> drivers { get; set; } = new List<Driver>();
     public List<Stop> stops { get; set; } = new List<Stop>();
     public List<Manifest> manifests { get; set; } = new List<Manifest>();
     public List<Message> messages { get; set; } = new List<Message>();
+    public Dictionary<string, string> config { get; set; } = new Dictionary<string, string>();
+    public List<EventType> eventTypes { get; set; } = new List<EventType>();
+    public List<EventReason> eventReasons { get; set; } = new List<EventReason>();
+    public List<SupplementalForm> supplementalForms { get; set; } = new List<SupplementalForm>();
+    public List<SupplementalFormElement> supplementalFormElements { get; set; } = new List<SupplementalFormElement>();
+    public Dictionary<string, string> documentTypes { get; set; } = new Dictionary<string, string>();
+    public List<ValidEventRef> validEventRefs { get; set; } = new List<ValidEventRef>();
 }
 
 public class CourierServer
@@ -113,6 +179,9 @@ public class CourierServer
     private readonly List<string> sentTexts = new List<string>();
     private readonly List<string> mapPoints = new List<string>();
     private readonly Dictionary<string, string> tokens = new Dictionary<string, string>();
+    /// <summary>What was recorded on the devices and sent: events, supplemental forms and their
+    /// answers, photos and documents, each as the app's record.</summary>
+    private readonly List<string> recorded = new List<string>();
 
     public CourierServer(Seed seed)
     {
@@ -194,6 +263,18 @@ public class CourierServer
                 // mapData|SESSION|LAT,LON,TIME...: the driver's GPS points
                 mapPoints.AddRange(fields.Skip(2).Select(f => sessions[fields[1]].driverID + " " + f));
                 return (fields.Length - 2).ToString();
+            case "miscData":
+                return miscData();
+            case "validEventRefs":
+                // validEventRefs|SESSION|FILTER: the references that start with the filter
+                return string.Concat(seed.validEventRefs.Where(r => r.reference.StartsWith(fields[2]))
+                    .Select(r => string.Join("\t", r.reference, r.refType, r.routes, r.manifests, r.drivers) + "\n"));
+            case "event":
+            case "supFormEvent":
+            case "supFormAnswers":
+            case "photo":
+            case "orderDoc":
+                return record(sessions[fields[1]], fields);
             case "license":
                 // license|SESSION|TYPE|DEVICE: no licence is ever granted
                 status = 403;
@@ -251,7 +332,8 @@ public class CourierServer
             Stop s = seed.stops.First(st => st.stopID == js.stopID);
             sb.Append(string.Join("\t", "S", js.jobStopID, j.jobID, js.stopType, js.scheduledDate, js.scheduledTime, js.status,
                 js.sequence, j.jobStops.IndexOf(js) + 1, s.name, s.streetNumber, s.streetName, s.city, s.state, s.postalCode, s.country,
-                j.jobNumber, j.orderNumber, js.customerName, js.pieces.Count, js.weight, js.note, js.arriveDateTime, js.departDateTime)).Append('\n');
+                j.jobNumber, j.orderNumber, js.customerName, js.pieces.Count, js.weight, js.note, js.arriveDateTime, js.departDateTime,
+                js.codAmount, js.earlyTime, js.lateTime, js.podRequired, string.Join(",", js.supplementalForms))).Append('\n');
             foreach (Piece p in js.pieces)
                 sb.Append(string.Join("\t", "P", p.pieceRef, p.containerRef)).Append('\n');
         }
@@ -348,5 +430,43 @@ public class CourierServer
         }
         status = 400;
         return "Unknown action " + fields[2];
+    }
+
+    /// <summary>
+    /// miscData|SESSION -> the company's settings and lists, a record a line: "C" NAME VALUE, "E"
+    /// an event type, "R" an event reason, "F" a supplemental form, "L" a form element, "D" a
+    /// document type and its file name format; a record's own line breaks are written "\n".
+    /// </summary>
+    private string miscData()
+    {
+        StringBuilder sb = new StringBuilder();
+        foreach (KeyValuePair<string, string> c in seed.config)
+            sb.Append("C\t").Append(c.Key).Append('\t').Append(c.Value).Append('\n');
+        foreach (EventType e in seed.eventTypes)
+            sb.Append("E\t").Append(string.Join("\t", e.eventTypeID, e.eventType, "\\n" + e.driverCreateable + "\\n\\n\\n" + e.lateReason + "\\n" + e.sendMessage,
+                string.Join("\\n", e.reasonIDs), string.Join("\\n", e.supFormIDs))).Append('\n');
+        foreach (EventReason r in seed.eventReasons)
+            sb.Append("R\t").Append(string.Join("+", r.reasonID, r.reasonCode, r.description)).Append('\n');
+        foreach (SupplementalForm f in seed.supplementalForms)
+            sb.Append("F\t").Append(string.Join("|", new[] { f.formID, f.status.ToString(), f.formName }.Concat(f.elementIDs))).Append('\n');
+        foreach (SupplementalFormElement l in seed.supplementalFormElements)
+            sb.Append("L\t").Append(string.Join("|", new[] { l.elementID, l.name, l.label, l.editType.ToString() }
+                .Concat(l.values.Concat(Enumerable.Repeat("", 15)).Take(15)).Concat(new[] { l.checkUnit, l.checkValue, l.message }))).Append('\n');
+        foreach (KeyValuePair<string, string> d in seed.documentTypes)
+            sb.Append("D\t").Append(d.Key).Append('\t').Append(d.Value).Append('\n');
+        return sb.ToString();
+    }
+
+    /// <summary>
+    /// event|SESSION|RECORD (a recorded event), supFormEvent, supFormAnswers, photo and orderDoc
+    /// likewise: kept with the driver's ID. A "Completed" event completes its job stop.
+    /// </summary>
+    private string record(Driver driver, string[] fields)
+    {
+        recorded.Add(driver.driverID + " " + string.Join("|", fields.Skip(2)));
+        if (fields[0] == "event" && fields[4] == "Completed")
+            foreach (JobStop js in seed.manifests.SelectMany(m => m.jobs).SelectMany(j => j.jobStops).Where(js => js.jobStopID == fields[3]))
+                js.status = "Completed";
+        return "OK";
     }
 }

@@ -157,15 +157,24 @@ namespace UIKit
         private UITableViewSource source;
         private NSIndexPath selected;
         public UITableView() { }
-        public UITableViewSource Source { get { return source; } set { source = value; UIApplication.Host.changed(); } }
+        public UITableViewSource Source { get { return source; } set { source = value; cells.Clear(); UIApplication.Host.changed(); } }
+        /// <summary>The cells on screen, kept as iOS keeps its visible cells until the data is reloaded.</summary>
+        private readonly Dictionary<(nint, nint), UITableViewCell> cells = new Dictionary<(nint, nint), UITableViewCell>();
         public bool AllowsSelection { get; set; } = true;
         public UIView TableFooterView { get; set; }
         public NSIndexPath IndexPathForSelectedRow { get { return selected; } }
         public nint NumberOfSections() { return source == null ? 0 : source.NumberOfSections(this); }
-        public void ReloadData() { UIApplication.Host.changed(); }
+        public void ReloadData() { cells.Clear(); UIApplication.Host.changed(); }
         public UITableViewCell DequeueReusableCell(string identifier) { return null; }
         public UITableViewCell DequeueReusableCell(NSString identifier) { return null; }
-        public UITableViewCell CellAt(NSIndexPath indexPath) { return source == null ? null : source.GetCell(this, indexPath); }
+        public UITableViewCell CellAt(NSIndexPath indexPath)
+        {
+            UITableViewCell cell;
+            if (source == null) return null;
+            if (!cells.TryGetValue((indexPath.Section, indexPath.Row), out cell))
+                cells[(indexPath.Section, indexPath.Row)] = cell = source.GetCell(this, indexPath);
+            return cell;
+        }
         public void SelectRow(NSIndexPath indexPath, bool animated, UITableViewScrollPosition scrollPosition) { selected = indexPath; }
 
         internal override void describe(UIApplication.Screen screen)
@@ -180,7 +189,7 @@ namespace UIKit
                 for (nint r = 0; r < rows; r++)
                 {
                     NSIndexPath path = NSIndexPath.FromRowSection(r, s);
-                    UITableViewCell cell = source.GetCell(this, path);
+                    UITableViewCell cell = CellAt(path);
                     screen.element("row", cell == null ? "" : cell.rowText(), () =>
                     {
                         if (!AllowsSelection || !UserInteractionEnabled) return;

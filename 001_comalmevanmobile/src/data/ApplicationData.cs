@@ -645,21 +645,103 @@ namespace com.almevan.mobile.data {
 		//
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void checkChooseStopComplete() {
+			if (vJobStopsToSetCompleted == null || vJobStopsToSetCompleted.size() == 0)
+				app.showOkDialog(DIALOG_NO_JOBSTOPS_SELECTED, "Stop Complete", "No job stops selected: tick the job stops to complete.");
+			else
+				processStopComplete();
         }
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void processStopComplete() {
+			processStopComplete(STOP_COMPLETE_STEP_CHECK_EARLY);
         }
+		/// <summary>
+		/// Completes the job stops of vJobStopsToSetCompleted from the step given: a step that has
+		/// something to ask of the driver opens its screen (or dialog), which comes back here with
+		/// the next step; a step with nothing to ask goes straight on.
+		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void processStopComplete(int step) {
+			String now = DateTime.Now.ToString("yyyy-MM-dd HH:mm", System.Globalization.CultureInfo.InvariantCulture);
+			if (step == STOP_COMPLETE_STEP_CHECK_EARLY) {
+				if (vJobStopsToSetCompleted.Exists(js => String.CompareOrdinal(((JobStopItem)js).EarlyTime, now) > 0)) {
+					app.showDialog(DIALOG_TOO_EARLY, "Too early", "It is before the earliest time of a job stop. Complete it anyway?",
+								   new ButtonSpec(ButtonSpec.YES, data => processStopComplete(STOP_COMPLETE_STEP_CHECK_PIECES)),
+								   new ButtonSpec(ButtonSpec.NO, null));
+					return;
+				}
+				step = STOP_COMPLETE_STEP_CHECK_PIECES;
+			}
+			if (step == STOP_COMPLETE_STEP_CHECK_PIECES) {
+				if (vJobStopsToSetCompleted.Exists(js => ((JobStopItem)js).StopType == JobStopItem.DELIVERY && ((JobStopItem)js).PodRequired == "1")) {
+					app.transitionState(StateMachine.POD_STATE);
+					return;
+				}
+				step = STOP_COMPLETE_STEP_CHECK_LATE;
+			}
+			if (step == STOP_COMPLETE_STEP_CHECK_LATE) {
+				if (vJobStopsToSetCompleted.Exists(js => isLate((JobStopItem)js))) {
+					app.transitionState(StateMachine.LATE_REASON_STATE, LateReasonHandler.TRIGGER_STOP_COMPLETE);
+					return;
+				}
+				step = STOP_COMPLETE_STEP_CHECK_COD;
+			}
+			if (step == STOP_COMPLETE_STEP_CHECK_COD) {
+				if (vJobStopsToSetCompleted.Exists(js => ((JobStopItem)js).CodAmount > 0)) {
+					app.transitionState(StateMachine.COD_STATE);
+					return;
+				}
+				step = STOP_COMPLETE_STEP_CHECK_SUP_FORMS;
+			}
+			if (step == STOP_COMPLETE_STEP_CHECK_SUP_FORMS) {
+				Vector vFormIDs = new Vector();
+				foreach (JobStopItem jsitem in vJobStopsToSetCompleted)
+					foreach (String formID in jsitem.supplementalForms.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+						if (!vFormIDs.contains(formID))
+							vFormIDs.addElement(formID);
+				if (vFormIDs.size() > 0) {
+					app.transitionState(StateMachine.SUPPLEMENTAL_FORM_STATE, new Object[] { SupplementalForm.TRIGGER_STOP_COMPLETE, vFormIDs.ToArray() });
+					return;
+				}
+			}
+			setStopComplete();
         }
+		/// <summary>
+		/// Past its late time; a late reason given already counts as not late.
+		/// </summary>
+		internal bool isLate(JobStopItem jsitem) {
+			String now = DateTime.Now.ToString("yyyy-MM-dd HH:mm", System.Globalization.CultureInfo.InvariantCulture);
+			return jsitem.LateTime.Length > 0 && String.CompareOrdinal(jsitem.LateTime, now) < 0 && jsitem.LateEventType == null;
+		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void setStopComplete() {
+			foreach (JobStopItem jsitem in vJobStopsToSetCompleted)
+				setJobStopComplete(jsitem, gps == null ? null : gps.getLastFix());
+			vJobStopsToSetCompleted = new Vector();
+			saveStops();
+			commitPendingDocsToSend();
+			commitPendingSupplementalForms();
+			checkStartAutoSendEvents();
+			app.transitionState(StateMachine.MENU_STATE);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void setJobStopComplete(JobStopItem jsitem) {
+			setJobStopComplete(jsitem, null);
         }
+		/// <summary>
+		/// The job stop is completed; what was recorded for it goes to the server as events: its
+		/// proof of delivery, signature and late reason, then its completion.
+		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void setJobStopComplete(JobStopItem jsitem, GPSFix currentLocation) {
+			String location = currentLocation == null ? "" : currentLocation.getLatitude() + "," + currentLocation.getLongitude();
+			if (jsitem.PodName != null)
+				addEvent(new CreateEventItem(jsitem.JobStopID, null, "POD", location, jsitem.PodDateTime + ", pieces " + jsitem.Pieces + ", weight " + jsitem.Weight + ", wait " + jsitem.WaitTime, jsitem.PodName, null, true, null));
+			if (jsitem.PodSign != null)
+				addEvent(new CreateEventItem(jsitem.JobStopID, null, "Signature", location, jsitem.PodSign, jsitem.PodName, null, true, null));
+			if (jsitem.LateEventType != null)
+				addEvent(new CreateEventItem(jsitem.JobStopID, null, jsitem.LateEventType, location, jsitem.LateEventNote, null, null, true, null));
+			jsitem.JobStopStatus = "Completed";
+			addEvent(new CreateEventItem(jsitem.JobStopID, null, "Completed", location, null, null, null, true, null));
         }
 
 		//
@@ -667,24 +749,43 @@ namespace com.almevan.mobile.data {
 		//
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void commitPendingItems(Vector vPendingItems, Vector vItems, Object syncLock) {
+			lock (syncLock) {
+				vItems.addAll(vPendingItems);
+				vPendingItems.removeAllElements();
+			}
         }
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void removeAllPendingItems(Vector vPendingItems, Object syncLock) {
+			lock (syncLock)
+				vPendingItems.removeAllElements();
         }
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void commitPendingDocsToSend() {
+			commitPendingItems(vPendingDocsToSend, vDocsToSend, vDocsToSendLock);
+			saveOrderDocsToSend();
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void removeAllPendingDocsToSend() {
+			removeAllPendingItems(vPendingDocsToSend, vDocsToSendLock);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void commitPendingSupplementalForms() {
+			commitPendingItems(vPendingSupplementalFormEvents, vSupplementalFormEvents, vSupplementalFormsLock);
+			commitPendingItems(vPendingSupplementalFormMessages, vSupplementalFormAnswers, vSupplementalFormsLock);
+			saveSupFormEvents();
+			saveSupFormAnswers();
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void removeAllPendingSupplementalForms() {
+			removeAllPendingItems(vPendingSupplementalFormEvents, vSupplementalFormsLock);
+			removeAllPendingItems(vPendingSupplementalFormMessages, vSupplementalFormsLock);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void removePendingSupplementalForm(String formID) {
+			lock (vSupplementalFormsLock) {
+				vPendingSupplementalFormEvents.RemoveAll(item => ((SupplementalFormEventItem)item).getFormID() == formID);
+				vPendingSupplementalFormMessages.RemoveAll(item => ((SupplementalFormAnswers)item).formID == formID);
+			}
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void removePendingSupplementalFormPhotos(SupplementalFormEventItem supFormItem) {
@@ -967,15 +1068,32 @@ namespace com.almevan.mobile.data {
 		//
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getMiscData() {
+			getMiscData(false);
 		}
+		/// <summary>
+		/// The company's settings and lists, kept from the last login; bForceLoad asks the server
+		/// for them again, and keeps them.
+		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getMiscData(bool bForceLoad) {
+			if (bForceLoad && sendRequest("miscData", UserGUID)) {
+				sMiscData = httpResult.response;
+				saveMiscData();
+			} else if (!bForceLoad) {
+				IPersistenceStore store = app.openPersistenceStore(PERSISTENCE_STORE_MISC_DATA, PERSISTENCE_STORE_READ, true);
+				sMiscData = store.readStringRecord("miscData", "");
+				store.close();
+			}
+			addMiscData(sMiscData);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void getMiscData(int item) {
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void saveMiscData() {
+			IPersistenceStore store = app.openPersistenceStore(PERSISTENCE_STORE_MISC_DATA, PERSISTENCE_STORE_WRITE, true);
+			store.writeStringRecord("miscData", sMiscData);
+			store.close();
 		}
 
 		//
@@ -1042,6 +1160,7 @@ namespace com.almevan.mobile.data {
 				vEvents.addElement(eventItem);
 				saveEvents();
 			}
+			checkStartAutoSendEvents();
 		}
 		/// <summary>
 		/// The events not yet sent, one record a line in the events store.
@@ -1087,21 +1206,33 @@ namespace com.almevan.mobile.data {
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void addSupFormEvent(SupplementalFormEventItem eventItem) {
+			lock (vSupplementalFormsLock)
+				vPendingSupplementalFormEvents.addElement(eventItem);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getSupFormEvents() {
+			vPendingSupplementalFormEvents = new Vector();
+			vSupplementalFormEvents = loadItems(PERSISTENCE_STORE_SUP_FORM_EVENTS, record => new SupplementalFormEventItem(record));
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void saveSupFormEvents() {
+			lock (vSupplementalFormsLock)
+				saveItems(PERSISTENCE_STORE_SUP_FORM_EVENTS, vSupplementalFormEvents);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void addSupFormAnswers(SupplementalFormAnswers supFormAnswers) {
+			lock (vSupplementalFormsLock)
+				vPendingSupplementalFormMessages.addElement(supFormAnswers);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getSupFormAnswers() {
+			vPendingSupplementalFormMessages = new Vector();
+			vSupplementalFormAnswers = loadItems(PERSISTENCE_STORE_SUP_FORM_ANSWERS, record => new SupplementalFormAnswers(record));
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void saveSupFormAnswers() {
+			lock (vSupplementalFormsLock)
+				saveItems(PERSISTENCE_STORE_SUP_FORM_ANSWERS, vSupplementalFormAnswers);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getAdHoc() {
@@ -1121,9 +1252,13 @@ namespace com.almevan.mobile.data {
 		//
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getOrderDocsToSend() {
+			vPendingDocsToSend = new Vector();
+			vDocsToSend = loadItems(PERSISTENCE_STORE_ORDER_DOCS_SEND, record => new OrderDocItem(record));
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void saveOrderDocsToSend() {
+			lock (vDocsToSendLock)
+				saveItems(PERSISTENCE_STORE_ORDER_DOCS_SEND, vDocsToSend);
 		}
 
 		//
@@ -1173,6 +1308,10 @@ namespace com.almevan.mobile.data {
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void checkStartAutoSendEvents() {
+			if (autoSendEventTimer == null)
+				autoSendEventTimer = new System.Threading.Timer(state => sendData(), null, 0, AUTO_SEND_EVENTS_PERIOD * 1000);
+			else
+				autoSendEventTimer.Change(0, AUTO_SEND_EVENTS_PERIOD * 1000);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void checkCreateBarcode() {

@@ -216,6 +216,16 @@ namespace com.almevan.mobile.data
             object value = h == null ? null : h.get(name);
             return value != null && (value.ToString() == "1" || value.ToString().ToLowerInvariant() == "true");
         }
+
+        /// <summary>
+        /// The company's settings (the server's misc data) the stop screens follow.
+        /// </summary>
+        public static bool autoDepartCheckin { get { return getBoolean("autoDepartCheckin"); } }
+        public static bool autoCompleteOnCheckin { get { return getBoolean("autoCompleteOnCheckin"); } }
+        public static bool stopsRequireDepart { get { return getBoolean("stopsRequireDepart"); } }
+        public static bool useImpb { get { return getBoolean("useImpb"); } }
+        public static bool useOnDeviceValidation { get { return getBoolean("useOnDeviceValidation"); } }
+        public static bool requireDriverToReceiveCODAmount { get { return getBoolean("requireDriverToReceiveCODAmount"); } }
     }
 
     public class JavaHelpers

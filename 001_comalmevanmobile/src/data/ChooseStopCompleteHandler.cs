@@ -7,6 +7,11 @@ namespace com.almevan.mobile.data
 
 	public class ChooseStopCompleteHandler : StopListHandlerBase
 	{
+		public ChooseStopCompleteHandler(object actionController, com.evderio.logistics.mobile.model.HandlerData handlerData)
+		{
+			appData = app.getData();
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual void onEnterPressed(object stateConfig)
 		{

@@ -35,3 +35,19 @@ namespace com.almevan.mobile.data
 		}
 	}
 }
+
+namespace com.almevan.mobile.data
+{
+	/// <summary>
+	/// A screen's fields by name: their labels (field descriptors) or their values (fields from
+	/// the model); a name not set reads as null.
+	/// </summary>
+	public class Fields : System.Collections.Generic.Dictionary<string, string>
+	{
+		public new string this[string name]
+		{
+			get { string value; return TryGetValue(name, out value) ? value : null; }
+			set { base[name] = value; }
+		}
+	}
+}

@@ -30,7 +30,7 @@ namespace com.almevan.mobile.data
 		{
 			if (text != null)
 			{
-				var token = text.split("\t");
+				var token = text.Split('\t');
 				var features = token[2].split("\n");
 
 				eventTypeID = token[0];

@@ -214,6 +214,8 @@ namespace com.almevan.mobile.data
                 initiateManifestOptimization ();
             } else if (mode == MODE_GET_EVSANIX_LICENSE || mode == MODE_GET_CAMSCANNER_LICENSE) {
                 processLicense ((object []) input);
+            } else if (mode == MODE_SEND_DATA) {
+                sendData ();
             } else if (mode == MODE_SEND_MAP_DATA) {
                 setModeResult (appData.replyMapData() ? RESULT_SUCCESS : RESULT_FAILURE);
             }
@@ -255,6 +257,8 @@ namespace com.almevan.mobile.data
             if (bAuthSucceeded) {
                 provisionDevice();
                 bProvisionComplete = true;
+                appData.getMiscData(true);
+                appData.checkStartAutoSendEvents();
             }
 
             setModeResult (bProvisionComplete ? RESULT_SUCCESS : RESULT_FAILURE);
@@ -566,6 +570,25 @@ namespace com.almevan.mobile.data
             transitionToMenuState = ec.buttonListener (ui);
 
             doUpdate();
+        }
+
+        /// <summary>
+        /// Sends what was recorded: events, supplemental forms, photos and documents, each kind
+        /// under its lock. A thread that comes while another sends leaves the sending to it.
+        /// </summary>
+        protected void sendData () {
+            ApplicationData appData = ec.getApplicationData();
+            bool bSent = false;
+            if (System.Threading.Interlocked.Increment (ref numThreadsInSendData) == 1) {
+                lock (sendEventsLock)
+                    bSent = appData.sendItems ("event", appData.vEvents, appData.vEventsLock, ApplicationData.PERSISTENCE_STORE_EVENTS)
+                         && appData.sendItems ("supFormEvent", appData.vSupplementalFormEvents, appData.vSupplementalFormsLock, ApplicationData.PERSISTENCE_STORE_SUP_FORM_EVENTS)
+                         && appData.sendItems ("supFormAnswers", appData.vSupplementalFormAnswers, appData.vSupplementalFormsLock, ApplicationData.PERSISTENCE_STORE_SUP_FORM_ANSWERS);
+                lock (sendOrderDocsLock)
+                    bSent = appData.sendItems ("orderDoc", appData.vDocsToSend, appData.vDocsToSendLock, ApplicationData.PERSISTENCE_STORE_ORDER_DOCS_SEND) && bSent;
+            }
+            System.Threading.Interlocked.Decrement (ref numThreadsInSendData);
+            setModeResult (bSent ? RESULT_SUCCESS : RESULT_FAILURE);
         }
 
         private void provisionDevice () {

@@ -151,7 +151,8 @@ namespace com.almevan.mobile.data
 
         /// <summary>
         /// A job stop record: the JobStopInfo fields, then the job, order, customer, pieces,
-        /// weight, note, arrive and depart fields below, tab-separated.
+        /// weight, note, arrive and depart fields below, the amount to collect, the early and
+        /// late times, whether a POD is required and the supplemental forms' IDs, tab-separated.
         /// </summary>
         public JobStopItem(string text) : this(text.Split('\t')) {
         }
@@ -165,12 +166,18 @@ namespace com.almevan.mobile.data
             Note = aInfo[20];
             ArriveDateTime = aInfo[21];
             DepartDateTime = aInfo[22];
+            CodAmount = aInfo[23].Length > 0 ? float.Parse(aInfo[23], System.Globalization.CultureInfo.InvariantCulture) : 0;
+            EarlyTime = aInfo[24];
+            LateTime = aInfo[25];
+            PodRequired = aInfo[26];
+            supplementalForms = aInfo[27];
             vPieces = new Vector();
         }
 
         public override string getPersistenceString() {
             return base.getPersistenceString() + "\t" + JobNumber + "\t" + OrderNumber + "\t" + CustomerName + "\t" + Pieces
-                 + "\t" + Weight + "\t" + Note + "\t" + ArriveDateTime + "\t" + DepartDateTime;
+                 + "\t" + Weight + "\t" + Note + "\t" + ArriveDateTime + "\t" + DepartDateTime
+                 + "\t" + CodAmount.ToString(System.Globalization.CultureInfo.InvariantCulture) + "\t" + EarlyTime + "\t" + LateTime + "\t" + PodRequired + "\t" + supplementalForms;
         }
 
         public virtual void addPiece(PieceItem piece) {

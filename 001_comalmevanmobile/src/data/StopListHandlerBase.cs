@@ -84,6 +84,16 @@ namespace com.almevan.mobile.data
 
         public abstract Vector getStopList(bool addPunctuation);
 
+        public const int ST_CHOOSE_STOP_COMPLETE = StateMachine.CHOOSE_STOP_COMPLETE_STATE;
+
+        /// <summary>
+        /// The stop list was entered: on to the screen the action names, with the list's format.
+        /// </summary>
+        protected void afterStopListEntered(int postStopAction, int format, object stateConfig)
+        {
+            app.transitionState(postStopAction, stateConfig);
+        }
+
         static StopListHandlerBase()
         {
             // The negative values mark the two special formats; 0 to 7 are the numbered formats.

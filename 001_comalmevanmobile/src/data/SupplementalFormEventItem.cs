@@ -92,6 +92,11 @@ namespace com.almevan.mobile.data
 			return manifestID + "|" + eventType + "|" + location + "|" + note + "|" + eventRef + "|" + eventRefSource + "|" + occurredDateTime + "|" + tempID + "|" + numPhotos + "|" + triggerType + "|" + formID + "|" + elementID + "|" + jobStopID;
 		}
 
+		public string getFormID()
+		{
+			return formID;
+		}
+
 		public string getDisplayString()
 		{
 			return eventType + " " + occurredDateTime;

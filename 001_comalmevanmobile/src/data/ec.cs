@@ -230,3 +230,27 @@ namespace com.almevan.mobile.data
     {
     }
 }
+
+namespace com.almevan.mobile.data
+{
+    /// <summary>
+    /// The screens as the stop handlers' design names them, by state ID; this app has no IMPB
+    /// completion screen.
+    /// </summary>
+    public static class BaseState
+    {
+        public const int ST_IMPB_COMPLETE = StateMachine.UNKNOWN_STATE;
+        public const int ST_DEPART_LOCATION = StateMachine.DEPART_LOCATION_STATE;
+        public const int ST_CHOOSE_STOP_CHECKIN = StateMachine.ARRIVE_LOCATION_STATE;
+        public const int ST_CHOOSE_ACTIVITY = StateMachine.MENU_STATE;
+        public const int ST_IDLE = StateMachine.MENU_STATE;
+    }
+
+    /// <summary>
+    /// Where a stop list leads once a stop is chosen, by state ID.
+    /// </summary>
+    public static class PostStopArrivalAction
+    {
+        public const int POST_STOP_ARRIVE_GOTO_STOP_COMPLETE = StateMachine.CHOOSE_STOP_COMPLETE_STATE;
+    }
+}

@@ -18,6 +18,10 @@ namespace com.almevan.mobile
         public const string BOLD_FONT_NAME = "Helvetica-Bold";
         public const string REGULAR_FONT_NAME = "Helvetica";
         public const string COLOR_BUTTON_BLUE = "#1E90FF";
+        /// <summary>
+        /// Names of the fields of the late reason and create event screens.
+        /// </summary>
+        public const string FIELD_LATE_REASON = "lateReason";
 
         // GPS: a fix is good when its accuracy, in meters, is within these
         public const double MAX_HORIZ_ACCURACY = 100.0;

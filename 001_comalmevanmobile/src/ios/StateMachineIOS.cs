@@ -38,6 +38,8 @@ namespace com.almevan.mobile.ios
             stateConfigs[LIST_MESSAGES_STATE] = new StateConfig(new ui.MessageListUI());
             stateConfigs[MESSAGE_DETAIL_STATE] = new StateConfig(new ui.MessageDetailUI());
             stateConfigs[MESSAGE_SEND_STATE] = new StateConfig(new ui.MessageSendUI());
+            stateConfigs[CHOOSE_STOP_COMPLETE_STATE] = new StateConfig(new ui.ChooseStopCompleteUI());
+            stateConfigs[LATE_REASON_STATE] = new StateConfig(new ui.LateReasonUI());
         }
 
         private IDevice device

@@ -1,3 +1,4 @@
+using com.almevan.compatibility.java;
 using com.almevan.mobile.data;
 using Foundation;
 using System;
@@ -36,6 +37,9 @@ namespace com.almevan.mobile.ios.ui
 
         protected override void initUI ()
         {
+            initUI (tableView, navBar);
+            setEditable (tableView, true);
+
             // initialize select button on press
             btnSelect.TouchUpInside += (sender, e) => {
                 try {
@@ -66,6 +70,48 @@ namespace com.almevan.mobile.ios.ui
             } catch (Exception err) {
                 systemMessageBox.showOkDialog (this, SystemMessageTypes.ERROR, "Operations Error", err.Message, null);
             }
+        }
+
+        /// <summary>
+        /// The selected stop's job stops that are not complete, a row each, ticked by a tap.
+        /// </summary>
+        public override Vector getListItems ()
+        {
+            Vector vItems = new Vector ();
+            StopItem stop = app.getData ().getCurrentStop ();
+            if (stop != null)
+                foreach (JobStopItem jsitem in stop.vJobStops)
+                    if (jsitem.JobStopStatus != "Completed")
+                        vItems.addElement (new EcListItem (jsitem.JobNumber + " " + (jsitem.StopType == JobStopItem.PICKUP ? "Pickup" : "Delivery") + " " + jsitem.name, 0, jsitem));
+            return vItems;
+        }
+
+        /// <summary>
+        /// The ticked job stops are completed (ApplicationData.checkChooseStopComplete).
+        /// </summary>
+        private void chooseStopToComplete ()
+        {
+            EcTableViewSource tableSource = (EcTableViewSource)tableView.Source;
+            Vector vTicked = new Vector ();
+            for (int i = 0; i < tableSource.size (); i++)
+                if (tableView.CellAt (NSIndexPath.FromRowSection (i, 0)).Accessory == UITableViewCellAccessory.Checkmark)
+                    vTicked.addElement (((EcListItem)tableSource.getObject (i)).objData);
+            app.getData ().vJobStopsToSetCompleted = vTicked;
+            app.getData ().checkChooseStopComplete ();
+        }
+
+        /// <summary>
+        /// Ticks every job stop, or none when all are ticked: the screen selects all or none of
+        /// the stops, then completes them.
+        /// </summary>
+        private void filterByTN ()
+        {
+            EcTableViewSource tableSource = (EcTableViewSource)tableView.Source;
+            bool bAllTicked = true;
+            for (int i = 0; i < tableSource.size (); i++)
+                bAllTicked &= tableView.CellAt (NSIndexPath.FromRowSection (i, 0)).Accessory == UITableViewCellAccessory.Checkmark;
+            for (int i = 0; i < tableSource.size (); i++)
+                tableView.CellAt (NSIndexPath.FromRowSection (i, 0)).Accessory = bAllTicked ? UITableViewCellAccessory.None : UITableViewCellAccessory.Checkmark;
         }
 
         protected override  void backButtonPressed ()

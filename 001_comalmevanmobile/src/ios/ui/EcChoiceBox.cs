@@ -289,6 +289,29 @@ namespace com.almevan.mobile.ios.ui
             BackgroundColor = color;
         }
 
+        /// <summary>
+        /// False when the box takes no typing, only a choice from its list.
+        /// </summary>
+        public bool isEditable;
+
+        /// <summary>
+        /// The box is its own text field.
+        /// </summary>
+        public UITextField tfField
+        {
+            get { return this; }
+        }
+
+        public void clearItems()
+        {
+            deleteAll();
+        }
+
+        public void addItem(string text)
+        {
+            append(text, text);
+        }
+
         public void setVisible(bool bVisible)
         {
             // Alpha and Hidden are set together so the control is both transparent and skipped in

@@ -58,6 +58,20 @@ namespace com.almevan.mobile.ios.ui
         }
 
         /// <summary>
+        /// Lays the screen's controls out one under the other, below the status and nav bars.
+        /// </summary>
+        protected void PositionControls()
+        {
+            nfloat y = iAppStatusBarHeight + iAppNavBarHeight;
+            foreach (UIView view in View.Subviews)
+                if (!(view is UINavigationBar) && !view.Hidden)
+                {
+                    view.Frame = new CoreGraphics.CGRect(view.Frame.X, y, view.Frame.Width, view.Frame.Height);
+                    y += view.Frame.Height;
+                }
+        }
+
+        /// <summary>
         /// The Back button on the navigation bar of the screen named.
         /// </summary>
         protected void createBackButton(string screenName)

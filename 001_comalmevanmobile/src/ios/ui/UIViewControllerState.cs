@@ -59,6 +59,13 @@ namespace com.almevan.mobile.ios.ui
         protected com.almevan.mobile.data.DataHandler handler;
 
         /// <summary>
+        /// What the screen shares with its handler, and the controller the handler reports to
+        /// (the screens are their own controllers, so there is none).
+        /// </summary>
+        protected com.evderio.logistics.mobile.model.HandlerData handlerData;
+        protected Object currentActionController;
+
+        /// <summary>
         /// The screen's name, as state names go.
         /// </summary>
         public string StateName

@@ -69,6 +69,7 @@ namespace com.almevan.mobile.ios.ui
         public const string start_mileage = "Start mileage";
         public const string zone = "Start zone";
         public const string enter = "Enter";
+        public const string late_reason = "Late Reason";
     }
 
     public static class SystemMessageTypes
@@ -103,6 +104,7 @@ namespace com.almevan.mobile.ios.ui
         /// The screen that offers a stop's choices, which here is the main menu.
         /// </summary>
         public const int FD_VIEW_CHOOSE_STOP_DETAIL = StateMachine.MENU_STATE;
+        public const int FD_VIEW_DASHBOARD = StateMachine.MENU_STATE;
     }
 
     public static class ChooseStopDetail
@@ -136,5 +138,16 @@ namespace DAC.Core
     public static class Constants
     {
         public const int IO_STATUS = 1;
+    }
+}
+
+namespace com.evderio.logistics.mobile.model
+{
+    /// <summary>
+    /// What a screen and its handler share: the amount the screen shows to collect.
+    /// </summary>
+    public class HandlerData
+    {
+        public string costAmount;
     }
 }
