@@ -1,5 +1,6 @@
 using System;
 using com.almevan.mobile.data;
+using com.almevan.mobile.ui;
 
 namespace com.almevan.mobile
 {
@@ -55,6 +56,80 @@ namespace com.almevan.mobile
         public static void checkState(this IApplication app, int stateID, Object stateConfig)
         {
             app.transitionState(stateID, stateConfig);
+        }
+
+        /// <summary>
+        /// A string resource is its text.
+        /// </summary>
+        public static String getString(this IApplication app, String resource)
+        {
+            return resource;
+        }
+
+        public static void showMessage(this IApplication app, String message)
+        {
+            app.showOkDialog(ApplicationData.DIALOG_INPUT_REQUIRED, null, message);
+        }
+
+        public static void showMessage(this IApplication app, String message, int beep)
+        {
+            app.showMessage(message);
+        }
+
+        public static void showErrorAlert(this IApplication app, String message)
+        {
+            app.showOkDialog(ApplicationData.DIALOG_INPUT_REQUIRED, "Error", message);
+        }
+
+        public static void showErrorMessage(this IApplication app, String message)
+        {
+            app.showErrorAlert(message);
+        }
+
+        /// <summary>
+        /// The prompt, with the items under it.
+        /// </summary>
+        public static void showListMessage(this IApplication app, com.almevan.compatibility.java.Vector items, Object listener, String prompt, int beep)
+        {
+            app.showMessage(prompt + "\n" + String.Join("\n", items));
+        }
+
+        private static bool yesNoAnswer;
+
+        /// <summary>
+        /// Asks a yes or no question; off the main thread it waits for the answer, which
+        /// alertYesNoValue then holds. The main thread cannot wait, so there the answer is No.
+        /// </summary>
+        public static void showNoYesMessage(this IApplication app, String message)
+        {
+            System.Threading.ManualResetEventSlim answered = new System.Threading.ManualResetEventSlim();
+            yesNoAnswer = false;
+            app.showDialog(ApplicationData.DIALOG_INPUT_REQUIRED, "Please confirm", message,
+                           new ButtonSpec(ButtonSpec.NO, data => answered.Set()),
+                           new ButtonSpec(ButtonSpec.YES, data => { yesNoAnswer = true; answered.Set(); }));
+            if (!Foundation.NSThread.IsMain)
+                answered.Wait();
+        }
+
+        extension(IApplication app)
+        {
+            public bool alertYesNoValue
+            {
+                get { return yesNoAnswer; }
+            }
+        }
+
+        /// <summary>
+        /// The stop chosen, and what its job stops being completed have to collect ("" for nothing).
+        /// </summary>
+        public static StopItem getSelectedStopItem(this IApplication app)
+        {
+            return app.getData().getSelectedStopItem();
+        }
+
+        public static String getStopCOD(this IApplication app)
+        {
+            return app.getSelectedStopItem().codAmount;
         }
 
         public static void transitionToLocation(this IApplication app, Object screen, Object origin)

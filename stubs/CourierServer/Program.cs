@@ -269,6 +269,11 @@ public class CourierServer
                 // validEventRefs|SESSION|FILTER: the references that start with the filter
                 return string.Concat(seed.validEventRefs.Where(r => r.reference.StartsWith(fields[2]))
                     .Select(r => string.Join("\t", r.reference, r.refType, r.routes, r.manifests, r.drivers) + "\n"));
+            case "stopCommit":
+                // stopCommit|SESSION|JOBID|LOCATION|TYPE|STATE|DRIVERID|ROUTE|NOTE|COLLECTED -> an
+                // information message: CONTINUABLE|BEEP|PROMPT
+                record(sessions[fields[1]], fields);
+                return "0|0|COD " + fields[9] + " recorded for job " + fields[2];
             case "event":
             case "supFormEvent":
             case "supFormAnswers":

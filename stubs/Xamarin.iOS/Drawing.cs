@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.iOS drawing and touches: CoreGraphics bitmap contexts that count the line
+// Stand-in for Xamarin.iOS drawing, touches and NSThread.IsMain: CoreGraphics bitmap contexts that count the line
 // segments stroked on them (nothing is rendered), the current drawing context of a view, and the
 // touches the host's `touch` command delivers to a view. A view that draws itself is a numbered
 // element of the screen, shown with the lines its last drawing holds.
@@ -53,6 +53,14 @@ namespace CoreGraphics
 
         public CGImage ToImage() { return new CGImage { lines = lines }; }
         public CGRect GetClipBoundingBox() { return new CGRect(0, 0, (double)Width, (double)Height); }
+    }
+}
+
+namespace Foundation
+{
+    public partial class NSThread : NSObject
+    {
+        public static bool IsMain { get { return UIKit.UIApplication.Host.IsMainThread; } }
     }
 }
 

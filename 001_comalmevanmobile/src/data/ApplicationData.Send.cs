@@ -21,6 +21,63 @@ namespace com.almevan.mobile.data {
 			get { return vStops; }
 		}
 
+		/// <summary>
+		/// The stop chosen, its place, and the job, driver and route of the job stops being
+		/// completed, as the COD screen reads them.
+		/// </summary>
+		public StopItem getSelectedStopItem() {
+			return getCurrentStop();
+		}
+
+		public int selectedStop {
+			get { return iStopIndex; }
+		}
+
+		public int lastStopToArriveIndex {
+			get { return vStops.size() - 1; }
+		}
+
+		public bool isLastStopOnCurrentLeg() {
+			return iStopIndex == lastStopToArriveIndex;
+		}
+
+		/// <summary>
+		/// A note on why the COD could not be collected.
+		/// </summary>
+		public String codProblemNote = "";
+
+		public JobInfo jobItem {
+			get {
+				foreach (JobInfo job in vJobInfo)
+					if (vJobStopsToSetCompleted.size() > 0 && job.JobID == ((JobStopItem)vJobStopsToSetCompleted.elementAt(0)).JobID)
+						return job;
+				return null;
+			}
+		}
+
+		public String jobID {
+			get { return jobItem == null ? null : jobItem.JobID; }
+		}
+
+		public String driverID {
+			get { return DriverID; }
+		}
+
+		public String selectedCarrierRouteID {
+			get { return jobItem == null ? null : jobItem.RouteNumber; }
+		}
+
+		public static String getCurrentDateTime(ApplicationData appData) {
+			return com.almevan.mobile.util.DateHelper.getSapTimestamp();
+		}
+
+		/// <summary>
+		/// Commits the stop with what was collected; the server answers with an information message.
+		/// </summary>
+		public bool replyDriverStopCommit(String jobID, String locationCode, String locationType, String state, String driverID, String routeID, String problemNote, String codCollected) {
+			return sendRequest("stopCommit", UserGUID, jobID, locationCode, locationType, state, driverID, routeID, problemNote, codCollected);
+		}
+
 		public Vector vEventTypes = new Vector();
 		public Hashtable hEventReasons = new Hashtable();
 		public DocumentTypes hDocumentTypes = new DocumentTypes();

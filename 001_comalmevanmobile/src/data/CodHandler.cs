@@ -4,6 +4,7 @@ namespace com.almevan.mobile.data
 	using System.Runtime.CompilerServices;
 	using com.almevan.compatibility.java;
 	using com.almevan.mobile.ui;
+	using Double = System.Double;
 
 	public partial class CodHandler : DataHandler
 	{
@@ -39,6 +40,11 @@ namespace com.almevan.mobile.data
 		public CodHandler(IApplication app)
 			: base(app)
 		{
+		}
+
+		public CodHandler(object actionController, com.evderio.logistics.mobile.model.HandlerData handlerData)
+		{
+			appData = app.getData();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -244,6 +250,7 @@ namespace com.almevan.mobile.data
 			catch (Exception e)
 			{
 			}
+			appData.processStopComplete(ApplicationData.STOP_COMPLETE_STEP_CHECK_SUP_FORMS);
 		}
 
 		/// <summary>

@@ -29,6 +29,19 @@ namespace com.almevan.mobile.data
 			this.app = app;
 		}
 
+		/// <summary>
+		/// The app as the handlers of the stop screens reach it.
+		/// </summary>
+		protected MobileApplication myApp = new MobileApplication();
+
+		/// <summary>
+		/// Runs the action on a later pass of the main thread.
+		/// </summary>
+		protected void async(System.Action<object> action)
+		{
+			UIKit.UIApplication.SharedApplication.BeginInvokeOnMainThread(() => action(null));
+		}
+
 		protected void debugMessage(string message)
 		{
 			Trace.WriteLine(message);

@@ -21,6 +21,10 @@ namespace com.almevan.mobile.data
       public JobStopInfo [] aJobStops;
 
       public string RouteNumber;
+      /// <summary>
+      /// Whether the job goes by the accept-to-station flow.
+      /// </summary>
+      public bool atsFlow;
 
       /**
       *  JobInfo constructor.

@@ -44,6 +44,25 @@ namespace com.almevan.mobile.data
         public StopItem[] sitestops { get { return new StopItem[] { this }; } }
         public double cachedLongitude;		
 
+        /// <summary>
+        /// What the job stops being completed here have to collect ("" for nothing), the pieces
+        /// left unscanned when the stop is committed, the stop's code and its type.
+        /// </summary>
+        public String codAmount
+        {
+            get
+            {
+                float total = 0;
+                foreach (JobStopItem jsitem in vJobStops)
+                    if (ApplicationData.app.getData().vJobStopsToSetCompleted.contains(jsitem))
+                        total += jsitem.CodAmount;
+                return total > 0 ? total.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) : "";
+            }
+        }
+        public System.Collections.Generic.List<String> commitUnscannedPieces = new System.Collections.Generic.List<String>();
+        public String locationCode { get { return Id; } }
+        public String cityLocType { get { return StopType; } }
+
         public StopItem(JobStopItem jsitem)
         {
             vJobStops = new Vector();

@@ -40,6 +40,7 @@ namespace com.almevan.mobile.ios
             stateConfigs[MESSAGE_SEND_STATE] = new StateConfig(new ui.MessageSendUI());
             stateConfigs[CHOOSE_STOP_COMPLETE_STATE] = new StateConfig(new ui.ChooseStopCompleteUI());
             stateConfigs[LATE_REASON_STATE] = new StateConfig(new ui.LateReasonUI());
+            stateConfigs[COD_STATE] = new StateConfig(new ui.CodUI());
         }
 
         private IDevice device

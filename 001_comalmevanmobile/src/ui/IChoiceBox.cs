@@ -38,5 +38,51 @@ namespace com.almevan.mobile.ui
         void setSelectedIndex(int index);
 
         int size();
+
+        /// <summary>
+        /// Raised when a row is chosen.
+        /// </summary>
+        event EventHandler ChoiceBoxSelectionChanged;
+	}
+
+	/// <summary>
+	/// The calls of the other designs on a choice box, joined onto its own.
+	/// </summary>
+	public static class IChoiceBoxExtensions
+	{
+		public static void setSelection(this IChoiceBox cb, int index)
+		{
+			cb.setSelectedIndex(index);
+		}
+
+		public static String getSelectedItemText(this IChoiceBox cb)
+		{
+			return cb.getSelectedString();
+		}
+
+		public static int getSelectionIndex(this IChoiceBox cb)
+		{
+			return cb.getSelectedIndex();
+		}
+
+		public static void removeAllItems(this IChoiceBox cb)
+		{
+			cb.deleteAll();
+		}
+
+		public static void addItem(this IChoiceBox cb, Object item)
+		{
+			cb.append(item);
+		}
+
+		/// <summary>
+		/// Selects the row showing the text, if there is one.
+		/// </summary>
+		public static void setSelectedValue(this IChoiceBox cb, String text)
+		{
+			for (int i = 0; i < cb.size(); i++)
+				if (cb.getString(i) == text)
+					cb.setSelectedIndex(i);
+		}
 	}
 }

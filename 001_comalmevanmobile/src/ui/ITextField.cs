@@ -7,4 +7,12 @@ namespace com.almevan.mobile.ui
 	{
 		void setEnabled(bool bEnabled);
 	}
+
+	public static class ITextFieldExtensions
+	{
+		public static void setEditable(this ITextField tf, bool bEditable)
+		{
+			tf.setEnabled(bEditable);
+		}
+	}
 }

@@ -33,6 +33,12 @@ namespace com.almevan.mobile.ios.ui
             }
         }
 
+        public event System.EventHandler ChoiceBoxSelectionChanged
+        {
+            add { (control as EcChoiceBox).ChoiceBoxSelectionChanged += value; }
+            remove { (control as EcChoiceBox).ChoiceBoxSelectionChanged -= value; }
+        }
+
         public string btnOneText
         {
             set

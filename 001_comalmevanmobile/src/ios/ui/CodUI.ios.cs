@@ -104,6 +104,36 @@ namespace com.almevan.mobile.ios.ui
 			btnEnter.Hidden = !bSetVisible;
 		}
 
+		/// <summary>
+		/// The COD task starts with the screen: the choices are listed (the one that says no
+		/// last), the amount to collect shown, and the handler takes the screen's fields.
+		/// </summary>
+		private void startCodRejectTask ()
+		{
+			foreach (EcChoiceBox cb in new EcChoiceBox[] { cbCodReceived, cbCodCollected }) {
+				cb.clearItems ();
+				cb.addItem (CodHandler.COD_RECEIVED);
+				cb.addItem (CodHandler.COD_NOT_RECEIVED);
+			}
+			cbPaymentType.clearItems ();
+			foreach (string payType in new string[] { CodHandler.COD_PAY_TYPE_UNASSIGNED, CodHandler.COD_PAY_TYPE_CASH, CodHandler.COD_PAY_TYPE_CHECK, CodHandler.COD_PAY_TYPE_CREDIT, CodHandler.COD_PAY_TYPE_NOT_RECEIVED })
+				cbPaymentType.addItem (payType);
+			lblCodAmount.Text = app.getStopCOD ();
+			dataHandler.cbCodCollected = cbCodCollected;
+			dataHandler.cbPaymentType = cbPaymentType;
+			dataHandler.tfAmountReceived = new TextFieldWrapper (tfAmountReceived);
+			dataHandler.enterState (stateInput);
+		}
+
+		/// <summary>
+		/// Enter: the handler checks and commits the COD on a worker thread, as it waits for the
+		/// server and for the driver's answers.
+		/// </summary>
+		private void processCodStart ()
+		{
+			new System.Threading.Thread (() => dataHandler.processCod ()).Start ();
+		}
+
 		protected override void backButtonPressed ()
 		{
 			NSDictionary stateObject = ChooseStopDetail.GetEnterStateObject (1, 0);

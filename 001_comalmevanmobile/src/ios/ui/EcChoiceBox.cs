@@ -156,6 +156,10 @@ namespace com.almevan.mobile.ios.ui
             this.EndEditing(true);
             if (buttonIndex == 0)
                 selectedIndex = (int)picker.SelectedRowInComponent(0);
+            if (OnSelectItem != null)
+                OnSelectItem(this, selectedIndex, buttonIndex);
+            if (buttonIndex == 0 && ChoiceBoxSelectionChanged != null)
+                ChoiceBoxSelectionChanged(this, EventArgs.Empty);
             if (this.itemSelectedCallback != null)
             {
                 itemSelectedCallback(this, selectedIndex, buttonIndex);
@@ -293,6 +297,36 @@ namespace com.almevan.mobile.ios.ui
         /// False when the box takes no typing, only a choice from its list.
         /// </summary>
         public bool isEditable;
+
+        /// <summary>
+        /// Raised when a toolbar button ends the picking, and when a row is chosen.
+        /// </summary>
+        public event ItemSelected OnSelectItem;
+        public event EventHandler ChoiceBoxSelectionChanged;
+
+        /// <summary>
+        /// The row that says no (the last), and the row shown, by index.
+        /// </summary>
+        public int NegativeChoice
+        {
+            get { return size() - 1; }
+        }
+
+        public int CurrentValue
+        {
+            get { return getSelectedIndex(); }
+            set { setSelectedIndex(value); }
+        }
+
+        public void Disable()
+        {
+            setEnabled(false);
+        }
+
+        public void Enable()
+        {
+            setEnabled(true);
+        }
 
         /// <summary>
         /// The box is its own text field.

@@ -145,6 +145,8 @@ namespace com.almevan.mobile.ios.ui
         EventHandler selectHandler, cancelHandler;
         NSObject orientationNotification;
 
+		public event EventHandler ChoiceBoxSelectionChanged;
+
 		private void itemSelected (int buttonIndex) {
 
 			// The picker's current row is read only when something is already selected. Otherwise
@@ -155,6 +157,8 @@ namespace com.almevan.mobile.ios.ui
 			// Only OK commits. Cancel keeps the old selectedIndex and restores the text from it.
 			if (buttonIndex == ComboBox.OK) {
 				selectedIndex = highlightedIndex;
+				if (ChoiceBoxSelectionChanged != null)
+					ChoiceBoxSelectionChanged (this, EventArgs.Empty);
 			}
 			
 			picker.Select (selectedIndex, 0, true);
