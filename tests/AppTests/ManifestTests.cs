@@ -53,8 +53,6 @@ namespace AppTests
             using (AppHost app = new AppHost())
             {
                 app.login(server.url, "secret");
-                foreach (string row in new[] { "Messages", "Settings", "GPS", "About" })
-                    app.Send("tap " + app.Number("row: " + row));
                 app.Send("tap " + app.Number("row: Choose Manifest"));
                 app.WaitFor("=== GetManifestsForUI");
                 app.Send("tap " + app.Number("bar button: Back"));

@@ -48,6 +48,7 @@ namespace AppTests
                     System.Threading.Thread.Sleep(100);
                 Assert.Contains("|delete|100|1", server.Received);
                 Assert.DoesNotContain("Road closed", app.Output.Substring(app.Output.LastIndexOf("=== MessageListUI")));
+                Assert.DoesNotContain("unhandled exception", app.Errors);
             }
         }
 
@@ -91,6 +92,7 @@ namespace AppTests
                 Assert.Contains("sendMessage|", server.Received);
                 Assert.Contains("|Running late", server.Received);
                 Assert.Contains("|write|100||0", server.Received);
+                Assert.DoesNotContain("unhandled exception", app.Errors);
             }
         }
     }

@@ -36,6 +36,7 @@ namespace AppTests
                 app.WaitFor("=== SettingsUI");
                 Assert.Contains("Scanner app: \"ZXing\"", app.WaitFor("button: Cancel"));
                 Assert.Contains("|evsanix|", server.Received);
+                Assert.DoesNotContain("unhandled exception", app.Errors);
                 app.Send("quit");
                 Assert.Equal(0, app.Exit());
 
