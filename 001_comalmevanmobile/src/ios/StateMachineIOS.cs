@@ -32,6 +32,12 @@ namespace com.almevan.mobile.ios
             stateConfigs[CREATE_MANIFEST_STATE] = new StateConfig(new ui.CreateManifestUI());
             stateConfigs[CLOSE_MANIFEST_STATE] = new StateConfig(new ui.CloseManifestUI());
             stateConfigs[GET_MANIFESTS_FOR_STATE] = new StateConfig(new ui.GetManifestsForUI());
+            stateConfigs[GPS_INFO_STATE] = new StateConfig(new ui.GpsInfoUI());
+            stateConfigs[ABOUT_STATE] = new StateConfig(new ui.AboutUI());
+            stateConfigs[SETTINGS_STATE] = new StateConfig(new ui.SettingsUI());
+            stateConfigs[LIST_MESSAGES_STATE] = new StateConfig(new ui.MessageListUI());
+            stateConfigs[MESSAGE_DETAIL_STATE] = new StateConfig(new ui.MessageDetailUI());
+            stateConfigs[MESSAGE_SEND_STATE] = new StateConfig(new ui.MessageSendUI());
         }
 
         private IDevice device

@@ -97,5 +97,17 @@ namespace com.almevan.mobile.ios.ui
                 button.TouchUpInside += handler;
             return button;
         }
+
+        /// <summary>
+        /// A screen whose bar has no Back button of its own (About, Settings, GPS info) goes back
+        /// through the bar's back item.
+        /// </summary>
+        public override void ViewDidLoad()
+        {
+            base.ViewDidLoad();
+            foreach (UIView view in View.Subviews)
+                if (view is UINavigationBar)
+                    ((UINavigationBar)view).Delegate = new MyUINavigationBarDelegate(this);
+        }
     }
 }
