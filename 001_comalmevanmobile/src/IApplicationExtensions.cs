@@ -159,6 +159,33 @@ namespace com.almevan.mobile
         {
             app.getDevice().getBarcodeReader().notifyBarcodeListeners(barcodeData);
         }
+
+        /// <summary>
+        /// Arriving at a location while stops require departure: the message naming a stop at
+        /// another location that was arrived at and not departed, else null.
+        /// </summary>
+        public static String checkDepartLocation(this IApplication app, String locationCode, String locationName, String address)
+        {
+            ApplicationData appData = app.getData();
+            appData.findAllStopsToDepart();
+            foreach (DepartStackEntry entry in appData.departStack)
+            {
+                StopItem stop = (StopItem)appData.vStops.elementAt(entry.stopIndex);
+                if (Config.stopsRequireDepart && stop.locationCode != locationCode)
+                    return "Depart " + stop.name + " before arriving at " + locationName + ", " + address + ".";
+            }
+            return null;
+        }
+
+        public static String getLocationFullAddress(this IApplication app, StopItem stop)
+        {
+            return stop.address1 + ", " + stop.city + ", " + stop.state + " " + stop.zip;
+        }
+
+        public static void showMessage(this IApplication app, String message)
+        {
+            app.showOkDialog(ApplicationData.DIALOG_ARRIVE_LOCATION_REQUIRED, null, message);
+        }
     }
 
     /// <summary>

@@ -32,6 +32,7 @@ public class Stop
     public string state { get; set; }
     public string postalCode { get; set; }
     public string country { get; set; }
+    public string locationCode { get; set; } = "";
 }
 
 public class Piece
@@ -213,7 +214,7 @@ public class CourierServer
             Stop s = seed.stops.First(st => st.stopID == js.stopID);
             sb.Append(string.Join("\t", "S", js.jobStopID, j.jobID, js.stopType, js.scheduledDate, js.scheduledTime, js.status,
                 js.sequence, j.jobStops.IndexOf(js) + 1, s.name, s.streetNumber, s.streetName, s.city, s.state, s.postalCode, s.country,
-                j.jobNumber, j.orderNumber, js.customerName, js.pieces.Count, js.weight, js.note, js.arriveDateTime, js.departDateTime)).Append('\n');
+                j.jobNumber, j.orderNumber, js.customerName, js.pieces.Count, js.weight, js.note, js.arriveDateTime, js.departDateTime, s.locationCode)).Append('\n');
             foreach (Piece p in js.pieces)
                 sb.Append(string.Join("\t", "P", p.pieceRef, p.containerRef)).Append('\n');
         }

@@ -38,5 +38,6 @@ namespace CoreGraphics
         public nfloat Top { get { return Y; } }
         public nfloat Right { get { return X + Width; } }
         public nfloat Bottom { get { return Y + Height; } }
+        public nfloat GetMaxY() { return Y + Height; }
     }
 }

@@ -454,3 +454,13 @@ namespace UIKit
         public void LoadViewIfNeeded() { UIView v = View; }
     }
 }
+
+namespace UIKit
+{
+    /// <summary>A storyboard: its controllers are made by their identifier, their [Register] name.</summary>
+    public class UIStoryboard : Foundation.NSObject
+    {
+        public static UIStoryboard FromName(string name, Foundation.NSBundle storyboardBundleOrNil) { return new UIStoryboard(); }
+        public UIViewController InstantiateViewController(string identifier) { return (UIViewController)Activator.CreateInstance(UIApplication.findRegistered(identifier), true); }
+    }
+}

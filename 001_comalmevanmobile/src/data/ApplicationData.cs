@@ -1137,5 +1137,117 @@ namespace com.almevan.mobile.data {
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void log(int facility, int level, String message, System.Text.StringBuilder logSnippet) {
 		}
+
+		//
+		// Arrive and depart locations
+		//
+		/// <summary>
+		/// The location type (StopItem.departLocType) of a stop that is not departed.
+		/// </summary>
+		public const String LOC_TYPE_NO_DEPART = "NoDepart";
+		/// <summary>
+		/// The stops arrived at and not departed, as findAllStopsToDepart finds them.
+		/// </summary>
+		public DepartStack departStack = new DepartStack();
+		/// <summary>
+		/// The sequence and time of the arrival that started the manifest, which the scanner's
+		/// profile keeps; none here.
+		/// </summary>
+		public String arrivalManifestSequence;
+		public Date arrivalManifestDateTime;
+
+		/// <summary>
+		/// The locations a code may name: the manifest's stops.
+		/// </summary>
+		public Vector validLocationDataList {
+			get { return vStops; }
+		}
+
+		public int selectedStop {
+			get { return iStopIndex; }
+			set { setSelectedStop(value); }
+		}
+
+		/// <summary>
+		/// The indices of the stops whose location code is the code given.
+		/// </summary>
+		public Vector findStopsAtLocation(String locationCode) {
+			Vector vStopIndexes = new Vector();
+			for (int i = 0; i < vStops.size(); ++i)
+				if (locationCode.Equals(((StopItem)vStops.elementAt(i)).locationCode))
+					vStopIndexes.addElement(i);
+			return vStopIndexes;
+		}
+
+		/// <summary>
+		/// The stop to arrive at when no location names one: the selected stop, else the first
+		/// stop not arrived at; NO_STOP_SELECTED when there is none.
+		/// </summary>
+		public int findStopToArrive() {
+			if (iStopIndex != NO_STOP_SELECTED)
+				return iStopIndex;
+			for (int i = 0; i < vStops.size(); ++i)
+				if (String.IsNullOrEmpty(((StopItem)vStops.elementAt(i)).ArriveDateTime))
+					return i;
+			return NO_STOP_SELECTED;
+		}
+
+		/// <summary>
+		/// Whether reaching a stop of the location type, by the match given, processes it: every
+		/// type but LOC_TYPE_NO_DEPART does.
+		/// </summary>
+		public bool shouldDepartLocationType(String departLocType, int matchIndicator) {
+			return !LOC_TYPE_NO_DEPART.Equals(departLocType);
+		}
+
+		/// <summary>
+		/// Writes the stop's weight to the devices that take it (scales, printers); this device
+		/// has none.
+		/// </summary>
+		public void updateWeightByStop(int stopIndex, bool bArrive, bool bCopy) {
+		}
+
+		/// <summary>
+		/// A comment for the devices that show the stop's events; this device has none.
+		/// </summary>
+		public void addComment(int stopIndex, String comment, Object data) {
+		}
+
+		/// <summary>
+		/// The stop is arrived at (bArrive) or departed at the time: each of its job stops takes
+		/// the time and queues an event of the type at the stop's location; bSave keeps the stops.
+		/// </summary>
+		public void addEvent(int stopIndex, bool bArrive, String eventType, Date dateTime, bool bSave) {
+			StopItem stop = (StopItem)vStops.elementAt(stopIndex);
+			String time = DateTimeOffset.FromUnixTimeMilliseconds(dateTime.getTime()).LocalDateTime.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+			foreach (JobStopItem jsitem in stop.vJobStops) {
+				if (bArrive)
+					jsitem.ArriveDateTime = time;
+				else
+					jsitem.DepartDateTime = time;
+				addEvent(new CreateEventItem(jsitem.JobStopID, null, eventType, stop.locationCode, null, null, null, true, null));
+			}
+			if (bSave)
+				saveStops();
+		}
+
+		/// <summary>
+		/// The stops are made anew from their job stops, with the times these took.
+		/// </summary>
+		public void findAllStopsToArrive() {
+			consolidateStops();
+		}
+
+		/// <summary>
+		/// An entry on the depart stack for each stop arrived at and not departed.
+		/// </summary>
+		public void findAllStopsToDepart() {
+			departStack.removeAllElements();
+			for (int i = 0; i < vStops.size(); ++i) {
+				StopItem stop = (StopItem)vStops.elementAt(i);
+				if (!String.IsNullOrEmpty(stop.ArriveDateTime) && String.IsNullOrEmpty(stop.DepartDateTime))
+					departStack.addNewEntry(new DepartStackEntry(false) { stopIndex = i });
+			}
+		}
 	}
 }

@@ -15,6 +15,50 @@ namespace com.almevan.mobile.data
 		{
 		}
 
+		/// <summary>
+		/// The arrive screen's handler, made with the screen's action controller and handler data.
+		/// </summary>
+		public ArriveLocationHandler(object actionController, com.evderio.logistics.mobile.model.HandlerData handlerData)
+			: this(ApplicationData.app)
+		{
+			appData = app.getData();
+		}
+
+		private MobileApplication myApp
+		{
+			get { return new MobileApplication(app); }
+		}
+
+		/// <summary>
+		/// Runs the handler on the main thread once the current work is done.
+		/// </summary>
+		private void async(BrightpointHandler handler)
+		{
+			UIKit.UIApplication.SharedApplication.BeginInvokeOnMainThread(() => handler(null));
+		}
+
+		/// <summary>
+		/// Arrives at the location of the code typed or scanned: each stop whose location code it
+		/// is, or with no code the stop to arrive at, is arrived at now; then the menu. A code no
+		/// stop has shows the location-not-found dialog.
+		/// </summary>
+		public void arriveLocation(String locationCode)
+		{
+			Vector vStopIndexes = new Vector();
+			if (locationCode.Length == 0)
+				vStopIndexes.addElement(-1);
+			else
+				vStopIndexes = appData.findStopsAtLocation(locationCode);
+			if (vStopIndexes.isEmpty())
+			{
+				app.showOkDialog(ApplicationData.DIALOG_LOCATION_NOT_FOUND, "Location not found", "No stop has the location code " + locationCode + ".");
+				return;
+			}
+			foreach (int stopIndex in vStopIndexes)
+				processArriveLocation(stopIndex, 0, new Date(), false, true);
+			app.transitionState(StateMachine.MENU_STATE);
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual void processArriveLocation(int stopIndex, int matchIndicator, Date arriveDateTime, bool bFromScanner, bool bSetNewStopSelected)
 		{

@@ -205,6 +205,14 @@ namespace com.almevan.mobile.data
             object value = h == null ? null : h.get(name);
             return value != null && (value.ToString() == "1" || value.ToString().ToLowerInvariant() == "true");
         }
+
+        /// <summary>
+        /// Whether the driver departs each stop before arriving at another.
+        /// </summary>
+        public static bool stopsRequireDepart
+        {
+            get { return getBoolean("stopsRequireDepart"); }
+        }
     }
 
     public class JavaHelpers

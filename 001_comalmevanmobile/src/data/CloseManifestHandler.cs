@@ -35,4 +35,11 @@ namespace com.evderio.logistics.mobile.model
 			return date.getTime();
 		}
 	}
+
+	/// <summary>
+	/// What a screen's handler keeps for the screen.
+	/// </summary>
+	public class HandlerData
+	{
+	}
 }

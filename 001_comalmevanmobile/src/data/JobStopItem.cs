@@ -165,12 +165,13 @@ namespace com.almevan.mobile.data
             Note = aInfo[20];
             ArriveDateTime = aInfo[21];
             DepartDateTime = aInfo[22];
+            CustomerShipToCode = aInfo[23];
             vPieces = new Vector();
         }
 
         public override string getPersistenceString() {
             return base.getPersistenceString() + "\t" + JobNumber + "\t" + OrderNumber + "\t" + CustomerName + "\t" + Pieces
-                 + "\t" + Weight + "\t" + Note + "\t" + ArriveDateTime + "\t" + DepartDateTime;
+                 + "\t" + Weight + "\t" + Note + "\t" + ArriveDateTime + "\t" + DepartDateTime + "\t" + CustomerShipToCode;
         }
 
         public virtual void addPiece(PieceItem piece) {

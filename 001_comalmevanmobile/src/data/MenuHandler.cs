@@ -155,6 +155,7 @@ namespace com.almevan.mobile.data
                     break;
                 }
             }
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_ARRIVED_AT_STOP, StateMachine.ARRIVE_LOCATION_STATE));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem("Stops", StateMachine.LIST_STOPS_STATE));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_CREATE_EVENT, StateMachine.CREATE_EVENT_STATE));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_ADD_STOPS, StateMachine.ADD_STOPS_STATE));
@@ -180,6 +181,7 @@ namespace com.almevan.mobile.data
             }
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_STOP_DETAIL + ": " + stop.name, StateMachine.STOP_DETAIL_STATE, appData.iStopIndex));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_ARRIVE_LOCATION, StateMachine.ARRIVE_LOCATION_STATE, appData.iStopIndex));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem("Depart Location", StateMachine.DEPART_LOCATION_STATE));
             if (bPickup)
                 vMenuItems.addElement(new BaseHandler.DrvMenuItem("Pickup Pieces", StateMachine.SCAN_MATCH_STATE, JobStopItem.PICKUP));
             if (bDelivery)

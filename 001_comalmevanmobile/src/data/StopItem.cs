@@ -151,5 +151,21 @@ namespace com.almevan.mobile.data
         {
             type = typeof(com.almevan.mobile.data.StopItem);
         }
+
+        /// <summary>
+        /// The stop's data by the names the arrive and depart code reads: its location (the
+        /// ship-to code and name), its arrival and departure times, its place in the manifest.
+        /// </summary>
+        public String locationCode { get { return CustomerShipToCode; } }
+        public String locationName { get { return name; } }
+        public String arriveDateTime { get { return ArriveDateTime; } }
+        public String departDateTime { get { return DepartDateTime; } }
+        public String sequence { get { return ((JobStopItem)vJobStops.elementAt(0)).ManifestSequence; } }
+        /// <summary>
+        /// The stop's location type for departing (ApplicationData.LOC_TYPE_NO_DEPART) and the
+        /// event an arrival at it records.
+        /// </summary>
+        public String departLocType = "";
+        public String eventType = StopItemDataAccessor.EVENTTYPE_ARRIVE;
     }
 }

@@ -215,4 +215,12 @@ namespace com.almevan.mobile.data
     public interface ICountDown
     {
     }
+
+    /// <summary>
+    /// The states as the handlers' design names them, by state ID.
+    /// </summary>
+    public static class BaseState
+    {
+        public const int ST_COMPLETE = StateMachine.CHOOSE_STOP_COMPLETE_STATE;
+    }
 }

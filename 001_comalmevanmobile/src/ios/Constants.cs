@@ -23,6 +23,9 @@ namespace com.almevan.mobile
         public const double MAX_VERT_ACCURACY = 100.0;
         // Above 1.0 only consistent speed changes would be broadcast; at 1.0 every change is
         public const double CONSISTENT_SPEED_CHANGE_THRESHOLD = 1.0;
+
+        // The depart screen's task when it changes a scanned code
+        public const int TASK_CHANGE_SCAN = 1;
     }
 }
 

@@ -143,6 +143,16 @@ namespace com.almevan.mobile.ios
         }
 
         /// <summary>
+        /// Reads a barcode with the camera (ZXing's scanner) for the listener.
+        /// </summary>
+        public async void beginScanBarcode(IBarcodeListener listener)
+        {
+            ZXing.Result result = await new ZXing.Mobile.MobileBarcodeScanner().Scan();
+            if (result != null)
+                listener.onReadBarcode(result.Text);
+        }
+
+        /// <summary>
         /// The picker is presented modally from viewController; the result arrives later through
         /// PhotoCaptured, not as a return value.
         /// </summary>

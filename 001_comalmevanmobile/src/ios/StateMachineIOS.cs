@@ -32,6 +32,8 @@ namespace com.almevan.mobile.ios
             stateConfigs[CREATE_MANIFEST_STATE] = new StateConfig(new ui.CreateManifestUI());
             stateConfigs[CLOSE_MANIFEST_STATE] = new StateConfig(new ui.CloseManifestUI());
             stateConfigs[GET_MANIFESTS_FOR_STATE] = new StateConfig(new ui.GetManifestsForUI());
+            stateConfigs[ARRIVE_LOCATION_STATE] = new StateConfig(new ui.ArriveLocationUI());
+            stateConfigs[DEPART_LOCATION_STATE] = new StateConfig(new ui.DepartLocationUI());
         }
 
         private IDevice device

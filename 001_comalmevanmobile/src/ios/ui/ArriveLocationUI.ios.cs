@@ -32,6 +32,24 @@ namespace com.almevan.mobile.ios.ui
         [Outlet]
         private UIButton btnScan { get; set; }
 
+        [Outlet]
+        protected UILabel locationLabel { get; set; }
+
+        /// <summary>
+        /// The views the depart screen's change-scan task shows or hides.
+        /// </summary>
+        protected UITextView tvLocationName, tvName;
+        protected UIView vwlLocation;
+        protected UILabel zoneLabel;
+
+        /// <summary>
+        /// Where the location code's label is.
+        /// </summary>
+        protected nfloat yPosLocation
+        {
+            get { return locationLabel.Frame.Y; }
+        }
+
         protected override void createDataHandler ()
         {
             // HandlerData holds onto the server based actions executed and the UI operations
@@ -43,6 +61,7 @@ namespace com.almevan.mobile.ios.ui
 
         protected override void initUI ()
         {
+            initUI (true);
             btnEnter.TouchUpInside += (sender, e) => {
                 // Exceptions from startArriveLocation are not caught here, unlike the add-stop
                 // screen.
@@ -63,6 +82,46 @@ namespace com.almevan.mobile.ios.ui
                     logException ("ArriveLocationUI.initUI() exception viewing map\n" + err.ToString ());
                 }
             };
+        }
+
+        /// <summary>
+        /// What both location screens set up: Back on the nav bar and, when bReturnReadsCode, the
+        /// location field's return key (a hardware scanner ends its code with it), which reads the
+        /// code as a scanned one.
+        /// </summary>
+        protected void initUI (bool bReturnReadsCode)
+        {
+            createBackButton (null);
+            if (bReturnReadsCode)
+                uitfLocationCode.EditingDidEndOnExit += OnEditLocation;
+        }
+
+        protected void OnEditLocation (object sender, EventArgs e)
+        {
+            onReadBarcode (((UITextField)sender).Text);
+        }
+
+        /// <summary>
+        /// The location field starts empty and has the focus, so a hardware scanner types into it.
+        /// </summary>
+        public override void enterState (object stateInput)
+        {
+            base.enterState (stateInput);
+            uitfLocationCode.Text = "";
+            uitfLocationCode.BecomeFirstResponder ();
+        }
+
+        /// <summary>
+        /// Arrives at the location whose code is in the field.
+        /// </summary>
+        private void startArriveLocation ()
+        {
+            dataHandler.arriveLocation (uitfLocationCode.Text.Trim ());
+        }
+
+        protected void showErrorMessage (string message, string field)
+        {
+            app.showOkDialog (ApplicationData.DIALOG_INPUT_REQUIRED, field, field + " " + message);
         }
 
         /// <summary>

@@ -150,6 +150,14 @@ namespace com.almevan.mobile.ios.ui
             createEvent(barcodeData);
         }
 
+        /// <summary>
+        /// A code read departs from its location, as Enter does.
+        /// </summary>
+        private void createEvent(string locationCode)
+        {
+            this.dataHandler.createEventForTask(locationCode);
+        }
+
         private void ReleaseDesignerOutlets()
         {
 

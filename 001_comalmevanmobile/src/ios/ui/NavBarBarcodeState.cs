@@ -76,7 +76,7 @@ namespace com.almevan.mobile.ios.ui
             //Add barcode scanner UIView subview
             if (bSetVisible && !EcDevice.isEmulator)
             {
-                var navBar = this.app.UIViewController.NavigationController.NavigationBar;
+                var navBar = ((PopOverRootUI)this.app.UIViewController).iPhoneNavBar;
                 var scrollView = getCurrentView() as UIScrollView;
 
                 if (scrollView != null)
@@ -214,6 +214,24 @@ namespace com.almevan.mobile.ios.ui
             }
             if ((GlobalState.instance.BarcodeScannerOption == BarcodeScannerOption.ZXING))
                 this.doInvokeOnMainThread("ZXing.Mobile.MobileBarcodeScanner.Scan", () => launchZXing());
+        }
+
+        /// <summary>
+        /// Reads a barcode with the camera scanner; what it reads goes to onReadBarcode.
+        /// </summary>
+        protected void doCameraScan(UIViewController scanner, Action<string> onRead)
+        {
+            readBarcodeWithCamera();
+        }
+
+        protected void logException(string message)
+        {
+            Console.Error.WriteLine(message);
+        }
+
+        public void dismissViewController(bool animated, Action completion)
+        {
+            DismissViewController(animated, completion);
         }
 
         private void doLaunchScanner_OLD(bool bAccessGranted)

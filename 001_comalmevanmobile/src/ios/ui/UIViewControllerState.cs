@@ -400,5 +400,16 @@ namespace com.almevan.mobile.ios.ui
                 controller.View.RemoveFromSuperview();
             }
         }
+
+        /// <summary>
+        /// What the screen's handler keeps for it, and the controller that moves between the
+        /// screens: the app.
+        /// </summary>
+        protected com.evderio.logistics.mobile.model.HandlerData handlerData;
+
+        protected object currentActionController
+        {
+            get { return app; }
+        }
 	}
 }

@@ -41,6 +41,8 @@ namespace com.almevan.mobile.ios.ui
         public const int STANDARD_HEIGHT_88 = 88;
         public const int STANDARD_HEIGHT_120 = 120;
         public const int STANDARD_HEIGHT_208 = 208;
+        public const int STANDARD_HEIGHT_44 = 44;
+        public const int X_POSITION_60 = 60;
     }
 
     /// <summary>
@@ -61,6 +63,9 @@ namespace com.almevan.mobile.ios.ui
         public const string start_mileage = "Start mileage";
         public const string zone = "Start zone";
         public const string enter = "Enter";
+        public const string cannot_be_empty = "cannot be empty";
+        public const string scan_barcode = "Scan Barcode";
+        public const string scan = "Scan";
     }
 
     public static class SystemMessageTypes
@@ -95,6 +100,7 @@ namespace com.almevan.mobile.ios.ui
         /// The screen that offers a stop's choices, which here is the main menu.
         /// </summary>
         public const int FD_VIEW_CHOOSE_STOP_DETAIL = StateMachine.MENU_STATE;
+        public const int FD_VIEW_DASHBOARD = StateMachine.MENU_STATE;
     }
 
     public static class ChooseStopDetail

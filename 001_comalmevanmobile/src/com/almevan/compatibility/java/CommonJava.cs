@@ -135,6 +135,7 @@ namespace com.almevan.compatibility.java
             while (parts.Count > 1 && parts[parts.Count - 1].Length == 0) parts.RemoveAt(parts.Count - 1);
             return parts.ToArray();
         }
+        public static bool equals(this string _str, object o) { return _str.Equals(o); }
     }
     public static class StreamExtensions
     {
