@@ -22,7 +22,9 @@ namespace UIKit
         public UIWindow KeyWindow { get; internal set; }
         public UIWindow[] Windows { get { return windows.ToArray(); } }
         public UIApplicationDelegate Delegate { get; set; }
-        public nint ApplicationIconBadgeNumber { get; set; }
+        private nint badge;
+        /// <summary>The app icon's badge: the host shows it under the screen while it is not 0.</summary>
+        public nint ApplicationIconBadgeNumber { get { return badge; } set { badge = value; Host.changed(); } }
         public UIApplicationState ApplicationState { get; internal set; } = UIApplicationState.Active;
         public bool IdleTimerDisabled { get; set; }
 
@@ -196,6 +198,8 @@ namespace UIKit
                     alert.describe(screen);
                 foreach (UIActionSheet sheet in UIActionSheet.visible.ToArray())
                     sheet.describe(screen);
+                if (SharedApplication.ApplicationIconBadgeNumber != 0)
+                    screen.line("app badge", SharedApplication.ApplicationIconBadgeNumber.ToString(), null);
                 string text = screen.text.ToString();
                 if (text == lastShown) return;
                 lastShown = text;
@@ -273,6 +277,13 @@ namespace UIKit
                     case "camera":
                         cameraFile = line.Length > 7 ? line.Substring(7) : null;
                         if (command != null) command(verb, new[] { cameraFile });
+                        break;
+                    case "touch":
+                        string[] xy = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                        if (xy.Length > 3 && int.TryParse(xy[1], out n) && n >= 1 && n <= screen.targets.Count && screen.targets[n - 1] is UIView)
+                            UITouch.stroke((UIView)screen.targets[n - 1], xy.Skip(2).Select(double.Parse).ToArray());
+                        else
+                            Console.WriteLine("nothing to touch there");
                         break;
                     default:
                         if (command != null) command(verb, line.Split(' ').Skip(1).ToArray());

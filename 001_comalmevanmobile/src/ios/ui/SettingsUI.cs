@@ -62,6 +62,24 @@ namespace com.almevan.mobile.ios.ui {
 			cbSettingServer.itemSelectedDelegate = cbItemSelected;
 		}
 
+		/// <summary>
+		/// On each entry the screen's handler gets the boxes of the navigation app, scanner app,
+		/// theme and menu format, and fills them with the saved choices.
+		/// </summary>
+		protected override void showUI(bool bSetVisible) {
+			dataHandler.cbNavApp = (EcChoiceBox)GuiToolkit.findViewID(View, Resource.id.lbl_navigation_app_setting_val);
+			dataHandler.cbScanApp = (EcChoiceBox)GuiToolkit.findViewID(View, Resource.id.lbl_scanner_app_setting_val);
+			dataHandler.cbTheme = (EcChoiceBox)GuiToolkit.findViewID(View, Resource.id.lbl_theme_setting_val);
+			dataHandler.cbMenuItemFormat = (EcChoiceBox)GuiToolkit.findViewID(View, Resource.id.lbl_menu_item_format_setting_val);
+			foreach (EcChoiceBox cb in new EcChoiceBox[] { (EcChoiceBox)dataHandler.cbNavApp, (EcChoiceBox)dataHandler.cbScanApp, (EcChoiceBox)dataHandler.cbTheme, (EcChoiceBox)dataHandler.cbMenuItemFormat })
+			{
+				cb.btnOneText = GuiToolkit.getText(View, Resource.id.btn_ok);
+				cb.btnTwoText = GuiToolkit.getText(View, Resource.id.btn_cancel);
+				cb.itemSelectedDelegate = cbItemSelected;
+			}
+			dataHandler.loadSettings();
+		}
+
 		protected override void backButtonPressed() {
 			goBack();
 		}
@@ -103,6 +121,7 @@ namespace com.almevan.mobile.ios.ui {
 				ApplicationData.setServerChoice(cbSettingServer.selectedIndex);
 				EcChoiceBox cbSettingLanguage = (EcChoiceBox)GuiToolkit.findViewID(View, Resource.id.lbl_language_setting_val);
 				ApplicationData.setLanguageChoice(cbSettingLanguage.selectedIndex);
+				dataHandler.saveSettings(this);
 				// Moves to a new SettingsState only if both saves succeed. Otherwise the error is
 				// logged, the error list is dumped, and the screen stays.
 				changeState(new SettingsState(this));
