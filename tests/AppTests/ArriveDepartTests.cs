@@ -1,0 +1,115 @@
+using System.IO;
+using Xunit;
+
+namespace AppTests
+{
+    public class ArriveDepartTests
+    {
+        /// <summary>Acme Supply and Acme Annex share the location code ACME; Bolt Hardware has BOLT.</summary>
+        private const string SEED = "{ " + Server.DRIVER + @", ""stops"": [
+            { ""stopID"": ""S1"", ""name"": ""Acme Supply"", ""streetNumber"": ""12"", ""streetName"": ""Main St"", ""postalCode"": ""62704"", ""locationCode"": ""ACME"" },
+            { ""stopID"": ""S2"", ""name"": ""Acme Annex"", ""streetNumber"": ""14"", ""streetName"": ""Main St"", ""postalCode"": ""62704"", ""locationCode"": ""ACME"" },
+            { ""stopID"": ""S3"", ""name"": ""Bolt Hardware"", ""streetNumber"": ""5"", ""streetName"": ""Oak Ave"", ""postalCode"": ""62701"", ""locationCode"": ""BOLT"" } ],
+          ""manifests"": [
+            { ""manifestID"": ""M1"", ""date"": ""2026-12-14"", ""type"": ""Delivery"", ""route"": ""R7"", ""driverID"": ""D100"", ""jobs"": [
+              { ""jobID"": ""J1"", ""jobNumber"": ""1001"", ""jobStops"": [
+                { ""jobStopID"": ""JS1"", ""stopID"": ""S1"", ""stopType"": ""P"", ""sequence"": 1 },
+                { ""jobStopID"": ""JS2"", ""stopID"": ""S2"", ""stopType"": ""D"", ""sequence"": 2 },
+                { ""jobStopID"": ""JS3"", ""stopID"": ""S3"", ""stopType"": ""D"", ""sequence"": 3 } ] } ] } ] }";
+
+        private static void choose(AppHost app)
+        {
+            app.Send("tap " + app.Number("row: Choose Manifest"));
+            app.WaitFor("=== GetManifestsForUI");
+            app.Send("type " + app.Number("driver code or route name") + " D100");
+            app.WaitFor("\"D100\"");
+            app.Send("tap " + app.Number("button: Enter"));
+            app.WaitFor("row: M1");
+            app.Send("tap " + app.Number("row: M1"));
+            app.WaitFor("row: Close Manifest");
+        }
+
+        private static string events(string home)
+        {
+            return File.ReadAllText(Path.Combine(home, "Library", "AppDir", "events.txt"));
+        }
+
+        /// <summary>An unknown code shows the not-found dialog; a scanned code arrives at both stops of
+        /// that location, whose events are kept across a restart.</summary>
+        [Fact]
+        public void ArriveLocationArrivesAtTheStopsOfTheCodeAndKeepsTheirEvents()
+        {
+            using (Server server = new Server(SEED))
+            {
+                string home;
+                using (AppHost app = new AppHost())
+                {
+                    home = app.home;
+                    app.login(server.url, "secret");
+                    choose(app);
+                    app.Send("tap " + app.Number("row: Next Stop: Acme Supply"));
+                    app.WaitFor("row: Arrive Location");
+                    app.Send("tap " + app.Number("row: Arrive Location"));
+                    app.WaitFor("=== ArriveLocationUI");
+                    app.Send("type " + app.Number("text field: Location code") + " DOCK9");
+                    app.WaitFor("\"DOCK9\"");
+                    app.Send("tap " + app.Number("button: Enter"));
+                    app.WaitFor("message: No stop has the location code DOCK9.");
+                    app.Send("tap " + app.Number("alert button: OK"));
+                    app.Send("scan ACME");
+                    app.WaitFor("row: Arrived at Stop");
+                    app.Send("quit");
+                    app.Exit();
+                }
+                Assert.Matches("M1\\|JS1\\|Arrive\\|ACME\\|(.|\n)*M1\\|JS2\\|Arrive\\|ACME\\|", events(home));
+                Assert.DoesNotContain("JS3", events(home));
+                using (AppHost app = new AppHost(home))
+                {
+                    app.login(server.url, "secret");
+                    app.Send("tap " + app.Number("row: Log Off"));
+                    app.WaitFor("label: Unsent data");
+                }
+            }
+        }
+
+        /// <summary>No code arrives at the first stop; after a restart no code departs it, a scanned
+        /// code departs both stops of that location.</summary>
+        [Fact]
+        public void DepartLocationDepartsTheStopsArrivedAtOrThoseOfTheCode()
+        {
+            using (Server server = new Server(SEED))
+            {
+                string home;
+                using (AppHost app = new AppHost())
+                {
+                    home = app.home;
+                    app.login(server.url, "secret");
+                    choose(app);
+                    app.Send("tap " + app.Number("row: Arrived at Stop"));
+                    app.WaitFor("=== ArriveLocationUI");
+                    app.Send("tap " + app.Number("button: Enter"));
+                    app.WaitFor("=== MenuUI");
+                    app.Send("quit");
+                    app.Exit();
+                }
+                using (AppHost app = new AppHost(home))
+                {
+                    app.login(server.url, "secret");
+                    app.Send("tap " + app.Number("row: Next Stop: Acme Supply"));
+                    app.WaitFor("row: Depart Location");
+                    app.Send("tap " + app.Number("row: Depart Location"));
+                    app.WaitFor("=== DepartLocationUI");
+                    app.Send("tap " + app.Number("button: Enter"));
+                    app.WaitFor("row: Next Stop: Acme Annex");
+                    app.Send("tap " + app.Number("row: Next Stop: Acme Annex"));
+                    app.WaitFor("row: Depart Location");
+                    app.Send("tap " + app.Number("row: Depart Location"));
+                    app.WaitFor("=== DepartLocationUI");
+                    app.Send("scan ACME");
+                    app.WaitFor("row: Next Stop: Bolt Hardware");
+                }
+                Assert.Matches("JS1\\|Arrive(.|\n)*JS1\\|Depart(.|\n)*JS1\\|Depart(.|\n)*JS2\\|Depart", events(home));
+            }
+        }
+    }
+}
