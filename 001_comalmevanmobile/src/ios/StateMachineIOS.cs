@@ -38,6 +38,8 @@ namespace com.almevan.mobile.ios
             stateConfigs[LIST_MESSAGES_STATE] = new StateConfig(new ui.MessageListUI());
             stateConfigs[MESSAGE_DETAIL_STATE] = new StateConfig(new ui.MessageDetailUI());
             stateConfigs[MESSAGE_SEND_STATE] = new StateConfig(new ui.MessageSendUI());
+            stateConfigs[ARRIVE_LOCATION_STATE] = new StateConfig(new ui.ArriveLocationUI());
+            stateConfigs[DEPART_LOCATION_STATE] = new StateConfig(new ui.DepartLocationUI());
         }
 
         private IDevice device
