@@ -43,8 +43,7 @@ namespace AppTests
                 // at the next start the server set up learns the device's push token
                 using (AppHost again = new AppHost(app.home))
                 {
-                    again.agree();
-                    again.WaitFor("tab: Setup");
+                    again.WaitFor("button: Agree");
                     for (int i = 0; i < 50 && !server.Received.Contains("received: token|"); i++)
                         System.Threading.Thread.Sleep(100);
                     Assert.Contains("received: token|", server.Received);

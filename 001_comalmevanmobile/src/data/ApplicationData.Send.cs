@@ -29,10 +29,6 @@ namespace com.almevan.mobile.data {
 			return getCurrentStop();
 		}
 
-		public int selectedStop {
-			get { return iStopIndex; }
-		}
-
 		public int lastStopToArriveIndex {
 			get { return vStops.size() - 1; }
 		}

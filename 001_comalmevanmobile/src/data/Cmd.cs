@@ -72,25 +72,6 @@ namespace com.almevan.mobile.data
 	}
 
 	/// <summary>
-	/// The app as the handlers of the stop screens reach it.
-	/// </summary>
-	public class MobileApplication
-	{
-		public ApplicationData appData
-		{
-			get { return ApplicationData.app.getData(); }
-		}
-
-		/// <summary>
-		/// A text made fit for a field of a server request.
-		/// </summary>
-		public String encode(String text)
-		{
-			return Uri.EscapeDataString(text);
-		}
-	}
-
-	/// <summary>
 	/// The company's settings as the COD screen reads them.
 	/// </summary>
 	public static class LorraLor

@@ -32,7 +32,10 @@ namespace com.almevan.mobile.data
 		/// <summary>
 		/// The app as the handlers of the stop screens reach it.
 		/// </summary>
-		protected MobileApplication myApp = new MobileApplication();
+		protected MobileApplication myApp
+		{
+			get { return new MobileApplication(app); }
+		}
 
 		/// <summary>
 		/// Runs the action on a later pass of the main thread.

@@ -166,17 +166,18 @@ namespace com.almevan.mobile.data
             Note = aInfo[20];
             ArriveDateTime = aInfo[21];
             DepartDateTime = aInfo[22];
-            CodAmount = aInfo[23].Length > 0 ? float.Parse(aInfo[23], System.Globalization.CultureInfo.InvariantCulture) : 0;
-            EarlyTime = aInfo[24];
-            LateTime = aInfo[25];
-            PodRequired = aInfo[26];
-            supplementalForms = aInfo[27];
+            CustomerShipToCode = aInfo[23];
+            CodAmount = aInfo[24].Length > 0 ? float.Parse(aInfo[24], System.Globalization.CultureInfo.InvariantCulture) : 0;
+            EarlyTime = aInfo[25];
+            LateTime = aInfo[26];
+            PodRequired = aInfo[27];
+            supplementalForms = aInfo[28];
             vPieces = new Vector();
         }
 
         public override string getPersistenceString() {
             return base.getPersistenceString() + "\t" + JobNumber + "\t" + OrderNumber + "\t" + CustomerName + "\t" + Pieces
-                 + "\t" + Weight + "\t" + Note + "\t" + ArriveDateTime + "\t" + DepartDateTime
+                 + "\t" + Weight + "\t" + Note + "\t" + ArriveDateTime + "\t" + DepartDateTime + "\t" + CustomerShipToCode
                  + "\t" + CodAmount.ToString(System.Globalization.CultureInfo.InvariantCulture) + "\t" + EarlyTime + "\t" + LateTime + "\t" + PodRequired + "\t" + supplementalForms;
         }
 

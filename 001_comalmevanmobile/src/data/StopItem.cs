@@ -46,7 +46,7 @@ namespace com.almevan.mobile.data
 
         /// <summary>
         /// What the job stops being completed here have to collect ("" for nothing), the pieces
-        /// left unscanned when the stop is committed, the stop's code and its type.
+        /// left unscanned when the stop is committed, and its type.
         /// </summary>
         public String codAmount
         {
@@ -60,7 +60,6 @@ namespace com.almevan.mobile.data
             }
         }
         public System.Collections.Generic.List<String> commitUnscannedPieces = new System.Collections.Generic.List<String>();
-        public String locationCode { get { return Id; } }
         public String cityLocType { get { return StopType; } }
 
         public StopItem(JobStopItem jsitem)
@@ -170,5 +169,21 @@ namespace com.almevan.mobile.data
         {
             type = typeof(com.almevan.mobile.data.StopItem);
         }
+
+        /// <summary>
+        /// The stop's data by the names the arrive and depart code reads: its location (the
+        /// ship-to code and name), its arrival and departure times, its place in the manifest.
+        /// </summary>
+        public String locationCode { get { return CustomerShipToCode; } }
+        public String locationName { get { return name; } }
+        public String arriveDateTime { get { return ArriveDateTime; } }
+        public String departDateTime { get { return DepartDateTime; } }
+        public String sequence { get { return ((JobStopItem)vJobStops.elementAt(0)).ManifestSequence; } }
+        /// <summary>
+        /// The stop's location type for departing (ApplicationData.LOC_TYPE_NO_DEPART) and the
+        /// event an arrival at it records.
+        /// </summary>
+        public String departLocType = "";
+        public String eventType = StopItemDataAccessor.EVENTTYPE_ARRIVE;
     }
 }

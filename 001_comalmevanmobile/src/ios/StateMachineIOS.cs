@@ -41,6 +41,8 @@ namespace com.almevan.mobile.ios
             stateConfigs[CHOOSE_STOP_COMPLETE_STATE] = new StateConfig(new ui.ChooseStopCompleteUI());
             stateConfigs[LATE_REASON_STATE] = new StateConfig(new ui.LateReasonUI());
             stateConfigs[COD_STATE] = new StateConfig(new ui.CodUI());
+            stateConfigs[ARRIVE_LOCATION_STATE] = new StateConfig(new ui.ArriveLocationUI());
+            stateConfigs[DEPART_LOCATION_STATE] = new StateConfig(new ui.DepartLocationUI());
         }
 
         private IDevice device

@@ -59,13 +59,6 @@ namespace com.almevan.mobile.ios.ui
         protected com.almevan.mobile.data.DataHandler handler;
 
         /// <summary>
-        /// What the screen shares with its handler, and the controller the handler reports to
-        /// (the screens are their own controllers, so there is none).
-        /// </summary>
-        protected com.evderio.logistics.mobile.model.HandlerData handlerData;
-        protected Object currentActionController;
-
-        /// <summary>
         /// The screen's name, as state names go.
         /// </summary>
         public string StateName
@@ -422,6 +415,17 @@ namespace com.almevan.mobile.ios.ui
             {
                 controller.View.RemoveFromSuperview();
             }
+        }
+
+        /// <summary>
+        /// What the screen's handler keeps for it, and the controller that moves between the
+        /// screens: the app.
+        /// </summary>
+        protected com.evderio.logistics.mobile.model.HandlerData handlerData;
+
+        protected object currentActionController
+        {
+            get { return app; }
         }
 	}
 }

@@ -49,6 +49,8 @@ namespace com.almevan.mobile.ios.ui
         public const int STANDARD_HEIGHT_88 = 88;
         public const int STANDARD_HEIGHT_120 = 120;
         public const int STANDARD_HEIGHT_208 = 208;
+        public const int STANDARD_HEIGHT_44 = 44;
+        public const int X_POSITION_60 = 60;
     }
 
     /// <summary>
@@ -70,6 +72,9 @@ namespace com.almevan.mobile.ios.ui
         public const string zone = "Start zone";
         public const string enter = "Enter";
         public const string late_reason = "Late Reason";
+        public const string cannot_be_empty = "cannot be empty";
+        public const string scan_barcode = "Scan Barcode";
+        public const string scan = "Scan";
     }
 
     public static class SystemMessageTypes
@@ -138,16 +143,5 @@ namespace DAC.Core
     public static class Constants
     {
         public const int IO_STATUS = 1;
-    }
-}
-
-namespace com.evderio.logistics.mobile.model
-{
-    /// <summary>
-    /// What a screen and its handler share: the amount the screen shows to collect.
-    /// </summary>
-    public class HandlerData
-    {
-        public string costAmount;
     }
 }
