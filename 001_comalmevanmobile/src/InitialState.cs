@@ -17,6 +17,7 @@ namespace com.almevan.mobile
             appData.getUserPrefs();
             appData.getJobs();
             appData.getStops();
+            appData.getPhotos();
             // The scanner SDK's licence is renewed only while the SDK is in use.
             if (appData.bUseEvsanix)
                 appData.getEvsanixLicense(this, null, 0);

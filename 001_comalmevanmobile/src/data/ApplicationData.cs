@@ -1040,9 +1040,24 @@ namespace com.almevan.mobile.data {
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getPhotos() {
+			lock (vPhotosLock) {
+				PhotoDataHandler.vPhotosToSend = new Vector();
+				IPersistenceStore store = app.openPersistenceStore(PERSISTENCE_STORE_PHOTOS, PERSISTENCE_STORE_READ, false);
+				for (Enumeration e = store.getEnumeration(); e.hasMoreElements(); )
+					PhotoDataHandler.vPhotosToSend.addElement(new PhotoInfo((String)e.nextElement()));
+				store.close();
+			}
 		}
+		/// <summary>
+		/// The photos queued for sending, a PhotoInfo record a line.
+		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void savePhotos() {
+			lock (vPhotosLock) {
+				IPersistenceStore store = app.openPersistenceStore(PERSISTENCE_STORE_PHOTOS, PERSISTENCE_STORE_WRITE, false);
+				store.save(PhotoDataHandler.vPhotosToSend);
+				store.close();
+			}
 		}
 
 		//
@@ -1137,5 +1152,10 @@ namespace com.almevan.mobile.data {
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void log(int facility, int level, String message, System.Text.StringBuilder logSnippet) {
 		}
+
+		/// <summary>
+		/// The last photo taken, until the screen that asked for it takes it.
+		/// </summary>
+		public Uri photoURI;
 	}
 }

@@ -185,6 +185,7 @@ namespace com.almevan.mobile.data
             if (bDelivery)
                 vMenuItems.addElement(new BaseHandler.DrvMenuItem("Deliver Pieces", StateMachine.SCAN_MATCH_STATE, JobStopItem.DELIVERY));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_CREATE_PIECES, StateMachine.ADD_PIECE_STATE));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem("Take Photo", StateMachine.CAMERA_STATE));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem("Stop Complete", StateMachine.CHOOSE_STOP_COMPLETE_STATE));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_REJECT_JOB, StateMachine.CHOOSE_REJECT_JOBS_STATE));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_CREATE_EVENT, StateMachine.CREATE_EVENT_STATE));

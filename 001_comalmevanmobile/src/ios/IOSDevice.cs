@@ -459,10 +459,7 @@ namespace com.almevan.mobile.ios
                 this.outFilename = outFilename;
             }
 
-            /// <summary>
-            /// This is not an override, so UIKit may never call it through the delegate.
-            /// </summary>
-            public void Cancelled(UIImagePickerController picker)
+            public override void Canceled(UIImagePickerController picker)
             {
                 dismissCamera();
             }

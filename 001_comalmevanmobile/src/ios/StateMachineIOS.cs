@@ -32,6 +32,7 @@ namespace com.almevan.mobile.ios
             stateConfigs[CREATE_MANIFEST_STATE] = new StateConfig(new ui.CreateManifestUI());
             stateConfigs[CLOSE_MANIFEST_STATE] = new StateConfig(new ui.CloseManifestUI());
             stateConfigs[GET_MANIFESTS_FOR_STATE] = new StateConfig(new ui.GetManifestsForUI());
+            stateConfigs[CAMERA_STATE] = new StateConfig(new ui.CameraUI());
         }
 
         private IDevice device
