@@ -8,7 +8,7 @@ using com.almevan.mobile.ui;
 using com.almevan.mobile.util;
 
 namespace com.almevan.mobile.data {
-	public class ApplicationData
+	public partial class ApplicationData
 	{
         //
         // Application Constants
@@ -523,6 +523,8 @@ namespace com.almevan.mobile.data {
 			SiteName = tokens.nextToken();
 			UserGUID = tokens.nextToken();
 			saveAppState();
+			// The session is the key that lets a push message poll the server.
+			ios.Preference.setPreference(Constants.AUTHORIZATION_KEY_ID, UserGUID);
 			return true;
 		}
 
@@ -599,6 +601,39 @@ namespace com.almevan.mobile.data {
 
 		public bool replyManifestOptimization() {
 			return sendRequest("optimizeManifest", UserGUID, ManifestID);
+		}
+
+		/// <summary>
+		/// Asks the server for the licence of the scanner SDK or of the camera scanner.
+		/// </summary>
+		public bool replyLicense(int licenseType) {
+			return sendRequest("license", UserGUID, licenseType == HttpHandler.MODE_GET_EVSANIX_LICENSE ? "evsanix" : "camscanner", app.getDevice().getEvsanixID());
+		}
+
+		/// <summary>
+		/// Tells the server the push token of this device.
+		/// </summary>
+		public bool replyDeviceToken(String token) {
+			return sendRequest("token", app.getDevice().getDeviceID(), token);
+		}
+
+		/// <summary>
+		/// Sends the saved GPS fixes, a LATITUDE,LONGITUDE,TIME field each; the fixes sent leave
+		/// vGPS and the send time is kept in LastDateTimeGPS.
+		/// </summary>
+		public bool replyMapData() {
+			GPSFix[] fixes = new GPSFix[vGPS.size()];
+			vGPS.copyInto(fixes);
+			String[] fields = new String[fixes.Length + 1];
+			fields[0] = UserGUID;
+			for (int i = 0; i < fixes.Length; ++i)
+				fields[i + 1] = fixes[i].LatitudeDegrees + "," + fixes[i].LongitudeDegrees + "," + fixes[i].TimeStampString;
+			if (!sendRequest("mapData", fields))
+				return false;
+			foreach (GPSFix fix in fixes)
+				vGPS.remove((Object) fix);
+			LastDateTimeGPS = DateHelper.getSapTimestamp();
+			return true;
 		}
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -738,9 +773,13 @@ namespace com.almevan.mobile.data {
 		//
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		protected void getLicense(int licenseType, IState state, IChoiceBox cb, int previousSelectedIndex) {
+			HttpHandler handler = new HttpHandler();
+			handler.setMode(licenseType);
+			handler.startHttp(new Object[] { cb, previousSelectedIndex });
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getEvsanixLicense(IState state, IChoiceBox cb, int previousSelectedIndex) {
+			getLicense(HttpHandler.MODE_GET_EVSANIX_LICENSE, state, cb, previousSelectedIndex);
         }
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void enableEvsanix(IState state, IChoiceBox cb, int previousSelectedIndex) {
@@ -750,6 +789,7 @@ namespace com.almevan.mobile.data {
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getCamScannerLicense(IState state) {
+			getLicense(HttpHandler.MODE_GET_CAMSCANNER_LICENSE, state, null, 0);
         }
 
 		//
@@ -878,6 +918,12 @@ namespace com.almevan.mobile.data {
 			Server = store.readStringRecord("Server", Server);
 			bProvisionDevice = store.readIntRecord("bProvisionDevice", bProvisionDevice ? 1 : 0) == 1;
 			UserPrefLoginAlphaNumeric = store.readIntRecord("UserPrefLoginAlphaNumeric", UserPrefLoginAlphaNumeric);
+			UserPrefNavigationApp = store.readStringRecord("UserPrefNavigationApp", UserPrefNavigationApp);
+			UserPrefScannerApp = store.readStringRecord("UserPrefScannerApp", UserPrefScannerApp);
+			UserPrefTheme = store.readStringRecord("UserPrefTheme", UserPrefTheme);
+			UserPrefMenuItemFormat = store.readStringRecord("UserPrefMenuItemFormat", UserPrefMenuItemFormat);
+			languageChoice = store.readIntRecord("languageChoice", languageChoice);
+			serverChoice = store.readIntRecord("serverChoice", serverChoice);
 			store.close();
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -887,6 +933,12 @@ namespace com.almevan.mobile.data {
 			store.writeStringRecord("Server", Server);
 			store.writeIntRecord("bProvisionDevice", bProvisionDevice ? 1 : 0);
 			store.writeIntRecord("UserPrefLoginAlphaNumeric", UserPrefLoginAlphaNumeric);
+			store.writeStringRecord("UserPrefNavigationApp", UserPrefNavigationApp);
+			store.writeStringRecord("UserPrefScannerApp", UserPrefScannerApp);
+			store.writeStringRecord("UserPrefTheme", UserPrefTheme);
+			store.writeStringRecord("UserPrefMenuItemFormat", UserPrefMenuItemFormat);
+			store.writeIntRecord("languageChoice", languageChoice);
+			store.writeIntRecord("serverChoice", serverChoice);
 			store.close();
 		}
 
@@ -986,12 +1038,31 @@ namespace com.almevan.mobile.data {
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void addEvent(CreateEventItem eventItem) {
+			lock (vEventsLock) {
+				vEvents.addElement(eventItem);
+				saveEvents();
+			}
 		}
+		/// <summary>
+		/// The events not yet sent, one record a line in the events store.
+		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getEvents() {
+			lock (vEventsLock) {
+				vEvents = new Vector();
+				IPersistenceStore store = app.openPersistenceStore(PERSISTENCE_STORE_EVENTS, PERSISTENCE_STORE_READ, false);
+				for (Enumeration e = store.getEnumeration(); e.hasMoreElements(); )
+					vEvents.addElement(new CreateEventItem((String)e.nextElement()));
+				store.close();
+			}
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void saveEvents() {
+			lock (vEventsLock) {
+				IPersistenceStore store = app.openPersistenceStore(PERSISTENCE_STORE_EVENTS, PERSISTENCE_STORE_WRITE, false);
+				store.save(vEvents);
+				store.close();
+			}
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void addSelfAssign(SelfAssignEventItem eventItem) {
