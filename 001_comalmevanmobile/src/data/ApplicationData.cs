@@ -1228,5 +1228,22 @@ namespace com.almevan.mobile.data {
 		/// The last photo taken, until the screen that asked for it takes it.
 		/// </summary>
 		public Uri photoURI;
+
+		/// <summary>
+		/// Whether a photo screen takes its photo on appearing (PHOTO_TAKE_AUTO) or on a tap.
+		/// </summary>
+		public const int PHOTO_TAKE_NONE = 0;
+		public const int PHOTO_TAKE_AUTO = 1;
+		public int photoTakeCode = PHOTO_TAKE_NONE;
+
+		/// <summary>
+		/// The app is running once a screen has appeared.
+		/// </summary>
+		public const int APP_STATE_RUNNING = 1;
+		public int appState;
+
+		public IDevice getDevice() {
+			return app.getDevice();
+		}
 	}
 }

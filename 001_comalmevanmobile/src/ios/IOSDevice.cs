@@ -160,6 +160,15 @@ namespace com.almevan.mobile.ios
             viewController.PresentModalViewController(cameraController, true);
         }
 
+        /// <summary>
+        /// Takes a new photo over the current screen; it arrives through PhotoCaptured. The flag
+        /// asks for the photo library in place of the camera, which this device does not offer.
+        /// </summary>
+        public void startNewPhotoCapture(bool bFromLibrary)
+        {
+            capturePhoto(StateMachineIOS.viewControllerOf(app.getCurrentState()), null);
+        }
+
         private void OnPhotoCaptured(PhotoCapturedEventArgs e)
         {
             Trace.WriteLine("in OnPhotoCaptured()");

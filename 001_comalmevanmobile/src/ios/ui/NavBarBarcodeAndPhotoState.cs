@@ -21,18 +21,33 @@ namespace com.almevan.mobile.ios.ui {
 
 		public nfloat photoPadY { set; private get; }
 
+		public System.Collections.Generic.List<Uri> photoURIs { get; set; }
+
+		void IPhotoState.positionPhotos() => positionPhotos();
+
+		/// <summary>
+		/// No step counter is shown beside the photos.
+		/// </summary>
+		public virtual int firstVisibleCol() => 0;
+
+		public virtual int countVisibleCols() => 0;
+
 		public abstract int getFirstPhotoY();
 
 		protected virtual void addPhotosToUI(UIView parent, Object photoURIs, bool bRemoveExisting) {
+			NavBarPhotoState.addPhotosToUI(this, parent, photoURIs, vPhotos, app, photoPadY, bRemoveExisting);
 		}
 
 		protected virtual void removePhotoFromUI(UIImageView imageView) {
+			NavBarPhotoState.removePhotoFromUI(imageView, vPhotos, photoPadY);
 		}
 
 		protected virtual void removeAllPhotosFromUI() {
+			NavBarPhotoState.removeAllPhotosFromUI(vPhotos, photoPadY);
 		}
 
 		protected virtual void positionPhotos() {
+			NavBarPhotoState.positionPhotos(this, vPhotos, photoPadY);
 		}
 
 		public abstract void removePhoto(Uri photoURI);
