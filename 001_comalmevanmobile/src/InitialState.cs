@@ -22,6 +22,7 @@ namespace com.almevan.mobile
             appData.getSupFormAnswers();
             appData.getOrderDocsToSend();
             appData.getMiscData();
+            appData.getPhotos();
             // The scanner SDK's licence is renewed only while the SDK is in use.
             if (appData.bUseEvsanix)
                 appData.getEvsanixLicense(this, null, 0);

@@ -1242,9 +1242,24 @@ namespace com.almevan.mobile.data {
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getPhotos() {
+			lock (vPhotosLock) {
+				PhotoDataHandler.vPhotosToSend = new Vector();
+				IPersistenceStore store = app.openPersistenceStore(PERSISTENCE_STORE_PHOTOS, PERSISTENCE_STORE_READ, false);
+				for (Enumeration e = store.getEnumeration(); e.hasMoreElements(); )
+					PhotoDataHandler.vPhotosToSend.addElement(new PhotoInfo((String)e.nextElement()));
+				store.close();
+			}
 		}
+		/// <summary>
+		/// The photos queued for sending, a PhotoInfo record a line.
+		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void savePhotos() {
+			lock (vPhotosLock) {
+				IPersistenceStore store = app.openPersistenceStore(PERSISTENCE_STORE_PHOTOS, PERSISTENCE_STORE_WRITE, false);
+				store.save(PhotoDataHandler.vPhotosToSend);
+				store.close();
+			}
 		}
 
 		//
@@ -1458,6 +1473,28 @@ namespace com.almevan.mobile.data {
 				if (!String.IsNullOrEmpty(stop.ArriveDateTime) && String.IsNullOrEmpty(stop.DepartDateTime))
 					departStack.addNewEntry(new DepartStackEntry(false) { stopIndex = i });
 			}
+		}
+
+		/// <summary>
+		/// The last photo taken, until the screen that asked for it takes it.
+		/// </summary>
+		public Uri photoURI;
+
+		/// <summary>
+		/// Whether a photo screen takes its photo on appearing (PHOTO_TAKE_AUTO) or on a tap.
+		/// </summary>
+		public const int PHOTO_TAKE_NONE = 0;
+		public const int PHOTO_TAKE_AUTO = 1;
+		public int photoTakeCode = PHOTO_TAKE_NONE;
+
+		/// <summary>
+		/// The app is running once a screen has appeared.
+		/// </summary>
+		public const int APP_STATE_RUNNING = 1;
+		public int appState;
+
+		public IDevice getDevice() {
+			return app.getDevice();
 		}
 	}
 }

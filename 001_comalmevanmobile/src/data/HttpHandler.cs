@@ -584,6 +584,8 @@ namespace com.almevan.mobile.data
                     bSent = appData.sendItems ("event", appData.vEvents, appData.vEventsLock, ApplicationData.PERSISTENCE_STORE_EVENTS)
                          && appData.sendItems ("supFormEvent", appData.vSupplementalFormEvents, appData.vSupplementalFormsLock, ApplicationData.PERSISTENCE_STORE_SUP_FORM_EVENTS)
                          && appData.sendItems ("supFormAnswers", appData.vSupplementalFormAnswers, appData.vSupplementalFormsLock, ApplicationData.PERSISTENCE_STORE_SUP_FORM_ANSWERS);
+                lock (sendPhotosLock)
+                    bSent = appData.sendItems ("photo", PhotoDataHandler.vPhotosToSend, appData.vPhotosLock, ApplicationData.PERSISTENCE_STORE_PHOTOS) && bSent;
                 lock (sendOrderDocsLock)
                     bSent = appData.sendItems ("orderDoc", appData.vDocsToSend, appData.vDocsToSendLock, ApplicationData.PERSISTENCE_STORE_ORDER_DOCS_SEND) && bSent;
             }
