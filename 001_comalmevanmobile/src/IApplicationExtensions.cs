@@ -127,6 +127,14 @@ namespace com.almevan.mobile
             return app.getSelectedStopItem().codAmount;
         }
 
+        /// <summary>
+        /// The device's component of the name (ios.device.IConfiguration).
+        /// </summary>
+        public static Object getComponent(this IApplication app, String name)
+        {
+            return new com.almevan.mobile.ios.barcode.ScannerBuildInfo();
+        }
+
         public static void transitionToLocation(this IApplication app, Object screen, Object origin)
         {
             app.transitionState(ec.getStateID(screen));

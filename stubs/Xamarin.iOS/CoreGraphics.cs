@@ -38,6 +38,7 @@ namespace CoreGraphics
         public nfloat Top { get { return Y; } }
         public nfloat Right { get { return X + Width; } }
         public nfloat Bottom { get { return Y + Height; } }
+        public bool Contains(CGPoint point) { return point.X >= X && point.X < Right && point.Y >= Y && point.Y < Bottom; }
         public nfloat GetMaxY() { return Y + Height; }
     }
 }

@@ -74,6 +74,16 @@ namespace com.almevan.mobile.data {
 			return sendRequest("stopCommit", UserGUID, jobID, locationCode, locationType, state, driverID, routeID, problemNote, codCollected);
 		}
 
+		/// <summary>
+		/// What the screen that asked for a photo does with it: keep it or delete it.
+		/// </summary>
+		public static class PostOperation {
+			public const int PHOTO_NONE = 0;
+			public const int PHOTO_CONFIRM = 1;
+			public const int PHOTO_DELETE = 2;
+		}
+		public int photoConfirmCode = PostOperation.PHOTO_NONE;
+
 		public Vector vEventTypes = new Vector();
 		public Hashtable hEventReasons = new Hashtable();
 		public DocumentTypes hDocumentTypes = new DocumentTypes();

@@ -107,6 +107,10 @@ namespace com.almevan.mobile.data {
 			public void logError(String where, Exception e) {
 				Trace.WriteLine("error in " + where + ": " + e);
 			}
+
+			public void log(String message) {
+				Trace.WriteLine(message);
+			}
 		}
 	}
 

@@ -22,5 +22,18 @@ namespace com.almevan.mobile.ios
 			UIApplication.Main(args, null, "AppDelegate");
 		}
 
+		public static Application getCurrentApp()
+		{
+			return new Application();
+		}
+
+		/// <summary>
+		/// The room left under the last field of a scrolling form.
+		/// </summary>
+		public nfloat getScrollableFormExtraSpacing()
+		{
+			return 20;
+		}
+
 	}
 }

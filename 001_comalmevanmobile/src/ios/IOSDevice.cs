@@ -20,6 +20,10 @@ namespace com.almevan.mobile.ios
     public class IOSDevice : dotNet.DotNetDevice, IDisposable
     {
         private EventHandler<PhotoCapturedEventArgs> photoCapturedHandler;
+        /// <summary>
+        /// The notification of a photo taken (PhotoCaptured).
+        /// </summary>
+        public const String PHOTO_CAPTURED = "PhotoCaptured";
 
         internal event EventHandler<PhotoCapturedEventArgs> PhotoCaptured
         {

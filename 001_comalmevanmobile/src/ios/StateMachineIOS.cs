@@ -41,6 +41,7 @@ namespace com.almevan.mobile.ios
             stateConfigs[CHOOSE_STOP_COMPLETE_STATE] = new StateConfig(new ui.ChooseStopCompleteUI());
             stateConfigs[LATE_REASON_STATE] = new StateConfig(new ui.LateReasonUI());
             stateConfigs[COD_STATE] = new StateConfig(new ui.CodUI());
+            stateConfigs[POD_STATE] = new StateConfig(new ui.PodUI());
             stateConfigs[ARRIVE_LOCATION_STATE] = new StateConfig(new ui.ArriveLocationUI());
             stateConfigs[DEPART_LOCATION_STATE] = new StateConfig(new ui.DepartLocationUI());
             stateConfigs[CAMERA_STATE] = new StateConfig(new ui.CameraUI());

@@ -6,6 +6,7 @@ using CoreGraphics;
 
 using com.almevan.mobile.data;
 using com.almevan.mobile.ui;
+using com.almevan.mobile.Views;
 
 namespace com.almevan.mobile.ios.ui
 {

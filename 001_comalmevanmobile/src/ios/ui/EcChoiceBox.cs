@@ -318,6 +318,30 @@ namespace com.almevan.mobile.ios.ui
             set { setSelectedIndex(value); }
         }
 
+        /// <summary>
+        /// The other designs' names: the rows are set from a list, a row chosen by index.
+        /// </summary>
+        public void initUI(Object config)
+        {
+        }
+
+        public void refreshButtonList(string[] list)
+        {
+            clearItems();
+            foreach (string text in list)
+                addItem(text);
+        }
+
+        public void setIndex(int index)
+        {
+            setSelectedIndex(index);
+        }
+
+        public void enable(bool bEnable)
+        {
+            setEnabled(bEnable);
+        }
+
         public void Disable()
         {
             setEnabled(false);

@@ -172,6 +172,48 @@ namespace com.almevan.mobile.ios.ui
 
         public IUITextFieldDelegate editDelegate;
 
+        /// <summary>
+        /// The rows as the list design names them: their texts (a text changed shows when its row
+        /// is chosen), set from a list and chosen by index; its title and how its list closes.
+        /// </summary>
+        public System.Collections.Generic.List<String> buttons = new System.Collections.Generic.List<String>();
+        public UIColor TitleColor { get; set; }
+        public Object ReleaseGroup { get; set; }
+        public UILabel TitleLabel { get; } = new UILabel();
+        public bool ListViewTouchCloses { get; set; }
+
+        public void initUI()
+        {
+        }
+
+        public void refreshButtonList(String[] list)
+        {
+            buttons = new System.Collections.Generic.List<String>(list);
+            deleteAll();
+            Text = "";
+            foreach (String text in list)
+                append(text, text);
+        }
+
+        public void setList(String[] list)
+        {
+            refreshButtonList(list);
+        }
+
+        public void setIndex(int index)
+        {
+            if (index < buttons.Count)
+            {
+                setSelectedIndex(index);
+                Text = buttons[index];
+            }
+        }
+
+        public void enable(bool bEnable)
+        {
+            setEnabled(bEnable);
+        }
+
         public void showPicker()
 		{
 			highlightedIndex = selectedIndex;

@@ -31,6 +31,38 @@ namespace com.almevan.mobile.Views
         {
             return new UITitleView();
         }
+
+        /// <summary>
+        /// A photo's delete button (its tag), its size, and the grey of the signature tabs.
+        /// </summary>
+        public const int PHOTO_BTN_DELETE = 5001;
+        public const int VIEW_CLOSE_SIZE = 30;
+        public const int GRAY_220 = 220;
+
+        public static UIColor colorWithRGB(int red, int green, int blue)
+        {
+            return UIColor.FromRGB(red, green, blue);
+        }
+
+        /// <summary>
+        /// A square button of the size given at the point given, showing the image.
+        /// </summary>
+        public static UIButton CreateImageButton(System.Drawing.PointF at, String image, int size)
+        {
+            UIButton button = new UIButton(new CoreGraphics.CGRect(at.X, at.Y, size, size));
+            button.SetImage(UIImage.FromFile(image), UIControlState.Normal);
+            button.Tag = PHOTO_BTN_DELETE;
+            return button;
+        }
+
+        /// <summary>
+        /// A document's file name from its type's name format: {0} stands for the driver code,
+        /// {1} for the device ID.
+        /// </summary>
+        public static String getStringForNameFormat(String format, String driverCode, String deviceID)
+        {
+            return String.Format(format, driverCode, deviceID);
+        }
     }
 
     /// <summary>

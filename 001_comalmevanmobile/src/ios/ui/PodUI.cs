@@ -4,6 +4,7 @@ using Foundation;
 
 using com.almevan.mobile.ios.device;
 using com.almevan.mobile.data;
+using com.almevan.compatibility.java;
 using com.almevan.mobile.ios.barcode;
 using UIKit;
 using CoreGraphics;
@@ -64,7 +65,7 @@ namespace com.almevan.mobile.ios.ui
 
         #region Com.Almevan.DormeVex.UI.ListState Methods
 
-        public override void initState(com.almevan.mobile.data.IApplication app, int stateID, Object stateConfig)
+        public override void initState(IApplication app, int stateID, Object stateConfig)
         {
             base.initState(app, stateID, stateConfig);
         }
@@ -176,6 +177,18 @@ namespace com.almevan.mobile.ios.ui
             cbPodName.refreshButtonList(test);
             cbPodName.setIndex(0);
             repositionScanAndJobsButtons();
+
+            // The pad shows the signature given on the signature capture screen, which Sign opens
+            // for this screen; Photo takes a photo, Enter stores the POD.
+            signaturePad.init();
+            signaturePad.setReadOnly(true);
+            btnSigCapture.TouchUpInside += (sender, e) =>
+            {
+                dataHandler.keepFields(cbPodName.Text, tfPodPieces.Text, tfPodWeight.Text, tfPodWaitTime.Text);
+                transitionToNewState(StateMachine.SIGNATURE_CAPTURE_STATE, StateMachine.POD_STATE);
+            };
+            btnPhoto.TouchUpInside += (sender, e) => ((IOSDevice)app.getDevice()).startNewPhotoCapture(false);
+            btnEnter.TouchUpInside += (sender, e) => dataHandler.enter(cbPodName.Text, tfPodDateTime.Text, tfPodPieces.Text, tfPodWeight.Text, tfPodWaitTime.Text);
         }
 
         protected override void showUI(bool bSetVisible)
@@ -231,7 +244,15 @@ namespace com.almevan.mobile.ios.ui
 
         public override void removePhoto(Uri photoURI)
         {
-            base.removePhoto(photoURI);
+            dataHandler.removePhoto(photoURI, true);
+        }
+
+        /// <summary>
+        /// The photos go under the signature.
+        /// </summary>
+        public override int getFirstPhotoY()
+        {
+            return (int)signaturePad.Frame.Bottom + 10;
         }
 
         #endregion
@@ -253,6 +274,60 @@ namespace com.almevan.mobile.ios.ui
         #endregion
 
         #region Custom Methods
+
+        private bool viewLoaded
+        {
+            get { return View != null; }
+        }
+
+        private EventHandler<IOSDevice.PhotoCapturedEventArgs> photoDataHandler;
+
+        /// <summary>
+        /// The photos the device takes come to the handler until the screen stops listening.
+        /// </summary>
+        private void startListeningForPhotoData(String notification, EventHandler<IOSDevice.PhotoCapturedEventArgs> handler)
+        {
+            photoDataHandler = handler;
+            ((IOSDevice)app.getDevice()).PhotoCaptured += handler;
+        }
+
+        private void stopListeningForPhotoData()
+        {
+            ((IOSDevice)app.getDevice()).PhotoCaptured -= photoDataHandler;
+        }
+
+        private void startListeningForOrientationChange(Action<NSNotification> handler)
+        {
+            orientationNotification = UIDevice.Notifications.ObserveOrientationDidChange((sender, args) => handler(args.Notification));
+        }
+
+        private void stopListeningForOrientationChange()
+        {
+            orientationNotification.Dispose();
+        }
+
+        /// <summary>
+        /// The photos from the index given, one under the other below the signature.
+        /// </summary>
+        private void display(Vector vImages, int first, UIScrollView sv)
+        {
+            foreach (UIView view in sv.Subviews)
+                if (view is DeletableImageView)
+                    view.RemoveFromSuperview();
+            nfloat y = getFirstPhotoY();
+            for (int i = first; i < vImages.size(); i++)
+            {
+                UIImageView imageView = new DeletableImageView((UIImage)vImages.elementAt(i), null, null);
+                imageView.Frame = new CGRect(10, y, 120, 90);
+                sv.AddSubview(imageView);
+                y += 100;
+            }
+        }
+
+        private void redisplayFirstPhoto(UIScrollView sv)
+        {
+            display((Vector)dataHandler.getElement(PodHandler.DATA_PIECES_PHOTOS), 0, sv);
+        }
 
         private void ReleaseDesignerOutlets()
         {
