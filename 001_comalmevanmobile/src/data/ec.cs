@@ -68,6 +68,13 @@ namespace com.almevan.mobile.data
     public class SettingsState
     {
         public const String STATE_NAME = "Settings";
+
+        /// <summary>
+        /// The settings screen, entered again from the screen given.
+        /// </summary>
+        public SettingsState(Object ui)
+        {
+        }
     }
 
     public interface MessageListState : GenericState
@@ -75,6 +82,11 @@ namespace com.almevan.mobile.data
         const String STATE_NAME = "MessageList";
 
         void setJumpToNewMessage();
+    }
+
+    public interface MessageDetailState : GenericState
+    {
+        const String STATE_NAME = "MessageDetail";
     }
 
     /// <summary>
@@ -119,6 +131,7 @@ namespace com.almevan.mobile.data
                 if (type == typeof(StopListState)) return StateMachine.LIST_STOPS_STATE;
                 if (type == typeof(StopState)) return StateMachine.STOP_DETAIL_STATE;
                 if (type == typeof(MessageListState)) return StateMachine.LIST_MESSAGES_STATE;
+                if (type == typeof(SettingsState)) return StateMachine.SETTINGS_STATE;
                 return StateMachine.UNKNOWN_STATE;
             }
             if (screen is IState) {
@@ -136,6 +149,7 @@ namespace com.almevan.mobile.data
                 case StopListState.STATE_NAME: return StateMachine.LIST_STOPS_STATE;
                 case StopState.STATE_NAME: return StateMachine.STOP_DETAIL_STATE;
                 case MessageListState.STATE_NAME: return StateMachine.LIST_MESSAGES_STATE;
+                case MessageDetailState.STATE_NAME: return StateMachine.MESSAGE_DETAIL_STATE;
                 case MenuHandler.MENU_EXIT_STATE: return StateMachine.CHECK_SEND_DATA_STATE;
                 case RunMapState.STATE_NAME: return StateMachine.MAP_STATE;
                 case SettingsState.STATE_NAME: return StateMachine.SETTINGS_STATE;

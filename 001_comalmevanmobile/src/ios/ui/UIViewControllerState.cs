@@ -83,6 +83,22 @@ namespace com.almevan.mobile.ios.ui
             app.transitionState(this, newStateID);
         }
 
+        /// <summary>
+        /// Moves to the screen a state object of the design of GenericState stands for.
+        /// </summary>
+        protected void changeState(Object state)
+        {
+            app.transitionState(this, com.almevan.mobile.data.ec.getStateID(state.GetType()));
+        }
+
+        /// <summary>
+        /// Back to the main menu, where these screens are opened.
+        /// </summary>
+        protected void goBack()
+        {
+            app.transitionState(this, StateMachine.MENU_STATE);
+        }
+
         protected void transitionToNewState(int newStateID, Object stateObject = null)
         {
             app.transitionState(this, newStateID, stateObject);
