@@ -109,6 +109,12 @@ namespace com.almevan.mobile
         {
             var poll = e as MessageHandler.MessagePollFinishedEventArgs;
             if (poll != null) app.setBadgeValue(poll.numJobs + poll.numTexts);
+            // Jobs offered on the chosen manifest are shown to accept or reject.
+            if (poll != null && poll.numJobs > 0 && app.getData().ManifestID != null)
+            {
+                app.getData().bNewJobsPending = true;
+                app.transitionState(StateMachine.ACCEPT_REJECT_JOBS_STATE);
+            }
         }
 
         /// <summary>
@@ -158,6 +164,50 @@ namespace com.almevan.mobile
         public static void fireASIScannerRead(this IApplication app, String barcodeData)
         {
             app.getDevice().getBarcodeReader().notifyBarcodeListeners(barcodeData);
+        }
+
+        extension(IApplication app)
+        {
+            /// <summary>
+            /// The requests by process code that the app sends now, and their answers.
+            /// </summary>
+            public com.evderio.logistics.mobile.model.HandlerData PassedData => com.evderio.logistics.mobile.model.HandlerData.current;
+        }
+
+        public static void setRequestParameter(this IApplication app, String name, String value)
+        {
+            app.PassedData.setRequestParameter(name, value);
+        }
+
+        /// <summary>
+        /// Sends the process code's request (PassedData keeps the answer), then runs the handler.
+        /// </summary>
+        public static void ecRequest(this IApplication app, String processCode, BrightpointHandler handler)
+        {
+            app.PassedData.send(processCode);
+            if (handler != null) handler(app.PassedData);
+        }
+
+        /// <summary>
+        /// Sends the request on a worker thread; once it is answered, the handler runs on the main
+        /// thread, or the error handler, if there is one, when the request failed.
+        /// </summary>
+        public static void ecRequestAsync(this IApplication app, String processCode, BrightpointHandler handler, BrightpointHandler errorHandler)
+        {
+            var data = app.PassedData;
+            new BrightpointThread(d =>
+            {
+                BrightpointHandler next = !data.send(processCode) && errorHandler != null ? errorHandler : handler;
+                UIKit.UIApplication.SharedApplication.BeginInvokeOnMainThread(() => next(data));
+            }).Start();
+        }
+
+        /// <summary>
+        /// The manifest's stops are downloaded again, then the menu shows them.
+        /// </summary>
+        public static void requestAndGoBack(this IState state)
+        {
+            ApplicationData.app.startHttp(HttpHandler.MODE_GET_STOPS, (com.almevan.mobile.ui.IUI)state, null);
         }
     }
 

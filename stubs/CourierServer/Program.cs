@@ -95,12 +95,21 @@ public class Message
     public bool polled;
 }
 
+/// <summary>A customer a driver may add a stop for by its ship-to code; its stop is the place.</summary>
+public class Customer
+{
+    public string shipToCode { get; set; }
+    public string stopID { get; set; }
+    public string name { get; set; } = "";
+}
+
 public class Seed
 {
     public List<Driver> drivers { get; set; } = new List<Driver>();
     public List<Stop> stops { get; set; } = new List<Stop>();
     public List<Manifest> manifests { get; set; } = new List<Manifest>();
     public List<Message> messages { get; set; } = new List<Message>();
+    public List<Customer> customers { get; set; } = new List<Customer>();
 }
 
 public class CourierServer
@@ -194,6 +203,13 @@ public class CourierServer
                 // mapData|SESSION|LAT,LON,TIME...: the driver's GPS points
                 mapPoints.AddRange(fields.Skip(2).Select(f => sessions[fields[1]].driverID + " " + f));
                 return (fields.Length - 2).ToString();
+            case "ACCEPT_JOBS":
+            case "REJECT_JOBS":
+                return acceptRejectJobs(manifest, fields[0] == "ACCEPT_JOBS", param(fields, "jobStopIDs"), out status);
+            case "rejectJob":
+                return rejectJob(sessions[fields[1]], fields[2].Split(','));
+            case "ADD_STOPS":
+                return addStop(manifest, param(fields, "shipToCode"), out status);
             case "license":
                 // license|SESSION|TYPE|DEVICE: no licence is ever granted
                 status = 403;
@@ -304,7 +320,7 @@ public class CourierServer
     private string getMessages(Driver driver)
     {
         List<Message> list = messagesOf(driver);
-        StringBuilder sb = new StringBuilder("0|" + list.Count(m => !m.polled) + "|" + list.Count(m => !m.read) + "|");
+        StringBuilder sb = new StringBuilder(offeredJobs(driver).Count() + "|" + list.Count(m => !m.polled) + "|" + list.Count(m => !m.read) + "|");
         foreach (Message m in list)
         {
             sb.Append('\n').Append(string.Join("|", m.messageID, m.timestamp, m.text, m.read ? "0" : "1", m.allowReply ? "1" : "0"));
@@ -348,5 +364,73 @@ public class CourierServer
         }
         status = 400;
         return "Unknown action " + fields[2];
+    }
+
+    /// <summary>The value of a NAME=VALUE field of a request by process code, or "".</summary>
+    private static string param(string[] fields, string name)
+    {
+        return fields.Where(f => f.StartsWith(name + "=")).Select(f => f.Substring(name.Length + 1)).FirstOrDefault() ?? "";
+    }
+
+    /// <summary>The jobs offered to the driver on the open manifests: a job stop of theirs is "Offered".</summary>
+    private IEnumerable<Job> offeredJobs(Driver driver)
+    {
+        return seed.manifests.Where(m => m.driverID == driver.driverID && !m.closed).SelectMany(m => m.jobs)
+            .Where(j => j.jobStops.Any(js => js.status == "Offered"));
+    }
+
+    private static void removeJobStops(Manifest m, Func<JobStop, bool> which)
+    {
+        foreach (Job j in m.jobs)
+            j.jobStops.RemoveAll(js => which(js));
+        m.jobs.RemoveAll(j => j.jobStops.Count == 0);
+    }
+
+    /// <summary>ACCEPT_JOBS or REJECT_JOBS|SESSION|MANIFEST|jobStopIDs=ID,ID...: the offered job
+    /// stops named become "Open", or leave the manifest</summary>
+    private string acceptRejectJobs(Manifest m, bool accept, string ids, out int status)
+    {
+        status = m == null ? 404 : 200;
+        if (m == null)
+            return "Unknown manifest";
+        List<JobStop> offered = m.jobs.SelectMany(j => j.jobStops).Where(js => js.status == "Offered" && ids.Split(',').Contains(js.jobStopID)).ToList();
+        if (accept)
+            offered.ForEach(js => js.status = "Open");
+        else
+            removeJobStops(m, js => offered.Contains(js));
+        return offered.Count + " job stops " + (accept ? "accepted" : "rejected");
+    }
+
+    /// <summary>rejectJob|SESSION|ID,ID...: the driver's job stops named leave their manifests</summary>
+    private string rejectJob(Driver driver, string[] ids)
+    {
+        foreach (Manifest m in seed.manifests.Where(m => m.driverID == driver.driverID))
+            removeJobStops(m, js => ids.Contains(js.jobStopID));
+        return "Job stops rejected: " + string.Join(",", ids);
+    }
+
+    /// <summary>The stops added to each manifest by ship-to code: job stop ID and code.</summary>
+    private readonly Dictionary<string, List<string>> addedStops = new Dictionary<string, List<string>>();
+    private int addedCount;
+
+    /// <summary>ADD_STOPS|SESSION|MANIFEST|shipToCode=CODE: a new job with a pickup at the
+    /// customer's stop joins the manifest -> the stops added to it so far, "JOBSTOPID - CODE" a line</summary>
+    private string addStop(Manifest m, string code, out int status)
+    {
+        Customer c = seed.customers.FirstOrDefault(cu => cu.shipToCode == code);
+        status = m == null || c == null ? 404 : 200;
+        if (m == null)
+            return "Unknown manifest";
+        if (c == null)
+            return "No customer has the ship-to code " + code;
+        int n = ++addedCount;
+        Job job = new Job { jobID = "A" + n, jobNumber = "A" + n };
+        job.jobStops.Add(new JobStop { jobStopID = "AS" + n, stopID = c.stopID, stopType = "P", customerName = c.name,
+                                       sequence = m.jobs.SelectMany(j => j.jobStops).Select(js => js.sequence).DefaultIfEmpty(0).Max() + 1 });
+        m.jobs.Add(job);
+        if (!addedStops.ContainsKey(m.manifestID))
+            addedStops[m.manifestID] = new List<string>();
+        addedStops[m.manifestID].Add("AS" + n + " - " + code);
+        return string.Join("\n", addedStops[m.manifestID]);
     }
 }

@@ -323,6 +323,13 @@ namespace UIKit
         }
     }
 
+    /// <summary>A storyboard: its view controllers are made by their [Register] names.</summary>
+    public partial class UIStoryboard : NSObject
+    {
+        public static UIStoryboard FromName(string name, NSBundle storyboardBundleOrNil) { return new UIStoryboard(); }
+        public UIViewController InstantiateViewController(string identifier) { return (UIViewController)Activator.CreateInstance(UIApplication.findRegistered(identifier)); }
+    }
+
     public partial class UINavigationController : UIViewController
     {
         private readonly List<UIViewController> stack = new List<UIViewController>();

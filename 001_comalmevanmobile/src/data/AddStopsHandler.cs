@@ -17,10 +17,10 @@ namespace com.almevan.mobile.data
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void init(IChoiceBox cbScanned)
 		{
-			cbScanned.setChoices(null);
+			cbScanned.deleteAll();
 
 			this.addItemNone(cbScanned);
-			cbScanned.setSelection(0);
+			cbScanned.setSelectedIndex(0);
 
 			this.resetAddStops();
 		}
@@ -28,6 +28,7 @@ namespace com.almevan.mobile.data
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void addStop(IChoiceBox cbScanned, string shipToCode)
 		{
+			Client.Application.setRequestParameter("shipToCode", shipToCode);
 			// we used to clear scanned, however if there is a problem offline at the server, the prompt/messages were lost.
 			// By keeping scanned which provides the delete option, users should be more capable of recovering 
 			if (this.singleShipToCodeStartsBatch() == false)
@@ -73,21 +74,21 @@ namespace com.almevan.mobile.data
 		{
 			this.Responses.loadAddedStops(cbScanned); // this removes default choice "(Select)"
 
-			for (int i = cbScanned.getCount() - 1; i >= 0; i--)
+			for (int i = cbScanned.size() - 1; i >= 0; i--)
 			{
-				NVPair choice = (NVPair)cbScanned.getObjectAt(i);
+				NVPair choice = (NVPair)cbScanned.getObject(i);
 				string sValue = choice.NameF;
 				if (sValue.Contains(sShipToCode) == true)
 				{
 					this.addItemNone(cbScanned);
-					cbScanned.setSelection(0);
+					cbScanned.setSelectedIndex(0);
 					return; // max of one duplicate is allowed in the list
 				}
 			}
 
 			NVPair choice2 = new NVPair(this.jobStopID + " - " + sShipToCode, (NVPair)null);
-			cbScanned.add(choice2);
-			cbScanned.setSelection(cbScanned.getIndex(choice2));
+			cbScanned.append(choice2);
+			cbScanned.setSelectedIndex(cbScanned.size() - 1);
 		}
 	}
 }

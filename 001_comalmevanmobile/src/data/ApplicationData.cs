@@ -588,7 +588,11 @@ namespace com.almevan.mobile.data {
 		}
 
 		public bool replyRejectJob(String jobStopIDs) {
-			return sendRequest("rejectJob", UserGUID, jobStopIDs);
+			if (!sendRequest("rejectJob", UserGUID, jobStopIDs))
+				return false;
+			// The job stops left come again; the stops may have changed, so none is selected.
+			setSelectedStop(NO_STOP_SELECTED, false);
+			return replyJobStopsFromManifest(ManifestID);
 		}
 
 		public bool replyValidEventRefs(String sFilter) {

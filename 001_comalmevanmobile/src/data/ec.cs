@@ -90,6 +90,17 @@ namespace com.almevan.mobile.data
     }
 
     /// <summary>
+    /// The stop workflow, whose screen is the menu, and a job's details, the stop detail screen.
+    /// </summary>
+    public interface OrpWorkflowState : GenericState
+    {
+    }
+
+    public interface JobDetailsDisplayState : GenericState
+    {
+    }
+
+    /// <summary>
     /// The application as the HttpHandler's design reaches it.
     /// </summary>
     public static class ec
@@ -131,6 +142,8 @@ namespace com.almevan.mobile.data
                 if (type == typeof(StopListState)) return StateMachine.LIST_STOPS_STATE;
                 if (type == typeof(StopState)) return StateMachine.STOP_DETAIL_STATE;
                 if (type == typeof(MessageListState)) return StateMachine.LIST_MESSAGES_STATE;
+                if (type == typeof(OrpWorkflowState)) return StateMachine.MENU_STATE;
+                if (type == typeof(JobDetailsDisplayState)) return StateMachine.STOP_DETAIL_STATE;
                 if (type == typeof(SettingsState)) return StateMachine.SETTINGS_STATE;
                 return StateMachine.UNKNOWN_STATE;
             }

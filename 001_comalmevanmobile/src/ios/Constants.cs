@@ -24,6 +24,9 @@ namespace com.almevan.mobile
         public const double MAX_VERT_ACCURACY = 100.0;
         // Above 1.0 only consistent speed changes would be broadcast; at 1.0 every change is
         public const double CONSISTENT_SPEED_CHANGE_THRESHOLD = 1.0;
+
+        // The preference that names the screen a workflow returns to
+        public const string CURRENT_SCREEN_BACK_TASK = "currentScreenBackTask";
     }
 }
 

@@ -38,6 +38,10 @@ namespace com.almevan.mobile.ios
             stateConfigs[LIST_MESSAGES_STATE] = new StateConfig(new ui.MessageListUI());
             stateConfigs[MESSAGE_DETAIL_STATE] = new StateConfig(new ui.MessageDetailUI());
             stateConfigs[MESSAGE_SEND_STATE] = new StateConfig(new ui.MessageSendUI());
+            stateConfigs[ACCEPT_REJECT_JOBS_STATE] = new StateConfig(new ui.AcceptRejectJobsUI());
+            stateConfigs[CHOOSE_REJECT_JOBS_STATE] = new StateConfig(new ui.ChooseRejectJobsUI());
+            stateConfigs[ADD_STOPS_STATE] = new StateConfig(new ui.AddStopsUI());
+            stateConfigs[AD_HOC_MENU_STATE] = new StateConfig(new ui.AdHocMenuUI());
         }
 
         private IDevice device

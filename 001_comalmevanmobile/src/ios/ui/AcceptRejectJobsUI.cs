@@ -4,7 +4,6 @@ using UIKit;
 using com.almevan.mobile.data;
 using com.almevan.mobile;
 using com.almevan.compatibility.java;
-using java.util;
 
 namespace com.almevan.mobile.ios.ui
 {
@@ -33,6 +32,7 @@ namespace com.almevan.mobile.ios.ui
         protected override void initUI()
         {
             base.initUI();
+            initUI(tableView, navBar);
             btnAccept.TouchUpInside += ((object a, EventArgs b) =>
                 {
                     acceptRejectAllJobs(true);
@@ -48,6 +48,7 @@ namespace com.almevan.mobile.ios.ui
         {
             // Job availability is reported before the base class shows the list.
             dataHandler.notifyOfJobsAvailable(this);
+            reloadList(tableView);
 
             base.showUI(bSetVisible);
         }
@@ -63,7 +64,7 @@ namespace com.almevan.mobile.ios.ui
 
             try
             {
-				responses = dataHandler.acceptRejectAllJobs (bAccept);
+				dataHandler.acceptRejectAllJobs (this, (IAssociatedObjectList)tableView.Source, bAccept);
             }
             catch (CompatibleException cex)
             {
@@ -89,6 +90,64 @@ namespace com.almevan.mobile.ios.ui
             base.backButtonPressed();
             // Back returns to the state that opened this list, not a fixed screen.
             executeStateMachine(stateContextToState(getEcStateContext().getInvokingState()));
+        }
+
+        /// <summary>
+        /// The job stops offered on the manifest's stops, a row each.
+        /// </summary>
+        public override Vector getListItems()
+        {
+            Vector vItems = new Vector();
+            foreach (StopItem stop in dataHandler.getStopList(false))
+                foreach (JobStopItem jsitem in stop.vJobStops)
+                    if (jsitem.StopStatus == AcceptRejectJobsHandler.STATUS_OFFERED)
+                        vItems.addElement(new EcListItem(jsitem.JobNumber + " " + jsitem.StopType + " " + stop.name, 0, jsitem));
+            return vItems;
+        }
+
+        /// <summary>
+        /// The state that opened this screen, kept as the screen opens; the screen is its own
+        /// state context.
+        /// </summary>
+        private IState invokingState;
+
+        public override void initState(IApplication app, int stateID, Object stateConfig)
+        {
+            invokingState = app.getCurrentState();
+            base.initState(app, stateID, stateConfig);
+        }
+
+        private AcceptRejectJobsUI getEcStateContext()
+        {
+            return this;
+        }
+
+        private IState getInvokingState()
+        {
+            return invokingState;
+        }
+
+        private String getInvokingStateName()
+        {
+            return invokingState.GetType().Name;
+        }
+
+        private Object stateContextToState(IState state)
+        {
+            return state;
+        }
+
+        /// <summary>
+        /// Moves on to the screen of a state type or state.
+        /// </summary>
+        private void executeStateMachine(Object state)
+        {
+            app.transitionState(this, ec.getStateID(state));
+        }
+
+        private void setCursor(bool bBusy)
+        {
+            app.setWaitCursor(bBusy);
         }
 
         private void ReleaseDesignerOutlets()

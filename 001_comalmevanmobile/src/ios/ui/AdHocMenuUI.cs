@@ -14,6 +14,27 @@ namespace com.almevan.mobile.ios.ui
 		protected override void initUI ()
 		{
 			base.initUI();
+			initUI(_tableView, _navBar);
+		}
+
+		/// <summary>
+		/// An ad hoc pickup and an ad hoc delivery.
+		/// </summary>
+		public override com.almevan.compatibility.java.Vector getListItems()
+		{
+			com.almevan.compatibility.java.Vector vItems = new com.almevan.compatibility.java.Vector();
+			vItems.addElement(new EcAddHocMenu(com.almevan.mobile.data.MenuHandler.MENUITEM_AD_HOC_PICKUP, () => transitionToState(StateMachine.AD_HOC_PICKUP_STATE)));
+			vItems.addElement(new EcAddHocMenu(com.almevan.mobile.data.MenuHandler.MENUITEM_AD_HOC_DELIVERY, () => transitionToState(StateMachine.AD_HOC_DELIVERY_STATE)));
+			return vItems;
+		}
+
+		/// <summary>
+		/// The screen's result is handed on at once: Cancel goes back to the menu.
+		/// </summary>
+		public override void setStateOutput(object output)
+		{
+			if (output == EcMessage.Cancel)
+				transitionToState(StateMachine.MENU_STATE);
 		}
 
 		/// <summary>
@@ -62,4 +83,17 @@ namespace com.almevan.mobile.ios.ui
             }
         }
     }
+
+	/// <summary>
+	/// A row of the ad hoc menu: its text and what choosing it does.
+	/// </summary>
+	public class EcAddHocMenu : com.almevan.mobile.data.EcListItem
+	{
+		public readonly System.Action Handler;
+
+		public EcAddHocMenu(string text, System.Action handler) : base(text, 0, null)
+		{
+			Handler = handler;
+		}
+	}
 }

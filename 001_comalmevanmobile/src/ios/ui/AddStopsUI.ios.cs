@@ -55,6 +55,7 @@ namespace com.almevan.mobile.ios.ui
 
         protected override void initUI ()
         {
+            initUI (navBar);
             btnEnter.TouchUpInside += (sender, e) => {
                 try {
                     // Both arguments come from the controller cast to ZENRIVEXActionController;
@@ -104,6 +105,16 @@ namespace com.almevan.mobile.ios.ui
             this.dismissViewController (true, null);
             this.tfShiptoCode.Text = barcodeData;
             addStop ((currentActionController as ZENRIVEXActionController).edsPrefix, (currentActionController as ZENRIVEXActionController).iShipToPrefixLength);
+        }
+
+        /// <summary>
+        /// The ship-to code typed or scanned, with the company's prefix in place of the one it
+        /// brings, goes to the server; the choice box then lists the stops added.
+        /// </summary>
+        private void addStop (string prefix, int prefixLength)
+        {
+            dataHandler.addStop (cbLastNScanned, prefix + tfShiptoCode.Text.Trim ().Substring (prefixLength));
+            dataHandler.loadScanned (cbLastNScanned);
         }
 
         protected override void backButtonPressed ()

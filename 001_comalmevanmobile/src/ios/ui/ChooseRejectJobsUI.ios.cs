@@ -35,6 +35,7 @@ namespace com.almevan.mobile.ios.ui
 
         protected override void initUI ()
         {
+            initUI (tableView, navBar);
             btnSelect.TouchUpInside += (sender, e) => {
                 try {
                     chooseJob ();
@@ -61,6 +62,8 @@ namespace com.almevan.mobile.ios.ui
         /// </summary>
         protected override void showUI (bool bSetVisible)
         {
+            if (bSetVisible)
+                reloadList (tableView);
             tableView.Hidden = !bSetVisible;
             btnSelect.Hidden = !bSetVisible;
             btnReject.Hidden = !bSetVisible;
@@ -83,6 +86,52 @@ namespace com.almevan.mobile.ios.ui
         {
             // Back goes to the choose-job view with no state object.
             transitionToNewState (ZENRIVEXActionController.FD_VIEW_CHOOSE_JOB, null);
+        }
+
+        private com.almevan.compatibility.java.Vector vItems;
+
+        public override com.almevan.compatibility.java.Vector getListItems ()
+        {
+            return vItems = dataHandler.getStopList (false);
+        }
+
+        public override UITableViewCellAccessory getCellAccessory (int row, object item)
+        {
+            return ((EcListItem)item).bChecked ? UITableViewCellAccessory.Checkmark : UITableViewCellAccessory.None;
+        }
+
+        /// <summary>
+        /// Ticks the selected row's job stop, or takes its tick away.
+        /// </summary>
+        private void chooseJob ()
+        {
+            EcListItem item = (EcListItem)vItems.elementAt ((int)tableView.IndexPathForSelectedRow.Row);
+            item.setChecked (!item.bChecked);
+            tableView.ReloadData ();
+        }
+
+        /// <summary>
+        /// Once the driver confirms, the server drops the ticked job stops and the menu shows the
+        /// stops left; with none ticked there is nothing to reject.
+        /// </summary>
+        private void populateRejectList ()
+        {
+            string jobStopIDs = dataHandler.getCheckedJobStopIDs (vItems);
+            if (jobStopIDs.Length == 0)
+                throw new Exception ("No job stops selected");
+            app.showDialog (ApplicationData.DIALOG_CONFIRM_REJECT_JOBS, "Reject Job", "Reject the selected job stops?",
+                new com.almevan.mobile.ui.ButtonSpec (com.almevan.mobile.ui.ButtonSpec.YES, data => app.startHttp (HttpHandler.MODE_REJECT_JOB, (com.almevan.mobile.ui.IUI)app.getState (StateMachine.MENU_STATE), jobStopIDs)),
+                new com.almevan.mobile.ui.ButtonSpec (com.almevan.mobile.ui.ButtonSpec.NO));
+        }
+
+        /// <summary>
+        /// The ticks are taken away.
+        /// </summary>
+        private void invalidateJobs ()
+        {
+            foreach (EcListItem item in vItems)
+                item.setChecked (false);
+            tableView.ReloadData ();
         }
 
         private void ReleaseDesignerOutlets ()

@@ -20,7 +20,7 @@ namespace com.almevan.mobile.ios.ui
         /**
          * Implements <code>IListListener</code> method to interact with an <code>EcTableViewSource</code> passed in <code>initUI</code>
          */
-        public abstract void listItemSelected(int index, object item);
+        public virtual void listItemSelected(int index, object item) { }
 
         /**
          * Rows show no accessory unless the state gives one

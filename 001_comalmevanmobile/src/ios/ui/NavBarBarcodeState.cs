@@ -73,8 +73,8 @@ namespace com.almevan.mobile.ios.ui
         {
             base.showUI(bSetVisible);
 
-            //Add barcode scanner UIView subview
-            if (bSetVisible && !EcDevice.isEmulator)
+            //Add barcode scanner UIView subview, on the bar of the navigation controller, if the screens have one
+            if (bSetVisible && !EcDevice.isEmulator && this.app.UIViewController.NavigationController != null)
             {
                 var navBar = this.app.UIViewController.NavigationController.NavigationBar;
                 var scrollView = getCurrentView() as UIScrollView;
@@ -162,6 +162,29 @@ namespace com.almevan.mobile.ios.ui
                 this.hiddenBarcodeField.Text = barcodeData;
                 this.onBarcodeScannedEvent(this.barcodeFieldDelegate, new BarcodeScannedEventArgs(hiddenBarcodeField));
             }
+        }
+
+        /// <summary>
+        /// Shows the camera scanner; the code it reads goes to onRead.
+        /// </summary>
+        protected async void doCameraScan(UIViewController scanner, Action<string> onRead)
+        {
+            PresentViewController(scanner, true, null);
+            ZXing.Result result = await new ZXing.Mobile.MobileBarcodeScanner().Scan();
+            if (result != null)
+                onRead(result.Text);
+            else
+                DismissViewController(true, null);
+        }
+
+        protected void dismissViewController(bool animated, Action completionHandler)
+        {
+            DismissViewController(animated, completionHandler);
+        }
+
+        protected void logIt(string message)
+        {
+            Trace.WriteLine(message);
         }
 
         /**
@@ -313,5 +336,17 @@ namespace com.almevan.mobile.ios.ui
                 this.textField = _textField;
             }
         }
+    }
+}
+
+namespace com.almevan.mobile.ios.ui
+{
+    /// <summary>
+    /// The camera scanner of the Main storyboard; what it reads goes to its listener.
+    /// </summary>
+    [Register("BarcodeScannerUI")]
+    public class BarcodeScannerUI : UIViewController
+    {
+        public IBarcodeListener barCodeListener;
     }
 }

@@ -36,6 +36,12 @@ namespace com.almevan.mobile.ios.ui
         protected UINavigationItem backNavigationItem;
 
         /// <summary>
+        /// The action controller a screen's handler works for, and the handler's requests.
+        /// </summary>
+        protected ZENRIVEXActionController currentActionController = new ZENRIVEXActionController();
+        protected com.evderio.logistics.mobile.model.HandlerData handlerData;
+
+        /// <summary>
         /// The status bar's and the nav bar's heights, in points.
         /// </summary>
         protected const int iAppStatusBarHeight = 20;
@@ -44,7 +50,7 @@ namespace com.almevan.mobile.ios.ui
         /// <summary>
         /// Each state with a navigation bar must define what the back button does.
         /// </summary>
-        protected abstract void backButtonPressed();
+        protected virtual void backButtonPressed() { }
 
         /**
          * If the nav bar requires non-standard behavior, tehn override this method in a derived class

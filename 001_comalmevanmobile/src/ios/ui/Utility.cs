@@ -97,12 +97,24 @@ namespace com.almevan.mobile.ios.ui
     /// <summary>
     /// The screens as the action controller's design names them, by state ID.
     /// </summary>
-    public static class ZENRIVEXActionController
+    public class ZENRIVEXActionController
     {
         /// <summary>
         /// The screen that offers a stop's choices, which here is the main menu.
         /// </summary>
         public const int FD_VIEW_CHOOSE_STOP_DETAIL = StateMachine.MENU_STATE;
+        /// <summary>
+        /// The dashboard and the screen a job is chosen on are the main menu too.
+        /// </summary>
+        public const int FD_VIEW_DASHBOARD = StateMachine.MENU_STATE;
+        public const int FD_VIEW_CHOOSE_JOB = StateMachine.MENU_STATE;
+
+        /// <summary>
+        /// The prefix a ship-to code is given, and the length of the prefix a scanned code
+        /// brings; this company's codes have none.
+        /// </summary>
+        public string edsPrefix = "";
+        public int iShipToPrefixLength = 0;
     }
 
     public static class ChooseStopDetail

@@ -12,6 +12,21 @@ namespace com.almevan.compatibility.java
         public static void printStackTrace(this Exception _exception) { Console.Error.WriteLine(_exception); }
         public static void dummy(this Exception _exception) { }
     }
+
+    /// <summary>
+    /// Java's checked exceptions, under the name the code catches them by.
+    /// </summary>
+    public class CompatibleException : Exception
+    {
+    }
+
+    /// <summary>
+    /// A checked exception passed on unchecked.
+    /// </summary>
+    public class CompatibleRuntimeException : Exception
+    {
+        public CompatibleRuntimeException(Exception cause) : base(cause.Message, cause) { }
+    }
 }
 
 namespace com.almevan.compatibility
