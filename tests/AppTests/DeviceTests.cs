@@ -29,6 +29,7 @@ namespace AppTests
             using (Server server = new Server("{ " + Server.DRIVER + ", " + MessageTests.MESSAGES + " }"))
             using (AppHost app = new AppHost())
             {
+                app.agree();
                 app.WaitFor("tab: Setup");
                 app.Send("push before login");
                 app.login(server.url, "secret");
@@ -42,6 +43,7 @@ namespace AppTests
                 // at the next start the server set up learns the device's push token
                 using (AppHost again = new AppHost(app.home))
                 {
+                    again.agree();
                     again.WaitFor("tab: Setup");
                     for (int i = 0; i < 50 && !server.Received.Contains("received: token|"); i++)
                         System.Threading.Thread.Sleep(100);
