@@ -18,6 +18,7 @@ namespace com.almevan.mobile
             appData.getJobs();
             appData.getStops();
             appData.getEvents();
+            appData.getPhotos();
             // The scanner SDK's licence is renewed only while the SDK is in use.
             if (appData.bUseEvsanix)
                 appData.getEvsanixLicense(this, null, 0);
