@@ -19,6 +19,7 @@ namespace com.almevan.mobile
             appData.getStops();
             appData.getEvents();
             appData.getPhotos();
+            appData.getAdHoc();
             // The scanner SDK's licence is renewed only while the SDK is in use.
             if (appData.bUseEvsanix)
                 appData.getEvsanixLicense(this, null, 0);

@@ -19,6 +19,9 @@ public class Driver
     public string driverID { get; set; }
     public string driverCode { get; set; }
     public string siteName { get; set; }
+    /// <summary>Whether a delivery needs the customer's signature ("1"), and the text that asks for it.</summary>
+    public string mobileSignatureRequired { get; set; } = "0";
+    public string mobileSignatureAnnotation { get; set; } = "";
 }
 
 /// <summary>A place job stops go to; job stops name it by stopID.</summary>
@@ -210,6 +213,13 @@ public class CourierServer
                 return rejectJob(sessions[fields[1]], fields[2].Split(','));
             case "ADD_STOPS":
                 return addStop(manifest, param(fields, "shipToCode"), out status);
+            case "carrierData":
+                // carrierData|SESSION -> SIGNATUREREQUIRED|ANNOTATION of the driver's company
+                return sessions[fields[1]].mobileSignatureRequired + "|" + sessions[fields[1]].mobileSignatureAnnotation;
+            case "adHoc":
+                // adHoc|SESSION|ACTION|TIME|REFERENCE|MANIFEST|PODNAME|PODTIME|SIGNATURE|PHOTO: a pickup (P) or delivery (D) made off the manifest's jobs
+                adHocItems.Add(string.Join("|", fields.Skip(2)));
+                return "OK";
             case "license":
                 // license|SESSION|TYPE|DEVICE: no licence is ever granted
                 status = 403;
@@ -412,6 +422,9 @@ public class CourierServer
     /// <summary>The stops added to each manifest by ship-to code: job stop ID and code.</summary>
     private readonly Dictionary<string, List<string>> addedStops = new Dictionary<string, List<string>>();
     private int addedCount;
+
+    /// <summary>The ad hoc pickups and deliveries the drivers sent.</summary>
+    private readonly List<string> adHocItems = new List<string>();
 
     /// <summary>ADD_STOPS|SESSION|MANIFEST|shipToCode=CODE: a new job with a pickup at the
     /// customer's stop joins the manifest -> the stops added to it so far, "JOBSTOPID - CODE" a line</summary>

@@ -140,6 +140,7 @@ namespace Foundation
         public NSDate() { SecondsSinceReferenceDate = (DateTime.UtcNow - reference).TotalSeconds; }
         public static NSDate Now { get { return new NSDate(); } }
         public static NSDate FromTimeIntervalSinceReferenceDate(double secs) { return new NSDate { SecondsSinceReferenceDate = secs }; }
+        public static NSDate FromTimeIntervalSince1970(double secs) { return FromTimeIntervalSinceReferenceDate(secs - (reference - DateTime.UnixEpoch).TotalSeconds); }
         public double SecondsSince1970 { get { return SecondsSinceReferenceDate + (reference - DateTime.UnixEpoch).TotalSeconds; } }
         public DateTime ToDateTime() { return reference.AddSeconds(SecondsSinceReferenceDate); }
         public static explicit operator DateTime(NSDate d) { return d.ToDateTime(); }

@@ -103,13 +103,18 @@ namespace UIKit
 
     public partial class UIGestureRecognizer : NSObject { }
 
-    public partial class UITapGestureRecognizer : UIGestureRecognizer { }
+    public partial class UITapGestureRecognizer : UIGestureRecognizer
+    {
+        public UITapGestureRecognizer() { }
+        public UITapGestureRecognizer(Action action) { }
+    }
 
     public partial class UIView
     {
         private readonly List<UIGestureRecognizer> gestureRecognizers = new List<UIGestureRecognizer>();
         public UIGestureRecognizer[] GestureRecognizers { get { return gestureRecognizers.ToArray(); } }
         public void RemoveGestureRecognizer(UIGestureRecognizer gestureRecognizer) { gestureRecognizers.Remove(gestureRecognizer); }
+        public void AddGestureRecognizer(UIGestureRecognizer gestureRecognizer) { gestureRecognizers.Add(gestureRecognizer); }
         public virtual void SetNeedsDisplayInRect(CGRect rect) { }
 
         public void SendSubviewToBack(UIView view)

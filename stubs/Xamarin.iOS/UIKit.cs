@@ -399,6 +399,9 @@ namespace UIKit
         public UIEdgeInsets ContentInset { get; set; }
         public bool ScrollEnabled { get; set; } = true;
         public bool Bounces { get; set; }
+        public bool PagingEnabled { get; set; }
+        public bool ShowsHorizontalScrollIndicator { get; set; }
+        public bool ShowsVerticalScrollIndicator { get; set; }
         public void SetContentOffset(CGPoint offset, bool animated) { ContentOffset = offset; }
     }
 

@@ -244,6 +244,7 @@ namespace CoreAnimation
     {
         public nfloat CornerRadius { get; set; }
         public nfloat BorderWidth { get; set; }
+        public CoreGraphics.CGColor BorderColor { get; set; }
         public bool MasksToBounds { get; set; }
     }
 }

@@ -17,10 +17,19 @@ namespace com.almevan.mobile.data
 		public System.Uri podPhoto;
 
 		/// <summary>
-		/// This constructor sets no fields, so every field stays null.
+		/// An item's persistence string read back; empty fields stay empty.
 		/// </summary>
 		public AdHocItem(string text)
 		{
+			string[] token = text.Split('|');
+			action = token[0];
+			actionDateTime = token[1];
+			scanValue = token[2];
+			manifestID = token[3];
+			podName = token[4];
+			podDateTime = token[5];
+			podSign = token[6];
+			podPhoto = token[7].Length > 0 ? new System.Uri(token[7]) : null;
 		}
 
 		public AdHocItem(string _action, string _scanValue, string _podName, string _podDateTime, string _podSign, System.Uri _podPhoto)

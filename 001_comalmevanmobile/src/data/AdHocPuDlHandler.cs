@@ -122,7 +122,7 @@ namespace com.almevan.mobile.data
 
         public void declineToSign()
         {
-            getUI().show1OptionYesNoNotice(TextProvider.getText(PromptStandardInputState.PROMPT_USER_DECLINE_TO_SIGN), AdHocPuDlInputState.ADHOC_PU_DL_INPUT, new BrightpointHandler<string>((confirmResult) =>{
+            getUI().show1OptionYesNoNotice(AdHocPuDlInputState.ADHOC_PU_DL_INPUT, TextProvider.getText(PromptStandardInputState.PROMPT_USER_DECLINE_TO_SIGN), new BrightpointHandler<string>((confirmResult) =>{
                 if(confirmResult.Equals(PromptStandardInputState.PROMPT_OK))
                 {
                     bDeclinedToSign = true;
@@ -158,6 +158,134 @@ namespace com.almevan.mobile.data
                 getUI().show1OptionYesNoNotice(AdHocPuDlInputState.ADHOC_PU_DL_INPUT, cr.MobileSignatureAnnotation, new BrightpointHandler<string>((confirm) =>{
                 }));
             }
+            ((BrightpointHandler)handler).handle(null);
+        }
+
+        public const string AD_HOC_PICKUP = "P";
+        public const string AD_HOC_DELIVERY = "D";
+
+        /// <summary>
+        /// The app's handler of the ad hoc screens; a delivery screen makes its own.
+        /// </summary>
+        public AdHocPuDlHandler()
+        {
+        }
+
+        public AdHocPuDlHandler(Object ui)
+        {
+            setHandler(ui);
+        }
+
+        /// <summary>
+        /// What a confirmed pickup or delivery runs: the item is kept.
+        /// </summary>
+        protected Object handler;
+        private Object ui;
+        private String pendingAction;
+        private String pendingReference;
+        private String pendingPodName;
+        private Date pendingPodDateTime;
+        private Uri pendingPhotoURI;
+        private String lastPodName = "";
+
+        /// <summary>
+        /// The screen the handler works for now.
+        /// </summary>
+        public void setHandler(Object ui)
+        {
+            this.ui = ui;
+            handler = new BrightpointHandler(data => keepItem());
+        }
+
+        protected BrightpointUI getUI()
+        {
+            return app.getUI();
+        }
+
+        /// <summary>
+        /// A pickup of the reference typed or scanned, with the last photo taken, if any.
+        /// </summary>
+        public void Pickup(String scanValue, String symbology)
+        {
+            pendingAction = AD_HOC_PICKUP;
+            pendingReference = scanValue;
+            pendingPhotoURI = app.getData().photoURI;
+            processPickup(false, pendingPhotoURI);
+        }
+
+        /// <summary>
+        /// Without a reference there is nothing to record: the driver is asked for one.
+        /// </summary>
+        public void SelectItems()
+        {
+            app.showOkDialog(ApplicationData.DIALOG_INPUT_REQUIRED, null, "Enter or scan a reference");
+        }
+
+        /// <summary>
+        /// An action of the delivery screen: FILL_POD_NAME gives the POD name of the last delivery
+        /// kept; BEGIN_DELIVERY takes the reference, POD name, photo and POD time of a delivery
+        /// whose signature follows; BACK_BUTTON completes that delivery.
+        /// </summary>
+        public Object handleData(int puDlAction, String text, String name, Uri photo, Date date)
+        {
+            switch (puDlAction)
+            {
+                case PuDlHandler.FILL_POD_NAME:
+                    return lastPodName;
+                case PuDlHandler.BEGIN_DELIVERY:
+                    if (text.Trim().Length == 0)
+                    {
+                        SelectItems();
+                        break;
+                    }
+                    pendingAction = AD_HOC_DELIVERY;
+                    bDeclinedToSign = false;
+                    pendingReference = text.Trim();
+                    pendingPodName = name;
+                    pendingPhotoURI = photo;
+                    pendingPodDateTime = date;
+                    break;
+                case PuDlHandler.BACK_BUTTON:
+                    if (pendingAction == AD_HOC_DELIVERY)
+                        processDelivery(pendingPodDateTime, false, pendingPhotoURI);
+                    break;
+                case PuDlHandler.CLEAR_SIGNATURE:
+                    clearSignaturePad();
+                    break;
+                case PuDlHandler.DECLINE_TO_SIGN:
+                    declineToSign();
+                    break;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The pickup or delivery recorded is kept as an ad hoc item of the manifest (a delivery
+        /// with its POD and signature) and sent; its reference shows among the last scanned.
+        /// </summary>
+        private void keepItem()
+        {
+            if (pendingAction == null)
+                return;
+            ApplicationData appData = app.getData();
+            String podDateTime = pendingPodDateTime == null ? null : DateTimeOffset.FromUnixTimeMilliseconds(pendingPodDateTime.getTime()).LocalDateTime.ToString("yyyy-MM-dd HH:mm:ss");
+            AdHocItem item = new AdHocItem(pendingAction, pendingReference, pendingPodName, podDateTime,
+                                           pendingAction == AD_HOC_DELIVERY ? signaturePad.getData() : null, pendingPhotoURI);
+            item.actionDateTime = com.almevan.mobile.util.DateHelper.getSapTimestamp();
+            item.manifestID = appData.ManifestID;
+            lock (appData.vAdHoc)
+                appData.vAdHoc.addElement(item);
+            appData.saveAdHoc();
+            new BrightpointThread(data => appData.replyAdHoc()).Start();
+            if (pendingAction == AD_HOC_DELIVERY)
+            {
+                lastPodName = pendingPodName;
+                signaturePad.clear();
+            }
+            if (cbScanned != null)
+                cbScanned.setSelectedIndex(cbScanned.append(pendingReference));
+            pendingAction = null;
+            appData.photoURI = null;
         }
     }
 }

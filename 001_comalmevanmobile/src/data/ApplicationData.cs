@@ -603,6 +603,20 @@ namespace com.almevan.mobile.data {
 			return sendRequest("sendMessage", UserGUID, message);
 		}
 
+		/// <summary>
+		/// Sends the ad hoc items kept, a request each (adHoc|SESSION|ITEM); those the server took
+		/// leave the store.
+		/// </summary>
+		public bool replyAdHoc() {
+			lock (vAdHoc) {
+				while (vAdHoc.size() > 0 && sendRequest("adHoc", UserGUID, ((AdHocItem)vAdHoc.elementAt(0)).getPersistenceString())) {
+					vAdHoc.removeElementAt(0);
+					saveAdHoc();
+				}
+				return vAdHoc.size() == 0;
+			}
+		}
+
 		public bool replyManifestOptimization() {
 			return sendRequest("optimizeManifest", UserGUID, ManifestID);
 		}
@@ -1107,11 +1121,24 @@ namespace com.almevan.mobile.data {
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void saveSupFormAnswers() {
 		}
+		/// <summary>
+		/// The ad hoc items not yet sent, one record a line in the ad hoc store.
+		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getAdHoc() {
+			vAdHoc = new Vector();
+			IPersistenceStore store = app.openPersistenceStore(PERSISTENCE_STORE_AD_HOC, PERSISTENCE_STORE_READ, false);
+			for (Enumeration e = store.getEnumeration(); e.hasMoreElements(); )
+				vAdHoc.addElement(new AdHocItem((String)e.nextElement()));
+			store.close();
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void saveAdHoc() {
+			lock (vAdHoc) {
+				IPersistenceStore store = app.openPersistenceStore(PERSISTENCE_STORE_AD_HOC, PERSISTENCE_STORE_WRITE, false);
+				store.save(vAdHoc);
+				store.close();
+			}
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getPhotos() {

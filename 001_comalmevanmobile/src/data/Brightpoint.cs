@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using com.almevan.compatibility.java;
+using com.almevan.mobile.ui;
 
 namespace com.almevan.mobile.data
 {
@@ -32,6 +33,14 @@ namespace com.almevan.mobile.data
 
     public delegate void BrightpointHandler(object data);
     public delegate void BrightpointHandler<T>(T data);
+
+    public static class BrightpointHandlerExtensions
+    {
+        public static void handle(this BrightpointHandler handler, object data)
+        {
+            handler(data);
+        }
+    }
 
     /// <summary>
     /// Runs a handler on the worker thread. The handlers run one after another in the order they
@@ -77,6 +86,32 @@ namespace com.almevan.mobile.data
         public DataAccessor(IApplication app)
         {
             this.app = app;
+        }
+
+        /// <summary>
+        /// The error of a driver without a driver code.
+        /// </summary>
+        public const int DRIVER_CODE_ERROR = 1;
+
+        public static DataAccessor instance()
+        {
+            return new DataAccessor(ApplicationData.app);
+        }
+
+        public String getDriverCode()
+        {
+            return app.getDriverCode();
+        }
+
+        /// <summary>
+        /// What the server sets for the company the driver works for: whether a delivery needs
+        /// a signature, and the text that asks for it.
+        /// </summary>
+        public com.almevan.servicesapi.messages.GenerationalCarrierDataResponseMessage.CarrierDataResponse getSessionCustomerData()
+        {
+            var request = new com.almevan.servicesapi.messages.GenerationalCarrierDataRequestMessage(app.getData().UserGUID);
+            sendMessage(request);
+            return request.getResponseMessage().Data;
         }
 
         public static StringTokenizer parseMessageString(String message)
@@ -175,6 +210,28 @@ namespace com.almevan.mobile.data
             });
         }
 
+        /// <summary>
+        /// A notice with OK and Cancel; the handler gets the text of the button pressed.
+        /// </summary>
+        public void show1OptionYesNoNotice(int inputID, String message, BrightpointHandler<String> handler)
+        {
+            app.showDialog(inputID, null, message, new ButtonSpec(ButtonSpec.OK, data => handler(ButtonSpec.OK)),
+                           new ButtonSpec(ButtonSpec.CANCEL, data => handler(ButtonSpec.CANCEL)));
+        }
+
+        public void show1OptionYesNoNotice(int inputID, String message, BrightpointHandler handler)
+        {
+            show1OptionYesNoNotice(inputID, message, new BrightpointHandler<String>(text => handler(text)));
+        }
+
+        /// <summary>
+        /// Asks the server for the session's customer data; the handler gets it.
+        /// </summary>
+        public void queryCustomer(bool bShowProgress, BrightpointHandler<object> handler)
+        {
+            handler(DataAccessor.instance().getSessionCustomerData());
+        }
+
         public void showModalActivity(Object activity)
         {
             app.setWaitCursor(activity != null);
@@ -245,6 +302,11 @@ namespace com.almevan.mobile.data
         {
             return key;
         }
+
+        public static String translate(int key)
+        {
+            return key.ToString();
+        }
     }
 
     /// <summary>
@@ -263,5 +325,65 @@ namespace com.almevan.mobile.data
     public class TabNode
     {
         public Vector childTokens = new Vector();
+    }
+
+    /// <summary>
+    /// Numbered text lookups of the pickup and delivery screens: a lookup hands back its key as it
+    /// is; OK and Cancel are the buttons of a notice.
+    /// </summary>
+    public static class TextProvider
+    {
+        public const int ADHOC_PU_DL_PROMPT = 3000;
+        public const String OK = ButtonSpec.OK;
+
+        public static String getText(int key)
+        {
+            return key.ToString();
+        }
+
+        public static String getText38Alpha(int key)
+        {
+            return key.ToString();
+        }
+    }
+
+    public static class ApiConstants
+    {
+        public const int CODE_PIECE_454 = 454;
+    }
+
+    /// <summary>
+    /// The prompts of the pickup and delivery screens: their input IDs, text keys and answers.
+    /// </summary>
+    public static class PromptStandardInputState
+    {
+        public const int PROMPT_USER_DECLINE_TO_SIGN = 3005;
+        public const String PROMPT_OK = ButtonSpec.OK;
+        public const String PROMPT_CANCEL = ButtonSpec.CANCEL;
+    }
+
+    public static class AdHocPuDlInputState
+    {
+        public const int ADHOC_PU_DL_INPUT = 2;
+    }
+
+    /// <summary>
+    /// The size of the last photo's data; a page that took none sets 50.
+    /// </summary>
+    public static class Photo
+    {
+        public static int takePhotoByteArrayAsyncLength;
+    }
+
+    /// <summary>
+    /// The actions a delivery screen hands its pickup and delivery handler.
+    /// </summary>
+    public static class PuDlHandler
+    {
+        public const int FILL_POD_NAME = 1;
+        public const int BEGIN_DELIVERY = 2;
+        public const int CLEAR_SIGNATURE = 3;
+        public const int DECLINE_TO_SIGN = 4;
+        public const int BACK_BUTTON = 5;
     }
 }

@@ -15,5 +15,14 @@ namespace com.almevan.mobile.application
         {
             return app;
         }
+
+        /// <summary>
+        /// Tells the driver the server's data cannot serve the action: a driver without a
+        /// driver code logs in again.
+        /// </summary>
+        public void showBackendErrorOptions(int error)
+        {
+            com.almevan.mobile.data.ApplicationData.app.showOkDialog(com.almevan.mobile.data.ApplicationData.DIALOG_FORCE_LOGOUT, null, "No driver code: please log in again");
+        }
     }
 }

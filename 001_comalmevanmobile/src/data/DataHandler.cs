@@ -33,5 +33,21 @@ namespace com.almevan.mobile.data
 		{
 			Trace.WriteLine(message);
 		}
+
+		/// <summary>
+		/// An action the driver cancelled: nothing is done.
+		/// </summary>
+		public static void ignoreAction()
+		{
+		}
+
+		/// <summary>
+		/// The app's handler of the screens an ID names: the ad hoc menu's serves the ad hoc
+		/// screens.
+		/// </summary>
+		public DataHandler getAppdataHandler(int id)
+		{
+			return id == StateIDs.AD_HOC_MENU ? app.getHandler(typeof(AdHocPuDlHandler)) : this;
+		}
 	}
 }

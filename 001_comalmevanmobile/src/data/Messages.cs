@@ -81,4 +81,43 @@ namespace com.almevan.servicesapi.messages
         public int numNewTexts() { return nNewTexts; }
         public int numUnreadTexts() { return nUnreadTexts; }
     }
+
+    public class GenerationalCarrierDataRequestMessage : RequestMessage
+    {
+        public GenerationalCarrierDataRequestMessage(String request) : base(request)
+        {
+        }
+
+        public override String getRequestString()
+        {
+            return "carrierData|" + request;
+        }
+
+        public GenerationalCarrierDataResponseMessage getResponseMessage()
+        {
+            return new GenerationalCarrierDataResponseMessage(response);
+        }
+    }
+
+    /// <summary>
+    /// SIGNATUREREQUIRED|ANNOTATION: "1" when a delivery needs a signature, and the text that
+    /// asks for it.
+    /// </summary>
+    public class GenerationalCarrierDataResponseMessage
+    {
+        public class CarrierDataResponse
+        {
+            public String MobileSignatureRequired;
+            public String MobileSignatureAnnotation;
+        }
+
+        public CarrierDataResponse Data = new CarrierDataResponse();
+
+        public GenerationalCarrierDataResponseMessage(String response)
+        {
+            String[] fields = response.Trim().Split('|');
+            Data.MobileSignatureRequired = fields[0];
+            Data.MobileSignatureAnnotation = fields.Length > 1 ? fields[1] : "";
+        }
+    }
 }

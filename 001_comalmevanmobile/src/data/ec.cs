@@ -222,6 +222,7 @@ namespace com.almevan.mobile.data
         public const int INCOMING_PACKAGE = 2001;
         public const int PICKUP = 2002;
         public const int AD_HOC_MANIFEST = 2003;
+        public const int AD_HOC_MENU = StateMachine.AD_HOC_MENU_STATE;
     }
 
     public static class ServerCommands

@@ -169,6 +169,30 @@ namespace com.almevan.mobile.ios
             capturePhoto(StateMachineIOS.viewControllerOf(app.getCurrentState()), null);
         }
 
+        /// <summary>
+        /// The scanner stops reading, so the camera scan that follows reads alone.
+        /// </summary>
+        public void stopCapture()
+        {
+            getBarcodeReader().disable();
+        }
+
+        /// <summary>
+        /// The last photo taken is no longer waiting for a screen.
+        /// </summary>
+        public void clearLastPhoto()
+        {
+            app.getData().photoURI = null;
+        }
+
+        /// <summary>
+        /// A later photo reaches none of the screens that asked for photos so far.
+        /// </summary>
+        public void clearPhotoCallbacks()
+        {
+            photoCapturedHandler = null;
+        }
+
         private void OnPhotoCaptured(PhotoCapturedEventArgs e)
         {
             Trace.WriteLine("in OnPhotoCaptured()");

@@ -43,6 +43,8 @@ namespace com.almevan.mobile.ios
             stateConfigs[CHOOSE_REJECT_JOBS_STATE] = new StateConfig(new ui.ChooseRejectJobsUI());
             stateConfigs[ADD_STOPS_STATE] = new StateConfig(new ui.AddStopsUI());
             stateConfigs[AD_HOC_MENU_STATE] = new StateConfig(new ui.AdHocMenuUI());
+            stateConfigs[AD_HOC_PICKUP_STATE] = new StateConfig(new ui.AdHocPickupUI());
+            stateConfigs[AD_HOC_DELIVERY_STATE] = new StateConfig(new ui.AdHocDeliveryUI());
         }
 
         private IDevice device

@@ -39,6 +39,7 @@ namespace com.almevan.mobile.ios.ui
 		protected override void initUI()
 		{
 			base.initUI();
+			initUI(_navBar);
 			
 			((ScrollViewLinearVertFormUI)getWidget("scrollView")).setScrollToBottom(true);
 
@@ -54,12 +55,18 @@ namespace com.almevan.mobile.ios.ui
             {
                 EcBarcode.PickupData(((EditFormTextUI)getWidget("tfPickup")).getText(), "");
             };
-            _cbLastNScanned.ItemSelected += (ecChoiceBox, selectedIndex, buttonIndex) =>
+            _cbLastNScanned.itemSelectedDelegate = (ecChoiceBox, selectedIndex, buttonIndex) =>
             {
-                ((EditFormTextUI)getWidget("tfPickup")).setText(_cbLastNScanned.getList().get(selectedIndex) as string);
+                ((EditFormTextUI)getWidget("tfPickup")).setText(_cbLastNScanned.getObject(selectedIndex) as string);
             };
+			_btnPhoto.TouchUpInside += delegate
+			{
+				device.startNewPhotoCapture(false);
+			};
+			dataHandler.tfPiece = (EditFormTextUI)getWidget("tfPickup");
+			dataHandler.cbScanned = _cbLastNScanned;
 
-			device.onPhotoCapturedEvent += onPhotoCapturedEvent;
+			device.PhotoCaptured += onPhotoCapturedEvent;
 			_imageView.UserInteractionEnabled = true;
 			_imageView.AddGestureRecognizer(new UITapGestureRecognizer(() =>
 			{
@@ -93,7 +100,7 @@ namespace com.almevan.mobile.ios.ui
 		internal void onPhotoCapturedEvent(object sender, IOSDevice.PhotoCapturedEventArgs e)
 		{
 			// E.g. empty file returned (just a path) 
-			if (!e.photoSize.HasValue)
+			if (e.image == null)
 			{
 				Console.WriteLine("failed to capture photo");
 				return;
@@ -101,7 +108,8 @@ namespace com.almevan.mobile.ios.ui
 
 			// Toggle button
 			_btnPhoto.Hidden = true;
-			var image = UIImage.FromFile(e.filePath);
+			var image = e.image;
+			app.getData().photoURI = e.photoUri;
 
 			_imageView.Image = image;
 
@@ -134,6 +142,28 @@ namespace com.almevan.mobile.ios.ui
 		{
 			clearPhoto();
 			setStateOutput(EcMessage.Cancel);
+		}
+
+		/// <summary>
+		/// The screen's result is handed on at once: Cancel goes back to the ad hoc menu.
+		/// </summary>
+		public override void setStateOutput(object output)
+		{
+			if (output == EcMessage.Cancel)
+				transitionToState(StateMachine.AD_HOC_MENU_STATE);
+		}
+
+		private IOSDevice device
+		{
+			get { return (IOSDevice)app.getDevice(); }
+		}
+
+		/// <summary>
+		/// The form widget of an outlet: the scroll view, else the pickup field.
+		/// </summary>
+		private object getWidget(string name)
+		{
+			return name == "scrollView" ? (object)new ScrollViewLinearVertFormUI(_scrollView) : new EditFormTextUI(_tfPickup);
 		}
 
 		[Outlet]
@@ -237,6 +267,54 @@ namespace com.almevan.mobile.ios.ui
 				_scrollView.Dispose();
 				_scrollView = null;
 			}
+		}
+	}
+
+	/// <summary>
+	/// A text field of a form.
+	/// </summary>
+	public class EditFormTextUI : TextFieldWrapper
+	{
+		public EditFormTextUI(UITextField tf) : base(tf)
+		{
+		}
+	}
+
+	/// <summary>
+	/// A form laid out down a scroll view; it can keep its bottom in sight.
+	/// </summary>
+	public class ScrollViewLinearVertFormUI
+	{
+		private UIScrollView scrollView;
+
+		public ScrollViewLinearVertFormUI(UIScrollView scrollView)
+		{
+			this.scrollView = scrollView;
+		}
+
+		public void setScrollToBottom(bool bToBottom)
+		{
+			if (bToBottom)
+				scrollView.SetContentOffset(new CoreGraphics.CGPoint(0, Math.Max(0, scrollView.ContentSize.Height - scrollView.Frame.Height)), false);
+		}
+	}
+
+	/// <summary>
+	/// The ad hoc screens' barcodes: a camera scan, or data given in its place, reaches the current
+	/// screen as a barcode read.
+	/// </summary>
+	public static class EcBarcode
+	{
+		public static async void Pickup()
+		{
+			ZXing.Result result = await new MobileBarcodeScanner().Scan();
+			if (result != null)
+				PickupData(result.Text, result.BarcodeFormat.ToString());
+		}
+
+		public static void PickupData(String barcodeData, String symbology)
+		{
+			((IBarcodeListener)ApplicationData.app.getCurrentState()).onReadBarcode(barcodeData);
 		}
 	}
 }

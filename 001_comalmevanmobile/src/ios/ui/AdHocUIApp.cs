@@ -11,9 +11,7 @@ namespace com.almevan.mobile.ios.ui
 	using com.almevan.compatibility.java;
 	using com.almevan.mobile.ios.utils;
 	using com.almevan.mobile.data;
-	using com.almevan.mobile.exception;
 	using com.almevan.mobile.global;
-	using com.almevan.mobile.json;
 	using com.almevan.mobile.ui;
 	using com.almevan.mobile.utils;
 
@@ -48,13 +46,15 @@ namespace com.almevan.mobile.ios.ui
 			btnScan.Enabled = true;
 
 			// set up the photo image click event 
-			IOSDevice device = new IOSDevice();
+			IOSDevice device = (IOSDevice)LandeVo.app.getDevice();
 			device.PhotoCaptured += new EventHandler<IOSDevice.PhotoCapturedEventArgs>((sender, e) =>
 			{
 				onPhotoCapturedEvent(sender, e);
 			});
 
 			Common.makeEnterKeyReturnFocus(new UITextField[] { tfDeliver, tfPodDateTime, tfPodName });
+			dataHandler.tfPiece = new TextFieldWrapper(tfDeliver);
+			dataHandler.tfPodName = new TextFieldWrapper(tfPodName);
 
 			podDatePicker = new UIDatePicker();
 
@@ -75,9 +75,9 @@ namespace com.almevan.mobile.ios.ui
 				// collect this date
 				podDateTime = Global.getDevice().getCalendarInstance(Global.getDevice().TimeZone).getTime();
 
-				podDatePicker.Date = NSDate.FromTimeIntervalSince1970(podDateTime.getLongTime() / 1000.0);
-				podDatePicker.MinimumDate = NSDate.FromTimeIntervalSince1970(Global.getDevice().MinimumPODDate.getLongTime() / 1000.0);
-				podDatePicker.MaximumDate = NSDate.FromTimeIntervalSince1970(Global.getDevice().MaximumPODDate.getLongTime() / 1000.0);
+				podDatePicker.Date = NSDate.FromTimeIntervalSince1970(podDateTime.getTime() / 1000.0);
+				podDatePicker.MinimumDate = NSDate.FromTimeIntervalSince1970(Global.getDevice().MinimumPODDate.getTime() / 1000.0);
+				podDatePicker.MaximumDate = NSDate.FromTimeIntervalSince1970(Global.getDevice().MaximumPODDate.getTime() / 1000.0);
 				tfPodDateTime.InputView = podDatePicker;
 
 				tfDeliver.BecomeFirstResponder();
@@ -105,18 +105,18 @@ namespace com.almevan.mobile.ios.ui
 
 				// this works setting the date to 0 UTC
 				podDateTime = new Date(0);
-				podDatePicker.Date = NSDate.FromTimeIntervalSince1970(podDateTime.getLongTime() / 1000.0);
+				podDatePicker.Date = NSDate.FromTimeIntervalSince1970(podDateTime.getTime() / 1000.0);
 
 
 			};
 
-			this.btnPhoto.TouchUpInside += (sender, e) => { device.TakePhoto(); };
+			this.btnPhoto.TouchUpInside += (sender, e) => { device.startNewPhotoCapture(false); };
 		}
 
 		// delegate event from IOSDevice class
 		internal void onPhotoCapturedEvent(object sender, IOSDevice.PhotoCapturedEventArgs e)
 		{
-			photoURI = e.PictureURL;
+			photoURI = e.photoUri;
 		}
 
 		// called after a photo is uploaded
@@ -325,10 +325,9 @@ namespace com.almevan.mobile.ios.ui
 		public override void deinitState()
 		{
 			// deinit objects
+			// The tabs stay: the screen is built once, and shows them again on the next visit.
 			if (deliveryTab != null)
 				deliveryTab.disposeImage();
-			deliveryTab = null;
-			signatureTab = null;
 
 			aBarButtons = null;
 
@@ -339,7 +338,8 @@ namespace com.almevan.mobile.ios.ui
 
 		protected override void createDataHandler()
 		{
-			dataHandler = new AdHocPuDlHandler(this);
+			if (dataHandler == null)
+				dataHandler = new AdHocPuDlHandler(this);
 		}
 
 		protected override void initUI()
@@ -355,6 +355,13 @@ namespace com.almevan.mobile.ios.ui
 			signatureTab.View.Frame = new CGRect(0, 0, contentScrollView.Frame.Width, contentScrollView.Frame.Height);
 
 			contentScrollView.AddSubview(signatureTab.View);
+			dataHandler.signaturePad = signatureTab.signaturePad;
+			dataHandler.tabController = this;
+			tabBar.Delegate = new MyUITabBarDelegate(this);
+			btnBack = UIButton.FromType(UIButtonType.RoundedRect);
+			btnBack.SetTitle(I18N.mString("Back"), UIControlState.Normal);
+			btnBack.TouchUpInside += (sender, e) => backButtonPressed();
+			View.AddSubview(btnBack);
 			contentScrollView.PagingEnabled = true;
 
 			contentScrollView.Bounces = false;
@@ -432,6 +439,28 @@ namespace com.almevan.mobile.ios.ui
 			dataHandler.handleData(PuDlHandler.BACK_BUTTON, null, null, null, null);
 			base.backButtonPressed();
 		}
+
+		/// <summary>
+		/// The screen's result is handed on at once: Cancel goes back to the ad hoc menu.
+		/// </summary>
+		public override void setStateOutput(object output)
+		{
+			if (output == EcMessage.Cancel)
+				transitionToState(StateMachine.AD_HOC_MENU_STATE);
+		}
+
+		/// <summary>
+		/// The tabs show in the scroll view; the button over them goes back, or completes the
+		/// delivery from the signature tab.
+		/// </summary>
+		UIScrollView contentScrollView
+		{
+			get { return scrollView; }
+		}
+
+		UIButton btnBack;
+
+		Vector tabs = JavaHelpers.toVector(new string[] { "Delivery", "Signature" });
 
 		[Outlet]
 		UINavigationBar navBar { get; set; }

@@ -1,0 +1,148 @@
+using System.IO;
+using Xunit;
+
+namespace AppTests
+{
+    /// <summary>Offered jobs, rejected jobs, added stops, ad hoc pickups and deliveries.</summary>
+    public class JobTests
+    {
+        /// <summary>Acme's pickup (job 1001), and Bolt's delivery (job 1002) offered to the
+        /// driver; the customer C300 is City Clinic.</summary>
+        private const string SEED = "{ " + Server.DRIVER + @", ""stops"": [
+            { ""stopID"": ""S1"", ""name"": ""Acme Supply"", ""streetNumber"": ""12"", ""streetName"": ""Main St"", ""postalCode"": ""62704"" },
+            { ""stopID"": ""S2"", ""name"": ""Bolt Hardware"", ""streetNumber"": ""5"", ""streetName"": ""Oak Ave"", ""postalCode"": ""62701"" },
+            { ""stopID"": ""S3"", ""name"": ""City Clinic"", ""streetNumber"": ""80"", ""streetName"": ""Elm St"", ""postalCode"": ""62702"" } ],
+          ""customers"": [ { ""shipToCode"": ""C300"", ""stopID"": ""S3"", ""name"": ""City Clinic"" } ],
+          ""manifests"": [ { ""manifestID"": ""M1"", ""date"": ""2026-12-14"", ""type"": ""Delivery"", ""route"": ""R7"", ""driverID"": ""D100"", ""jobs"": [
+              { ""jobID"": ""J1"", ""jobNumber"": ""1001"", ""jobStops"": [ { ""jobStopID"": ""JS1"", ""stopID"": ""S1"", ""stopType"": ""P"", ""sequence"": 1 } ] },
+              { ""jobID"": ""J2"", ""jobNumber"": ""1002"", ""jobStops"": [ { ""jobStopID"": ""JS2"", ""stopID"": ""S2"", ""stopType"": ""D"", ""sequence"": 2, ""status"": ""Offered"" } ] } ] } ] }";
+
+        /// <summary>Logs in and chooses M1: its menu.</summary>
+        private static void chooseManifest(AppHost app, Server server)
+        {
+            app.login(server.url, "secret");
+            app.Send("tap " + app.Number("row: Choose Manifest"));
+            app.WaitFor("=== GetManifestsForUI");
+            app.Send("type " + app.Number("driver code or route name") + " D100");
+            app.WaitFor("\"D100\"");
+            app.Send("tap " + app.Number("button: Enter"));
+            app.WaitFor("row: M1");
+            app.Send("tap " + app.Number("row: M1"));
+            app.WaitFor("row: Close Manifest");
+        }
+
+        [Fact]
+        public void JobsOfferedAfterAPushAreAccepted()
+        {
+            using (Server server = new Server(SEED))
+            using (AppHost app = new AppHost())
+            {
+                chooseManifest(app, server);
+                app.Send("push new job");
+                string offered = app.WaitFor("button: Reject All");
+                Assert.Contains("=== AcceptRejectJobsUI", offered);
+                Assert.Contains("row: 1002 D Bolt Hardware", offered);
+                app.Send("tap " + app.Number("button: Accept All"));
+                app.WaitFor("=== HttpUI");
+                app.WaitFor("row: Close Manifest");
+                Assert.Matches("ACCEPT_JOBS\\|[^|]+\\|M1\\|jobStopIDs=JS2\nreceived: jobStops\\|", server.Received);
+                Assert.DoesNotContain("unhandled exception", app.Errors);
+            }
+        }
+
+        [Fact]
+        public void TickedJobStopsAreRejectedOnceConfirmedAndNoneTickedIsRefused()
+        {
+            using (Server server = new Server(SEED))
+            using (AppHost app = new AppHost())
+            {
+                chooseManifest(app, server);
+                app.Send("tap " + app.Number("row: Next Stop: Acme Supply"));
+                app.WaitFor("row: Reject Job");
+                app.Send("tap " + app.Number("row: Reject Job"));
+                app.WaitFor("row: 1001 P Acme Supply");
+                app.Send("tap " + app.Number("button: Reject"));
+                app.WaitFor("message: No job stops selected");
+                app.Send("tap " + app.Number("alert button: OK"));
+                app.Send("tap " + app.Number("row: 1001"));
+                app.WaitFor("row: 1001 P Acme Supply | (checked)");
+                app.Send("tap " + app.Number("button: Reject"));
+                app.WaitFor("Reject the selected job stops?");
+                app.Send("tap " + app.Number("button: Yes"));
+                app.WaitFor("=== HttpUI");
+                Assert.Contains("row: Next Stop: Bolt Hardware", app.WaitFor("row: Close Manifest"));
+                Assert.Matches("rejectJob\\|[^|]+\\|JS1\nreceived: jobStops\\|", server.Received);
+            }
+        }
+
+        [Fact]
+        public void AStopIsAddedByShipToCodeAndAnUnknownCodeIsRefused()
+        {
+            using (Server server = new Server(SEED))
+            using (AppHost app = new AppHost())
+            {
+                chooseManifest(app, server);
+                app.Send("tap " + app.Number("row: Add Stops"));
+                app.WaitFor("=== AddStopsUI");
+                app.Send("type " + app.Number("Ship-to code") + " C300");
+                app.WaitFor("\"C300\"");
+                app.Send("tap " + app.Number("button: Enter"));
+                app.WaitFor("text field: Stops added: \"AS1 - C300\"");
+                app.Send("type " + app.Number("Ship-to code") + " C999");
+                app.WaitFor("\"C999\"");
+                app.Send("tap " + app.Number("button: Enter"));
+                app.WaitFor("message: No customer has the ship-to code C999");
+                Assert.Contains("ADD_STOPS|", server.Received);
+                Assert.Matches("\\|M1\\|shipToCode=C300\n", server.Received);
+            }
+        }
+
+        [Fact]
+        public void AdHocPickupsAndDeliveriesAreKeptAndSentAndAnEmptyReferenceIsRefused()
+        {
+            using (Server server = new Server(SEED))
+            using (AppHost app = new AppHost())
+            {
+                chooseManifest(app, server);
+                app.Send("tap " + app.Number("row: Ad Hoc Pickup/Delivery"));
+                app.WaitFor("row: Ad Hoc Delivery");
+                app.Send("tap " + app.Number("row: Ad Hoc Pickup"));
+                app.WaitFor("=== AdHocPickupUI");
+                app.Send("tap " + app.Number("button: Enter"));
+                app.WaitFor("message: Enter or scan a reference");
+                app.Send("tap " + app.Number("alert button: OK"));
+                string photo = Path.Combine(app.home, "photo.jpg");
+                File.WriteAllBytes(photo, new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 });
+                app.Send("camera " + photo);
+                app.Send("tap " + app.Number("button: Photo"));
+                app.WaitFor("> tap");
+                app.Send("type " + app.Number("Pickup reference") + " R-56");
+                app.WaitFor("\"R-56\"");
+                app.Send("tap " + app.Number("button: Enter"));
+                app.WaitFor("text field: Last scanned: \"R-56\"");
+                app.Send("tap " + app.Number("bar button: Back"));
+                app.WaitFor("=== AdHocMenuUI");
+                app.Send("tap " + app.Number("row: Ad Hoc Delivery"));
+                app.WaitFor("tab: Signature");
+                app.Send("tap " + app.Number("button: Scan"));
+                app.WaitFor("button: Scan (disabled)");
+                app.Send("type " + app.Number("Delivery reference") + " D-77");
+                app.WaitFor("\"D-77\"");
+                app.Send("type " + app.Number("POD name") + " Jane Doe");
+                app.WaitFor("\"Jane Doe\"");
+                app.Send("tap " + app.Number("button: Enter"));
+                app.WaitFor("button: Enter (disabled)");
+                app.Send("tap " + app.Number("tab: Signature"));
+                app.WaitFor("button: Complete Delivery");
+                app.Send("touch " + app.Number("drawing: 0 lines") + " 10 10 100 100");
+                app.WaitFor("drawing: 1 lines");
+                app.Send("tap " + app.Number("button: Complete Delivery"));
+                app.WaitFor("=== AdHocMenuUI");
+                for (int i = 0; i < 50 && !server.Received.Contains("|D|"); i++)
+                    System.Threading.Thread.Sleep(100);
+                Assert.Matches("adHoc\\|[^|]+\\|P\\|[^|]+\\|R-56\\|M1\\|\\|\\|\\|file://[^\n]+\\.jpg\n", server.Received);
+                Assert.Matches("adHoc\\|[^|]+\\|D\\|[^|]+\\|D-77\\|M1\\|Jane Doe\\|[0-9-]+ [0-9:]+\\|[0-9, ]+\\|\n", server.Received);
+            }
+        }
+    }
+}
