@@ -170,11 +170,13 @@ namespace com.almevan.mobile.ios
         }
 
         /// <summary>
-        /// The scanner stops reading, so the camera scan that follows reads alone.
+        /// The scanner, if the device made one, stops reading, so the camera scan that follows
+        /// reads alone.
         /// </summary>
         public void stopCapture()
         {
-            getBarcodeReader().disable();
+            if (getBarcodeReader() != null)
+                getBarcodeReader().disable();
         }
 
         /// <summary>

@@ -165,16 +165,15 @@ namespace com.almevan.mobile.ios.ui
         }
 
         /// <summary>
-        /// Shows the camera scanner; the code it reads goes to onRead.
+        /// Shows the camera scanner while it reads; the code it reads goes to onRead.
         /// </summary>
         protected async void doCameraScan(UIViewController scanner, Action<string> onRead)
         {
             PresentViewController(scanner, true, null);
             ZXing.Result result = await new ZXing.Mobile.MobileBarcodeScanner().Scan();
+            scanner.DismissViewController(true, null);
             if (result != null)
                 onRead(result.Text);
-            else
-                DismissViewController(true, null);
         }
 
         protected void dismissViewController(bool animated, Action completionHandler)
