@@ -20,6 +20,11 @@ namespace com.almevan.mobile
             appData.getEvents();
             appData.getPhotos();
             appData.getAdHoc();
+            appData.getSelfAssign();
+            appData.getSupFormEvents();
+            appData.getSupFormAnswers();
+            appData.getOrderDocsToSend();
+            appData.getMiscData();
             // The scanner SDK's licence is renewed only while the SDK is in use.
             if (appData.bUseEvsanix)
                 appData.getEvsanixLicense(this, null, 0);

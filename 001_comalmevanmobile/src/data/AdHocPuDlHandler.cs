@@ -276,7 +276,18 @@ namespace com.almevan.mobile.data
             lock (appData.vAdHoc)
                 appData.vAdHoc.addElement(item);
             appData.saveAdHoc();
-            new BrightpointThread(data => appData.replyAdHoc()).Start();
+            if (pendingPhotoURI != null)
+            {
+                // The photo goes to the server too, named by the item's reference.
+                PhotoDataHandler photos = new PhotoDataHandler();
+                Vector vPhotoURIs = new Vector();
+                vPhotoURIs.addElement(pendingPhotoURI);
+                photos.photoURIs = vPhotoURIs;
+                lock (appData.vPhotosLock)
+                    photos.commitPhotosToSend(pendingAction == AD_HOC_DELIVERY ? PhotoInfo.POD_PHOTO : PhotoInfo.UNSPECIFIED, pendingReference, true);
+                appData.savePhotos();
+            }
+            appData.checkStartAutoSendEvents();
             if (pendingAction == AD_HOC_DELIVERY)
             {
                 lastPodName = pendingPodName;

@@ -603,20 +603,6 @@ namespace com.almevan.mobile.data {
 			return sendRequest("sendMessage", UserGUID, message);
 		}
 
-		/// <summary>
-		/// Sends the ad hoc items kept, a request each (adHoc|SESSION|ITEM); those the server took
-		/// leave the store.
-		/// </summary>
-		public bool replyAdHoc() {
-			lock (vAdHoc) {
-				while (vAdHoc.size() > 0 && sendRequest("adHoc", UserGUID, ((AdHocItem)vAdHoc.elementAt(0)).getPersistenceString())) {
-					vAdHoc.removeElementAt(0);
-					saveAdHoc();
-				}
-				return vAdHoc.size() == 0;
-			}
-		}
-
 		public bool replyManifestOptimization() {
 			return sendRequest("optimizeManifest", UserGUID, ManifestID);
 		}
@@ -663,21 +649,103 @@ namespace com.almevan.mobile.data {
 		//
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void checkChooseStopComplete() {
+			if (vJobStopsToSetCompleted == null || vJobStopsToSetCompleted.size() == 0)
+				app.showOkDialog(DIALOG_NO_JOBSTOPS_SELECTED, "Stop Complete", "No job stops selected: tick the job stops to complete.");
+			else
+				processStopComplete();
         }
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void processStopComplete() {
+			processStopComplete(STOP_COMPLETE_STEP_CHECK_EARLY);
         }
+		/// <summary>
+		/// Completes the job stops of vJobStopsToSetCompleted from the step given: a step that has
+		/// something to ask of the driver opens its screen (or dialog), which comes back here with
+		/// the next step; a step with nothing to ask goes straight on.
+		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void processStopComplete(int step) {
+			String now = DateTime.Now.ToString("yyyy-MM-dd HH:mm", System.Globalization.CultureInfo.InvariantCulture);
+			if (step == STOP_COMPLETE_STEP_CHECK_EARLY) {
+				if (vJobStopsToSetCompleted.Exists(js => String.CompareOrdinal(((JobStopItem)js).EarlyTime, now) > 0)) {
+					app.showDialog(DIALOG_TOO_EARLY, "Too early", "It is before the earliest time of a job stop. Complete it anyway?",
+								   new ButtonSpec(ButtonSpec.YES, data => processStopComplete(STOP_COMPLETE_STEP_CHECK_PIECES)),
+								   new ButtonSpec(ButtonSpec.NO, null));
+					return;
+				}
+				step = STOP_COMPLETE_STEP_CHECK_PIECES;
+			}
+			if (step == STOP_COMPLETE_STEP_CHECK_PIECES) {
+				if (vJobStopsToSetCompleted.Exists(js => ((JobStopItem)js).StopType == JobStopItem.DELIVERY && ((JobStopItem)js).PodRequired == "1")) {
+					app.transitionState(StateMachine.POD_STATE);
+					return;
+				}
+				step = STOP_COMPLETE_STEP_CHECK_LATE;
+			}
+			if (step == STOP_COMPLETE_STEP_CHECK_LATE) {
+				if (vJobStopsToSetCompleted.Exists(js => isLate((JobStopItem)js))) {
+					app.transitionState(StateMachine.LATE_REASON_STATE, LateReasonHandler.TRIGGER_STOP_COMPLETE);
+					return;
+				}
+				step = STOP_COMPLETE_STEP_CHECK_COD;
+			}
+			if (step == STOP_COMPLETE_STEP_CHECK_COD) {
+				if (vJobStopsToSetCompleted.Exists(js => ((JobStopItem)js).CodAmount > 0)) {
+					app.transitionState(StateMachine.COD_STATE);
+					return;
+				}
+				step = STOP_COMPLETE_STEP_CHECK_SUP_FORMS;
+			}
+			if (step == STOP_COMPLETE_STEP_CHECK_SUP_FORMS) {
+				Vector vFormIDs = new Vector();
+				foreach (JobStopItem jsitem in vJobStopsToSetCompleted)
+					foreach (String formID in jsitem.supplementalForms.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+						if (!vFormIDs.contains(formID))
+							vFormIDs.addElement(formID);
+				if (vFormIDs.size() > 0) {
+					app.transitionState(StateMachine.SUPPLEMENTAL_FORM_STATE, new Object[] { SupplementalForm.TRIGGER_STOP_COMPLETE, vFormIDs.ToArray() });
+					return;
+				}
+			}
+			setStopComplete();
         }
+		/// <summary>
+		/// Past its late time; a late reason given already counts as not late.
+		/// </summary>
+		internal bool isLate(JobStopItem jsitem) {
+			String now = DateTime.Now.ToString("yyyy-MM-dd HH:mm", System.Globalization.CultureInfo.InvariantCulture);
+			return jsitem.LateTime.Length > 0 && String.CompareOrdinal(jsitem.LateTime, now) < 0 && jsitem.LateEventType == null;
+		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void setStopComplete() {
+			foreach (JobStopItem jsitem in vJobStopsToSetCompleted)
+				setJobStopComplete(jsitem, gps == null ? null : gps.getLastFix());
+			vJobStopsToSetCompleted = new Vector();
+			saveStops();
+			commitPendingDocsToSend();
+			commitPendingSupplementalForms();
+			checkStartAutoSendEvents();
+			app.transitionState(StateMachine.MENU_STATE);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void setJobStopComplete(JobStopItem jsitem) {
+			setJobStopComplete(jsitem, null);
         }
+		/// <summary>
+		/// The job stop is completed; what was recorded for it goes to the server as events: its
+		/// proof of delivery, signature and late reason, then its completion.
+		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void setJobStopComplete(JobStopItem jsitem, GPSFix currentLocation) {
+			String location = currentLocation == null ? "" : currentLocation.getLatitude() + "," + currentLocation.getLongitude();
+			if (jsitem.PodName != null)
+				addEvent(new CreateEventItem(jsitem.JobStopID, null, "POD", location, jsitem.PodDateTime + ", pieces " + jsitem.Pieces + ", weight " + jsitem.Weight + ", wait " + jsitem.WaitTime, jsitem.PodName, null, true, null));
+			if (jsitem.PodSign != null)
+				addEvent(new CreateEventItem(jsitem.JobStopID, null, "Signature", location, jsitem.PodSign, jsitem.PodName, null, true, null));
+			if (jsitem.LateEventType != null)
+				addEvent(new CreateEventItem(jsitem.JobStopID, null, jsitem.LateEventType, location, jsitem.LateEventNote, null, null, true, null));
+			jsitem.JobStopStatus = "Completed";
+			addEvent(new CreateEventItem(jsitem.JobStopID, null, "Completed", location, null, null, null, true, null));
         }
 
 		//
@@ -685,24 +753,43 @@ namespace com.almevan.mobile.data {
 		//
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void commitPendingItems(Vector vPendingItems, Vector vItems, Object syncLock) {
+			lock (syncLock) {
+				vItems.addAll(vPendingItems);
+				vPendingItems.removeAllElements();
+			}
         }
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void removeAllPendingItems(Vector vPendingItems, Object syncLock) {
+			lock (syncLock)
+				vPendingItems.removeAllElements();
         }
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void commitPendingDocsToSend() {
+			commitPendingItems(vPendingDocsToSend, vDocsToSend, vDocsToSendLock);
+			saveOrderDocsToSend();
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void removeAllPendingDocsToSend() {
+			removeAllPendingItems(vPendingDocsToSend, vDocsToSendLock);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void commitPendingSupplementalForms() {
+			commitPendingItems(vPendingSupplementalFormEvents, vSupplementalFormEvents, vSupplementalFormsLock);
+			commitPendingItems(vPendingSupplementalFormMessages, vSupplementalFormAnswers, vSupplementalFormsLock);
+			saveSupFormEvents();
+			saveSupFormAnswers();
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void removeAllPendingSupplementalForms() {
+			removeAllPendingItems(vPendingSupplementalFormEvents, vSupplementalFormsLock);
+			removeAllPendingItems(vPendingSupplementalFormMessages, vSupplementalFormsLock);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void removePendingSupplementalForm(String formID) {
+			lock (vSupplementalFormsLock) {
+				vPendingSupplementalFormEvents.RemoveAll(item => ((SupplementalFormEventItem)item).getFormID() == formID);
+				vPendingSupplementalFormMessages.RemoveAll(item => ((SupplementalFormAnswers)item).formID == formID);
+			}
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void removePendingSupplementalFormPhotos(SupplementalFormEventItem supFormItem) {
@@ -985,15 +1072,32 @@ namespace com.almevan.mobile.data {
 		//
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getMiscData() {
+			getMiscData(false);
 		}
+		/// <summary>
+		/// The company's settings and lists, kept from the last login; bForceLoad asks the server
+		/// for them again, and keeps them.
+		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getMiscData(bool bForceLoad) {
+			if (bForceLoad && sendRequest("miscData", UserGUID)) {
+				sMiscData = httpResult.response;
+				saveMiscData();
+			} else if (!bForceLoad) {
+				IPersistenceStore store = app.openPersistenceStore(PERSISTENCE_STORE_MISC_DATA, PERSISTENCE_STORE_READ, true);
+				sMiscData = store.readStringRecord("miscData", "");
+				store.close();
+			}
+			addMiscData(sMiscData);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void getMiscData(int item) {
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void saveMiscData() {
+			IPersistenceStore store = app.openPersistenceStore(PERSISTENCE_STORE_MISC_DATA, PERSISTENCE_STORE_WRITE, true);
+			store.writeStringRecord("miscData", sMiscData);
+			store.close();
 		}
 
 		//
@@ -1060,6 +1164,7 @@ namespace com.almevan.mobile.data {
 				vEvents.addElement(eventItem);
 				saveEvents();
 			}
+			checkStartAutoSendEvents();
 		}
 		/// <summary>
 		/// The events not yet sent, one record a line in the events store.
@@ -1084,12 +1189,24 @@ namespace com.almevan.mobile.data {
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void addSelfAssign(SelfAssignEventItem eventItem) {
+			lock (vSelfAssignLock) {
+				vSelfAssign.addElement(eventItem);
+				saveSelfAssign();
+			}
+			checkStartAutoSendEvents();
 		}
+		/// <summary>
+		/// The self-assign requests not yet sent, one record a line in the self-assign store.
+		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getSelfAssign() {
+			lock (vSelfAssignLock)
+				vSelfAssign = loadItems(PERSISTENCE_STORE_SELF_ASSIGN, record => new SelfAssignEventItem(record));
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void saveSelfAssign() {
+			lock (vSelfAssignLock)
+				saveItems(PERSISTENCE_STORE_SELF_ASSIGN, vSelfAssign);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getSupForms() {
@@ -1105,40 +1222,45 @@ namespace com.almevan.mobile.data {
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void addSupFormEvent(SupplementalFormEventItem eventItem) {
+			lock (vSupplementalFormsLock)
+				vPendingSupplementalFormEvents.addElement(eventItem);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getSupFormEvents() {
+			vPendingSupplementalFormEvents = new Vector();
+			vSupplementalFormEvents = loadItems(PERSISTENCE_STORE_SUP_FORM_EVENTS, record => new SupplementalFormEventItem(record));
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void saveSupFormEvents() {
+			lock (vSupplementalFormsLock)
+				saveItems(PERSISTENCE_STORE_SUP_FORM_EVENTS, vSupplementalFormEvents);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void addSupFormAnswers(SupplementalFormAnswers supFormAnswers) {
+			lock (vSupplementalFormsLock)
+				vPendingSupplementalFormMessages.addElement(supFormAnswers);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getSupFormAnswers() {
+			vPendingSupplementalFormMessages = new Vector();
+			vSupplementalFormAnswers = loadItems(PERSISTENCE_STORE_SUP_FORM_ANSWERS, record => new SupplementalFormAnswers(record));
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void saveSupFormAnswers() {
+			lock (vSupplementalFormsLock)
+				saveItems(PERSISTENCE_STORE_SUP_FORM_ANSWERS, vSupplementalFormAnswers);
 		}
 		/// <summary>
 		/// The ad hoc items not yet sent, one record a line in the ad hoc store.
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getAdHoc() {
-			vAdHoc = new Vector();
-			IPersistenceStore store = app.openPersistenceStore(PERSISTENCE_STORE_AD_HOC, PERSISTENCE_STORE_READ, false);
-			for (Enumeration e = store.getEnumeration(); e.hasMoreElements(); )
-				vAdHoc.addElement(new AdHocItem((String)e.nextElement()));
-			store.close();
+			vAdHoc = loadItems(PERSISTENCE_STORE_AD_HOC, record => new AdHocItem(record));
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void saveAdHoc() {
-			lock (vAdHoc) {
-				IPersistenceStore store = app.openPersistenceStore(PERSISTENCE_STORE_AD_HOC, PERSISTENCE_STORE_WRITE, false);
-				store.save(vAdHoc);
-				store.close();
-			}
+			lock (vAdHoc)
+				saveItems(PERSISTENCE_STORE_AD_HOC, vAdHoc);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getPhotos() {
@@ -1167,9 +1289,13 @@ namespace com.almevan.mobile.data {
 		//
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getOrderDocsToSend() {
+			vPendingDocsToSend = new Vector();
+			vDocsToSend = loadItems(PERSISTENCE_STORE_ORDER_DOCS_SEND, record => new OrderDocItem(record));
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void saveOrderDocsToSend() {
+			lock (vDocsToSendLock)
+				saveItems(PERSISTENCE_STORE_ORDER_DOCS_SEND, vDocsToSend);
 		}
 
 		//
@@ -1219,6 +1345,10 @@ namespace com.almevan.mobile.data {
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void checkStartAutoSendEvents() {
+			if (autoSendEventTimer == null)
+				autoSendEventTimer = new System.Threading.Timer(state => sendData(), null, 0, AUTO_SEND_EVENTS_PERIOD * 1000);
+			else
+				autoSendEventTimer.Change(0, AUTO_SEND_EVENTS_PERIOD * 1000);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void checkCreateBarcode() {

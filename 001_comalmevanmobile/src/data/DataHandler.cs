@@ -29,6 +29,19 @@ namespace com.almevan.mobile.data
 			this.app = app;
 		}
 
+		/// <summary>
+		/// The app as the handlers of the stop screens reach it.
+		/// </summary>
+		protected MobileApplication myApp = new MobileApplication();
+
+		/// <summary>
+		/// Runs the action on a later pass of the main thread.
+		/// </summary>
+		protected void async(System.Action<object> action)
+		{
+			UIKit.UIApplication.SharedApplication.BeginInvokeOnMainThread(() => action(null));
+		}
+
 		protected void debugMessage(string message)
 		{
 			Trace.WriteLine(message);
@@ -48,6 +61,22 @@ namespace com.almevan.mobile.data
 		public DataHandler getAppdataHandler(int id)
 		{
 			return id == StateIDs.AD_HOC_MENU ? app.getHandler(typeof(AdHocPuDlHandler)) : this;
+		}
+	}
+}
+
+namespace com.almevan.mobile.data
+{
+	/// <summary>
+	/// A screen's fields by name: their labels (field descriptors) or their values (fields from
+	/// the model); a name not set reads as null.
+	/// </summary>
+	public class Fields : System.Collections.Generic.Dictionary<string, string>
+	{
+		public new string this[string name]
+		{
+			get { string value; return TryGetValue(name, out value) ? value : null; }
+			set { base[name] = value; }
 		}
 	}
 }

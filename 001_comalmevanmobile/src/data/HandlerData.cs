@@ -6,13 +6,16 @@ using com.almevan.mobile.ui;
 namespace com.evderio.logistics.mobile.model
 {
     /// <summary>
-    /// A screen's server requests by process code, as the action controller's design keeps them:
+    /// What a screen and its handler share: the amount the screen shows to collect, and the
+    /// screen's server requests by process code, as the action controller's design keeps them:
     /// the parameters of the next request and the answer of the last. The newest is the one the
     /// app sends with (IApplication.PassedData).
     /// </summary>
     public class HandlerData
     {
         public static HandlerData current = new HandlerData();
+
+        public string costAmount;
 
         private Hashtable hParameters = new Hashtable();
         private String processCode;

@@ -45,6 +45,9 @@ namespace com.almevan.mobile.ios
             stateConfigs[AD_HOC_MENU_STATE] = new StateConfig(new ui.AdHocMenuUI());
             stateConfigs[AD_HOC_PICKUP_STATE] = new StateConfig(new ui.AdHocPickupUI());
             stateConfigs[AD_HOC_DELIVERY_STATE] = new StateConfig(new ui.AdHocDeliveryUI());
+            stateConfigs[CHOOSE_STOP_COMPLETE_STATE] = new StateConfig(new ui.ChooseStopCompleteUI());
+            stateConfigs[LATE_REASON_STATE] = new StateConfig(new ui.LateReasonUI());
+            stateConfigs[COD_STATE] = new StateConfig(new ui.CodUI());
         }
 
         private IDevice device

@@ -36,12 +36,6 @@ namespace com.almevan.mobile.ios.ui
         protected UINavigationItem backNavigationItem;
 
         /// <summary>
-        /// The action controller a screen's handler works for, and the handler's requests.
-        /// </summary>
-        protected ZENRIVEXActionController currentActionController = new ZENRIVEXActionController();
-        protected com.evderio.logistics.mobile.model.HandlerData handlerData;
-
-        /// <summary>
         /// The status bar's and the nav bar's heights, in points.
         /// </summary>
         protected const int iAppStatusBarHeight = 20;
@@ -61,6 +55,20 @@ namespace com.almevan.mobile.ios.ui
             backNavigationItem = navBar.TopItem;
             backNavigationItem.LeftBarButtonItem = new UIBarButtonItem("Back", UIBarButtonItemStyle.Plain, (sender, e) => backButtonPressed());
             navBar.Delegate = new MyUINavigationBarDelegate(this);
+        }
+
+        /// <summary>
+        /// Lays the screen's controls out one under the other, below the status and nav bars.
+        /// </summary>
+        protected void PositionControls()
+        {
+            nfloat y = iAppStatusBarHeight + iAppNavBarHeight;
+            foreach (UIView view in View.Subviews)
+                if (!(view is UINavigationBar) && !view.Hidden)
+                {
+                    view.Frame = new CoreGraphics.CGRect(view.Frame.X, y, view.Frame.Width, view.Frame.Height);
+                    y += view.Frame.Height;
+                }
         }
 
         /// <summary>

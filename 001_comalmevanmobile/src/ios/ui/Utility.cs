@@ -69,6 +69,7 @@ namespace com.almevan.mobile.ios.ui
         public const string start_mileage = "Start mileage";
         public const string zone = "Start zone";
         public const string enter = "Enter";
+        public const string late_reason = "Late Reason";
     }
 
     public static class SystemMessageTypes
