@@ -358,6 +358,7 @@ namespace com.almevan.mobile.ios.ui
 			dataHandler.signaturePad = signatureTab.signaturePad;
 			dataHandler.tabController = this;
 			tabBar.Delegate = new MyUITabBarDelegate(this);
+			navBar.Delegate = new MyUINavigationBarDelegate(this);
 			btnBack = UIButton.FromType(UIButtonType.RoundedRect);
 			btnBack.SetTitle(I18N.mString("Back"), UIControlState.Normal);
 			btnBack.TouchUpInside += (sender, e) => backButtonPressed();

@@ -111,6 +111,15 @@ namespace com.almevan.mobile.ios.ui
             {
                 tabBarState = _tabBarState;
             }
+
+            /// <summary>
+            /// The bar's own back button runs the state's back action; the bar keeps its items.
+            /// </summary>
+            public override bool ShouldPopItem(UINavigationBar navigationBar, UINavigationItem item)
+            {
+                tabBarState.backButtonPressed();
+                return false;
+            }
         }
 
         internal class MyUITabBarDelegate : UITabBarDelegate
