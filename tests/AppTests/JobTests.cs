@@ -144,5 +144,38 @@ namespace AppTests
                 Assert.Matches("adHoc\\|[^|]+\\|D\\|[^|]+\\|D-77\\|M1\\|Jane Doe\\|[0-9-]+ [0-9:]+\\|[0-9, ]+\\|\n", server.Received);
             }
         }
-    }
+
+        [Fact]
+        public void AnAdHocPickupMadeWhileTheServerIsAwayIsKeptAndSentAfterARestart()
+        {
+            string home;
+            Server away = new Server(SEED);
+            using (AppHost app = new AppHost())
+            {
+                chooseManifest(app, away);
+                away.Dispose();
+                app.Send("tap " + app.Number("row: Ad Hoc Pickup/Delivery"));
+                app.WaitFor("row: Ad Hoc Delivery");
+                app.Send("tap " + app.Number("row: Ad Hoc Pickup"));
+                app.WaitFor("=== AdHocPickupUI");
+                app.Send("type " + app.Number("Pickup reference") + " R-57");
+                app.WaitFor("\"R-57\"");
+                app.Send("tap " + app.Number("button: Enter"));
+                app.WaitFor("button: Cancel");
+                app.Send("tap " + app.Number("button: OK"));
+                app.WaitFor("text field: Last scanned: \"R-57\"");
+                app.Exit();
+                home = app.home;
+            }
+            Assert.StartsWith("P|", File.ReadAllText(Path.Combine(home, "Library", "AppDir", "adHoc.txt")));
+            using (Server server = new Server(SEED))
+            using (AppHost again = new AppHost(home))
+            {
+                again.login(server.url, "secret");
+                for (int i = 0; i < 50 && !server.Received.Contains("|R-57|"); i++)
+                    System.Threading.Thread.Sleep(100);
+                Assert.Matches("adHoc\\|[^|]+\\|P\\|[^|]+\\|R-57\\|M1\\|", server.Received);
+            }
+        }
+}
 }
