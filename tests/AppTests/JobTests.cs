@@ -177,5 +177,5 @@ namespace AppTests
                 Assert.Matches("adHoc\\|[^|]+\\|P\\|[^|]+\\|R-57\\|M1\\|", server.Received);
             }
         }
-}
+    }
 }
