@@ -18,11 +18,13 @@ namespace com.almevan.mobile
             appData.getJobs();
             appData.getStops();
             appData.getEvents();
+            appData.getPhotos();
+            appData.getAdHoc();
+            appData.getSelfAssign();
             appData.getSupFormEvents();
             appData.getSupFormAnswers();
             appData.getOrderDocsToSend();
             appData.getMiscData();
-            appData.getPhotos();
             // The scanner SDK's licence is renewed only while the SDK is in use.
             if (appData.bUseEvsanix)
                 appData.getEvsanixLicense(this, null, 0);

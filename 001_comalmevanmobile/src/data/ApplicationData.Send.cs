@@ -140,7 +140,7 @@ namespace com.almevan.mobile.data {
 		/// </summary>
 		public bool hasDataToSend() {
 			return vEvents.size() > 0 || vSupplementalFormEvents.size() > 0 || vSupplementalFormAnswers.size() > 0
-				|| vDocsToSend.size() > 0 || PhotoDataHandler.vPhotosToSend.size() > 0;
+				|| vDocsToSend.size() > 0 || PhotoDataHandler.vPhotosToSend.size() > 0 || vAdHoc.size() > 0 || vSelfAssign.size() > 0;
 		}
 
 		/// <summary>

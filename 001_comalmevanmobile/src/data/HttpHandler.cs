@@ -588,6 +588,9 @@ namespace com.almevan.mobile.data
                     bSent = appData.sendItems ("photo", PhotoDataHandler.vPhotosToSend, appData.vPhotosLock, ApplicationData.PERSISTENCE_STORE_PHOTOS) && bSent;
                 lock (sendOrderDocsLock)
                     bSent = appData.sendItems ("orderDoc", appData.vDocsToSend, appData.vDocsToSendLock, ApplicationData.PERSISTENCE_STORE_ORDER_DOCS_SEND) && bSent;
+                lock (sendEventsLock)
+                    bSent = appData.sendItems ("adHoc", appData.vAdHoc, appData.vAdHoc, ApplicationData.PERSISTENCE_STORE_AD_HOC)
+                         && appData.sendItems ("selfAssign", appData.vSelfAssign, appData.vSelfAssignLock, ApplicationData.PERSISTENCE_STORE_SELF_ASSIGN) && bSent;
             }
             System.Threading.Interlocked.Decrement (ref numThreadsInSendData);
             setModeResult (bSent ? RESULT_SUCCESS : RESULT_FAILURE);

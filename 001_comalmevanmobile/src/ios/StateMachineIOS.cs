@@ -45,6 +45,12 @@ namespace com.almevan.mobile.ios
             stateConfigs[ARRIVE_LOCATION_STATE] = new StateConfig(new ui.ArriveLocationUI());
             stateConfigs[DEPART_LOCATION_STATE] = new StateConfig(new ui.DepartLocationUI());
             stateConfigs[CAMERA_STATE] = new StateConfig(new ui.CameraUI());
+            stateConfigs[ACCEPT_REJECT_JOBS_STATE] = new StateConfig(new ui.AcceptRejectJobsUI());
+            stateConfigs[CHOOSE_REJECT_JOBS_STATE] = new StateConfig(new ui.ChooseRejectJobsUI());
+            stateConfigs[ADD_STOPS_STATE] = new StateConfig(new ui.AddStopsUI());
+            stateConfigs[AD_HOC_MENU_STATE] = new StateConfig(new ui.AdHocMenuUI());
+            stateConfigs[AD_HOC_PICKUP_STATE] = new StateConfig(new ui.AdHocPickupUI());
+            stateConfigs[AD_HOC_DELIVERY_STATE] = new StateConfig(new ui.AdHocDeliveryUI());
         }
 
         private IDevice device
