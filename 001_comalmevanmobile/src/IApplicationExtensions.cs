@@ -135,6 +135,40 @@ namespace com.almevan.mobile
             return new com.almevan.mobile.ios.barcode.ScannerBuildInfo();
         }
 
+        /// <summary>
+        /// A screen started for its result: the listener added for its closing hears of it.
+        /// </summary>
+        public static void startActivityForResult(this IApplication app, com.almevan.mobile.driver.address.capture.ApplicationActivity activity, Object listener)
+        {
+            com.almevan.mobile.driver.address.capture.ImageCaptureActivity.activity = activity;
+            com.almevan.mobile.driver.address.capture.ImageCaptureActivity.listener = (EventHandler)listener;
+        }
+
+        public static Object addClosingListener(this IApplication app, int closingEvent, EventHandler listener)
+        {
+            return listener;
+        }
+
+        public static void removeClosingListener(this IApplication app, int closingEvent, Object listener)
+        {
+            com.almevan.mobile.driver.address.capture.ImageCaptureActivity.listener = null;
+        }
+
+        public static IApplication getApp(this IApplication app)
+        {
+            return app;
+        }
+
+        public static UIKit.UIView getCurrentView(this IApplication app)
+        {
+            return com.almevan.mobile.ios.StateMachineIOS.viewControllerOf(app.getCurrentState()).View;
+        }
+
+        public static com.almevan.mobile.Views.Resources getResources(this IApplication app)
+        {
+            return new com.almevan.mobile.Views.Resources();
+        }
+
         public static void transitionToLocation(this IApplication app, Object screen, Object origin)
         {
             app.transitionState(ec.getStateID(screen));

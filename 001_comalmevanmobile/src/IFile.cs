@@ -6,6 +6,17 @@ namespace com.almevan.mobile
 	/// <summary>
 	/// File or directory handle that hides the platform file API.
 	/// </summary>
+	public static class IFileExtensions
+	{
+		/// <summary>
+		/// The file's name, without its folder.
+		/// </summary>
+		public static String getName(this IFile file)
+		{
+			return System.IO.Path.GetFileName(file.getAbsolutePath());
+		}
+	}
+
 	public interface IFile
 	{
         bool delete();

@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.iOS drawing, touches and NSThread.IsMain: CoreGraphics bitmap contexts that count the line
+// Stand-in for Xamarin.iOS drawing, touches, NSThread.IsMain and the document controller's delegate: CoreGraphics bitmap contexts that count the line
 // segments stroked on them (nothing is rendered), the current drawing context of a view, and the
 // touches the host's `touch` command delivers to a view. A view that draws itself is a numbered
 // element of the screen, shown with the lines its last drawing holds.
@@ -70,6 +70,8 @@ namespace UIKit
     {
         public CGColor CGColor { get { return new CGColor(); } }
     }
+
+    public partial class UIDocumentInteractionControllerDelegate : NSObject { }
 
     public static class UIGraphics
     {

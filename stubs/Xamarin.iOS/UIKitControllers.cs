@@ -138,6 +138,7 @@ namespace UIKit
             UIApplication.Screen inner = new UIApplication.Screen();
             foreach (UIView v in Subviews) inner.walk(v);
             parts.AddRange(inner.texts);
+            if (ImageView.Image != null && ImageView.Image.fileName != null) parts.Add("image " + System.IO.Path.GetFileNameWithoutExtension(ImageView.Image.fileName));
             if (Accessory == UITableViewCellAccessory.Checkmark) parts.Add("(checked)");
             return string.Join(" | ", parts);
         }

@@ -219,6 +219,19 @@ namespace com.almevan.mobile.data
                            new ButtonSpec(ButtonSpec.CANCEL, data => handler(ButtonSpec.CANCEL)));
         }
 
+        public void show1OptionYesNoNotice(String message, int inputID, BrightpointHandler<String> handler)
+        {
+            show1OptionYesNoNotice(inputID, message, handler);
+        }
+
+        /// <summary>
+        /// A prompt with no input to give: the message, with OK.
+        /// </summary>
+        public void showPromptScreen(int inputID, String message, int flags, int defaultButton)
+        {
+            app.showOkDialog(inputID, null, message);
+        }
+
         public void show1OptionYesNoNotice(int inputID, String message, BrightpointHandler handler)
         {
             show1OptionYesNoNotice(inputID, message, new BrightpointHandler<String>(text => handler(text)));
@@ -374,6 +387,9 @@ namespace com.almevan.mobile.data
     public static class PromptStandardInputState
     {
         public const int PROMPT_USER_DECLINE_TO_SIGN = 3005;
+        public const int PROMPT_USER_MISSING_SIGNATURE = 3;
+        public const int noInputTableDefaultFlags = 0;
+        public const int DEFAULT_NO = 1;
         public const String PROMPT_OK = ButtonSpec.OK;
         public const String PROMPT_CANCEL = ButtonSpec.CANCEL;
     }

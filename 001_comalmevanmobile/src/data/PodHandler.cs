@@ -30,11 +30,12 @@ namespace com.almevan.mobile.data
 
 		private IUI ui;
 		private Object stateInput;
-		private Hashtable hElements = new Hashtable();
 		/// <summary>
-		/// The signature given on the signature capture screen.
+		/// The POD being taken, which stays while the driver signs on the signature capture
+		/// screen, and the signature given there.
 		/// </summary>
-		private String signature;
+		private static Hashtable hElements = new Hashtable();
+		private static String signature;
 
 		public PodHandler(IUI ui)
 		{

@@ -20,6 +20,30 @@ namespace com.almevan.mobile.data
         // supporing document variables
         protected Vector vOrderDocs;
 
+        /// <summary>
+        /// What the signature is for: the stop, the job stops it is taken for, and the shortest
+        /// signature data that counts as one.
+        /// </summary>
+        public SignatureFor createEventHandler = new SignatureFor();
+
+        /// <summary>
+        /// A signature of any length is taken while missing documents are ignored.
+        /// </summary>
+        protected bool bIgnoreMissingDoc = false;
+
+        /// <summary>
+        /// The signature's place in the screen's output, after one for each job stop.
+        /// </summary>
+        protected int getSignatureIndex(int numJobStops)
+        {
+            return numJobStops;
+        }
+
+        protected BrightpointUI getUI()
+        {
+            return app.getUI();
+        }
+
         public virtual void initFields()
         {
             // not implmeneted in base because there currently are no implementing
@@ -91,5 +115,27 @@ namespace com.almevan.mobile.data
                 getUI().showPromptScreen(PromptStandardInputState.PROMPT_USER_MISSING_SIGNATURE, msg, PromptStandardInputState.noInputTableDefaultFlags, PromptStandardInputState.DEFAULT_NO);
             }
         }
+    }
+
+    public class SignatureFor
+    {
+        public StopItem stopitem;
+        public JobHandler jobHandler = new JobHandler();
+        public int supFormMinLen = 10;
+    }
+
+    public class JobHandler
+    {
+        public Vector jobstops = new Vector();
+    }
+
+    /// <summary>
+    /// The POD's choices of what the weight field holds, and the notice that confirms it.
+    /// </summary>
+    public static class PromptForPodInputState
+    {
+        public const String POD_WEIGHT = PodHandler.LABEL_WEIGHT;
+        public const String POD_NUM_PIECES = PodHandler.LABEL_NUM_PIECES;
+        public const int CONFIRM_POD = 4;
     }
 }

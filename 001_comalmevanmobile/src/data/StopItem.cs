@@ -62,6 +62,11 @@ namespace com.almevan.mobile.data
         public System.Collections.Generic.List<String> commitUnscannedPieces = new System.Collections.Generic.List<String>();
         public String cityLocType { get { return StopType; } }
 
+        public bool isPickupStop()
+        {
+            return StopType == PICKUP;
+        }
+
         public StopItem(JobStopItem jsitem)
         {
             vJobStops = new Vector();

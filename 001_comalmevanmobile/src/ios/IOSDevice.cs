@@ -25,6 +25,49 @@ namespace com.almevan.mobile.ios
         /// </summary>
         public const String PHOTO_CAPTURED = "PhotoCaptured";
 
+        /// <summary>
+        /// The listener of the photo screen's closing, while it is open.
+        /// </summary>
+        public Object onPhotoClosedEventListener;
+
+        /// <summary>
+        /// The photo at the URI was taken: the screens listening hear of it.
+        /// </summary>
+        public void onPhotoCaptured(Uri photoUri)
+        {
+            OnPhotoCaptured(new PhotoCapturedEventArgs(photoUri, UIImage.FromFile(photoUri.LocalPath)));
+        }
+
+        /// <summary>
+        /// The path of a file named from the name and extension in the folder, which is made.
+        /// </summary>
+        public String findNamelessFileName(String name, String extension, String folder)
+        {
+            Directory.CreateDirectory(folder);
+            return Path.Combine(folder, name + extension);
+        }
+
+        /// <summary>
+        /// The camera's files are JPEG images.
+        /// </summary>
+        public PhotoCapturer getPhotoCapturer()
+        {
+            return new PhotoCapturer();
+        }
+
+        public class PhotoCapturer
+        {
+            public String getExtension()
+            {
+                return ".jpg";
+            }
+        }
+
+        public com.almevan.mobile.driver.scan.data.IFileManager getFileManager()
+        {
+            return new com.almevan.mobile.driver.scan.data.FileManager();
+        }
+
         internal event EventHandler<PhotoCapturedEventArgs> PhotoCaptured
         {
             add

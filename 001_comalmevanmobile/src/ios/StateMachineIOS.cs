@@ -42,6 +42,7 @@ namespace com.almevan.mobile.ios
             stateConfigs[LATE_REASON_STATE] = new StateConfig(new ui.LateReasonUI());
             stateConfigs[COD_STATE] = new StateConfig(new ui.CodUI());
             stateConfigs[POD_STATE] = new StateConfig(new ui.PodUI());
+            stateConfigs[SIGNATURE_CAPTURE_STATE] = new StateConfig(new ui.SignatureCaptureUI());
             stateConfigs[ARRIVE_LOCATION_STATE] = new StateConfig(new ui.ArriveLocationUI());
             stateConfigs[DEPART_LOCATION_STATE] = new StateConfig(new ui.DepartLocationUI());
             stateConfigs[CAMERA_STATE] = new StateConfig(new ui.CameraUI());

@@ -72,6 +72,17 @@ namespace com.almevan.mobile.Views
     {
     }
 
+    /// <summary>
+    /// The app's resources: a size is its value in points.
+    /// </summary>
+    public class Resources
+    {
+        public float getDimension(int id)
+        {
+            return id;
+        }
+    }
+
     public static class Resource
     {
         /// <summary>
@@ -92,6 +103,23 @@ namespace com.almevan.mobile.Views
             public const int lbl_scanner_app_setting_val = 4011;
             public const int lbl_theme_setting_val = 4012;
             public const int lbl_menu_item_format_setting_val = 4013;
+            public const int alert_conform_msg = 4101;
+            public const int dlg_select_document = 4102;
+            public const int dlg_missing_document = 4103;
+            public const int dlg_add_document = 4104;
+            public const int btn_doc_not_required = 4105;
+            public const int dlg_scan_already_owned_warning = 4106;
+            public const int dlg_scan_already_owned_message = 4107;
+        }
+
+        /// <summary>
+        /// The sizes the scan dialogs are laid out with, in points.
+        /// </summary>
+        public static class dimen
+        {
+            public const int signature_capture_scan_list_max_height = 300;
+            public const int normal_information_margin = 10;
+            public const int scan_dialog_margin = 320;
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using Math = System.Math;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Drawing;

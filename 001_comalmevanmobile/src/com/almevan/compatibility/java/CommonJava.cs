@@ -53,6 +53,7 @@ namespace com.almevan.compatibility.java
     {
         public Vector() : base() { }
         public Vector(int initialCapacity) : base(initialCapacity) { }
+        public Vector(System.Collections.ICollection items) : base(items.Count) { foreach (object o in items) Add(o); }
 
         public void addElement(object obj) { Add(obj); }
         public void insertElementAt(object obj, int index) { Insert(index, obj); }
