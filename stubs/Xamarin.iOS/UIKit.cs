@@ -201,7 +201,7 @@ namespace UIKit
         public UILabel(CGRect frame) : base(frame) { }
         private string text;
         public virtual string Text { get { return text; } set { text = value; UIApplication.Host.changed(); } }
-        public UIFont Font { get; set; }
+        public UIFont Font { get; set; } = UIFont.SystemFontOfSize(17);
         public UIColor TextColor { get; set; }
         public UIColor HighlightedTextColor { get; set; }
         public UITextAlignment TextAlignment { get; set; }

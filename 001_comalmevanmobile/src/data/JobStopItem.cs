@@ -36,6 +36,7 @@ namespace com.almevan.mobile.data
         public string consolidationRoom;
 
         public string Id { get { return JobStopID; } set { JobStopID = value; } }
+        public string jobStopID { get { return JobStopID; } }
         public int stopIndex { get { return vStopIndex; } set { vStopIndex = value; } }
         public string customerCode { get { return CustomerCode; } set { CustomerCode = value; } }
         public string customerName { get { return CustomerName; } set { CustomerName = value; } }

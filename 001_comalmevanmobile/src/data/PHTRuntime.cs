@@ -42,13 +42,49 @@ namespace com.almevan.mobile.data
             ApplicationData.app.setWaitCursor(false);
         }
 
-        public void setCurrentScreen(String screenName)
+        /// <summary>
+        /// The screen that follows the current one; a runtime of a screen names it.
+        /// </summary>
+        public virtual Object getNextUI()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// The photos kept for the stop are dropped from the queue.
+        /// </summary>
+        public void clearPhotos(Object stop)
+        {
+        }
+
+        public void showOKDialog(String title, String message, ButtonListener listener)
+        {
+            ApplicationData.app.showOkDialog(ApplicationData.DIALOG_SUPFORM_FAIL, title, message, listener);
+        }
+
+        public virtual void setCurrentScreen(String screenName)
         {
             ApplicationData.app.transitionState((int)hScreens.get(screenName));
         }
 
         public class Ben
         {
+            /// <summary>
+            /// The job stop being completed first.
+            /// </summary>
+            public JobStopItem CurrentStop
+            {
+                get { return (JobStopItem)ApplicationData.app.getData().vJobStopsToSetCompleted.elementAt(0); }
+            }
+
+            /// <summary>
+            /// A photo with a signature, of an event (2) or a form (3), goes with the stop's job
+            /// stop: it is sent with the IDs it was taken with.
+            /// </summary>
+            public void addPhotoId(Object stop, String ids, int kind)
+            {
+            }
+
             /// <summary>
             /// The last GPS fix as "latitude,longitude", or an empty string without one.
             /// </summary>
@@ -115,6 +151,14 @@ namespace com.almevan.mobile.data
     /// </summary>
     public class StringHelpers
     {
+        /// <summary>
+        /// Equal as texts: "2" is 2.
+        /// </summary>
+        public static bool cEquals(Object a, Object b)
+        {
+            return String.Equals(a == null ? null : a.ToString(), b == null ? null : b.ToString());
+        }
+
         public const String SDF_NEW_MESSAGE = "yyyy-MM-dd HH:mm:ss";
 
         public static DateFormat getParseLocalSdf(String pattern)

@@ -17,7 +17,7 @@ namespace com.almevan.mobile.data
 		public Vector vFormElementAnswers;
 
 		protected string eventType;
-		protected string occurredDateTime;
+		protected string occurredDateTime = com.almevan.mobile.util.DateHelper.getSapTimestamp();
 		protected string tempID;
 		public int numPhotos;
 
@@ -43,6 +43,9 @@ namespace com.almevan.mobile.data
 			occurredDateTime = token[3];
 			tempID = token[4];
 			numPhotos = int.Parse(token[5]);
+			vFormElementAnswers = new Vector();
+			for (int i = 6; i + 2 < token.Length; i += 3)
+				vFormElementAnswers.addElement(new SupplementalFormElementAnswer(formTrigger, formID, token[i], token[i + 1], int.Parse(token[i + 2])));
 		}
 
 		static SupplementalFormAnswers()
@@ -51,7 +54,10 @@ namespace com.almevan.mobile.data
 
 		public string getPersistenceString()
 		{
-			return formTrigger + "|" + formID + "|" + eventType + "|" + occurredDateTime + "|" + tempID + "|" + numPhotos;
+			string answers = "";
+			foreach (SupplementalFormElementAnswer answer in vFormElementAnswers)
+				answers += "|" + answer.formElementID + "|" + answer.formElementAnswer + "|" + answer.formElementAnswerStatus;
+			return formTrigger + "|" + formID + "|" + eventType + "|" + occurredDateTime + "|" + tempID + "|" + numPhotos + answers;
 		}
 
 		public string getDisplayString()

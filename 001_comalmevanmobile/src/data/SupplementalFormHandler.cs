@@ -5,6 +5,7 @@ using System.Drawing;
 using System.IO;
 using UIKit;
 using lorraLor.utility;
+using com.almevan.mobile.ios.ui;
 
 namespace com.almevan.mobile.data
 {
@@ -29,6 +30,147 @@ namespace com.almevan.mobile.data
 		protected IRegularExpression checkValueRegEx;
 		protected IRegularExpression checkUnitRegEx;
 		protected Vector vCheckResults;
+
+		/// <summary>
+		/// What the screen hands over: the form filled in, or Back.
+		/// </summary>
+		public const int READY_STORE_SUPPLEMENTAL_FORM = 1;
+		public const int BACK_BUTTON = 2;
+
+		/// <summary>
+		/// What follows the last form, and the form's signature pad.
+		/// </summary>
+		public string nextUI;
+		public ISignaturePad signaturePad;
+
+		public SupplementalFormHandler(IUI ui)
+		{
+			appData = app.getData();
+			state = (IState)ui;
+			runtime = new SupplementalFormRuntime(ui);
+		}
+
+		/// <summary>
+		/// The form and its elements, for the trigger; after the stop complete trigger's forms the
+		/// stop's completion goes on.
+		/// </summary>
+		public void loadForm(string _formID, int _triggerType)
+		{
+			formID = _formID;
+			triggerType = _triggerType;
+			hFormElements = new Hashtable();
+			foreach (SupplementalForm f in SupplementalForm.vAllForms)
+				if (f.formID == formID)
+					form = f;
+			foreach (SupplementalFormElement element in SupplementalFormElement.vAllElements)
+				if (Array.IndexOf(form.aElementIDs, element.formElementID) >= 0)
+					hFormElements.put(element.formElementID, element);
+			nextUI = triggerType == SupplementalForm.TRIGGER_STOP_COMPLETE ? SupplementalFormRuntime.NEXT_UI_STOP_COMPLETE : "MENU";
+		}
+
+		/// <summary>
+		/// The form's first element of the edit type, or null.
+		/// </summary>
+		public SupplementalFormElement getElementOfType(int editType)
+		{
+			foreach (string elementID in form.aElementIDs)
+			{
+				SupplementalFormElement element = (SupplementalFormElement)hFormElements.get(elementID);
+				if (element != null && element.formElementEditType == editType)
+					return element;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// The form filled in: each element's answer (the screen's value named as the element) is
+		/// checked as the element says; a failed check is shown and the form stays. Otherwise the
+		/// answers and the form's event wait for the stop's completion, and the next form comes.
+		/// Back drops the forms filled in and goes back to the choice of job stops.
+		/// </summary>
+		public void handleData(int action, object data, object photoURI = null, object photoData = null, object bLast = null)
+		{
+			if (action == BACK_BUTTON)
+			{
+				appData.removeAllPendingSupplementalForms();
+				app.transitionState(triggerType == SupplementalForm.TRIGGER_STOP_COMPLETE ? StateMachine.CHOOSE_STOP_COMPLETE_STATE : StateMachine.MENU_STATE);
+				return;
+			}
+			Hashtable hAnswers = new Hashtable();
+			if (data is Vector)
+				for (int i = 0; i < ((Vector)data).size(); i++)
+					hAnswers.put(i == 0 ? "pho" : "pho" + (i + 1), ((com.almevan.mobile.ios.utils.PhotoData)((Vector)data).elementAt(i)).getPhoto());
+			else if (!((string)data).Contains(":"))
+				hAnswers.put("sig", data);
+			else
+				foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches((string)data, "(\\w+):(?:'([^']*)'|([^,]*))"))
+					hAnswers.put(m.Groups[1].Value, m.Groups[2].Success ? m.Groups[2].Value : m.Groups[3].Value);
+			Vector vAnswers = new Vector();
+			int numPhotos = 0;
+			foreach (string elementID in form.aElementIDs)
+			{
+				SupplementalFormElement element = (SupplementalFormElement)hFormElements.get(elementID);
+				string value = (string)hAnswers.get(element.formElementName) ?? "";
+				CheckResult result = checkAnswer(element, value);
+				if (result.status == CheckResult.FAIL)
+				{
+					displayCheckResultDialog(result, null);
+					return;
+				}
+				if (element.formElementEditType == SupplementalFormElement.EDIT_TYPE_PHOTO && value.Length > 0)
+					numPhotos++;
+				vAnswers.addElement(new SupplementalFormElementAnswer(triggerType, formID, elementID, value, result.status));
+			}
+			SupplementalFormAnswers answers = new SupplementalFormAnswers(triggerType, formID);
+			answers.vFormElementAnswers = vAnswers;
+			answers.numPhotos = numPhotos;
+			string jobStopID = null;
+			foreach (JobStopItem jsitem in appData.vJobStopsToSetCompleted)
+				if (jobStopID == null && Array.IndexOf(jsitem.supplementalForms.Split(','), formID) >= 0)
+					jobStopID = jsitem.JobStopID;
+			appData.addSupFormAnswers(answers);
+			appData.addSupFormEvent(new SupplementalFormEventItem(triggerType, formID, null, jobStopID, form.formName, null, numPhotos));
+			formCompleted(null);
+		}
+
+		/// <summary>
+		/// An answer against its element's check: a signature must be given; a check unit (YEAR,
+		/// MONTH, DAY, INTEGER, DECIMAL or REG_EXP) needs an answer of that kind, which meets the
+		/// check value ("&lt;", "&lt;=", "=", "&gt;=" or "&gt;" and a number, or the expression);
+		/// the element's message says why one fails.
+		/// </summary>
+		protected CheckResult checkAnswer(SupplementalFormElement element, string value)
+		{
+			CheckResult fail = new CheckResult(element, value, CheckResult.FAIL, element.formElementMessage.Length > 0 ? element.formElementMessage : element.formElementLabel + ": answer needed", null);
+			if (element.formElementEditType == SupplementalFormElement.EDIT_TYPE_SIGNATURE && value.Length == 0)
+				return fail;
+			if (element.formElementCheckUnit.Length == 0)
+				return new CheckItem(element, value);
+			if (element.formElementCheckUnit == "REG_EXP")
+				return System.Text.RegularExpressions.Regex.IsMatch(value, "^(" + element.formElementCheckValue + ")$") ? new CheckItem(element, value) : fail;
+			double number;
+			if (!double.TryParse(value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out number)
+				|| (element.formElementCheckUnit != "DECIMAL" && number != System.Math.Floor(number))
+				|| (element.formElementCheckUnit == "YEAR" && value.Length != 4)
+				|| (element.formElementCheckUnit == "MONTH" && (number < 1 || number > 12))
+				|| (element.formElementCheckUnit == "DAY" && (number < 1 || number > 31)))
+				return fail;
+			System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(element.formElementCheckValue, "^(<=|>=|<|>|=)?\\s*(-?[0-9.]+)$");
+			if (!m.Success)
+				return new CheckItem(element, value);
+			double limit = double.Parse(m.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture);
+			string op = m.Groups[1].Value;
+			bool bPass = op == "<" ? number < limit : op == "<=" ? number <= limit : op == ">" ? number > limit : op == ">=" ? number >= limit : number == limit;
+			return bPass ? new CheckItem(element, value) : fail;
+		}
+
+		/// <summary>
+		/// The component a configuration element describes: a button of the screen.
+		/// </summary>
+		protected object loadComponent(Element element, bool bVisible)
+		{
+			return new ButtonWrapper(new UIButton());
+		}
 
 		public virtual void readConfig(object stateConfig)
 		{
@@ -128,15 +270,19 @@ namespace com.almevan.mobile.data
 					{
 						if (photoInfo.photoType == PhotoInfo.EVENT_PHOTO)
 						{
-							runtime.poBen.addPhotoId (stop, photoInfo.IDs, 2);
+							PHTRuntime.poBen.addPhotoId (stop, photoInfo.IDs, 2);
 						}
 						else if (photoInfo.photoType == PhotoInfo.SUPFORM_PHOTO)
 						{
-							runtime.poBen.addPhotoId (stop, photoInfo.IDs, 3);
+							PHTRuntime.poBen.addPhotoId (stop, photoInfo.IDs, 3);
 						}
 					}
 				}
 				StopDetailScreen.clearJobFlags();
+			}
+			if (listener != null)
+			{
+				listener(data);
 			}
 		}
 	/// <summary>
@@ -206,10 +352,103 @@ namespace com.almevan.mobile.data
 			private int checkUnit;
 			private IRegularExpression regExp;
 
+			/// <summary>
+			/// An answer that passes its element's check.
+			/// </summary>
+			public CheckItem(SupplementalFormElement element, object inputValue) : base(element, inputValue)
+			{
+			}
+
 			static CheckItem()
 			{
 			}
 		}
 
+	}
+
+	/// <summary>
+	/// The runtime of the forms: their screen, and what follows the last form; after the forms of
+	/// a stop's completion the completion goes on.
+	/// </summary>
+	public class SupplementalFormRuntime : PHTRuntime
+	{
+		public const string NEXT_UI_STOP_COMPLETE = "STOP_COMPLETE";
+
+		private IUI ui;
+
+		public SupplementalFormRuntime(IUI ui)
+		{
+			this.ui = ui;
+		}
+
+		public override object getNextUI()
+		{
+			return ui;
+		}
+
+		public override void setCurrentScreen(string screenName)
+		{
+			if (screenName == NEXT_UI_STOP_COMPLETE)
+				ApplicationData.app.getData().processStopComplete(ApplicationData.STOP_COMPLETE_STEP_SET_COMPLETE);
+			else
+				base.setCurrentScreen(screenName);
+		}
+	}
+
+	/// <summary>
+	/// A screen's configuration, by element: its children by name.
+	/// </summary>
+	public class Element
+	{
+		public string name;
+		public Vector vChildren = new Vector();
+	}
+
+	public class ConfigElement : Element
+	{
+		public Element getChild(string childName)
+		{
+			foreach (Element child in vChildren)
+				if (child.name == childName)
+					return child;
+			return null;
+		}
+	}
+
+	/// <summary>
+	/// A row of a choice box, shown as its text.
+	/// </summary>
+	public class ChoiceBoxItem
+	{
+		public string text;
+
+		public ChoiceBoxItem(string text)
+		{
+			this.text = text;
+		}
+
+		public override string ToString()
+		{
+			return text;
+		}
+	}
+
+	/// <summary>
+	/// The screens' folder, and the stop detail the forms clear the job flags of; it keeps none
+	/// between screens.
+	/// </summary>
+	public static class UIRuntime
+	{
+		public static string ROOT
+		{
+			get { return ApplicationData.app.getDevice().getDataDir(); }
+		}
+	}
+
+	public static class StopDetailScreen
+	{
+		public static void clearJobFlags()
+		{
+		}
 	}
 }

@@ -22,6 +22,14 @@ namespace lorraLor.utility
     /// </summary>
     public class AppUtility
     {
+        /// <summary>
+        /// Speaks the text; this device has no speech, so it goes to the trace.
+        /// </summary>
+        public static void playBlockToSpeech(String block, String text)
+        {
+            com.almevan.mobile.Trace.WriteLine(block + ": " + text);
+        }
+
         public static Vector toVector(object photoURIs)
         {
             return photoURIs == null ? new Vector() : (Vector)photoURIs;

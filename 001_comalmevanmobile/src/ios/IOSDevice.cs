@@ -94,6 +94,19 @@ namespace com.almevan.mobile.ios
             setDataDir();
         }
 
+        /// <summary>
+        /// A device of the app that takes photos for one screen: its PhotoCaptured tells only that
+        /// screen of them.
+        /// </summary>
+        public IOSDevice() : this(ApplicationData.app)
+        {
+        }
+
+        public void TakePhoto()
+        {
+            capturePhoto(StateMachineIOS.viewControllerOf(app.getCurrentState()), null);
+        }
+
         public void initSounds()
         {
         }
@@ -531,6 +544,8 @@ namespace com.almevan.mobile.ios
         {
             public readonly Uri photoUri;
             public readonly UIImage image;
+            public UIImage Picture { get { return image; } }
+            public NSUrl PictureURL { get { return NSUrl.FromFilename(photoUri.LocalPath); } }
             public PhotoCapturedEventArgs(Uri photoUri, UIImage img)
             {
                 this.photoUri = photoUri;

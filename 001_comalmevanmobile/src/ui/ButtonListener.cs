@@ -7,6 +7,14 @@ namespace com.almevan.mobile.ui
 
 	public static class ButtonListenerExtensions
 	{
+		extension(ButtonListener)
+		{
+			/// <summary>
+			/// A press that leads to no other screen.
+			/// </summary>
+			public static int TRANSITION_NONE => -1;
+		}
+
 		/// <summary>
 		/// The dialog's ID does not reach the listener; it gets the button's data.
 		/// </summary>

@@ -17,5 +17,6 @@ namespace com.almevan.mobile.ui
 		/// The signature, or null when nothing is drawn.
 		/// </summary>
 		string getData();
+		void saveDataToFile(string path);
 	}
 }

@@ -256,8 +256,14 @@ namespace com.almevan.mobile.ios.ui
         /// <summary>
         /// The pad takes the frame given in sigPadView, empty.
         /// </summary>
+        /// <summary>
+        /// The pad made last.
+        /// </summary>
+        public static SignaturePad current;
+
         public void CreateNewSignaturePad(CGRect frame)
         {
+            current = this;
             Frame = frame;
             sigPadView.AddSubview(this);
             init();

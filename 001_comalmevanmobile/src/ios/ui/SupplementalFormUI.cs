@@ -11,11 +11,9 @@ namespace com.almevan.mobile.ios.ui
     using UIKit;
 
     // json
-    using com.almevan.mobile.json;
 
     // data
     using com.almevan.mobile.data;
-    using com.almevan.mobile.exception;
     using com.almevan.compatibility.java;
     using com.almevan.mobile.ui;
     using com.almevan.mobile.ios.utils;
@@ -149,13 +147,12 @@ namespace com.almevan.mobile.ios.ui
                     // The toggle index is zero-based and sent one-based: index 0 is sent as 1.
                     objQueue.Enqueue(scToggleAdult.selectedToggledButtonIndex + 1);
 
-                    // Arguments are evaluated left to right, so the four Dequeue calls here take
-                    // the first four queued items (the signature, then the external, additional
-                    // and right photos). The expiration date is rebuilt from the fields as
-                    // month-day-year, for example "03-15-2025".
-                    String description = String.Format("stc:{0},pho:'{1}',pho2:'{2}',pho3:'{3}',pho4:'{4}',pho5:'{5}',pho6:'{6}',pho7:'{7}',sig:'{8}',rep:'{9}',dgem:'{10}',dgep:'{11}',dgef:'{12}',age:'{13}'", photoUploadType, rightPhotoData == null ? "" : rightPhotoData.getPhoto(), leftPhotoData == null ? "" : leftPhotoData.getPhoto(), frontPhotoData == null ? "" : frontPhotoData.getPhoto(), rearPhotoData == null ? "" : rearPhotoData.getPhoto(), checkPhotoData == null ? "" : checkPhotoData.getPhoto(), additionalPhotoData == null ? "" : additionalPhotoData.getPhoto(), externalPhotoData == null ? "" : externalPhotoData.getPhoto(), objQueue.Dequeue(), objQueue.Dequeue(), objQueue.Dequeue(), objQueue.Dequeue(), tfExpirationDateMonth.getText().Trim() + "-" + tfExpirationDateDay.getText().Trim() + "-" + tfExpirationDateYear.getText().Trim(), (scToggleAdult.selectedToggledButtonIndex + 1));
-                    // This Dequeue takes the fifth queued item, the left photo data; the rest of
-                    // the queue is left unread.
+                    // The signature, recipient, month and day are the queued items 0, 8, 9 and
+                    // 10. The expiration date is rebuilt from the fields as month-day-year, for
+                    // example "03-15-2025".
+                    String description = String.Format("stc:{0},pho:'{1}',pho2:'{2}',pho3:'{3}',pho4:'{4}',pho5:'{5}',pho6:'{6}',pho7:'{7}',sig:'{8}',rep:'{9}',dgem:'{10}',dgep:'{11}',dgef:'{12}',age:'{13}'", photoUploadType, rightPhotoData == null ? "" : rightPhotoData.getPhoto(), leftPhotoData == null ? "" : leftPhotoData.getPhoto(), frontPhotoData == null ? "" : frontPhotoData.getPhoto(), rearPhotoData == null ? "" : rearPhotoData.getPhoto(), checkPhotoData == null ? "" : checkPhotoData.getPhoto(), additionalPhotoData == null ? "" : additionalPhotoData.getPhoto(), externalPhotoData == null ? "" : externalPhotoData.getPhoto(), objQueue.ElementAt(0), objQueue.ElementAt(8), objQueue.ElementAt(9), objQueue.ElementAt(10), tfExpirationDateMonth.getText().Trim() + "-" + tfExpirationDateDay.getText().Trim() + "-" + tfExpirationDateYear.getText().Trim(), (scToggleAdult.selectedToggledButtonIndex + 1));
+                    // This Dequeue takes the first queued item, the signature; the rest of the
+                    // queue is left unread.
                     dataHandler.handleData(SupplementalFormHandler.READY_STORE_SUPPLEMENTAL_FORM, description, photoURI, objQueue.Dequeue(), true);
                 }
             };
@@ -263,6 +260,14 @@ namespace com.almevan.mobile.ios.ui
         }
         #endregion
 
+        /// <summary>
+        /// The photos go under the form's fields.
+        /// </summary>
+        public override int getFirstPhotoY()
+        {
+            return (int)btnNext.Frame.Bottom + 10;
+        }
+
         #region "View Processing"
 
         // Rotation detection
@@ -282,6 +287,79 @@ namespace com.almevan.mobile.ios.ui
             }
         }
         #endregion
+
+        /// <summary>
+        /// Whether the form asks for a signature and for photos; the pad is made with the screen,
+        /// and a form without a signature hides it.
+        /// </summary>
+        public const int SIGNATURE_NONE = 0;
+        public const int SIGNATURE_REQUIRED = 1;
+        public const int PHOTO_UPLOAD_NONE = 0;
+        public const int PHOTO_UPLOAD_REQUIRED = 1;
+        public const int PHOTO_UPLOAD_OPTIONAL = 2;
+        protected int signatureType = SIGNATURE_REQUIRED;
+        protected int photoUploadType = PHOTO_UPLOAD_OPTIONAL;
+        internal int additionalPhotoUploadType = PHOTO_UPLOAD_NONE;
+        internal int externalPhotoUploadType = PHOTO_UPLOAD_NONE;
+        internal string signatureHeaderText = SupplementalFormElement.DEFAULT_LABEL_SIGNATURE;
+        internal string signatureFooterText = "";
+
+        /// <summary>
+        /// The photos of the form, by their place: front, rear, right, left, additional, external
+        /// and check; the next photo taken goes to curr_photo_type's (1 front).
+        /// </summary>
+        protected PhotoData frontPhotoData, rearPhotoData, rightPhotoData, leftPhotoData, additionalPhotoData, externalPhotoData, checkPhotoData;
+        protected int curr_photo_type = 1;
+        protected Uri photoURI;
+        protected com.almevan.mobile.data.DataHandler baseDataHandler;
+
+        /// <summary>
+        /// Entered with the trigger and the IDs of the forms to fill in, the first is shown.
+        /// </summary>
+        public override void enterState(Object stateInput)
+        {
+            base.enterState(stateInput);
+            Object[] input = (Object[])stateInput;
+            dataHandler.aFormIDs = (Object[])input[1];
+            dataHandler.formIndex = 0;
+            loadForm((string)dataHandler.aFormIDs[0], (int)input[0]);
+        }
+
+        /// <summary>
+        /// Shows the form: its name as the title, the signature when one of its elements is a
+        /// signature (its label above the pad), the photo button when one is a photo.
+        /// </summary>
+        public void loadForm(string formID, int triggerType)
+        {
+            dataHandler.loadForm(formID, triggerType);
+            dataHandler.signaturePad = signaturePad;
+            navBar.TopItem.Title = dataHandler.form.formName;
+            frontPhotoData = new PhotoData(); rearPhotoData = new PhotoData(); rightPhotoData = new PhotoData(); leftPhotoData = new PhotoData();
+            additionalPhotoData = new PhotoData(); externalPhotoData = new PhotoData(); checkPhotoData = new PhotoData();
+            SupplementalFormElement signature = dataHandler.getElementOfType(SupplementalFormElement.EDIT_TYPE_SIGNATURE);
+            tvSignature.Hidden = signature == null;
+            if (signaturePad != null && signature != null)
+            {
+                signaturePad.titleLabel.Text = signature.formElementLabel;
+                signaturePad.clear();
+            }
+            btnPhotoUpload.Enabled = dataHandler.getElementOfType(SupplementalFormElement.EDIT_TYPE_PHOTO) != null;
+            foreach (UIView view in tvPackages.Subviews)
+                if (view is TextFieldWithLabelAbove)
+                    ((TextFieldWithLabelAbove)view).setText("");
+        }
+
+        [Outlet]
+        UITableView tvPackages { get; set; }
+
+        [Outlet]
+        UITableView tvSignature { get; set; }
+
+        [Outlet]
+        ToggleButtons scToggleAdult { get; set; }
+
+        [Outlet]
+        UIButton btnPhotoUpload { get; set; }
 
         [Outlet]
         UIButton btnNext { get; set; }

@@ -21,6 +21,11 @@ namespace com.almevan.mobile.ios.ui
         {
         }
 
+        public void setHint(string hint)
+        {
+            ((UITextField)control).Placeholder = hint;
+        }
+
         public string getText()
         {
             return (control as UITextField).Text;

@@ -30,6 +30,60 @@ namespace com.almevan.mobile.ios.utils
                 fields[i].ShouldReturn = tf => next == null ? tf.ResignFirstResponder() : next.BecomeFirstResponder();
             }
         }
+
+        /// <summary>
+        /// The form's fields are in table views, named by their accessibility identifiers: the
+        /// table takes new fields, and a field or view is found by its name, else null.
+        /// </summary>
+        public static UIView getTextFieldObjectFromTableView(UITableView tableView)
+        {
+            return tableView;
+        }
+
+        public static UIView getTextFieldObjectFromTableView(UITableView tableView, String name)
+        {
+            return getViewObjectFromTableView(tableView, name);
+        }
+
+        public static UIView getViewObjectFromTableView(UIView view, String name)
+        {
+            if (view.AccessibilityIdentifier == name)
+                return view;
+            foreach (UIView sub in view.Subviews)
+            {
+                UIView found = getViewObjectFromTableView(sub, name);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The photos taken for the form, in order, the image they are taken for and the JPEG
+        /// quality; a photo taken is kept as the form's photo data.
+        /// </summary>
+        public static System.Collections.Generic.Queue<PhotoData> photoQ = new System.Collections.Generic.Queue<PhotoData>();
+        public static CurrentImage curImg = new CurrentImage();
+        public static float iOSPhotoQuality = 0.9f;
+
+        public static com.almevan.compatibility.java.Vector photoList
+        {
+            get { return new com.almevan.compatibility.java.Vector(photoQ.ToArray()); }
+        }
+
+        public static void imageToByteArray(UIImage picture, int imgId, float quality, PhotoData photoData, Foundation.NSUrl pictureURL, UITableView tableView)
+        {
+            photoData.photo = Convert.ToBase64String(picture.AsJPEG(quality).ToArray());
+            photoData.setURI(new Uri(pictureURL.Path));
+        }
+
+        /// <summary>
+        /// The signature drawn on the pad shown last.
+        /// </summary>
+        public static String getSignature()
+        {
+            return com.almevan.mobile.ios.ui.SignaturePad.current == null ? "" : com.almevan.mobile.ios.ui.SignaturePad.current.GetSignatureAsString();
+        }
     }
 }
 
@@ -64,6 +118,17 @@ namespace com.almevan.mobile.utils
 
     public static class ScreenUtils
     {
+        /// <summary>
+        /// A field of the type (its label empty), named, added to the view.
+        /// </summary>
+        public static TWrapper create<TWrapper, TField>(UIKit.UIView container, String name) where TWrapper : UIKit.UIView
+        {
+            TWrapper wrapper = (TWrapper)Activator.CreateInstance(typeof(TWrapper), "");
+            wrapper.AccessibilityIdentifier = name;
+            container.AddSubview(wrapper);
+            return wrapper;
+        }
+
         /// <summary>
         /// A question put to the driver by the button just pressed: the main thread cannot wait
         /// for another answer here, so the press stands for yes.
