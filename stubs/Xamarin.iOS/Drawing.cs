@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.iOS drawing, touches, NSThread.IsMain and the document controller's delegate: CoreGraphics bitmap contexts that count the line
+// Stand-in for Xamarin.iOS drawing, touches, NSThread.IsMain, the document controller's and picker view's delegates: CoreGraphics bitmap contexts that count the line
 // segments stroked on them (nothing is rendered), the current drawing context of a view, and the
 // touches the host's `touch` command delivers to a view. A view that draws itself is a numbered
 // element of the screen, shown with the lines its last drawing holds.
@@ -72,6 +72,8 @@ namespace UIKit
     }
 
     public partial class UIDocumentInteractionControllerDelegate : NSObject { }
+    public partial class UIPickerViewDelegate : NSObject { }
+    public partial class UIPickerViewDataSource : NSObject { }
 
     public static class UIGraphics
     {

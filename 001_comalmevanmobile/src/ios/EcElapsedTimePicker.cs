@@ -67,6 +67,31 @@ namespace com.almevan.mobile.ios
             setText();
         }
 
+        public virtual string getTimeString()
+        {
+            return date.Hours + ":" + date.Minutes;
+        }
+
+        public virtual com.almevan.compatibility.java.Date getTime()
+        {
+            return date;
+        }
+
+        public virtual bool isEnabled()
+        {
+            return textField.Enabled;
+        }
+
+        public virtual bool requestFocus()
+        {
+            return textField.BecomeFirstResponder();
+        }
+
+        public virtual bool isVisible()
+        {
+            return !textField.Hidden;
+        }
+
         public virtual void setEnabled(bool bEnabled)
         {
             textField.Enabled = bEnabled;

@@ -161,6 +161,19 @@ namespace com.almevan.compatibility.java
         public Date(DateTime dt) { _dateTime = dt.ToUniversalTime(); }
         public Date(DateTime dt, DateTimeKind kind) { _dateTime = DateTime.SpecifyKind(dt, kind).ToUniversalTime(); }
         public Date(long milliseconds) { setTime(milliseconds); }
+        /// <summary>
+        /// A local date (and time); the month counts from 0, as Java's does.
+        /// </summary>
+        public Date(int year, int month, int day) : this(new DateTime(year, month + 1, day)) { }
+        public Date(int year, int month, int day, int hours, int minutes) : this(new DateTime(year, month + 1, day, hours, minutes, 0)) { }
+        /// <summary>
+        /// The local year, month (from 1), day, hours and minutes.
+        /// </summary>
+        public int Year { get { return _dateTime.ToLocalTime().Year; } }
+        public int Month { get { return _dateTime.ToLocalTime().Month; } }
+        public int Day { get { return _dateTime.ToLocalTime().Day; } }
+        public int Hours { get { return _dateTime.ToLocalTime().Hour; } }
+        public int Minutes { get { return _dateTime.ToLocalTime().Minute; } }
         static Date() { epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc); }
 
         public void setTime(long milliseconds) { _dateTime = epoch.AddTicks(milliseconds * TICKS_PER_MILLISECOND); }
