@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.iOS drawing, touches, NSThread.IsMain, the document controller's and picker view's delegates: CoreGraphics bitmap contexts that count the line
+// Stand-in for Xamarin.iOS drawing, touches, NSThread.IsMain, NSTimer, the document controller's and picker view's delegates: CoreGraphics bitmap contexts that count the line
 // segments stroked on them (nothing is rendered), the current drawing context of a view, and the
 // touches the host's `touch` command delivers to a view. A view that draws itself is a numbered
 // element of the screen, shown with the lines its last drawing holds.
@@ -62,6 +62,19 @@ namespace Foundation
     {
         public static bool IsMain { get { return UIKit.UIApplication.Host.IsMainThread; } }
     }
+
+    /// <summary>A timer that fires once on the main thread after the interval.</summary>
+    public partial class NSTimer : NSObject
+    {
+        private System.Threading.Timer timer;
+
+        public static NSTimer CreateScheduledTimer(TimeSpan interval, Action<NSTimer> action)
+        {
+            NSTimer t = new NSTimer();
+            t.timer = new System.Threading.Timer(state => UIKit.UIApplication.Host.post(() => action(t)), null, interval, System.Threading.Timeout.InfiniteTimeSpan);
+            return t;
+        }
+    }
 }
 
 namespace UIKit
@@ -69,6 +82,7 @@ namespace UIKit
     public partial class UIColor
     {
         public CGColor CGColor { get { return new CGColor(); } }
+        public static UIColor DarkTextColor { get { return new UIColor("darkText"); } }
     }
 
     public partial class UIDocumentInteractionControllerDelegate : NSObject { }

@@ -595,9 +595,19 @@ namespace com.almevan.mobile.data {
 			return replyJobStopsFromManifest(ManifestID);
 		}
 
+		/// <summary>
+		/// The references events may be recorded against that start with the filter: a record a
+		/// line, REFERENCE REFTYPE ROUTES MANIFESTS DRIVERS, kept in vValidEventRefs.
+		/// </summary>
 		public bool replyValidEventRefs(String sFilter) {
-			return sendRequest("validEventRefs", UserGUID, sFilter);
+			vValidEventRefs = new Vector();
+			if (!sendRequest("validEventRefs", UserGUID, sFilter))
+				return false;
+			foreach (String record in httpResult.response.Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries))
+				vValidEventRefs.addElement(record.Split('\t'));
+			return true;
 		}
+		public Vector vValidEventRefs = new Vector();
 
 		public bool replyMessageSend(String message) {
 			return sendRequest("sendMessage", UserGUID, message);

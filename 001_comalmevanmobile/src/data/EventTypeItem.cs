@@ -45,6 +45,16 @@ namespace com.almevan.mobile.data
 			}
 		}
 
+		/// <summary>
+		/// The type's reasons, as the server listed them (ApplicationData.hEventReasons).
+		/// </summary>
+		public EventReason[] getReasons()
+		{
+			for (int i = 0; i < reasonIDs.Length; i++)
+				reasons[i] = (EventReason)ApplicationData.app.getData().hEventReasons.get(reasonIDs[i]);
+			return System.Array.FindAll(reasons, reason => reason != null);
+		}
+
 		public string getPersistenceString()
 		{
 			return eventTypeID + "\t" + eventType + "\t\n" + driverCreateable + "\n\n\n" + lateReason + "\n" + sendMessage + "\t" + string.Join("\n", reasonIDs) + "\t" + string.Join("\n", supFormIDs);

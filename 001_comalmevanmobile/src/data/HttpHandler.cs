@@ -486,13 +486,9 @@ namespace com.almevan.mobile.data
 
             setModeResult (httpResult ? RESULT_SUCCESS : RESULT_FAILURE);
             IApplication app = ec.getApplication();
-            GenericState stopState = app.getState (typeof (StopState));
-            // The stop state's back screen is forced to the menu, so leaving the stop screen after
-            // this lookup always returns to the menu.
-            stopState.setBackScreenName (app.getState (typeof (MenuState)));
-            setTransition (stopState.getBackScreenName());
-            transitionToMenuState = ec.buttonListener (
-                                                        stopState);
+            // The lookup goes back to the screen that asked for it, which checks its reference
+            // against the references found.
+            transitionToMenuState = ec.buttonListener (ui);
 
             doUpdate();
         }

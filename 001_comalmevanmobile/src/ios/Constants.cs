@@ -22,6 +22,36 @@ namespace com.almevan.mobile
         /// Names of the fields of the late reason and create event screens.
         /// </summary>
         public const string FIELD_LATE_REASON = "lateReason";
+        public const string FIELD_LOCATION = "location";
+        public const string FIELD_EVENT_TYPE = "eventType";
+        public const string FIELD_EVENT_REASON = "eventReason";
+        public const string FIELD_NOTE = "note";
+        public const string FIELD_REFERENCE = "reference";
+        public const string FIELD_CONTAINER_ID = "containerId";
+        public const string FIELD_PIECE_CODE = "pieceCode";
+        public const string FIELD_ORDER_NUMBER = "orderNumber";
+        public const string FIELD_NAME = "name";
+        /// <summary>
+        /// The key of a field change's event data, and the changes by name.
+        /// </summary>
+        public const string NOTIFICATION_EVENT_KEY = "notificationEvent";
+        public const string NOTIFICATION_EVENT_LOCATION_CHANGED = "locationChanged";
+        public const string NOTIFICATION_EVENT_EVENTTYPE_CHANGED = "eventTypeChanged";
+        public const string NOTIFICATION_EVENT_REFERENCE_CHANGED = "referenceChanged";
+        public const string NOTIFICATION_EVENT_CONTAINER_ID_CHANGED = "containerIdChanged";
+        public const string NOTIFICATION_EVENT_PIECE_CHANGED = "pieceChanged";
+        public const string NOTIFICATION_EVENT_ORDER_NUMBER_CHANGED = "orderNumberChanged";
+        /// <summary>
+        /// How an event type handles its reference: any, a piece, a bag of pieces, a shed that
+        /// takes containers, or photos without a piece or container.
+        /// </summary>
+        public const int EVENT_TYPE_COBOL_NONE = 0;
+        public const int EVENT_TYPE_COBOL_PIECE = 1;
+        public const int EVENT_TYPE_COBOL_BAG = 2;
+        public const int EVENT_TYPE_COBOL_SHED = 3;
+        public const int EVENT_TYPE_COBOL_PICS = 4;
+        public const string PLACEHOLDER_REFERENCE = "{reference}";
+        public const string COLOR_BUTTON_GREEN = "#228B22";
 
         // GPS: a fix is good when its accuracy, in meters, is within these
         public const double MAX_HORIZ_ACCURACY = 100.0;

@@ -102,6 +102,53 @@ namespace com.almevan.mobile.ios
         {
         }
 
+        /// <summary>
+        /// The scanner built into the device, whose reads go to the screen listening; the
+        /// scanning SDK needs its licence before it captures anything.
+        /// </summary>
+        public BarcodeListenerHandle barcodeListener
+        {
+            get { return new BarcodeListenerHandle(this); }
+        }
+
+        public bool isBarcodeDataCaptureAvailable
+        {
+            get { return false; }
+        }
+
+        public bool isBarcodeListening()
+        {
+            return BarcodeListenerHandle.listener != null;
+        }
+
+        public class BarcodeListenerHandle
+        {
+            internal static IBarcodeListener listener;
+            private IOSDevice device;
+
+            internal BarcodeListenerHandle(IOSDevice device)
+            {
+                this.device = device;
+            }
+
+            public void start(IBarcodeListener _listener)
+            {
+                listener = _listener;
+                device.getBarcodeReader().addBarcodeListener(listener);
+            }
+
+            public void stop()
+            {
+                device.getBarcodeReader().removeBarcodeListener(listener);
+                listener = null;
+            }
+        }
+
+        public void beginCapturePhoto()
+        {
+            startNewPhotoCapture(false);
+        }
+
         public void TakePhoto()
         {
             capturePhoto(StateMachineIOS.viewControllerOf(app.getCurrentState()), null);
@@ -545,6 +592,7 @@ namespace com.almevan.mobile.ios
             public readonly Uri photoUri;
             public readonly UIImage image;
             public UIImage Picture { get { return image; } }
+            public Uri PhotoFileURI { get { return photoUri; } }
             public NSUrl PictureURL { get { return NSUrl.FromFilename(photoUri.LocalPath); } }
             public PhotoCapturedEventArgs(Uri photoUri, UIImage img)
             {

@@ -44,6 +44,7 @@ namespace com.almevan.mobile.ios
             stateConfigs[POD_STATE] = new StateConfig(new ui.PodUI());
             stateConfigs[SIGNATURE_CAPTURE_STATE] = new StateConfig(new ui.SignatureCaptureUI());
             stateConfigs[SUPPLEMENTAL_FORM_STATE] = new StateConfig(new ui.SupplementalFormUI());
+            stateConfigs[CREATE_EVENT_STATE] = new StateConfig(new ui.CreateEventUI());
             stateConfigs[ARRIVE_LOCATION_STATE] = new StateConfig(new ui.ArriveLocationUI());
             stateConfigs[DEPART_LOCATION_STATE] = new StateConfig(new ui.DepartLocationUI());
             stateConfigs[CAMERA_STATE] = new StateConfig(new ui.CameraUI());

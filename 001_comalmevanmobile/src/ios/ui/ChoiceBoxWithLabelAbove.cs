@@ -22,6 +22,44 @@ namespace com.almevan.mobile.ios.ui
         }
 
         /// <summary>
+        /// The box of a screen's field, labelled with the field's descriptor.
+        /// </summary>
+        public ChoiceBoxWithLabelAbove(Fields fieldDescriptors, string field) : this(fieldDescriptors[field] ?? field)
+        {
+            fldValue.Placeholder = fieldDescriptors[field] ?? field;
+        }
+
+        /// <summary>
+        /// The label's font size; the rows are shown as the box shows them.
+        /// </summary>
+        public void setupView(int fontSize, UITableViewCellStyle style)
+        {
+            uiLabel.Font = uiLabel.Font.WithSize(fontSize);
+        }
+
+        /// <summary>
+        /// The box itself, as its value field and its picker; what its change events carry.
+        /// </summary>
+        public EcChoiceBox fldValue
+        {
+            get { return control as EcChoiceBox; }
+        }
+
+        public EcChoiceBox picker
+        {
+            get { return control as EcChoiceBox; }
+        }
+
+        public NSMutableDictionary storedEventData;
+
+        /// <summary>
+        /// The screen shows again: the box keeps its place.
+        /// </summary>
+        public void navigationController_WillShowViewController(object navigationController, object viewController)
+        {
+        }
+
+        /// <summary>
         /// Each member casts the wrapped control with "as"; if it is not an EcChoiceBox the cast
         /// gives null and the call throws NullReferenceException.
         /// </summary>

@@ -55,6 +55,7 @@ namespace com.almevan.mobile.ios.ui
         */
         public override void enterState(Object stateInput)
         {
+            base.enterState(stateInput);
             // Clears the handler's cached fields first, so neither branch below sees values left
             // over from a previous visit.
             this.dataHandler.resetFields();
@@ -201,7 +202,7 @@ namespace com.almevan.mobile.ios.ui
             {
                 this.dataHandler.cbStopStrictReference = false;
                 findSelectedLocation((EventDataV2)data);
-                showPackageInfo((IValModel)vwlStoredEventData);
+                showPackageInfo((IValModel)data);
                 // A new reference makes earlier container and piece choices stale, so only the
                 // visible pickers are reset.
                 if (this.vwlPiece.Hidden == false && this.vwlContainer.Hidden == false)
@@ -317,6 +318,7 @@ namespace com.almevan.mobile.ios.ui
 
             };
             this.btnPhoto.TouchUpInside += handleTakePhoto;
+            device.PhotoCaptured += onPhotoCapturedEvent;
 
             // Done button.
             this.btnDone = UIButton.FromType(UIButtonType.RoundedRect);

@@ -307,6 +307,51 @@ namespace com.almevan.mobile.ios.ui
         /// <summary>
         /// The row that says no (the last), and the row shown, by index.
         /// </summary>
+        /// <summary>
+        /// The box as a picker: its text field, whether the driver changed it, its rows from a
+        /// list, and the handler of its changes.
+        /// </summary>
+        public UITextField textField
+        {
+            get { return this; }
+        }
+
+        public EcChoiceBox fldValue
+        {
+            get { return this; }
+        }
+
+        public bool slimPickerChanged;
+
+        public void setSelectedIndex(int index, int buttonIndex)
+        {
+            if (index < size())
+                setSelectedIndex(index);
+        }
+
+        public void setItemsAsString(string[] items)
+        {
+            clearItems();
+            if (items != null)
+                foreach (string item in items)
+                    addItem(item);
+        }
+
+        /// <summary>
+        /// A row chosen (OK) goes to the handler, with the event data, the key and the row's text.
+        /// </summary>
+        public void setWatchTextChange(NSString selector, NSMutableDictionary eventData, string key, DAC.Core.Constants.NotificationEvent handler)
+        {
+            OnSelectItem += (cb, index, buttonIndex) =>
+            {
+                if (buttonIndex == 0)
+                {
+                    slimPickerChanged = true;
+                    handler(this, new EventDataV2(eventData, key, getSelectedString()));
+                }
+            };
+        }
+
         public int NegativeChoice
         {
             get { return size() - 1; }

@@ -21,6 +21,32 @@ namespace com.almevan.mobile.ios.ui
         {
         }
 
+        /// <summary>
+        /// The field of a screen's field, labelled with the field's descriptor.
+        /// </summary>
+        public TextFieldWithLabelAbove(Fields fieldDescriptors, string field) : this(fieldDescriptors[field] ?? field)
+        {
+            fldValue.Placeholder = fieldDescriptors[field] ?? field;
+        }
+
+        public void setupView(int fontSize, UITableViewCellStyle style)
+        {
+            uiLabel.Font = uiLabel.Font.WithSize(fontSize);
+        }
+
+        public UITextField fldValue
+        {
+            get { return (UITextField)control; }
+        }
+
+        /// <summary>
+        /// Once an edit of the field ends, the handler hears of its value, with the event data.
+        /// </summary>
+        public void watchReferenceChange(NSString selector, NSMutableDictionary eventData, string key, DAC.Core.Constants.NotificationEvent handler)
+        {
+            fldValue.EditingDidEnd += (sender, e) => handler(this, new EventDataV2(eventData, key, fldValue.Text));
+        }
+
         public void setHint(string hint)
         {
             ((UITextField)control).Placeholder = hint;

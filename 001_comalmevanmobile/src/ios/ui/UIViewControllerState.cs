@@ -396,6 +396,14 @@ namespace com.almevan.mobile.ios.ui
             get { return new ViewControls(View); }
         }
 
+        /// <summary>
+        /// The same, with rounded corners or not; this screen draws no corners.
+        /// </summary>
+        protected UIButton customizeButton(UIButton button, UIColor titleColor, UIColor backgroundColor, nfloat width, nfloat height, bool bRounded)
+        {
+            return customizeButton(button, titleColor, backgroundColor, width, height);
+        }
+
         protected UIButton customizeButton(UIButton button, UIColor titleColor, UIColor backgroundColor, nfloat width, nfloat height)
         {
             button.SetTitleColor(titleColor, UIControlState.Normal);

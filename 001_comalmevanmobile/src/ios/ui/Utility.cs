@@ -31,6 +31,32 @@ namespace com.almevan.mobile.ios.ui
             return UIDevice.CurrentDevice.UserInterfaceIdiom == UIUserInterfaceIdiom.Pad ? 24 : 18;
         }
 
+        public static int getLabelFontSizeByDeviceType()
+        {
+            return UIDevice.CurrentDevice.UserInterfaceIdiom == UIUserInterfaceIdiom.Pad ? 20 : 14;
+        }
+
+        public static nfloat getInstructionsFontSizeByDeviceType()
+        {
+            return UIDevice.CurrentDevice.UserInterfaceIdiom == UIUserInterfaceIdiom.Pad ? 18 : 13;
+        }
+
+        /// <summary>
+        /// The app's name and version, as an alert's title.
+        /// </summary>
+        public static string getAppTitleAndVersion()
+        {
+            return com.almevan.mobile.data.ApplicationData.APP_NAME + " " + com.almevan.mobile.data.ApplicationData.sharedApplicationData().version;
+        }
+
+        /// <summary>
+        /// A reference as typed, without the dashes a field's format puts in it.
+        /// </summary>
+        public static string resetReferenceFieldDashes(string reference, string field)
+        {
+            return reference == null ? "" : reference.Replace("-", "");
+        }
+
         public static int getInputBoxFontSizeByDeviceType()
         {
             return UIDevice.CurrentDevice.UserInterfaceIdiom == UIUserInterfaceIdiom.Pad ? 22 : 16;
@@ -51,6 +77,10 @@ namespace com.almevan.mobile.ios.ui
         public const int STANDARD_HEIGHT_208 = 208;
         public const int STANDARD_HEIGHT_44 = 44;
         public const int X_POSITION_60 = 60;
+        public const int STANDARD_HEIGHT_60 = 60;
+        public const int STANDARD_HEIGHT_152 = 152;
+        public const int X_POSITION_44 = 44;
+        public const int X_POSITION_SIXTEENTH = 24;
     }
 
     /// <summary>
@@ -75,6 +105,12 @@ namespace com.almevan.mobile.ios.ui
         public const string cannot_be_empty = "cannot be empty";
         public const string scan_barcode = "Scan Barcode";
         public const string scan = "Scan";
+        public const string action_create_event = "Create Event";
+        public const string done = "Done";
+        public const string take_photo = "Take Photo";
+        public const string reference_created = "Event recorded for {reference}";
+        public const string reference_empty = "Enter or scan a reference";
+        public const string add_containers_to_piece = "Scan the containers of the piece";
     }
 
     public static class SystemMessageTypes
@@ -154,5 +190,10 @@ namespace DAC.Core
     public static class Constants
     {
         public const int IO_STATUS = 1;
+
+        /// <summary>
+        /// A change of a screen's field: the sender and its event data.
+        /// </summary>
+        public delegate void NotificationEvent(Object sender, Object data);
     }
 }
