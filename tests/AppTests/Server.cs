@@ -22,11 +22,12 @@ namespace AppTests
 
         public const string DRIVER = "\"drivers\": [ { \"userName\": \"driver1\", \"password\": \"secret\", \"driverID\": \"D100\", \"driverCode\": \"100\", \"siteName\": \"Main Depot\" } ]";
 
-        public Server(string seedJson = "{ " + DRIVER + " }")
+        /// <summary>A port given starts the server there, as when it comes back after being down.</summary>
+        public Server(string seedJson = "{ " + DRIVER + " }", int port = 0)
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            TcpListener probe = new TcpListener(IPAddress.Loopback, port);
             probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             string seed = Path.Combine(Directory.CreateTempSubdirectory("seed").FullName, "seed.json");
             File.WriteAllText(seed, seedJson);
@@ -46,6 +47,7 @@ namespace AppTests
         public void Dispose()
         {
             process.Kill();
+            process.WaitForExit();
         }
     }
 }

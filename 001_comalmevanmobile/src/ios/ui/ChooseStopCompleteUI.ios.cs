@@ -56,6 +56,9 @@ namespace com.almevan.mobile.ios.ui
         }
         protected override void showUI (bool bSetVisible)
         {
+            // The selected stop's job stops, none ticked.
+            if (bSetVisible)
+                reloadList (tableView);
             tableView.Hidden = !bSetVisible;
             btnSelect.Hidden = !bSetVisible;
             btnEnter.Hidden = !bSetVisible;

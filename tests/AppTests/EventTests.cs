@@ -1,0 +1,78 @@
+using System.IO;
+using Xunit;
+
+namespace AppTests
+{
+    /// <summary>Events created by the driver, and what was recorded going to the server.</summary>
+    public class EventTests
+    {
+        [Fact]
+        public void AnEventIsRecordedForAReferenceAtTheLocationOrOneTheServerKnows()
+        {
+            string refs = @", ""validEventRefs"": [ { ""reference"": ""X900"", ""refType"": 1, ""routes"": ""R7"" } ]";
+            using (Server server = new Server(CompleteStopTests.seed("", refs)))
+            using (AppHost app = new AppHost())
+            {
+                CompleteStopTests.atStop(app, server);
+                app.Send("tap " + app.Number("row: Create Event"));
+                app.WaitFor("title: Create Event");
+                foreach (string[] pick in new[] { new[] { "Location", "Acme Supply" }, new[] { "Event type", "Damaged" }, new[] { "Reason", "Crushed" } })
+                {
+                    app.Send("tap " + app.Number("text field: " + pick[0]));
+                    app.WaitFor("picker row: " + pick[1]);
+                    app.Send("tap " + app.Number("picker row: " + pick[1]));
+                    app.WaitFor(pick[1] + " (selected)");
+                    app.Send("tap " + app.Number("bar button: OK"));
+                    app.WaitFor(pick[0] + ": \"" + pick[1] + "\"");
+                }
+                app.Send("type " + app.Number("text field: Note") + " Box wet");
+                app.WaitFor("\"Box wet\"");
+                foreach (string reference in new[] { "P101", "X900", "ZZZ" })
+                {
+                    app.Send("type " + app.Number("text field: Reference") + " " + reference);
+                    app.WaitFor("\"" + reference + "\"");
+                    app.Send("return " + app.Number("text field: Reference"));
+                    app.WaitFor(reference == "ZZZ" ? "message: ZZZ is not a valid reference." : "Events recorded: \"Damaged " + reference + "\"");
+                }
+                CompleteStopTests.received(server, "event\\|[^|]*\\|M1\\|JS1\\|Damaged\\|Acme Supply\\|Crushed: Box wet\\|P101\\|\\|P101\\|typed\\|(.|\n)*validEventRefs\\|[^|]*\\|X900\n(.|\n)*JS1\\|Damaged\\|Acme Supply\\|Crushed: Box wet\\|X900\\|\\|X900\\|(.|\n)*validEventRefs\\|[^|]*\\|ZZZ");
+                Assert.DoesNotContain("|ZZZ||ZZZ|", server.Received);
+            }
+        }
+
+        /// <summary>With the server down, the completed stop's event is kept and Log Off asks first;
+        /// once the server is back, the next login sends it and Log Off no longer asks.</summary>
+        [Fact]
+        public void WhatWasRecordedWaitsForTheServerAndLogOffAsksUntilItIsSent()
+        {
+            string seed = CompleteStopTests.seed("");
+            Server server = new Server(seed);
+            using (AppHost app = new AppHost())
+            {
+                CompleteStopTests.atStop(app, server);
+                server.Dispose();
+                app.Send("tap " + app.Number("row: Stop Complete"));
+                app.WaitFor("button: Select");
+                app.Send("tap " + app.Number("row: 1001"));
+                app.WaitFor("(checked)");
+                app.Send("tap " + app.Number("button: Select"));
+                app.WaitFor("=== MenuUI");
+                app.Send("tap " + app.Number("row: Log Off"));
+                Assert.Contains("label: Unsent data\n    label: Some data has not been sent yet. Leave anyway?", app.WaitFor("button: No"));
+                Assert.Contains("M1|JS1|Completed|", File.ReadAllText(Path.Combine(app.home, "Library", "AppDir", "events.txt")));
+                app.Send("tap " + app.Number("button: No"));
+                app.WaitFor("=== MenuUI");
+                app.Send("tap " + app.Number("row: Log Off"));
+                app.WaitFor("button: Yes");
+                app.Send("tap " + app.Number("button: Yes"));
+                app.WaitFor("=== LoginUI");
+                using (Server again = new Server(seed, new System.Uri(server.url).Port))
+                {
+                    app.login(again.url, "secret");
+                    CompleteStopTests.received(again, "event\\|[^|]*\\|M1\\|JS1\\|Completed\\|");
+                    app.Send("tap " + app.Number("row: Log Off"));
+                    Assert.DoesNotContain("Unsent data", app.WaitFor("=== LoginUI"));
+                }
+            }
+        }
+    }
+}
