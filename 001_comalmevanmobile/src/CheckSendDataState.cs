@@ -26,7 +26,7 @@ namespace com.almevan.mobile
             if (bUnselectStop)
                 appData.setSelectedStop(ApplicationData.NO_STOP_SELECTED);
 
-            bool bUnsentData = appData.bSendData || (appData.vEvents != null && appData.vEvents.size() > 0);
+            bool bUnsentData = appData.bSendData || appData.hasDataToSend();
             if (!bUnsentData) {
                 leave();
                 return;
