@@ -32,6 +32,18 @@ public class Stop
     public string state { get; set; }
     public string postalCode { get; set; }
     public string country { get; set; }
+    public double latitude { get; set; }
+    public double longitude { get; set; }
+}
+
+/// <summary>A document of a job's order: a web page (its address is the file name) or a file
+/// whose content the server sends.</summary>
+public class Document
+{
+    public string orderFileID { get; set; }
+    public string filename { get; set; }
+    public string description { get; set; } = "";
+    public string content { get; set; } = "";
 }
 
 public class Piece
@@ -66,6 +78,7 @@ public class Job
     public string orderID { get; set; } = "";
     public string orderNumber { get; set; } = "";
     public List<JobStop> jobStops { get; set; } = new List<JobStop>();
+    public List<Document> documents { get; set; } = new List<Document>();
 }
 
 public class Manifest
@@ -154,7 +167,7 @@ public class CourierServer
             return "Not logged in";
         }
         Manifest manifest = fields.Length > 2 ? seed.manifests.FirstOrDefault(m => m.manifestID == fields[2]) : null;
-        if (manifest == null && (fields[0] == "jobStops" || fields[0] == "closeManifest" || fields[0] == "optimizeManifest"))
+        if (manifest == null && (fields[0] == "jobStops" || fields[0] == "closeManifest" || fields[0] == "optimizeManifest" || fields[0] == "resequenceStops"))
         {
             status = 404;
             return "Unknown manifest " + (fields.Length > 2 ? fields[2] : "");
@@ -178,6 +191,13 @@ public class CourierServer
                 return optimize(manifest);
             case "readyToLeave":
                 return readyToLeave(fields.Skip(2).ToList());
+            case "resequenceStops":
+                return resequence(manifest, fields[3].Split('!'));
+            case "orderDoc":
+                Document doc = seed.manifests.SelectMany(m => m.jobs).SelectMany(j => j.documents).FirstOrDefault(d => d.orderFileID == fields[2]);
+                if (doc == null)
+                    status = 404;
+                return doc == null ? "Unknown document " + fields[2] : doc.content;
             case "token":
                 // token|DEVICE|TOKEN: the device's push token
                 tokens[fields[1]] = fields[2];
@@ -251,10 +271,14 @@ public class CourierServer
             Stop s = seed.stops.First(st => st.stopID == js.stopID);
             sb.Append(string.Join("\t", "S", js.jobStopID, j.jobID, js.stopType, js.scheduledDate, js.scheduledTime, js.status,
                 js.sequence, j.jobStops.IndexOf(js) + 1, s.name, s.streetNumber, s.streetName, s.city, s.state, s.postalCode, s.country,
-                j.jobNumber, j.orderNumber, js.customerName, js.pieces.Count, js.weight, js.note, js.arriveDateTime, js.departDateTime)).Append('\n');
+                j.jobNumber, j.orderNumber, js.customerName, js.pieces.Count, js.weight, js.note, js.arriveDateTime, js.departDateTime,
+                s.latitude.ToString(System.Globalization.CultureInfo.InvariantCulture), s.longitude.ToString(System.Globalization.CultureInfo.InvariantCulture))).Append('\n');
             foreach (Piece p in js.pieces)
                 sb.Append(string.Join("\t", "P", p.pieceRef, p.containerRef)).Append('\n');
         }
+        foreach (Job j in m.jobs)
+            foreach (Document d in j.documents)
+                sb.Append(string.Join("\t", "D", d.orderFileID, d.filename, "", d.description, j.orderNumber, j.orderID)).Append('\n');
         return sb.ToString();
     }
 
@@ -280,6 +304,16 @@ public class CourierServer
                      .ThenBy(x => seed.stops.First(s => s.stopID == x.jobStop.stopID).name, StringComparer.Ordinal).ToList())
             js.sequence = sequence++;
         return "Manifest " + m.manifestID + " optimized";
+    }
+
+    /// <summary>resequenceStops|SESSION|MANIFEST|JOBSTOPID!JOBSTOPID...: the job stops named take
+    /// the manifest's first places, in that order; the others follow in their order</summary>
+    private string resequence(Manifest m, string[] jobStopIDs)
+    {
+        int sequence = 1;
+        foreach ((Job j, JobStop js) in sequenced(m).OrderBy(x => Array.IndexOf(jobStopIDs, x.jobStop.jobStopID) is int i && i >= 0 ? i : jobStopIDs.Length).ToList())
+            js.sequence = sequence++;
+        return "Manifest " + m.manifestID + " resequenced";
     }
 
     /// <summary>readyToLeave|SESSION|JOBID|JOBID...: those jobs' status becomes "Ready"</summary>

@@ -30,6 +30,7 @@ namespace CoreGraphics
         public static readonly CGRect Empty;
         public CGRect(nfloat x, nfloat y, nfloat width, nfloat height) { Location = new CGPoint(x, y); Size = new CGSize(width, height); }
         public CGRect(double x, double y, double width, double height) : this((nfloat)x, (nfloat)y, (nfloat)width, (nfloat)height) { }
+        public static implicit operator CGRect(System.Drawing.RectangleF rect) { return new CGRect(rect.X, rect.Y, rect.Width, rect.Height); }
         public nfloat X { get { return Location.X; } set { Location.X = value; } }
         public nfloat Y { get { return Location.Y; } set { Location.Y = value; } }
         public nfloat Width { get { return Size.Width; } set { Size.Width = value; } }

@@ -264,6 +264,21 @@ namespace UIKit
                             if (n - 1 + row < screen.taps.Count && screen.taps[n - 1 + row] != null) screen.taps[n - 1 + row]();
                         }
                         break;
+                    case "move":
+                        // move N M: row N is dragged to the place of row M of the same table, as
+                        // when the rows of a table in editing mode are reordered
+                        int m;
+                        string[] rows = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                        if (rows.Length > 2 && int.TryParse(rows[1], out n) && int.TryParse(rows[2], out m) && n >= 1 && m >= 1
+                            && n <= screen.targets.Count && m <= screen.targets.Count && screen.targets[n - 1] is object[] && screen.targets[m - 1] is object[]
+                            && ((object[])screen.targets[n - 1])[0] == ((object[])screen.targets[m - 1])[0])
+                        {
+                            UITableView table = (UITableView)((object[])screen.targets[n - 1])[0];
+                            table.Source.MoveRow(table, (NSIndexPath)((object[])screen.targets[n - 1])[1], (NSIndexPath)((object[])screen.targets[m - 1])[1]);
+                        }
+                        else
+                            Console.WriteLine("no rows to move there");
+                        break;
                     case "scan":
                         string code = line.Length > 5 ? line.Substring(5) : "";
                         if (command != null) command(verb, new[] { code });

@@ -186,7 +186,7 @@ namespace UIKit
                         if (!AllowsSelection || !UserInteractionEnabled) return;
                         selected = path;
                         source.RowSelected(this, path);
-                    }, null);
+                    }, new object[] { this, path });
                 }
             }
         }
@@ -263,7 +263,8 @@ namespace UIKit
 
         public string Title { get { return title; } set { title = value; UIApplication.Host.changed(); } }
         public UINavigationItem NavigationItem { get { return navigationItem ?? (navigationItem = new UINavigationItem(title)); } }
-        public UITabBarItem TabBarItem { get; set; }
+        public UITabBarItem TabBarItem { get { return tabBarItem ?? (tabBarItem = new UITabBarItem(title, null, 0)); } set { tabBarItem = value; } }
+        private UITabBarItem tabBarItem;
         public UIViewController ParentViewController { get; private set; }
         public UIViewController PresentedViewController { get; private set; }
         public UIViewController PresentingViewController { get; private set; }

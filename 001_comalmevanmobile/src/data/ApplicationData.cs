@@ -695,9 +695,17 @@ namespace com.almevan.mobile.data {
 		//
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void processAckStop() {
+			ackStop(iStopIndex);
 		}
+		/// <summary>
+		/// Acknowledges the stop's open job stops: each gets its acknowledgement queued, signed by
+		/// the driver.
+		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void ackStop(int stopIndex) {
+			foreach (JobStopItem jsitem in ((StopItem)vStops.elementAt(stopIndex)).vJobStops)
+				if (jsitem.canBeAcknowledged())
+					PHTRuntime.poBen.postStopEvent(JavaHelpers.TRIP_STOP_ACKNOWLEDGE_JOB, null, UserName, jsitem.JobStopID, -1, null, null, null);
         }
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		protected void processAutoAck() {
@@ -731,8 +739,10 @@ namespace com.almevan.mobile.data {
 		internal void getStopsByManifest(String response) {
 			vJobInfo = new Vector();
 			vJobStops = new Vector();
+			vOrderDocs = new Vector();
 			addRecords(response);
 			consolidateStops();
+			downloadOrderDocuments(response);
 			LastDateTimeGetStopsByManifest = DateHelper.getSapTimestamp();
 			saveJobs();
 			saveStops();
@@ -746,6 +756,7 @@ namespace com.almevan.mobile.data {
 			vJobInfo = new Vector();
 			vJobStops = new Vector();
 			vStops = new Vector();
+			vOrderDocs = new Vector();
 			saveJobs();
 			saveStops();
 			saveAppState();
@@ -763,7 +774,14 @@ namespace com.almevan.mobile.data {
 		//
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void downloadOrderDocuments(String s) {
+			IFile docsDir = app.getDevice().getDocsDir(false);
+			Directory.CreateDirectory(docsDir.getAbsolutePath());
+			foreach (OrderDocItem doc in vOrderDocs)
+				if (!doc.isWebPage())
+					app.getDevice().sendHttp(Server, "orderDoc" + DataAccessor.STRING_DELIMITER + UserGUID + DataAccessor.STRING_DELIMITER + doc.orderFileID,
+					                         Path.Combine(docsDir.getAbsolutePath(), doc.filename));
         }
+
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void deleteOldDocuments() {
         }
@@ -948,6 +966,7 @@ namespace com.almevan.mobile.data {
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getStops() {
 			vJobStops = new Vector();
+			vOrderDocs = new Vector();
 			loadVector(PERSISTENCE_STORE_STOPS);
 			consolidateStops();
 		}
@@ -1007,6 +1026,8 @@ namespace com.almevan.mobile.data {
 					foreach (PieceItem piece in jsitem.vPieces)
 						v.addElement("P\t" + piece.getPersistenceString());
 				}
+				foreach (OrderDocItem doc in vOrderDocs)
+					v.addElement("D\t" + doc.getPersistenceString());
 			}
 			IPersistenceStore store = app.openPersistenceStore(storeName, PERSISTENCE_STORE_WRITE, false);
 			store.save(v);
@@ -1025,6 +1046,8 @@ namespace com.almevan.mobile.data {
 					vJobStops.addElement(jsitem = new JobStopItem(line.Substring(2)));
 				else if (line.StartsWith("P\t"))
 					jsitem.addPiece(new PieceItem(line.Substring(2)));
+				else if (line.StartsWith("D\t"))
+					vOrderDocs.addElement(new OrderDocItem(line.Substring(2)));
 			}
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

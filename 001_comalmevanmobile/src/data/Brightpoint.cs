@@ -222,6 +222,8 @@ namespace com.almevan.mobile.data
     {
         public const String TRIP_LOGIN = "LOGIN";
         public const String TRIP_SUPP_FORM = "SUPP_FORM";
+        public const String TRIP_STOP_EVENT = "STOP_EVENT";
+        public const String TRIP_STOP_ACKNOWLEDGE_JOB = "ACKNOWLEDGE_JOB";
 
         public static bool isStringSet(String s)
         {

@@ -35,6 +35,7 @@ namespace com.almevan.mobile.data
         public const int MODE_GET_CAMSCANNER_LICENSE = 1000007;
         public const int MODE_LOGOUT = 1000008;
         public const int MODE_OPTIMIZE_MANIFEST = 1000009;
+        public const int MODE_STOP_RESEQUENCE = 1000010;
 
         public const int HTTP_STATE_NOT_STARTED = 0;
         public const int HTTP_STATE_STARTING = 1;
@@ -216,6 +217,8 @@ namespace com.almevan.mobile.data
                 processLicense ((object []) input);
             } else if (mode == MODE_SEND_MAP_DATA) {
                 setModeResult (appData.replyMapData() ? RESULT_SUCCESS : RESULT_FAILURE);
+            } else if (mode == MODE_STOP_RESEQUENCE) {
+                resequenceStops ((string) input);
             }
         }
 ///////////////////////////////////////////////////////////////////////
@@ -565,6 +568,23 @@ namespace com.almevan.mobile.data
             // ui must also be a ButtonListener or this cast throws.
             transitionToMenuState = ec.buttonListener (ui);
 
+            doUpdate();
+        }
+
+        /// <summary>
+        /// The stops' new order goes to the server; the stop list then shows the stops as the
+        /// server has them, and a refusal says why.
+        /// </summary>
+        protected void resequenceStops (String sequence) {
+            ApplicationData appData = ec.getApplicationData();
+            IApplication app = ec.getApplication();
+
+            bool httpResult = appData.replyStopResequence (sequence);
+            if (!httpResult)
+                app.showOkDialog (ApplicationData.DIALOG_HTTP_FAIL, null, appData.httpResult.httpException == null ? appData.httpResult.response : MSG_CONNECT_FAILED);
+
+            setModeResult (httpResult ? RESULT_SUCCESS : RESULT_FAILURE);
+            transitionToMenuState = ec.buttonListener (StopListState.STATE_NAME);
             doUpdate();
         }
 

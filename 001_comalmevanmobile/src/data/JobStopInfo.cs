@@ -65,5 +65,35 @@ namespace com.almevan.mobile.data
    		return JobStopID + "\t" + JobID + "\t" + StopType + "\t" + ScheduledDate + "\t" + ScheduledTime + "\t" + JobStopStatus + "\t" + ManifestSequence + "\t" + JobStopSequence
    		     + "\t" + name + "\t" + streetNumber + "\t" + streetName + "\t" + city + "\t" + state + "\t" + postalCode + "\t" + country;
    	}
+
+      //
+      // The job stop as the stop detail's job list shows it. The records hold no appointment and
+      // no wait-for-pickup data: an appointment's contact and address are the stop's own.
+      //
+      public bool isPickupStop () { return StopType == JobStopItem.PICKUP; }
+      public bool isCurrentStop () { return bActiveJobStop; }
+      /// <summary>
+      /// The job stop the stop detail shows is the active one.
+      /// </summary>
+      public void setActiveJobStop (bool bActive) { bActiveJobStop = bActive; }
+      public string getStatus () { return JobStopStatus; }
+      public string getFormattedStopTime () { return (ScheduledDate + " " + ScheduledTime).Trim (); }
+      public bool getRescheduleFlag () { return JobStopStatus == "Rescheduled"; }
+      public bool getWaitForPickupFlag () { return false; }
+      public bool getApptFlag () { return false; }
+      public string getCompany () { return name; }
+      public virtual string getContactName () { return name; }
+      public string getAddress1 () { return address1; }
+      public virtual string getAddress2 () { return ""; }
+      public string getCity () { return city; }
+      public string getZip () { return postalCode; }
+      public virtual string getFormattedContactPhone () { return null; }
+      public string getApptCompany () { return getCompany (); }
+      public string getApptName () { return getContactName (); }
+      public string getApptAddress1 () { return getAddress1 (); }
+      public string getApptAddress2 () { return getAddress2 (); }
+      public string getApptCity () { return getCity (); }
+      public string getApptZip () { return getZip (); }
+      public string getFormattedApptPhone () { return getFormattedContactPhone (); }
    }
 }

@@ -6,7 +6,7 @@ namespace com.almevan.mobile.data
     /// <summary>
     /// Summary description for JobStopItem.
     /// </summary>
-    public class JobStopItem : JobStopInfo, Comparable, IPersistable
+    public class JobStopItem : JobStopInfo, Comparable, IPersistable, com.almevan.mobile.uicommon.IListItem
     {
         /// <summary>
         /// Static counters shared by every instance and never reset in this class; they are not
@@ -165,12 +165,15 @@ namespace com.almevan.mobile.data
             Note = aInfo[20];
             ArriveDateTime = aInfo[21];
             DepartDateTime = aInfo[22];
+            latitude = double.Parse(aInfo[23], System.Globalization.CultureInfo.InvariantCulture);
+            longitude = double.Parse(aInfo[24], System.Globalization.CultureInfo.InvariantCulture);
             vPieces = new Vector();
         }
 
         public override string getPersistenceString() {
             return base.getPersistenceString() + "\t" + JobNumber + "\t" + OrderNumber + "\t" + CustomerName + "\t" + Pieces
-                 + "\t" + Weight + "\t" + Note + "\t" + ArriveDateTime + "\t" + DepartDateTime;
+                 + "\t" + Weight + "\t" + Note + "\t" + ArriveDateTime + "\t" + DepartDateTime
+                 + "\t" + latitude.ToString(System.Globalization.CultureInfo.InvariantCulture) + "\t" + longitude.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public virtual void addPiece(PieceItem piece) {
@@ -192,6 +195,63 @@ namespace com.almevan.mobile.data
         }
 
 
+
+        /// <summary>
+        /// A job stop is acknowledged once, while it is open; it can be completed until it is.
+        /// </summary>
+        public const string STATUS_OPEN = "Open";
+        public const string STATUS_ACKNOWLEDGED = "Acknowledged";
+        public const string STATUS_COMPLETED = "Completed";
+        public bool canBeAcknowledged() { return JobStopStatus == STATUS_OPEN; }
+        public bool canBeCompleted() { return JobStopStatus != STATUS_COMPLETED; }
+
+        /// <summary>
+        /// A row of the stop detail's job list: its job and type.
+        /// </summary>
+        public string getText() { return "Job #" + JobNumber + (isPickupStop() ? " pickup" : " delivery"); }
+        public void setChecked(bool bChecked) { }
+
+        public override string getContactName() { return CustomerName; }
+        public override string getAddress2() { return Room; }
+        public override string getFormattedContactPhone() { return Phone; }
+
+        //
+        // The job stop under the names the stop detail reads. The records hold no RSA stops and no
+        // loose totes; the site is the driver's.
+        //
+        public string jobStopID { get { return JobStopID; } }
+        public string jobNumber { get { return JobNumber; } }
+        public bool isPickup { get { return isPickupStop(); } }
+        public string contactName { get { return name; } }
+        public string address { get { return address1; } }
+        public string cityArea { get { return city; } }
+        public string room { get { return Room; } }
+        public string phone { get { return Phone; } }
+        public string rsaScheduledDate { get { return ScheduledDate; } }
+        public string rsaScheduledTimeWindow { get { return getFormattedStopTime(); } }
+        public string rsaScheduledTimeSeeString { get { return See; } }
+        public string jsScheduledTimeSeeString { get { return See; } }
+        public string rsaScheduledTimeEarlyString { get { return (EarlyDate + " " + EarlyTime).Trim(); } }
+        public string rsaScheduledTimeLateString { get { return (LateDate + " " + LateTime).Trim(); } }
+        public int pieces { get { int n; return int.TryParse(Pieces, out n) ? n : 0; } }
+        public int lts { get { return 0; } }
+        public float weight { get { float f; return float.TryParse(Weight, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out f) ? f : 0; } }
+        public string orderServiceName { get { return deliveryService; } }
+        public int orderPriority { get { int n; return int.TryParse(OrderPriorityID, out n) ? n : 0; } }
+        public string rsaPackageTypeDesc { get { return packageTypeID; } }
+        public string orderPackageTypeDesc { get { return packageTypeID; } }
+        public bool isRsa { get { return false; } }
+        public string rsaSiteNumber { get { return siteCode; } }
+        public string jsSiteNumber { get { return siteCode; } }
+        public string siteName { get { return ApplicationData.app.getData().SiteName; } }
+        public string orderID { get { return String.IsNullOrEmpty(OrderNumber) ? null : OrderNumber; } }
+        public string orderDescription { get { return Description; } }
+        public string orderDriverPay { get { return DriverPay1; } }
+        public string orderAuthorization { get { return Auth; } }
+        public string orderCallerName { get { return Caller; } }
+        public string orderCallerCompany { get { return CustomerName; } }
+        public string orderPhone { get { return CallerPhone; } }
+        public string orderAlias { get { return OrderAlias; } }
 
     	public int compareTo(object o)
     	{

@@ -66,6 +66,10 @@ namespace com.almevan.mobile.data
         public const int MENU_RUNMAP = StateMachine.MAP_STATE;
         public const int MENU_HISTORY = StateMachine.EULA_STATE + 1;
         public const int MENU_PENDING = StateMachine.EULA_STATE + 2;
+        /// <summary>
+        /// Acknowledging the selected stop is done on the menu itself.
+        /// </summary>
+        public const int MENU_ACK_STOP = StateMachine.EULA_STATE + 3;
         public const int MENU_SETTINGS = StateMachine.SETTINGS_STATE;
         public const int MENU_EXIT = StateMachine.CHECK_SEND_DATA_STATE;
         /// <summary>
@@ -156,6 +160,7 @@ namespace com.almevan.mobile.data
                 }
             }
             vMenuItems.addElement(new BaseHandler.DrvMenuItem("Stops", StateMachine.LIST_STOPS_STATE));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem("Resequence Stops", StateMachine.STOP_RESEQUENCE_STATE));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_CREATE_EVENT, StateMachine.CREATE_EVENT_STATE));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_ADD_STOPS, StateMachine.ADD_STOPS_STATE));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_AD_HOC_SUBMENU, StateMachine.AD_HOC_MENU_STATE));
@@ -179,6 +184,11 @@ namespace com.almevan.mobile.data
                 bDelivery |= jsitem.StopType == JobStopItem.DELIVERY;
             }
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_STOP_DETAIL + ": " + stop.name, StateMachine.STOP_DETAIL_STATE, appData.iStopIndex));
+            bool bAck = false;
+            foreach (JobStopItem jsitem in stop.vJobStops)
+                bAck |= jsitem.canBeAcknowledged();
+            if (bAck)
+                vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_ACK_STOP, MENU_ACK_STOP));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_ARRIVE_LOCATION, StateMachine.ARRIVE_LOCATION_STATE, appData.iStopIndex));
             if (bPickup)
                 vMenuItems.addElement(new BaseHandler.DrvMenuItem("Pickup Pieces", StateMachine.SCAN_MATCH_STATE, JobStopItem.PICKUP));
@@ -189,7 +199,15 @@ namespace com.almevan.mobile.data
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_REJECT_JOB, StateMachine.CHOOSE_REJECT_JOBS_STATE));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_CREATE_EVENT, StateMachine.CREATE_EVENT_STATE));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem("Stops", StateMachine.LIST_STOPS_STATE));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem("Resequence Stops", StateMachine.STOP_RESEQUENCE_STATE));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_MAPS, MENU_RUNMAP));
+            // The documents of the stop's orders: a web page is shown from its address (Forward
+            // leads back to the menu), a file as the server sent it.
+            foreach (OrderDocItem doc in appData.vOrderDocs)
+                if (stop.vJobStops.Exists(js => ((JobStopItem)js).OrderNumber == doc.orderNumber))
+                    vMenuItems.addElement(doc.isWebPage()
+                        ? new BaseHandler.DrvMenuItem("Web Page: " + doc.description, StateMachine.WEB_STATE, new string[] { doc.filename, StateMachine.MENU_STATE.ToString() })
+                        : new BaseHandler.DrvMenuItem("Document: " + doc.description, StateMachine.PDF_STATE, appData.getOrderDocPath(doc)));
             addCommonMenuItems(vMenuItems);
         }
 

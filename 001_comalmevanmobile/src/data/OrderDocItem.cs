@@ -33,11 +33,27 @@ namespace com.almevan.mobile.data
 		}
 
 		/// <summary>
-		/// Keeps the raw text only. The other fields stay unset here.
+		/// A document record: its file ID, file name (a web page's address), MD5 sum,
+		/// description, order number and order ID, tab-separated.
 		/// </summary>
 		public OrderDocItem(string text)
 		{
 			_text = text;
+			string[] aInfo = text.Split('\t');
+			orderFileID = aInfo[0];
+			filename = aInfo[1];
+			md5sum = aInfo[2];
+			description = aInfo[3];
+			orderNumber = aInfo[4];
+			orderID = aInfo[5];
+		}
+
+		/// <summary>
+		/// A web page is shown from its address; any other document is a file of the server's.
+		/// </summary>
+		public bool isWebPage()
+		{
+			return filename.StartsWith("http:") || filename.StartsWith("https:");
 		}
 
 		public string getPersistenceString()

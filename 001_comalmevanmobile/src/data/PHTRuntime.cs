@@ -47,6 +47,74 @@ namespace com.almevan.mobile.data
             ApplicationData.app.transitionState((int)hScreens.get(screenName));
         }
 
+        /// <summary>
+        /// The server's settings (SVE values) by name, else null.
+        /// </summary>
+        public String getSVEValue(String name)
+        {
+            Hashtable h = ApplicationData.app.getData().hNvConfig;
+            return h == null ? null : (String)h.get(name);
+        }
+
+        public String fallBackToSVE(String value, String name)
+        {
+            return JavaHelpers.isStringSet(value) ? value : getSVEValue(name);
+        }
+
+        /// <summary>
+        /// The text of a message key: the key as it is.
+        /// </summary>
+        public String getMessage(String key)
+        {
+            return key;
+        }
+
+        public void showWaitDialog(String message)
+        {
+            ApplicationData.app.setWaitCursor(true);
+        }
+
+        public void finishWaitDialog()
+        {
+            hideWaitDialog();
+        }
+
+        private bool bBrowsingForPODName;
+
+        public bool getBrowsingForPODName()
+        {
+            return bBrowsingForPODName;
+        }
+
+        public void setBrowsingForPODName(bool bBrowsing)
+        {
+            bBrowsingForPODName = bBrowsing;
+        }
+
+        /// <summary>
+        /// The POD name is asked for on the proof of delivery screen, once it is in the state table.
+        /// </summary>
+        public void openActiveCombo()
+        {
+            if (ApplicationData.app.getState(StateMachine.POD_STATE) != null)
+                ApplicationData.app.transitionState(StateMachine.POD_STATE);
+        }
+
+        public readonly FeatureManager featureManager = new FeatureManager();
+
+        /// <summary>
+        /// The colours of the screens' named effects, such as a job's colour.
+        /// </summary>
+        public class FeatureManager
+        {
+            public readonly Hashtable hEffects = new Hashtable();
+
+            public void changeEffect(String effectName, int color)
+            {
+                hEffects.put(effectName, color);
+            }
+        }
+
         public class Ben
         {
             /// <summary>
@@ -58,6 +126,37 @@ namespace com.almevan.mobile.data
                 if (!device.hasGPS() || device.getGPS().getLastFix() == null) return "";
                 GPSFix fix = device.getGPS().getLastFix();
                 return fix.LatitudeDegrees + "," + fix.LongitudeDegrees;
+            }
+
+            /// <summary>
+            /// The selected stop's default job stop: its first.
+            /// </summary>
+            public String DefJbStpJobStopID
+            {
+                get { return ((JobStopItem)ApplicationData.app.getData().getCurrentStop().vJobStops.elementAt(0)).JobStopID; }
+            }
+
+            /// <summary>
+            /// The jobs carry no objects of the PHT design's entities, such as extra form fields.
+            /// </summary>
+            public Object getAssociatedObject(int entity, String key)
+            {
+                return null;
+            }
+
+            /// <summary>
+            /// Queues a job stop's event (its trip event type, note, POD name and agent); an
+            /// acknowledgement also marks the job stop acknowledged, kept with the stops.
+            /// </summary>
+            public void postStopEvent(String tripEvent, String note, String podName, String jobStopID, int pieceIndex, Object photo, Object signature, String agent)
+            {
+                ApplicationData appData = ApplicationData.app.getData();
+                if (tripEvent == JavaHelpers.TRIP_STOP_ACKNOWLEDGE_JOB)
+                    foreach (JobStopItem jsitem in appData.vJobStops)
+                        if (jsitem.JobStopID == jobStopID)
+                            jsitem.JobStopStatus = JobStopItem.STATUS_ACKNOWLEDGED;
+                appData.addEvent(new CreateEventItem(jobStopID, null, tripEvent, getLocation(), note, podName, null, true, agent));
+                appData.saveStops();
             }
         }
     }
@@ -116,6 +215,14 @@ namespace com.almevan.mobile.data
     public class StringHelpers
     {
         public const String SDF_NEW_MESSAGE = "yyyy-MM-dd HH:mm:ss";
+
+        /// <summary>
+        /// A colour written "#RRGGBB" or "RRGGBB", as 0xRRGGBB; no colour gives COLOR_DEFAULT.
+        /// </summary>
+        public static int colorStringToColorInt(String color)
+        {
+            return JavaHelpers.isStringSet(color) ? Convert.ToInt32(color.TrimStart('#'), 16) : ApplicationData.COLOR_DEFAULT;
+        }
 
         public static DateFormat getParseLocalSdf(String pattern)
         {

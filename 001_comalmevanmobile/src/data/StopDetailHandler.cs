@@ -385,7 +385,7 @@ namespace com.almevan.mobile.data
 		{
 			// The extra form fields are looked up by job number. When none exist, all five
 			// label/value pairs are hidden rather than left showing the previous job's text.
-			AssociatedFormValueList afvl = (AssociatedFormValueList)runtime.poBen.getAssociatedObject(Entities.ENT_ASSOC_FORM_VALUE_LIST, jsItem.jobNumber);
+			AssociatedFormValueList afvl = (AssociatedFormValueList)PHTRuntime.poBen.getAssociatedObject(Entities.ENT_ASSOC_FORM_VALUE_LIST, jsItem.jobNumber);
 			StringBuilder text = new StringBuilder();
 			notesCbJob.jumpToItem(jsItem.jobStopID);
 			notesJob.setText(jsItem.jobNumber + ": " + jsItem.orderDescription);

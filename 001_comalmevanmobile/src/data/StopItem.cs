@@ -4,7 +4,7 @@ using com.almevan.mobile.ui;
 
 namespace com.almevan.mobile.data
 {
-    public class StopItem : Address
+    public class StopItem : Address, com.almevan.mobile.uicommon.IListItem
     {
         public static readonly Type type;
         public const String PICKUP = JobStopItem.PICKUP;
@@ -79,6 +79,8 @@ namespace com.almevan.mobile.data
             this.consolidationStreetName = jsitem.consolidationStreetName;
             this.consolidationName = jsitem.consolidationName;
             this.consolidationRoom = jsitem.consolidationRoom;
+            this.cachedLatitude = jsitem.latitude;
+            this.cachedLongitude = jsitem.longitude;
 			
             // The constructor passes its own type, which covers the first-assignment case.
             // StopType must not be null here because Equals is called on it.
@@ -145,6 +147,25 @@ namespace com.almevan.mobile.data
                 }
             }
             vViewedOrderDocs.add(orderDoc);
+        }
+
+        /// <summary>
+        /// The stop as the stop list names it: its index in the manifest's stops, and the job
+        /// stop ID of the job chosen at it.
+        /// </summary>
+        public int ID { get { return stopIndex; } }
+        public String JobCode;
+
+        /// <summary>
+        /// A row of the stop lists: the stop's name and address.
+        /// </summary>
+        public String getText()
+        {
+            return name + ", " + address1 + ", " + city + " " + postalCode;
+        }
+
+        public void setChecked(bool bChecked)
+        {
         }
 
         static StopItem()

@@ -11,6 +11,23 @@ namespace com.almevan.mobile.data
 		/// </summary>
 		public static int sortOrder = StopList.SORT_BY_TIME | (int)StopList.SORT_PIECE_LIST_0;
 
+		/// <summary>
+		/// The stop loads the list started that have not ended.
+		/// </summary>
+		public int AsyncQueryCount;
+
+		public StopListHandler()
+		{
+			appData = app.getData();
+		}
+
+		/// <summary>
+		/// The handler of the list screen with the handle.
+		/// </summary>
+		public StopListHandler(System.IntPtr screenHandle) : this()
+		{
+		}
+
 		public override Vector getStopList(bool addPunctuation)
 		{
 			return app.getData().vStops;

@@ -84,6 +84,21 @@ namespace com.almevan.mobile.data
 
         public abstract Vector getStopList(bool addPunctuation);
 
+        /// <summary>
+        /// The order the list shows the stops in, or null for the dispatch order.
+        /// </summary>
+        public System.Collections.Generic.IComparer<Object> comparer;
+
+        /// <summary>
+        /// The stops, in the order chosen; stops the order holds equal keep their dispatch order.
+        /// </summary>
+        public Vector getListItems()
+        {
+            Vector v = new Vector();
+            v.AddRange(comparer == null ? getStopList(false) : System.Linq.Enumerable.OrderBy(getStopList(false), s => s, comparer));
+            return v;
+        }
+
         static StopListHandlerBase()
         {
             // The negative values mark the two special formats; 0 to 7 are the numbered formats.

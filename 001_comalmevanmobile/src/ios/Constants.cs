@@ -24,6 +24,10 @@ namespace com.almevan.mobile
         public const double MAX_VERT_ACCURACY = 100.0;
         // Above 1.0 only consistent speed changes would be broadcast; at 1.0 every change is
         public const double CONSISTENT_SPEED_CHANGE_THRESHOLD = 1.0;
+        /// <summary>
+        /// A job box's rows before the stop's jobs are loaded into it: none.
+        /// </summary>
+        public static com.almevan.compatibility.java.Vector EcChoiceBoxItems { get { return new com.almevan.compatibility.java.Vector(); } }
     }
 }
 
@@ -41,5 +45,11 @@ namespace com.almevan.mobile.data
         /// </summary>
         public const int DEVICE_LARGE_HEIGHT = 44;
         public const string EC_EARROW = "Icons40x40/back.png";
+        /// <summary>
+        /// The steps of loading a stop: the stop, its job stops, then all of their data.
+        /// </summary>
+        public const int BO_QUERY_STEPONE = 1;
+        public const int BO_QUERY_STEPTWO = 2;
+        public const int BO_QUERY_FULL = 3;
     }
 }

@@ -38,6 +38,10 @@ namespace com.almevan.mobile.ios
             stateConfigs[LIST_MESSAGES_STATE] = new StateConfig(new ui.MessageListUI());
             stateConfigs[MESSAGE_DETAIL_STATE] = new StateConfig(new ui.MessageDetailUI());
             stateConfigs[MESSAGE_SEND_STATE] = new StateConfig(new ui.MessageSendUI());
+            stateConfigs[LIST_STOPS_STATE] = new StateConfig(new ui.StopListUI());
+            stateConfigs[LIST_STOP_DETAIL_STATE] = new StateConfig(new ui.StopDetailUI());
+            stateConfigs[STOP_DETAIL_STATE] = new StateConfig(new ui.StopDetailUI());
+            stateConfigs[STOP_RESEQUENCE_STATE] = new StateConfig(new ui.StopResequenceUI());
         }
 
         private IDevice device

@@ -4,8 +4,6 @@ using UIKit;
 using com.almevan.mobile.data;
 using java.lang;
 
-using ExceptionUtil = com.almevan.mobile.util.ExceptionUtil;
-
 namespace com.almevan.mobile.ios
 {
     public partial class StopDetailUITabJobsTableViewCell : UITableViewCell

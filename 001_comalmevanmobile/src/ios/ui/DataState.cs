@@ -25,6 +25,49 @@ namespace com.almevan.mobile.ios.ui
         public static readonly ApplicationFrame application = new ApplicationFrame();
 
         /// <summary>
+        /// The stop screens' handler: the selected stop and its job stops.
+        /// </summary>
+        public static com.almevan.mobile.data.StopDetailHandler dataHandler
+        {
+            get { return stopHandler ?? (stopHandler = new com.almevan.mobile.data.StopDetailHandler()); }
+        }
+        private static com.almevan.mobile.data.StopDetailHandler stopHandler;
+
+        /// <summary>
+        /// The stop list's rows, in the order chosen.
+        /// </summary>
+        public static List<Object> data
+        {
+            get { return new List<Object>(dataHandler.stopListHandler.getListItems()); }
+        }
+
+        /// <summary>
+        /// Leaving the stop list goes to the manifest's screen, the menu.
+        /// </summary>
+        public const int VISIT_DETAIL_STATE = Constants.MAIN_MENU_STATE;
+
+        /// <summary>
+        /// Where a screen goes once its data is loaded: a state ID above TO_STATE_TRANSITION_0,
+        /// back at BACK_FROM_STATE_TRANSITION and above (past every state ID), else nowhere.
+        /// </summary>
+        public static int iCurrentStateTransition;
+        public const int TO_STATE_TRANSITION_0 = 0;
+        public const int BACK_FROM_STATE_TRANSITION = 1000;
+
+        public static readonly ResourceContext CONTEXT = new ResourceContext();
+
+        /// <summary>
+        /// The screens' texts, by resource: a resource is its text.
+        /// </summary>
+        public class ResourceContext
+        {
+            public String GetString(String resource)
+            {
+                return resource;
+            }
+        }
+
+        /// <summary>
         /// The app's window and the frames of the screen and its status bar.
         /// </summary>
         public class ApplicationFrame
@@ -32,6 +75,7 @@ namespace com.almevan.mobile.ios.ui
             public CGRect StatusBarFrame { get { return UIApplication.SharedApplication.StatusBarFrame; } }
             public UIWindow KeyWindow { get { return UIApplication.SharedApplication.KeyWindow; } }
             public CGRect Frame { get { return UIScreen.MainScreen.Bounds; } }
+            public com.almevan.mobile.data.ApplicationData appData { get { return LandeVo.app.getData(); } }
         }
     }
 
@@ -76,6 +120,7 @@ namespace com.almevan.mobile.ios.ui
     public static class Resources
     {
         public const String nav_back = "nav_back";
+        public const String stop_list_progress = "Loading the stop...";
     }
 
     public static class R

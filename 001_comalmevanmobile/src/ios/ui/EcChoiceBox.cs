@@ -156,6 +156,11 @@ namespace com.almevan.mobile.ios.ui
             this.EndEditing(true);
             if (buttonIndex == 0)
                 selectedIndex = (int)picker.SelectedRowInComponent(0);
+            // A job box tells its tab the job chosen, and a list's box selects its row.
+            if (buttonIndex == 0 && jobListener != null)
+                jobListener.jobChanged(this, new JobSelectedEventArgs(selectedIndex));
+            if (buttonIndex == 0 && lw_ != null)
+                lw_.listItemSelected(selectedIndex, getSelectedObject());
             if (this.itemSelectedCallback != null)
             {
                 itemSelectedCallback(this, selectedIndex, buttonIndex);
@@ -305,6 +310,67 @@ namespace com.almevan.mobile.ios.ui
         private void btnTwoClicked(object sender, EventArgs e)
         {
             this.itemSelected(1);
+        }
+
+        //
+        // The job boxes of the stop detail's tabs
+        //
+        public const int MODE_NORMAL = 0;
+        public static readonly WrapCore wrapCore = EcBaseView.wrapCore;
+        int mode;
+        IJobListener jobListener;
+
+        /// <summary>
+        /// The list the box's rows stand for, and its table.
+        /// </summary>
+        public IListListener lw_;
+        public UITableView tableView_;
+
+        /// <summary>
+        /// The box's mode, and the title its picker shows over the controller given.
+        /// </summary>
+        public void init(int mode, UIViewController parent, string title)
+        {
+            this.mode = mode;
+            popupTitle = title;
+            setButtons();
+        }
+
+        public void initAttributes(nfloat rowHeight, UIFont labelFont, UIFont textFont, UIColor labelColor, UIImage requiredImage,
+                                   object labelStyle, object textStyle, object requiredStyle, UIColor textColor, nfloat textPointSize)
+        {
+            Frame = new CGRect(Frame.X, Frame.Y, Frame.Width, rowHeight);
+            TextColor = textColor;
+            Font = UIFont.SystemFontOfSize(textPointSize);
+        }
+
+        public void setAutoLayout(nfloat width)
+        {
+            Frame = new CGRect(Frame.X, Frame.Y, width, Frame.Height);
+        }
+
+        public void AddJobListener(IJobListener listener)
+        {
+            jobListener = listener;
+        }
+
+        /// <summary>
+        /// The B2 scanning hardware's SDK reads into the box; this device has none.
+        /// </summary>
+        public void setB2SDK(object service, object exam)
+        {
+        }
+
+        public void setChoiceList(Vector vItems)
+        {
+            deleteAll();
+            foreach (object item in vItems)
+                append(item);
+        }
+
+        public Vector cbItems
+        {
+            set { setChoiceList(value); }
         }
 
         /// <summary>

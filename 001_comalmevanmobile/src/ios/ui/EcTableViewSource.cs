@@ -29,6 +29,18 @@ namespace com.almevan.mobile.ios.ui
             this.vListItems = _listListener.getListItems();
         }
 
+        /// <summary>
+        /// A source whose rows are set later (setData), and one for a listener's rows alone.
+        /// </summary>
+        protected EcTableViewSource()
+        {
+            this.vListItems = new Vector();
+        }
+
+        internal EcTableViewSource(IListListener _listListener) : this(null, _listListener)
+        {
+        }
+
         internal EcTableViewSource(UITableView _tableView, IListListener _listListener, UIFont _font) : this(_tableView, _listListener)
         {
             this.font = _font;
@@ -86,6 +98,15 @@ namespace com.almevan.mobile.ios.ui
             vListItems = listListener.getListItems();
         }
 
+        /// <summary>
+        /// The rows are the data's items.
+        /// </summary>
+        public void setData(System.Collections.Generic.List<object> data)
+        {
+            vListItems = new Vector();
+            vListItems.AddRange(data);
+        }
+
         public void selectRow(UITableView tableView, int row)
         {
             var touchedRow = NSIndexPath.FromRowSection ((nint)row, (nint)0);
@@ -132,8 +153,10 @@ namespace com.almevan.mobile.ios.ui
 
         public override void MoveRow(UITableView tableView, NSIndexPath sourceIndexPath, NSIndexPath destinationIndexPath)
         {
-            // The move is reported through listItemSelected with the source row as index and the
-            // destination row boxed as the item.
+            // The rows are moved as the table shows them; the move is reported through
+            // listItemSelected with the source row as index and the destination row boxed as the
+            // item.
+            move((int)sourceIndexPath.Row, (int)destinationIndexPath.Row);
             listListener.listItemSelected((int)sourceIndexPath.Row, (int)destinationIndexPath.Row);
         }
 

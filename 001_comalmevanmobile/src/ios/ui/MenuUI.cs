@@ -149,6 +149,15 @@ namespace com.almevan.mobile.ios.ui
 		{
 			BaseHandler.DrvMenuItem selectedItem = (BaseHandler.DrvMenuItem)item;
 
+			// Acknowledging the stop queues its acknowledgement; the menu stays, showing what the
+			// stop allows now.
+			if (selectedItem.MenuID == MenuHandler.MENU_ACK_STOP)
+			{
+				app.getData ().processAckStop ();
+				dataHandler.loadListData ();
+				return;
+			}
+
 			string uiState = selectedItem.ItemText;
 
 			switch (selectedItem.MenuID)

@@ -123,7 +123,6 @@ namespace com.almevan.mobile.ios.ui {
 
 		[System.Runtime.CompilerServices.MethodImpl (System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		protected virtual void initUI () {
-			btnStopComplete.Hidden = true;
 			btnStopComplete.TouchUpInside += (sender, e) => {
 				ViewController displayer = (ViewController)Globals.AppGlobals.frontController ();
 
@@ -180,6 +179,32 @@ namespace com.almevan.mobile.ios.ui {
 			}
 
 			initUI();
+		}
+
+		com.almevan.mobile.ui.IButton ackWrapper, completeWrapper;
+
+		/// <summary>
+		/// The handler writes the stop into this tab's fields and buttons.
+		/// </summary>
+		internal virtual void setHandler (com.almevan.mobile.data.StopDetailHandler handler) {
+			handler.stopName = new LabelWrapper (tfName);
+			handler.stopAddress = new LabelWrapper (tfAddr);
+			handler.stopCity = new LabelWrapper (tfCity);
+			handler.stopZip = new LabelWrapper (tfZip);
+			handler.stopRoom = new LabelWrapper (tfRoom);
+			handler.stopScheduledTime = new LabelWrapper (tfDateTime);
+			handler.stopSee = new LabelWrapper (tfSee);
+			handler.stopPhone = new LabelWrapper (tfPhone);
+			handler.stopEarly = new LabelWrapper (tfEarly);
+			handler.stopLate = new LabelWrapper (tfLate);
+			handler.stopPieces = new LabelWrapper (tfPieces);
+			handler.stopWeight = new LabelWrapper (tfWeight);
+			handler.stopService = new LabelWrapper (tfService);
+			handler.stopPriority = new LabelWrapper (tfPriority);
+			handler.stopPackage = new LabelWrapper (tfPackage);
+			handler.stopSite = new LabelWrapper (tfSite);
+			handler.ackButton = ackWrapper ?? (ackWrapper = new ButtonWrapper (btnAck));
+			handler.stopCompleteButton = completeWrapper ?? (completeWrapper = new ButtonWrapper (btnStopComplete));
 		}
 
 		void ReleaseDesignerOutlets ()

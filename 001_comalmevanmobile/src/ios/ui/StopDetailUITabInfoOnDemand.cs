@@ -8,26 +8,14 @@ namespace com.almevan.mobile.ios.ui
 	public partial class StopDetailUITabInfoOnDemand : StopDetailUITabInfo, ITabContent {
 
 		/// <summary>
-		/// These outlets share names with the base class's private outlets but are separate
-		/// properties; base initUI reads the base versions, never these.
+		/// The first address, its buttons and times are the base class's outlets, which base
+		/// initUI reads.
 		/// </summary>
-		[Outlet]
-		UIButton btnAck { get; set; }
-
-		[Outlet]
-		UIButton btnStopComplete { get; set; }
-
 		[Outlet]
 		UILabel lblPickup { get; set; }
 
 		[Outlet]
-		UILabel tfAddr { get; set; }
-
-		[Outlet]
 		UILabel tfAddr2 { get; set; }
-
-		[Outlet]
-		UILabel tfCity { get; set; }
 
 		[Outlet]
 		UILabel tfCity2 { get; set; }
@@ -36,22 +24,13 @@ namespace com.almevan.mobile.ios.ui
 		UILabel tfDue { get; set; }
 
 		[Outlet]
-		UILabel tfName { get; set; }
-
-		[Outlet]
 		UILabel tfName2 { get; set; }
 
 		[Outlet]
 		UILabel tfReady { get; set; }
 
 		[Outlet]
-		UILabel tfRoom { get; set; }
-
-		[Outlet]
 		UILabel tfRoom2 { get; set; }
-
-		[Outlet]
-		UILabel tfZip { get; set; }
 
 		[Outlet]
 		UILabel tfZip2 { get; set; }
@@ -59,31 +38,24 @@ namespace com.almevan.mobile.ios.ui
 
 		[System.Runtime.CompilerServices.MethodImpl (System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		protected override void initUI () {
-			// Base initUI hides the complete button and expects the model's SelectedStopId to
-			// match a listed stop before it calls checkTimes.
+			// Base initUI expects the model's SelectedStopId to match a listed stop before it
+			// calls checkTimes.
 			base.initUI ();
 		}
 
 		/// <summary>
-		/// Disposes and nulls only this class's outlets; the same-named base outlets are released
-		/// by the base class's own method.
+		/// Disposes and nulls only this class's outlets; the base outlets are released by the
+		/// base class's own method.
 		/// </summary>
 		void ReleaseDesignerOutlets ()
 		{
-			if (btnAck != null) { btnAck.Dispose (); btnAck = null; }
-			if (btnStopComplete != null) { btnStopComplete.Dispose (); btnStopComplete = null; }
 			if (lblPickup != null) { lblPickup.Dispose (); lblPickup = null; }
-			if (tfAddr != null) { tfAddr.Dispose (); tfAddr = null; }
 			if (tfAddr2 != null) { tfAddr2.Dispose (); tfAddr2 = null; }
-			if (tfCity != null) { tfCity.Dispose (); tfCity = null; }
 			if (tfCity2 != null) { tfCity2.Dispose (); tfCity2 = null; }
 			if (tfDue != null) { tfDue.Dispose (); tfDue = null; }
-			if (tfName != null) { tfName.Dispose (); tfName = null; }
 			if (tfName2 != null) { tfName2.Dispose (); tfName2 = null; }
 			if (tfReady != null) { tfReady.Dispose (); tfReady = null; }
-			if (tfRoom != null) { tfRoom.Dispose (); tfRoom = null; }
 			if (tfRoom2 != null) { tfRoom2.Dispose (); tfRoom2 = null; }
-			if (tfZip != null) { tfZip.Dispose (); tfZip = null; }
 			if (tfZip2 != null) { tfZip2.Dispose (); tfZip2 = null; }
 		}
 	}

@@ -35,6 +35,16 @@ namespace com.almevan.mobile.ios.ui {
                 this.tabJobs = ctl;
             }
 
+            /// <summary>
+            /// A job stop's row is its cell.
+            /// </summary>
+            public override UITableViewCell GetCell (UITableView tableView, NSIndexPath indexPath) {
+                com.almevan.mobile.data.JobStopItem jsItem = (com.almevan.mobile.data.JobStopItem)getObject ((int)indexPath.Row);
+                StopDetailUITabJobsTableViewCell cell = StopDetailUITabJobsTableViewCell.Create ();
+                cell.setValues (jsItem, jsItem);
+                return cell;
+            }
+
         }
 
         [System.Runtime.CompilerServices.MethodImpl (System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -7,6 +7,7 @@ namespace com.almevan.mobile.ios.ui
 	using com.almevan.mobile.data;
     using Foundation;
     using UIKit;
+    using Stop = com.almevan.mobile.data.StopItem;
 
 	/// <summary>
 	/// Title: StopListUI
@@ -38,6 +39,34 @@ namespace com.almevan.mobile.ios.ui
             /// </summary>
             protected UIColor priorityColor; // font color for priority cell
             protected ApplicationData appData; // app data for this instance
+
+            internal void setAppData(ApplicationData _appData)
+            {
+                appData = _appData;
+                priorityColor = com.almevan.mobile.ios.IOSDevice.getColorForColorId(ApplicationData.COLOR_RED);
+            }
+
+            /// <summary>
+            /// The list whose rows these are, and its table.
+            /// </summary>
+            internal void setListener(IListListener _listListener, UITableView _tableView)
+            {
+                listListener = _listListener;
+                associatedTableView = _tableView;
+            }
+        }
+
+        private EcTableViewSource tableDSCore;
+        private EcProgressHUD progressHUD;
+
+        /// <summary>
+        /// The state the list moves to next.
+        /// </summary>
+        private int transitionToState;
+
+        private void doTransition()
+        {
+            app.transitionState(this, transitionToState);
         }
         #endregion
 
@@ -73,11 +102,38 @@ namespace com.almevan.mobile.ios.ui
 			// The priority cell colour needs the application data, so the source gets it before
 			// any rows are drawn.
 			tsc.setAppData(DataState.application.appData);
+			// The list's own source shows the rows; Back leaves the list.
+			tsc.setListener(this, tableView);
+			tableView.Source = tsc;
+			initUI(navBar);
+		}
+
+		/// <summary>
+		/// The stops, as the list shows them.
+		/// </summary>
+		public override com.almevan.compatibility.java.Vector getListItems()
+		{
+			return dataHandler.getListItems();
+		}
+
+		/// <summary>
+		/// The stops in dispatch order, or in the order given; the list shows them again.
+		/// </summary>
+		private void setDefaultSortComparer()
+		{
+			setSortComparer(null);
+		}
+
+		private void setSortComparer(IComparer<Object> comparer)
+		{
+			dataHandler.comparer = comparer;
+			showUI(true);
 		}
 
 		/// <summary>
 		/// setSortOrder changes the sort order based on the passed in sender argument
 		/// </summary>
+        [Action("setSortOrder:")]
         internal void setSortOrder(Object sender, EventArgs args)
         {
 			//User clicked the Driver Sort button
@@ -167,6 +223,43 @@ namespace com.almevan.mobile.ios.ui
         #endregion
 
         #region Private methods
+        private void scrollListStartTop()
+        {
+            tableView.ContentOffset = CoreGraphics.CGPoint.Empty;
+        }
+
+        /// <summary>
+        /// Loads the selected stop on a worker thread, one query step after the other; once the
+        /// full step is loaded, the stop's detail is the screen to go to. The result comes back
+        /// through handlePullDataResult.
+        /// </summary>
+        private class CallStatePullDataThread
+        {
+            private StopListUI ui;
+
+            internal CallStatePullDataThread(StopListUI _ui)
+            {
+                ui = _ui;
+            }
+
+            internal void Start(Object steps)
+            {
+                StopListHandler handler = DataState.dataHandler.stopListHandler;
+                ++handler.AsyncQueryCount;
+                new System.Threading.Thread(() =>
+                {
+                    foreach (Int32 step in (Int32[])steps)
+                        if (step == Constants.BO_QUERY_FULL)
+                        {
+                            DataState.dataHandler.loadStop();
+                            DataState.iCurrentStateTransition = StateMachine.LIST_STOP_DETAIL_STATE;
+                        }
+                    --handler.AsyncQueryCount;
+                    ui.handlePullDataResult(steps);
+                }).Start();
+            }
+        }
+
         /// <summary>
         /// showUIThroughDispatch is an example of a function which must be called through
         /// the dispatch method; otherwise UI calls may not hit UI thread.

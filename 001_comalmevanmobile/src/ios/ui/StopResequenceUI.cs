@@ -4,15 +4,10 @@ namespace com.almevan.mobile.ios.ui
     using System.CodeDom.Compiler;
     using UIKit;
 
-    // json
-    using com.almevan.mobile.json;
-
     // data
     using com.almevan.mobile.data;
-    using com.almevan.mobile.exception;
     using com.almevan.compatibility.java;
     using com.almevan.mobile.ui;
-    using com.almevan.mobile.utils;
 
     [Register("StopResequenceUI")]
     public class StopResequenceUI : ListState
@@ -37,6 +32,10 @@ namespace com.almevan.mobile.ios.ui
 
         protected override void initUI()
         {
+            // The rows are the handler's stops, moved as the driver moves them; Back asks first.
+            initUI(tableView, navBar);
+            navBar.TopItem.Title = "Resequence Stops";
+
             // default the buttons to disabled
             btnSave.Enabled = false;
 
@@ -69,7 +68,11 @@ namespace com.almevan.mobile.ios.ui
 
         protected override void showUI(bool bSetVisible)
         {
-            base.showUI(bSetVisible);
+            // Each visit shows the stops in their order now; Save waits for a move.
+            if (bMustUpdate)
+                ((EcTableViewSource)tableView.Source).reloadListItems();
+            bMustUpdate = false;
+            btnSave.Enabled = false;
 
             // The reload happens only when the state is shown and the collection view exists.
             if (bVisible && collectionView != null)
@@ -82,7 +85,6 @@ namespace com.almevan.mobile.ios.ui
         {
             // Any selection callback enables Save, whether or not the resulting order differs from
             // the saved one.
-            base.listItemSelected(index, item);
 
             // handle enabling and disabling of the save button as required
             // we enable the SAVE button when the user re-arranges the list.  Notice the user
@@ -119,10 +121,32 @@ namespace com.almevan.mobile.ios.ui
         public override void ViewDidLoad()
         {
             base.ViewDidLoad();
-
-            initUI();
         }
         #endregion
+
+        public override Vector getListItems()
+        {
+            return dataHandler.getStopListItems();
+        }
+
+        /// <summary>
+        /// The app the confirmations are asked in, the table the stops are shown in, and whether
+        /// the screen's view is loaded.
+        /// </summary>
+        protected object ctx
+        {
+            get { return app; }
+        }
+
+        UITableView collectionView
+        {
+            get { return tableView; }
+        }
+
+        bool bVisible
+        {
+            get { return bActive; }
+        }
 
         [Outlet]
         UIButton btnCancel { get; set; }

@@ -140,6 +140,14 @@ namespace com.almevan.mobile.ios.ui
             view = newView;
 		}
 
+        /// <summary>
+        /// The row is one line of text high.
+        /// </summary>
+        public void setAutoHeight(nfloat lineHeight)
+        {
+            Frame = new CGRect(Frame.X, Frame.Y, Frame.Width, lineHeight);
+        }
+
         public override void LayoutSubviews()
         {
             base.LayoutSubviews();
