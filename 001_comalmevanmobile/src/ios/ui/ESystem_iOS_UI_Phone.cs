@@ -430,14 +430,18 @@ namespace com.almevan.mobile.ios.ui
         }
 
         /// <summary>
-        /// The map shows the selected stop.
+        /// The map shows the selected stop, or the manifest's stops while none is selected; the
+        /// markers of an earlier visit come off.
         /// </summary>
         protected override void showUI (bool bSetVisible) {
-            var stop = app.getData ().getCurrentStop ();
-            var marker = Marker.FromPosition (new CLLocationCoordinate2D (stop.latitude, stop.longitude));
-            marker.Title = stop.name;
-            marker.Map = map;
-            aMarkers = new List<Marker> { marker };
+            if (aMarkers is not null) foreach (Marker old in aMarkers) old.Map = null;
+            aMarkers = new List<Marker> ();
+            foreach (data.StopItem stop in app.getData ().getCurrentStop () != null ? new compatibility.java.Vector { app.getData ().getCurrentStop () } : app.getData ().vStops) {
+                var marker = Marker.FromPosition (new CLLocationCoordinate2D (stop.latitude, stop.longitude));
+                marker.Title = stop.name;
+                marker.Map = map;
+                aMarkers.Add (marker);
+            }
 
             centerMapOnMarkers ();
         }
