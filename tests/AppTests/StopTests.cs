@@ -1,0 +1,198 @@
+using System;
+using Xunit;
+
+namespace AppTests
+{
+    /// <summary>
+    /// The stop list, the stop detail and acknowledging, resequencing, and the map, document and
+    /// web page of a stop.
+    /// </summary>
+    public class StopTests
+    {
+        /// <summary>Acme has job 1001's pickup, Bolt job 1002's, City both deliveries; order O-1 has a
+        /// document (a one-page PDF) and a web page.</summary>
+        private const string SEED = "{ " + Server.DRIVER + @", ""stops"": [
+            { ""stopID"": ""S1"", ""name"": ""Acme Supply"", ""streetNumber"": ""12"", ""streetName"": ""Main St"", ""city"": ""Springfield"", ""postalCode"": ""62704"", ""latitude"": 39.78, ""longitude"": -89.65 },
+            { ""stopID"": ""S2"", ""name"": ""Bolt Hardware"", ""streetNumber"": ""5"", ""streetName"": ""Oak Ave"", ""city"": ""Springfield"", ""postalCode"": ""62701"", ""latitude"": 39.8, ""longitude"": -89.64 },
+            { ""stopID"": ""S3"", ""name"": ""City Clinic"", ""streetNumber"": ""80"", ""streetName"": ""Elm St"", ""city"": ""Springfield"", ""postalCode"": ""62702"", ""latitude"": 39.7, ""longitude"": -89.6 } ],
+          ""manifests"": [ { ""manifestID"": ""M1"", ""date"": ""2026-12-14"", ""type"": ""Delivery"", ""route"": ""R7"", ""driverID"": ""D100"", ""jobs"": [
+            { ""jobID"": ""J1"", ""jobNumber"": ""1001"", ""orderNumber"": ""O-1"", ""jobStops"": [
+                { ""jobStopID"": ""JS1"", ""stopID"": ""S1"", ""stopType"": ""P"", ""sequence"": 1, ""scheduledTime"": ""09:00"", ""weight"": ""12.5"", ""pieces"": [ { ""pieceRef"": ""P100"" }, { ""pieceRef"": ""P101"" } ] },
+                { ""jobStopID"": ""JS2"", ""stopID"": ""S3"", ""stopType"": ""D"", ""sequence"": 3, ""scheduledTime"": ""11:00"" } ],
+              ""documents"": [ { ""orderFileID"": ""F1"", ""filename"": ""O-1.pdf"", ""description"": ""Bill of lading"", ""content"": ""%PDF-1.4\n1 0 obj << /Type /Page >> endobj\n%%EOF\n"" },
+                               { ""orderFileID"": ""F2"", ""filename"": ""https://acme.example/dock.html"", ""description"": ""Dock hours"" } ] },
+            { ""jobID"": ""J2"", ""jobNumber"": ""1002"", ""orderNumber"": ""O-2"", ""jobStops"": [
+                { ""jobStopID"": ""JS3"", ""stopID"": ""S2"", ""stopType"": ""P"", ""sequence"": 2, ""scheduledTime"": ""10:00"" },
+                { ""jobStopID"": ""JS4"", ""stopID"": ""S3"", ""stopType"": ""D"", ""sequence"": 4, ""scheduledTime"": ""12:00"" } ] } ] } ] }";
+
+        /// <summary>Logs in and chooses manifest M1: the menu of a manifest.</summary>
+        private static void start(AppHost app, Server server)
+        {
+            app.login(server.url, "secret");
+            app.Send("tap " + app.Number("row: Choose Manifest"));
+            app.WaitFor("driver code or route name");
+            app.Send("type " + app.Number("driver code or route name") + " D100");
+            app.WaitFor("\"D100\"");
+            app.Send("tap " + app.Number("button: Enter"));
+            app.WaitFor("row: M1");
+            app.Send("tap " + app.Number("row: M1"));
+            app.WaitFor("row: Next Stop: Acme Supply");
+        }
+
+        private static void tap(AppHost app, string element, string shown)
+        {
+            app.Send("tap " + app.Number(element));
+            app.WaitFor(shown);
+        }
+
+        private static void waitReceived(Server server, string request)
+        {
+            for (int i = 0; i < 100 && !server.Received.Contains(request); i++)
+                System.Threading.Thread.Sleep(100);
+            Assert.Contains(request, server.Received);
+        }
+
+        /// <summary>The rows' order: the index of each text on the screen.</summary>
+        private static void assertOrder(string screen, params string[] rows)
+        {
+            for (int i = 1; i < rows.Length; i++)
+                Assert.True(screen.IndexOf(rows[i - 1]) < screen.IndexOf(rows[i]), rows[i - 1] + " before " + rows[i] + " in\n" + screen);
+        }
+
+        [Fact]
+        public void TheStopListSortsByDistanceAndAStopChosenOpensItsDetailAndIsSelected()
+        {
+            using (Server server = new Server(SEED))
+            using (AppHost app = new AppHost())
+            {
+                start(app, server);
+                tap(app, "row: Stops", "=== StopListUI");
+                assertOrder(app.WaitFor("row: City Clinic"), "row: Acme", "row: Bolt", "row: City");
+                app.Send("gps 39.8 -89.64");
+                tap(app, "segment: Distance", "segment: Distance (selected)");
+                assertOrder(app.WaitFor("row: City Clinic"), "row: Bolt", "row: Acme", "row: City");
+
+                tap(app, "row: City Clinic", "=== StopDetailUI");
+                app.WaitFor("label: City Clinic (2 jobs)");
+                tap(app, "bar button: Back", "=== StopListUI");
+                tap(app, "bar button: Back", "=== MenuUI");
+                app.WaitFor("row: Stop Detail: City Clinic");
+                Assert.DoesNotContain("unhandled exception", app.Errors);
+            }
+        }
+
+        [Fact]
+        public void TheStopDetailsTabsShowTheStopAndAcknowledgingQueuesItsEvent()
+        {
+            using (Server server = new Server(SEED))
+            using (AppHost app = new AppHost())
+            {
+                start(app, server);
+                tap(app, "row: Next Stop: Acme Supply", "row: Ack Stop");
+                tap(app, "row: Stop Detail: Acme Supply", "=== StopDetailUI");
+                string info = app.WaitFor("button: Complete Job");
+                Assert.Contains("label: 2 pcs", info);
+                Assert.Contains("label: 12.5 lbs", info);
+                tap(app, "segment: Jobs", "row: Pickup | 09:00 | Acme Supply | 12 Main St | Springfield | 62704 | Open | <- See");
+                tap(app, "segment: More", "label: PICKUP");
+                tap(app, "segment: Notes", "label: 1001: ");
+                tap(app, "segment: Info", "button: Acknowledge Job");
+                tap(app, "button: Acknowledge Job", "button: Acknowledge Job (disabled)");
+                waitReceived(server, "|M1|JS1|ACKNOWLEDGE_JOB|");
+                tap(app, "button: Complete Job", "=== ChooseStopCompleteUI");
+
+                // the menu's Ack Stop acknowledges the open job stops of the stop selected
+                tap(app, "bar button: Back", "=== MenuUI");
+                tap(app, "row: Stops", "row: City Clinic");
+                tap(app, "row: City Clinic", "button: Acknowledge Stop");
+                // a job chosen on the Jobs tab shows on the Info tab's on-demand form
+                tap(app, "segment: Jobs", "12:00 | City Clinic");
+                app.Send("tap " + (app.Number("11:00 | City Clinic") + 1));
+                app.WaitFor("label: Due:");
+                app.WaitFor("label: 12:00");
+                tap(app, "bar button: Back", "=== StopListUI");
+                tap(app, "bar button: Back", "row: Ack Stop");
+                tap(app, "row: Ack Stop", "row: Arrive Location");
+                waitReceived(server, "|M1|JS2|ACKNOWLEDGE_JOB|");
+                waitReceived(server, "|M1|JS4|ACKNOWLEDGE_JOB|");
+                Assert.DoesNotContain("row: Ack Stop", app.Output.Substring(app.Output.LastIndexOf("=== ")));
+                Assert.DoesNotContain("unhandled exception", app.Errors);
+            }
+        }
+
+        [Fact]
+        public void ResequencedStopsAreSentAndListedAndCancelKeepsTheOldOrder()
+        {
+            using (Server server = new Server(SEED))
+            using (AppHost app = new AppHost())
+            {
+                start(app, server);
+                tap(app, "row: Resequence Stops", "button: Save (disabled)");
+                app.Send("move " + app.Number("row: City Clinic") + " " + app.Number("row: Acme Supply"));
+                tap(app, "button: Save", "Send the new order of the stops?");
+                tap(app, "button: Yes", "=== StopListUI");
+                assertOrder(app.WaitFor("row: Bolt"), "row: City", "row: Acme", "row: Bolt");
+                Assert.Contains("received: resequenceStops|", server.Received);
+                Assert.Contains("|M1|JS2!JS4!JS1!JS3", server.Received);
+
+                tap(app, "bar button: Back", "=== MenuUI");
+                tap(app, "row: Resequence Stops", "button: Save (disabled)");
+                app.Send("move " + app.Number("row: Bolt") + " " + app.Number("row: City Clinic"));
+                app.WaitFor("button: Save\n");
+                tap(app, "button: Cancel", "Leave the stops in their old order?");
+                tap(app, "button: Yes", "=== StopListUI");
+                assertOrder(app.WaitFor("row: Bolt"), "row: City", "row: Acme", "row: Bolt");
+                Assert.Equal(1, server.Received.Split("resequenceStops|").Length - 1);
+            }
+        }
+
+        [Fact]
+        public void TheMapDocumentAndWebPageOfTheSelectedStop()
+        {
+            using (Server server = new Server(SEED))
+            using (AppHost app = new AppHost())
+            {
+                start(app, server);
+                tap(app, "row: Maps", "marker: City Clinic at 39.7, -89.6");
+                tap(app, "bar button: Back", "=== StopListUI");
+                tap(app, "bar button: Back", "=== MenuUI");
+                tap(app, "row: Next Stop: Acme Supply", "row: Document: Bill of lading");
+                tap(app, "row: Maps", "marker: Acme Supply at 39.78, -89.65");
+                Assert.DoesNotContain("marker: Bolt", app.Output.Substring(app.Output.LastIndexOf("=== ")));
+                tap(app, "bar button: Back", "=== StopListUI");
+                tap(app, "bar button: Back", "=== MenuUI");
+                tap(app, "row: Document: Bill of lading", "document: O-1.pdf, 1 page(s)");
+                Assert.Contains("received: getOrderDoc|", server.Received);
+                tap(app, "bar button: Back", "=== StopListUI");
+                tap(app, "bar button: Back", "=== MenuUI");
+                tap(app, "row: Web Page: Dock hours", "web page: https://acme.example/dock.html");
+                tap(app, "bar button: Forward", "=== MenuUI");
+                Assert.DoesNotContain("unhandled exception", app.Errors);
+            }
+        }
+
+        [Fact]
+        public void TheStopsAndTheirEventsAreKeptAcrossARestart()
+        {
+            string home;
+            Server first = new Server(SEED);
+            using (AppHost app = new AppHost())
+            {
+                start(app, first);
+                home = app.home;
+                tap(app, "row: Next Stop: Acme Supply", "row: Ack Stop");
+                // the server is gone when the stop is acknowledged: its event waits
+                first.Dispose();
+                tap(app, "row: Ack Stop", "row: Arrive Location");
+                Assert.Equal(0, app.Exit());
+            }
+            using (Server server = new Server(SEED))
+            using (AppHost app = new AppHost(home))
+            {
+                app.login(server.url, "secret");
+                tap(app, "row: Stop Detail: Acme Supply", "button: Acknowledge Job (disabled)");
+                waitReceived(server, "|M1|JS1|ACKNOWLEDGE_JOB|");
+            }
+        }
+    }
+}
