@@ -32,6 +32,7 @@ public class Stop
     public string state { get; set; }
     public string postalCode { get; set; }
     public string country { get; set; }
+    public string locationCode { get; set; } = "";
     public double latitude { get; set; }
     public double longitude { get; set; }
 }
@@ -290,6 +291,11 @@ public class CourierServer
                 // validEventRefs|SESSION|FILTER: the references that start with the filter
                 return string.Concat(seed.validEventRefs.Where(r => r.reference.StartsWith(fields[2]))
                     .Select(r => string.Join("\t", r.reference, r.refType, r.routes, r.manifests, r.drivers) + "\n"));
+            case "stopCommit":
+                // stopCommit|SESSION|JOBID|LOCATION|TYPE|STATE|DRIVERID|ROUTE|NOTE|COLLECTED -> an
+                // information message: CONTINUABLE|BEEP|PROMPT
+                record(sessions[fields[1]], fields);
+                return "0|0|COD " + fields[9] + " recorded for job " + fields[2];
             case "event":
             case "supFormEvent":
             case "supFormAnswers":
@@ -353,7 +359,7 @@ public class CourierServer
             Stop s = seed.stops.First(st => st.stopID == js.stopID);
             sb.Append(string.Join("\t", "S", js.jobStopID, j.jobID, js.stopType, js.scheduledDate, js.scheduledTime, js.status,
                 js.sequence, j.jobStops.IndexOf(js) + 1, s.name, s.streetNumber, s.streetName, s.city, s.state, s.postalCode, s.country,
-                j.jobNumber, j.orderNumber, js.customerName, js.pieces.Count, js.weight, js.note, js.arriveDateTime, js.departDateTime,
+                j.jobNumber, j.orderNumber, js.customerName, js.pieces.Count, js.weight, js.note, js.arriveDateTime, js.departDateTime, s.locationCode,
                 js.codAmount, js.earlyTime, js.lateTime, js.podRequired, string.Join(",", js.supplementalForms),
                 s.latitude.ToString(System.Globalization.CultureInfo.InvariantCulture), s.longitude.ToString(System.Globalization.CultureInfo.InvariantCulture))).Append('\n');
             foreach (Piece p in js.pieces)

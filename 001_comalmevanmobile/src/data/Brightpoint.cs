@@ -222,10 +222,16 @@ namespace com.almevan.mobile.data
         /// </summary>
         public static bool autoDepartCheckin { get { return getBoolean("autoDepartCheckin"); } }
         public static bool autoCompleteOnCheckin { get { return getBoolean("autoCompleteOnCheckin"); } }
-        public static bool stopsRequireDepart { get { return getBoolean("stopsRequireDepart"); } }
         public static bool useImpb { get { return getBoolean("useImpb"); } }
         public static bool useOnDeviceValidation { get { return getBoolean("useOnDeviceValidation"); } }
         public static bool requireDriverToReceiveCODAmount { get { return getBoolean("requireDriverToReceiveCODAmount"); } }
+        /// <summary>
+        /// Whether the driver departs each stop before arriving at another.
+        /// </summary>
+        public static bool stopsRequireDepart
+        {
+            get { return getBoolean("stopsRequireDepart"); }
+        }
     }
 
     public class JavaHelpers

@@ -35,4 +35,15 @@ namespace com.evderio.logistics.mobile.model
 			return date.getTime();
 		}
 	}
+
+	/// <summary>
+	/// What a screen's handler keeps for the screen.
+	/// </summary>
+	public class HandlerData
+	{
+		/// <summary>
+		/// The amount the COD screen shows to collect.
+		/// </summary>
+		public string costAmount;
+	}
 }

@@ -159,6 +159,7 @@ namespace com.almevan.mobile.data
                     break;
                 }
             }
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_ARRIVED_AT_STOP, StateMachine.ARRIVE_LOCATION_STATE));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem("Stops", StateMachine.LIST_STOPS_STATE));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem("Resequence Stops", StateMachine.STOP_RESEQUENCE_STATE));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_CREATE_EVENT, StateMachine.CREATE_EVENT_STATE));
@@ -190,11 +191,13 @@ namespace com.almevan.mobile.data
             if (bAck)
                 vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_ACK_STOP, MENU_ACK_STOP));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_ARRIVE_LOCATION, StateMachine.ARRIVE_LOCATION_STATE, appData.iStopIndex));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem("Depart Location", StateMachine.DEPART_LOCATION_STATE));
             if (bPickup)
                 vMenuItems.addElement(new BaseHandler.DrvMenuItem("Pickup Pieces", StateMachine.SCAN_MATCH_STATE, JobStopItem.PICKUP));
             if (bDelivery)
                 vMenuItems.addElement(new BaseHandler.DrvMenuItem("Deliver Pieces", StateMachine.SCAN_MATCH_STATE, JobStopItem.DELIVERY));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_CREATE_PIECES, StateMachine.ADD_PIECE_STATE));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem("Take Photo", StateMachine.CAMERA_STATE));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem("Stop Complete", StateMachine.CHOOSE_STOP_COMPLETE_STATE));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_REJECT_JOB, StateMachine.CHOOSE_REJECT_JOBS_STATE));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_CREATE_EVENT, StateMachine.CREATE_EVENT_STATE));

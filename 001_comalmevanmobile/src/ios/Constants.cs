@@ -32,6 +32,9 @@ namespace com.almevan.mobile
         /// A job box's rows before the stop's jobs are loaded into it: none.
         /// </summary>
         public static com.almevan.compatibility.java.Vector EcChoiceBoxItems { get { return new com.almevan.compatibility.java.Vector(); } }
+
+        // The depart screen's task when it changes a scanned code
+        public const int TASK_CHANGE_SCAN = 1;
     }
 }
 

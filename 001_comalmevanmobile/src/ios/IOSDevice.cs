@@ -143,6 +143,16 @@ namespace com.almevan.mobile.ios
         }
 
         /// <summary>
+        /// Reads a barcode with the camera (ZXing's scanner) for the listener.
+        /// </summary>
+        public async void beginScanBarcode(IBarcodeListener listener)
+        {
+            ZXing.Result result = await new ZXing.Mobile.MobileBarcodeScanner().Scan();
+            if (result != null)
+                listener.onReadBarcode(result.Text);
+        }
+
+        /// <summary>
         /// The picker is presented modally from viewController; the result arrives later through
         /// PhotoCaptured, not as a return value.
         /// </summary>
@@ -158,6 +168,15 @@ namespace com.almevan.mobile.ios
 
             cameraController.Delegate = cameraDelegate;
             viewController.PresentModalViewController(cameraController, true);
+        }
+
+        /// <summary>
+        /// Takes a new photo over the current screen; it arrives through PhotoCaptured. The flag
+        /// asks for the photo library in place of the camera, which this device does not offer.
+        /// </summary>
+        public void startNewPhotoCapture(bool bFromLibrary)
+        {
+            capturePhoto(StateMachineIOS.viewControllerOf(app.getCurrentState()), null);
         }
 
         private void OnPhotoCaptured(PhotoCapturedEventArgs e)
@@ -461,10 +480,7 @@ namespace com.almevan.mobile.ios
                 this.outFilename = outFilename;
             }
 
-            /// <summary>
-            /// This is not an override, so UIKit may never call it through the delegate.
-            /// </summary>
-            public void Cancelled(UIImagePickerController picker)
+            public override void Canceled(UIImagePickerController picker)
             {
                 dismissCamera();
             }

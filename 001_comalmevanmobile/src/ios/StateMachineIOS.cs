@@ -40,6 +40,10 @@ namespace com.almevan.mobile.ios
             stateConfigs[MESSAGE_SEND_STATE] = new StateConfig(new ui.MessageSendUI());
             stateConfigs[CHOOSE_STOP_COMPLETE_STATE] = new StateConfig(new ui.ChooseStopCompleteUI());
             stateConfigs[LATE_REASON_STATE] = new StateConfig(new ui.LateReasonUI());
+            stateConfigs[COD_STATE] = new StateConfig(new ui.CodUI());
+            stateConfigs[ARRIVE_LOCATION_STATE] = new StateConfig(new ui.ArriveLocationUI());
+            stateConfigs[DEPART_LOCATION_STATE] = new StateConfig(new ui.DepartLocationUI());
+            stateConfigs[CAMERA_STATE] = new StateConfig(new ui.CameraUI());
             stateConfigs[LIST_STOPS_STATE] = new StateConfig(new ui.StopListUI());
             stateConfigs[LIST_STOP_DETAIL_STATE] = new StateConfig(new ui.StopDetailUI());
             stateConfigs[STOP_DETAIL_STATE] = new StateConfig(new ui.StopDetailUI());
