@@ -81,6 +81,9 @@ namespace com.almevan.mobile.ios.ui
 			// backButtonPressed here, can read its pending query count.
 			StopListHandler _dataHandler = new StopListHandler(this.Handle);
 			dataHandler = _dataHandler;
+			// The order chosen on an earlier visit stays.
+			if (StopListHandler.sortOrder == StopListHandlerBase.SORT_PROXIMITY)
+				_dataHandler.comparer = new SortByDistance();
 			DataState.dataHandler.stopListHandler = _dataHandler;
 			// The table source is created here and cast back to StopListTableViewSource in initUI
 			// and showUIThroughDispatch, so it must stay this type.
@@ -127,6 +130,7 @@ namespace com.almevan.mobile.ios.ui
 		private void setSortComparer(IComparer<Object> comparer)
 		{
 			dataHandler.comparer = comparer;
+			StopListHandler.sortOrder = comparer == null ? StopListHandlerBase.SORT_DISPATCH : StopListHandlerBase.SORT_PROXIMITY;
 			showUI(true);
 		}
 
