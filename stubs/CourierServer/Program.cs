@@ -508,6 +508,10 @@ public class CourierServer
         if (fields[0] == "event" && fields[4] == "Completed")
             foreach (JobStop js in seed.manifests.SelectMany(m => m.jobs).SelectMany(j => j.jobStops).Where(js => js.jobStopID == fields[3]))
                 js.status = "Completed";
+        // an acknowledgement marks the job stop acknowledged
+        if (fields[0] == "event" && fields[4] == "ACKNOWLEDGE_JOB")
+            foreach (JobStop js in seed.manifests.SelectMany(m => m.jobs).SelectMany(j => j.jobStops).Where(js => js.jobStopID == fields[3]))
+                js.status = "Acknowledged";
         return "OK";
     }
 }

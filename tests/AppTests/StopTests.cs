@@ -127,6 +127,9 @@ namespace AppTests
             using (AppHost app = new AppHost())
             {
                 start(app, server);
+                tap(app, "row: Next Stop: Acme Supply", "row: Ack Stop");
+                tap(app, "row: Ack Stop", "row: Arrive Location");
+                waitReceived(server, "|M1|JS1|ACKNOWLEDGE_JOB|");
                 tap(app, "row: Resequence Stops", "button: Save (disabled)");
                 app.Send("move " + app.Number("row: City Clinic") + " " + app.Number("row: Acme Supply"));
                 tap(app, "button: Save", "Send the new order of the stops?");
@@ -135,7 +138,9 @@ namespace AppTests
                 Assert.Contains("received: resequenceStops|", server.Received);
                 Assert.Contains("|M1|JS2!JS4!JS1!JS3", server.Received);
 
-                tap(app, "bar button: Back", "=== MenuUI");
+                // the stops come again from the server: Acme stays selected, and acknowledged
+                tap(app, "bar button: Back", "row: Stop Detail: Acme Supply");
+                Assert.DoesNotContain("row: Ack Stop", app.Output.Substring(app.Output.LastIndexOf("=== ")));
                 tap(app, "row: Resequence Stops", "button: Save (disabled)");
                 app.Send("move " + app.Number("row: Bolt") + " " + app.Number("row: City Clinic"));
                 app.WaitFor("button: Save\n");

@@ -319,11 +319,6 @@ namespace com.almevan.mobile.data
 				cbJobs.deleteAll();
 			}
 
-			public void addItem(object item)
-			{
-				cbJobs.append(item);
-			}
-
 			/// <summary>
 			/// Selects the item with the key.
 			/// </summary>
