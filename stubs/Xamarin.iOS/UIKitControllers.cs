@@ -333,6 +333,13 @@ namespace UIKit
         }
     }
 
+    /// <summary>A storyboard: its view controllers are made by their [Register] names.</summary>
+    public partial class UIStoryboard : NSObject
+    {
+        public static UIStoryboard FromName(string name, NSBundle storyboardBundleOrNil) { return new UIStoryboard(); }
+        public UIViewController InstantiateViewController(string identifier) { return (UIViewController)Activator.CreateInstance(UIApplication.findRegistered(identifier), true); }
+    }
+
     public partial class UINavigationController : UIViewController
     {
         private readonly List<UIViewController> stack = new List<UIViewController>();
@@ -462,15 +469,5 @@ namespace UIKit
     public partial class UIViewController
     {
         public void LoadViewIfNeeded() { UIView v = View; }
-    }
-}
-
-namespace UIKit
-{
-    /// <summary>A storyboard: its controllers are made by their identifier, their [Register] name.</summary>
-    public class UIStoryboard : Foundation.NSObject
-    {
-        public static UIStoryboard FromName(string name, Foundation.NSBundle storyboardBundleOrNil) { return new UIStoryboard(); }
-        public UIViewController InstantiateViewController(string identifier) { return (UIViewController)Activator.CreateInstance(UIApplication.findRegistered(identifier), true); }
     }
 }

@@ -74,6 +74,16 @@ namespace com.almevan.mobile.data {
 			return sendRequest("stopCommit", UserGUID, jobID, locationCode, locationType, state, driverID, routeID, problemNote, codCollected);
 		}
 
+		/// <summary>
+		/// What the screen that asked for a photo does with it: keep it or delete it.
+		/// </summary>
+		public static class PostOperation {
+			public const int PHOTO_NONE = 0;
+			public const int PHOTO_CONFIRM = 1;
+			public const int PHOTO_DELETE = 2;
+		}
+		public int photoConfirmCode = PostOperation.PHOTO_NONE;
+
 		public Vector vEventTypes = new Vector();
 		public Hashtable hEventReasons = new Hashtable();
 		public DocumentTypes hDocumentTypes = new DocumentTypes();
@@ -130,7 +140,7 @@ namespace com.almevan.mobile.data {
 		/// </summary>
 		public bool hasDataToSend() {
 			return vEvents.size() > 0 || vSupplementalFormEvents.size() > 0 || vSupplementalFormAnswers.size() > 0
-				|| vDocsToSend.size() > 0 || PhotoDataHandler.vPhotosToSend.size() > 0;
+				|| vDocsToSend.size() > 0 || PhotoDataHandler.vPhotosToSend.size() > 0 || vAdHoc.size() > 0 || vSelfAssign.size() > 0;
 		}
 
 		/// <summary>

@@ -588,7 +588,11 @@ namespace com.almevan.mobile.data {
 		}
 
 		public bool replyRejectJob(String jobStopIDs) {
-			return sendRequest("rejectJob", UserGUID, jobStopIDs);
+			if (!sendRequest("rejectJob", UserGUID, jobStopIDs))
+				return false;
+			// The job stops left come again; the stops may have changed, so none is selected.
+			setSelectedStop(NO_STOP_SELECTED, false);
+			return replyJobStopsFromManifest(ManifestID);
 		}
 
 		public bool replyValidEventRefs(String sFilter) {
@@ -1208,12 +1212,24 @@ namespace com.almevan.mobile.data {
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void addSelfAssign(SelfAssignEventItem eventItem) {
+			lock (vSelfAssignLock) {
+				vSelfAssign.addElement(eventItem);
+				saveSelfAssign();
+			}
+			checkStartAutoSendEvents();
 		}
+		/// <summary>
+		/// The self-assign requests not yet sent, one record a line in the self-assign store.
+		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getSelfAssign() {
+			lock (vSelfAssignLock)
+				vSelfAssign = loadItems(PERSISTENCE_STORE_SELF_ASSIGN, record => new SelfAssignEventItem(record));
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void saveSelfAssign() {
+			lock (vSelfAssignLock)
+				saveItems(PERSISTENCE_STORE_SELF_ASSIGN, vSelfAssign);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getSupForms() {
@@ -1257,11 +1273,17 @@ namespace com.almevan.mobile.data {
 			lock (vSupplementalFormsLock)
 				saveItems(PERSISTENCE_STORE_SUP_FORM_ANSWERS, vSupplementalFormAnswers);
 		}
+		/// <summary>
+		/// The ad hoc items not yet sent, one record a line in the ad hoc store.
+		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getAdHoc() {
+			vAdHoc = loadItems(PERSISTENCE_STORE_AD_HOC, record => new AdHocItem(record));
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void saveAdHoc() {
+			lock (vAdHoc)
+				saveItems(PERSISTENCE_STORE_AD_HOC, vAdHoc);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void getPhotos() {

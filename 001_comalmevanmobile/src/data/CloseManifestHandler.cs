@@ -36,14 +36,4 @@ namespace com.evderio.logistics.mobile.model
 		}
 	}
 
-	/// <summary>
-	/// What a screen's handler keeps for the screen.
-	/// </summary>
-	public class HandlerData
-	{
-		/// <summary>
-		/// The amount the COD screen shows to collect.
-		/// </summary>
-		public string costAmount;
-	}
 }

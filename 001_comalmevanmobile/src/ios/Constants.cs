@@ -35,6 +35,8 @@ namespace com.almevan.mobile
 
         // The depart screen's task when it changes a scanned code
         public const int TASK_CHANGE_SCAN = 1;
+        // The preference that names the screen a workflow returns to
+        public const string CURRENT_SCREEN_BACK_TASK = "currentScreenBackTask";
     }
 }
 

@@ -20,6 +20,10 @@ namespace com.almevan.mobile.ios
     public class IOSDevice : dotNet.DotNetDevice, IDisposable
     {
         private EventHandler<PhotoCapturedEventArgs> photoCapturedHandler;
+        /// <summary>
+        /// The notification of a photo taken (PhotoCaptured).
+        /// </summary>
+        public const String PHOTO_CAPTURED = "PhotoCaptured";
 
         internal event EventHandler<PhotoCapturedEventArgs> PhotoCaptured
         {
@@ -177,6 +181,32 @@ namespace com.almevan.mobile.ios
         public void startNewPhotoCapture(bool bFromLibrary)
         {
             capturePhoto(StateMachineIOS.viewControllerOf(app.getCurrentState()), null);
+        }
+
+        /// <summary>
+        /// The scanner, if the device made one, stops reading, so the camera scan that follows
+        /// reads alone.
+        /// </summary>
+        public void stopCapture()
+        {
+            if (getBarcodeReader() != null)
+                getBarcodeReader().disable();
+        }
+
+        /// <summary>
+        /// The last photo taken is no longer waiting for a screen.
+        /// </summary>
+        public void clearLastPhoto()
+        {
+            app.getData().photoURI = null;
+        }
+
+        /// <summary>
+        /// A later photo reaches none of the screens that asked for photos so far.
+        /// </summary>
+        public void clearPhotoCallbacks()
+        {
+            photoCapturedHandler = null;
         }
 
         private void OnPhotoCaptured(PhotoCapturedEventArgs e)

@@ -44,7 +44,7 @@ namespace com.almevan.mobile.ios.ui
         /// <summary>
         /// Each state with a navigation bar must define what the back button does.
         /// </summary>
-        protected abstract void backButtonPressed();
+        protected virtual void backButtonPressed() { }
 
         /**
          * If the nav bar requires non-standard behavior, tehn override this method in a derived class

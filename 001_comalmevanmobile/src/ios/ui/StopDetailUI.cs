@@ -132,13 +132,6 @@ namespace com.almevan.mobile.ios.ui
 	}
 
 	/// <summary>
-	/// A tab of a tabbed screen.
-	/// </summary>
-	public interface ITabContent
-	{
-	}
-
-	/// <summary>
 	/// A tab whose job box tells it the job chosen.
 	/// </summary>
 	public interface IJobListener

@@ -8,6 +8,7 @@ namespace com.almevan.mobile.ios.ui
     using com.almevan.mobile.data;
     using com.almevan.compatibility.java;
     using com.almevan.mobile.ui;
+    using com.almevan.mobile.utils;
 
     [Register("StopResequenceUI")]
     public class StopResequenceUI : ListState

@@ -59,6 +59,13 @@ namespace com.almevan.mobile.ios.ui
         protected com.almevan.mobile.data.DataHandler handler;
 
         /// <summary>
+        /// What the screen shares with its handler, and the controller the handler reports to,
+        /// which names the screens and holds the company's ship-to code prefix.
+        /// </summary>
+        protected com.evderio.logistics.mobile.model.HandlerData handlerData;
+        protected ZENRIVEXActionController currentActionController = new ZENRIVEXActionController();
+
+        /// <summary>
         /// The screen's name, as state names go.
         /// </summary>
         public string StateName
@@ -415,17 +422,6 @@ namespace com.almevan.mobile.ios.ui
             {
                 controller.View.RemoveFromSuperview();
             }
-        }
-
-        /// <summary>
-        /// What the screen's handler keeps for it, and the controller that moves between the
-        /// screens: the app.
-        /// </summary>
-        protected com.evderio.logistics.mobile.model.HandlerData handlerData;
-
-        protected object currentActionController
-        {
-            get { return app; }
         }
 	}
 }
