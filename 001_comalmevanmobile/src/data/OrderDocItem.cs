@@ -48,6 +48,14 @@ namespace com.almevan.mobile.data
 			orderID = aInfo[5];
 		}
 
+		/// <summary>
+		/// A web page is shown from its address; any other document is a file of the server's.
+		/// </summary>
+		public bool isWebPage()
+		{
+			return filename.StartsWith("http:") || filename.StartsWith("https:");
+		}
+
 		public string getPersistenceString()
 		{
 			return _text ?? orderFileID + "\t" + filename + "\t" + md5sum + "\t" + description + "\t" + orderNumber + "\t" + orderID;

@@ -415,23 +415,6 @@ namespace com.almevan.mobile.data
 		}
 	}
 
-	/// <summary>
-	/// A row of a choice box, shown as its text.
-	/// </summary>
-	public class ChoiceBoxItem
-	{
-		public string text;
-
-		public ChoiceBoxItem(string text)
-		{
-			this.text = text;
-		}
-
-		public override string ToString()
-		{
-			return text;
-		}
-	}
 
 	/// <summary>
 	/// The screens' folder, and the stop detail the forms clear the job flags of; it keeps none

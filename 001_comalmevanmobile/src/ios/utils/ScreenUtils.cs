@@ -137,6 +137,16 @@ namespace com.almevan.mobile.utils
         {
             return true;
         }
+
+        /// <summary>
+        /// Asks Yes or No; Yes runs the action.
+        /// </summary>
+        public static void confirmAction(PortalApp context, PortalApp listener, String title, String message, EventHandler action)
+        {
+            ApplicationData.app.showDialog(ApplicationData.DIALOG_SAVE_CHANGES, title, message,
+                                           new com.almevan.mobile.ui.ButtonSpec(com.almevan.mobile.ui.ButtonSpec.YES, data => action(listener, EventArgs.Empty)),
+                                           new com.almevan.mobile.ui.ButtonSpec(com.almevan.mobile.ui.ButtonSpec.NO));
+        }
     }
 }
 
