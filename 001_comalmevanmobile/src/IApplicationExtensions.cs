@@ -159,6 +159,23 @@ namespace com.almevan.mobile
         {
             app.getDevice().getBarcodeReader().notifyBarcodeListeners(barcodeData);
         }
+
+        /// <summary>
+        /// The piece screens' state request: a piece's detail shows over the current screen (its
+        /// Back closes it); any other screen is moved to with the arguments as its input.
+        /// </summary>
+        public static void requestStateChange(this IApplication app, int command, int stateID, String args = null)
+        {
+            if (stateID != StateControl.SC_PIECE_DETAIL)
+            {
+                app.transitionState(app.getCurrentState(), stateID, args);
+                return;
+            }
+            IState state = app.getState(stateID);
+            state.initState(app, stateID, args);
+            ios.StateMachineIOS.viewControllerOf(app.getCurrentState()).PresentViewController((UIKit.UIViewController)state, true, null);
+            state.enterState(args);
+        }
     }
 
     /// <summary>

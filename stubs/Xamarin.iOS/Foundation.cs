@@ -71,6 +71,12 @@ namespace Foundation
         public static explicit operator NSString(string s) { return new NSString(s); }
     }
 
+    public partial class NSAttributedString : NSObject
+    {
+        public readonly string Value;
+        public NSAttributedString(string str) { Value = str; }
+    }
+
     public struct NSRange
     {
         public nint Location;

@@ -258,6 +258,7 @@ namespace UIKit
         public UIImageView ImageView { get; } = new UIImageView();
 
         public void SetTitle(string title, UIControlState forState) { titles[forState] = title; UIApplication.Host.changed(); }
+        public void SetAttributedTitle(NSAttributedString title, UIControlState forState) { SetTitle(title.Value, forState); }
         public string Title(UIControlState state) { string t; return titles.TryGetValue(state, out t) ? t : null; }
         public string CurrentTitle { get { return Title(UIControlState.Normal); } }
         public void SetTitleColor(UIColor color, UIControlState forState) { }

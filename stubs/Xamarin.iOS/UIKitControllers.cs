@@ -452,5 +452,6 @@ namespace UIKit
     public partial class UIViewController
     {
         public void LoadViewIfNeeded() { UIView v = View; }
+        public bool IsViewLoaded { get { return view != null; } }
     }
 }

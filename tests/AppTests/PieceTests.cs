@@ -14,6 +14,35 @@ namespace AppTests
                 { ""jobStopID"": ""JS1"", ""stopID"": ""S1"", ""stopType"": ""P"", ""sequence"": 1,
                   ""pieces"": [ { ""pieceRef"": ""P100"" }, { ""pieceRef"": ""P101"", ""containerRef"": ""C7"" } ] } ] } ] } ] }";
 
+        /// <summary>The same stop with a delivery job stop of job J2 too, whose piece is P300.</summary>
+        private const string SEED2 = "{ " + Server.DRIVER + @", ""stops"": [
+            { ""stopID"": ""S1"", ""name"": ""Acme Supply"", ""streetNumber"": ""12"", ""streetName"": ""Main St"", ""postalCode"": ""62704"" } ],
+          ""manifests"": [ { ""manifestID"": ""M1"", ""date"": ""2026-12-14"", ""type"": ""Delivery"", ""route"": ""R7"", ""driverID"": ""D100"", ""jobs"": [
+              { ""jobID"": ""J1"", ""jobNumber"": ""1001"", ""jobStops"": [
+                { ""jobStopID"": ""JS1"", ""stopID"": ""S1"", ""stopType"": ""P"", ""sequence"": 1,
+                  ""pieces"": [ { ""pieceRef"": ""P100"" }, { ""pieceRef"": ""P101"", ""containerRef"": ""C7"" } ] } ] },
+              { ""jobID"": ""J2"", ""jobNumber"": ""1002"", ""jobStops"": [
+                { ""jobStopID"": ""JS2"", ""stopID"": ""S1"", ""stopType"": ""D"", ""sequence"": 2, ""pieces"": [ { ""pieceRef"": ""P300"" } ] } ] } ] } ] }";
+
+        private static string file(AppHost app, string name)
+        {
+            return File.ReadAllText(Path.Combine(app.home, "Library", "AppDir", name));
+        }
+
+        /// <summary>Enters the reference (typed, else scanned) on the scan screen and opens its detail.</summary>
+        private static string detail(AppHost app, string reference, bool bScanned)
+        {
+            if (bScanned)
+                app.Send("scan " + reference);
+            else
+            {
+                app.Send("type " + app.Number("Piece or container reference") + " " + reference);
+                app.WaitFor("\"" + reference + "\"");
+                app.Send("tap " + app.Number("button: Enter"));
+            }
+            return app.WaitFor("--- PieceDetailUI ---") + app.WaitFor("] button: ");
+        }
+
         /// <summary>Logs in, chooses M1 and selects its stop: the stop's menu.</summary>
         private static void atStop(AppHost app, Server server)
         {
@@ -32,6 +61,71 @@ namespace AppTests
         }
 
         [Fact]
+        public void PiecesAreMatchedAndRecordedLoadedOrDeliveredAndUnknownOnesOfferedToAdd()
+        {
+            using (Server server = new Server(SEED2))
+            using (AppHost app = new AppHost())
+            {
+                atStop(app, server);
+                app.Send("tap " + app.Number("row: Pickup Pieces"));
+                app.WaitFor("=== ScanOnOffUI");
+                // a container reference finds its piece; loading it lists it scanned, the other missing
+                Assert.Contains("label: P101", detail(app, "C7", false));
+                app.Send("tap " + app.Number("button: Load"));
+                app.WaitFor("Scanned: \"P101\"");
+                app.WaitFor("Missing pieces: \"P100\"");
+                detail(app, "X9", false);
+                app.Send("tap " + app.Number("button: Match"));
+                app.WaitFor("message: Code ' X9 ' not found");
+                app.Send("tap " + app.Number("alert button: OK"));
+                app.Send("tap " + app.Number("bar button: Back"));
+                app.WaitFor("row: Deliver Pieces");
+                app.Send("tap " + app.Number("row: Deliver Pieces"));
+                app.WaitFor("=== ScanOnOffUI");
+                detail(app, "P300", true);
+                app.Send("tap " + app.Number("button: Deliver"));
+                app.WaitFor("Scanned: \"P101\"");
+                string events = file(app, "events.txt");
+                Assert.Contains("M1|JS1|Piece Loaded|||P101|", events);
+                Assert.Contains("M1|JS2|Piece Delivered|||P300|", events);
+                // Scan On Add offers an unknown reference and refuses one already scanned
+                app.Send("tap " + app.Number("bar button: Back"));
+                app.WaitFor("row: Scan On Add");
+                app.Send("tap " + app.Number("row: Scan On Add"));
+                app.WaitFor("=== ScanOnOffUI");
+                Assert.Contains("NEW1: not on this stop", detail(app, "NEW1", false));
+                app.Send("tap " + app.Number("button: Match"));
+                app.WaitFor("label: Add NEW1?");
+                app.Send("tap " + app.Number("button: Yes"));
+                app.WaitFor("=== ScanOnOffUI");
+                detail(app, "P101", false);
+                app.Send("tap " + app.Number("button: Load"));
+                app.WaitFor("message: Code ' P101 ' already scanned");
+                Assert.Contains(@"P\tNEW1\t", file(app, "stops.txt"));
+                Assert.Contains("M1|JS1|Piece Added|||NEW1|", file(app, "events.txt"));
+            }
+        }
+
+        [Fact]
+        public void DecliningToCompleteAJobWhosePiecesAreAllScannedUnscansTheLast()
+        {
+            using (Server server = new Server(SEED.Replace(@", { ""pieceRef"": ""P101"", ""containerRef"": ""C7"" }", "")))
+            using (AppHost app = new AppHost())
+            {
+                atStop(app, server);
+                app.Send("tap " + app.Number("row: Pickup Pieces"));
+                app.WaitFor("=== ScanOnOffUI");
+                detail(app, "P100", true);
+                app.Send("tap " + app.Number("button: Load"));
+                app.WaitFor("All of the pieces have been scanned.");
+                app.Send("tap " + app.Number("button: Cancel"));
+                for (int i = 0; i < 50 && !file(app, "stops.txt").Contains(@"P\tP100\t\t\t\t"); i++)
+                    System.Threading.Thread.Sleep(100);
+                Assert.Contains(@"P\tP100\t\t\t\t", file(app, "stops.txt"));
+            }
+        }
+
+        [Fact]
         public void APhotoTakenIsKeptWithItsStopAndQueued()
         {
             using (Server server = new Server(SEED))
@@ -44,8 +138,7 @@ namespace AppTests
                 app.Send("tap " + app.Number("row: Take Photo"));
                 app.WaitFor("> tap");
                 app.WaitFor("row: Take Photo");
-                string photos = File.ReadAllText(Path.Combine(app.home, "Library", "AppDir", "photos.txt"));
-                Assert.StartsWith("True|0|JS1|1|file://", photos);
+                Assert.StartsWith("True|0|JS1|1|file://", file(app, "photos.txt"));
             }
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using com.almevan.compatibility.java;
+using com.almevan.mobile.ui;
 
 namespace com.almevan.mobile.data
 {
@@ -179,6 +180,44 @@ namespace com.almevan.mobile.data
         {
             app.setWaitCursor(activity != null);
         }
+
+        /// <summary>
+        /// The work under way, as the current screen's message.
+        /// </summary>
+        public void showActivityMonitor(String message)
+        {
+            ((com.almevan.mobile.ui.IUI)app.getCurrentState()).setMessage(message);
+        }
+
+        /// <summary>
+        /// A question with Yes and No; the message's part before the PhotoDataHandler delimiter is
+        /// shown, and the handler gets PROMPT_OK or PROMPT_CANCEL.
+        /// </summary>
+        public void showPromptScreen(int promptID, String message, int flags, int defaultButton, BrightpointHandler<String> handler)
+        {
+            app.showDialog(promptID, null, message.Split(PhotoDataHandler.DEFAULT_DELIMITER[0])[0],
+                           new ButtonSpec(ButtonSpec.YES, data => handler(PromptStandardInputState.PROMPT_OK)),
+                           new ButtonSpec(ButtonSpec.NO, data => handler(PromptStandardInputState.PROMPT_CANCEL)));
+        }
+
+        public void alertError(int errorCode, String message)
+        {
+            app.showOkDialog(errorCode, "Error", message);
+        }
+
+        /// <summary>
+        /// A notice with OK and Cancel; the handler gets the text of the button pressed.
+        /// </summary>
+        public void show1OptionYesNoNotice(int inputID, String message, BrightpointHandler<String> handler)
+        {
+            app.showDialog(inputID, null, message, new ButtonSpec(ButtonSpec.OK, data => handler(ButtonSpec.OK)),
+                           new ButtonSpec(ButtonSpec.CANCEL, data => handler(ButtonSpec.CANCEL)));
+        }
+
+        public void show1OptionYesNoNotice(int inputID, String message, BrightpointHandler handler)
+        {
+            show1OptionYesNoNotice(inputID, message, new BrightpointHandler<String>(text => handler(text)));
+        }
     }
 
     /// <summary>
@@ -263,5 +302,17 @@ namespace com.almevan.mobile.data
     public class TabNode
     {
         public Vector childTokens = new Vector();
+    }
+
+    /// <summary>
+    /// The prompts of the scan and pickup screens: their IDs, flags and answers.
+    /// </summary>
+    public static class PromptStandardInputState
+    {
+        public const String PROMPT_OK = ButtonSpec.OK;
+        public const String PROMPT_CANCEL = ButtonSpec.CANCEL;
+        public const int PROMPT_USER_ADD_PIECE = ApplicationData.DIALOG_ASK_ADD_PIECE;
+        public const int useInputTableDefaultFlag = 0;
+        public const int DEFAULT_NO = 1;
     }
 }

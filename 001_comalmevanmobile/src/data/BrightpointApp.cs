@@ -15,5 +15,13 @@ namespace com.almevan.mobile.application
         {
             return app;
         }
+
+        /// <summary>
+        /// A prompt answered: the driver is taken back to the main menu.
+        /// </summary>
+        public void uiEvent(String prompt, Object data)
+        {
+            com.almevan.mobile.data.ApplicationData.app.transitionState(StateMachine.MENU_STATE);
+        }
     }
 }

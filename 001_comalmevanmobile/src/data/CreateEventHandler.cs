@@ -105,5 +105,86 @@ namespace com.almevan.mobile.data
 
 			public string drivers;
 		}
+
+		/// <summary>
+		/// Where a scan screen's input array holds the piece format expressions, and where each
+		/// format rule holds its expression and its event types.
+		/// </summary>
+		public const int EPIECE_REGEXID3 = 51;
+		public const int EPIECE_REGEXFORMATID4 = 52;
+		public const int REG_EX_PIECEFORMATID_4 = 0;
+		public const int REG_EX_PIECEFORMATID_4_EVENTTYPES = 1;
+		public const string SCAN = "Scan";
+		public const string EVENT_PIECE_LOADED = "Piece Loaded";
+		public const string EVENT_PIECE_DELIVERED = "Piece Delivered";
+		public const string EVENT_PIECE_ADDED = "Piece Added";
+
+		public IChoiceBox cbPieceType;
+		public IRegularExpression regExPieceFormatID1;
+		public IRegularExpression regExPieceFormatID3;
+		public Hashtable hRegExPieceFormatID4;
+
+		/// <summary>
+		/// The selected stop, whose job stops and pieces the handler works on.
+		/// </summary>
+		public StopItem stopitem;
+
+		public virtual void loadPiecesFromStopItem(bool bUsePieceRefHashTable)
+		{
+			appData = app.getData();
+			stopitem = appData.getCurrentStop();
+		}
+
+		public JobStopItem getJobStopAtIndex(int index)
+		{
+			return (JobStopItem)stopitem.vJobStops.elementAt(index);
+		}
+
+		/// <summary>
+		/// The stop's first job stop of the type worked on (pickup or delivery), else its first.
+		/// </summary>
+		public JobStopItem getCurrentJobStop()
+		{
+			foreach (JobStopItem jsitem in stopitem.vJobStops)
+				if (jsitem.StopType == sJobStopType)
+					return jsitem;
+			return stopitem.vJobStops.size() > 0 ? getJobStopAtIndex(0) : null;
+		}
+
+		public string sJobStopType;
+
+		/// <summary>
+		/// Records the piece as scanned, with the action and status given or else loaded at a
+		/// pickup job stop and delivered at a delivery, and queues its event (without a piece, the
+		/// job stop's). The stops are saved.
+		/// </summary>
+		public virtual void createEvent(JobStopItem jsitem, PieceItem pieceitem, string pieceAction, string pieceActionStatus, string note, bool bFromBarcodeScanner)
+		{
+			if (jsitem == null)
+				jsitem = pieceitem.stop;
+			jsitem.sysGenAction = StopInputHandler.ACTION_SCANNED;
+			if (pieceitem != null)
+			{
+				pieceitem.sysGenAction = pieceAction.Length > 0 ? pieceAction : StopInputHandler.ACTION_SCANNED;
+				pieceitem.sysGenActionStatus = pieceActionStatus.Length > 0 ? pieceActionStatus
+					: jsitem.StopType == JobStopItem.PICKUP ? StopInputHandler.ACTION_STATUS_LOADED : StopInputHandler.ACTION_STATUS_DELIVERED;
+				pieceitem.scanDateTime = com.almevan.mobile.util.DateHelper.getSapTimestamp();
+			}
+			appData.addEvent(new CreateEventItem(jsitem.JobStopID, pieceitem == null ? null : pieceitem.pieceRef, jsitem.StopType == JobStopItem.PICKUP ? EVENT_PIECE_LOADED : EVENT_PIECE_DELIVERED,
+				PHTRuntime.poBen.getLocation(), note, pieceitem == null ? null : pieceitem.pieceRef, null, true, bFromBarcodeScanner ? SCAN : null));
+			appData.saveStops();
+		}
+
+		/// <summary>
+		/// A piece not on the manifest joins the stop's first job stop, and its event is queued.
+		/// </summary>
+		public virtual void addPieceToCurrentJobStop(string sPieceReference)
+		{
+			JobStopItem jsitem = getCurrentJobStop();
+			PieceItem pieceitem = new PieceItem(sPieceReference + "\t");
+			jsitem.addPiece(pieceitem);
+			appData.addEvent(new CreateEventItem(jsitem.JobStopID, sPieceReference, EVENT_PIECE_ADDED, PHTRuntime.poBen.getLocation(), null, sPieceReference, sPieceReference, true, null));
+			appData.saveStops();
+		}
 	}
 }

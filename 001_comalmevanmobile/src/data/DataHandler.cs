@@ -29,6 +29,13 @@ namespace com.almevan.mobile.data
 			this.app = app;
 		}
 
+		/// <summary>
+		/// A screen's input, for the handlers that read it.
+		/// </summary>
+		public virtual void loadStateInput(object stateInput)
+		{
+		}
+
 		protected void debugMessage(string message)
 		{
 			Trace.WriteLine(message);

@@ -176,6 +176,8 @@ namespace com.almevan.mobile.data
         public virtual void addPiece(PieceItem piece) {
             piece.stop = this;
             vPieces.addElement(piece);
+            if (piece.sysGenAction == StopInputHandler.ACTION_SCANNED)
+                sysGenAction = piece.sysGenAction;
         }
 
         public virtual void registerTransferIDs (ApplicationData appData) {
@@ -192,6 +194,28 @@ namespace com.almevan.mobile.data
         }
 
 
+
+        /// <summary>
+        /// The action recorded at the job stop: scanned once one of its pieces is.
+        /// </summary>
+        public string sysGenAction = StopInputHandler.ACTION_NO_ACTION;
+
+        public PieceItem getPieceAtIndex(int index) {
+            return (PieceItem)vPieces.elementAt(index);
+        }
+
+        /// <summary>
+        /// The pieces scanned onto the delivery skid.
+        /// </summary>
+        public int numDeliverySkid {
+            get {
+                int n = 0;
+                foreach (PieceItem piece in vPieces)
+                    if (piece.sysGenAction == StopInputHandler.ACTION_SCANNED)
+                        ++n;
+                return n;
+            }
+        }
 
     	public int compareTo(object o)
     	{

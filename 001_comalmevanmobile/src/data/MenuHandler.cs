@@ -184,6 +184,10 @@ namespace com.almevan.mobile.data
                 vMenuItems.addElement(new BaseHandler.DrvMenuItem("Pickup Pieces", StateMachine.SCAN_MATCH_STATE, JobStopItem.PICKUP));
             if (bDelivery)
                 vMenuItems.addElement(new BaseHandler.DrvMenuItem("Deliver Pieces", StateMachine.SCAN_MATCH_STATE, JobStopItem.DELIVERY));
+            if (bPickup)
+                vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_SCAN_ON_ADD, StateMachine.SCAN_MATCH_STATE, MENUITEM_SCAN_ON_ADD));
+            if (bDelivery)
+                vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_SCAN_OFF_ADD, StateMachine.SCAN_MATCH_STATE, MENUITEM_SCAN_OFF_ADD));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_CREATE_PIECES, StateMachine.ADD_PIECE_STATE));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem("Take Photo", StateMachine.CAMERA_STATE));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem("Stop Complete", StateMachine.CHOOSE_STOP_COMPLETE_STATE));

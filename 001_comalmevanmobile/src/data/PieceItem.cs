@@ -13,26 +13,39 @@ namespace com.almevan.mobile.data
 		public string containerRef;
 		public int jobStopIndex;
 		public JobStopItem stop;
-		public string sysGenAction;
-		public string sysGenActionStatus;
+		public string sysGenAction = StopInputHandler.ACTION_NO_ACTION;
+		public string sysGenActionStatus = StopInputHandler.ACTION_STATUS_NONE;
+		/// <summary>
+		/// When the piece was scanned, and its package type.
+		/// </summary>
+		public string scanDateTime = "";
+		public string packageType = "";
 
 		public PieceItem()
 		{
 		}
 
 		/// <summary>
-		/// A piece record: piece and container reference, tab-separated.
+		/// A piece record: piece and container reference, tab-separated, then the action, its
+		/// status, the scan time and the package type the app recorded, where it has.
 		/// </summary>
 		public PieceItem(string text)
 		{
 			string[] aInfo = text.Split('\t');
 			pieceRef = aInfo[0];
 			containerRef = aInfo[1].Length > 0 ? aInfo[1] : null;
+			if (aInfo.Length > 5)
+			{
+				sysGenAction = aInfo[2];
+				sysGenActionStatus = aInfo[3];
+				scanDateTime = aInfo[4];
+				packageType = aInfo[5];
+			}
 		}
 
 		public string getPersistenceString()
 		{
-			return pieceRef + "\t" + containerRef;
+			return pieceRef + "\t" + containerRef + "\t" + sysGenAction + "\t" + sysGenActionStatus + "\t" + scanDateTime + "\t" + packageType;
 		}
 
 		public virtual string getScannedDisplayInfo()

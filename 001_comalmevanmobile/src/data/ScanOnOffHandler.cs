@@ -70,7 +70,7 @@ namespace com.almevan.mobile.data
                 setChoiceboxIndex(cbPieceType, paramValues[0]);
                 setChoiceboxIndex(cbEventType, paramValues[1]);
 				
-                this.pieceRefFocusListener = new ButtonListener(this);
+                this.pieceRefFocusListener = new ButtonListener(data => tfPieceReference.setFocus());
                 Object[] paramValues2 = (Object[])paramValues[2];
 				
                 // Slots 84 and 85 of the nested array hold the scan continuity string and the
@@ -174,8 +174,9 @@ namespace com.almevan.mobile.data
             // Both references map to the same piece, so scanning either the container label or the
             // piece label finds it. Keys pass through Log.clean here and at every lookup; the two
             // must stay identical or lookups miss.
-            this.hPieceReferences.put(Log.clean(pieceitem.containerRef), pieceitem);
-            this.hPieceReferences.put(Log.clean(pieceitem.pieceRef), pieceitem);
+            // A piece without a container reference is found by its piece reference alone.
+            if(pieceitem.containerRef != null) this.hPieceReferences.put(Log.clean(pieceitem.containerRef), pieceitem);
+            if(pieceitem.pieceRef != null) this.hPieceReferences.put(Log.clean(pieceitem.pieceRef), pieceitem);
         }
 		
         protected void removeHashedPieceReference(PieceItem pieceitem)
@@ -251,7 +252,7 @@ namespace com.almevan.mobile.data
                     tfPieceReference.setText(pieceitem.pieceRef);
 				
                 jsitem = (JobStopItem)createEventHandler.stopitem.vJobStops.elementAt(pieceitem.jobStopIndex);
-                processMatch(PROCESSED_PIECE, bFromBarcodeScanner);
+                processMatch(pieceitem.sysGenAction == StopInputHandler.ACTION_SCANNED ? PIECE_ALREADY_PROCESSED : PROCESSED_PIECE, bFromBarcodeScanner);
             }
             else
             {
@@ -347,10 +348,8 @@ namespace com.almevan.mobile.data
                 }
                 else
                 {
-                    // The field is cleared before the event is created, but the lookup below reads
-                    // the field again after clearing. It therefore runs with an empty key.
-                    clearReference();     // to next input field (tfPieceQuantity)
                     createEvent(null, (PieceItem)hPieceReferences.get(Log.clean(tfPieceReference.getText())));
+                    clearReference();     // to next input field (tfPieceQuantity)
                 }
             }
             else if(processResult == PROCESSED_PIECE)
@@ -524,7 +523,7 @@ namespace com.almevan.mobile.data
 		
         private void onCompleteJobAnswered(object data)
         {
-            if(data.Equals(false))
+            if(data.Equals(PromptStandardInputState.PROMPT_CANCEL))
             {
                 // The unscan is moved off the prompt callback and onto a thread-pool continuation,
                 // so it runs after the callback returns.
@@ -535,6 +534,104 @@ namespace com.almevan.mobile.data
         private void unscanAfterPrompt(object data)
         {
             unscanSelectedPiece();
+        }
+
+        /// <summary>
+        /// The scan screen's elements (getElement), its scan mode as the screen names it, and the
+        /// first choice of its missing piece prompt.
+        /// </summary>
+        public const int SCAN_MODE = 0;
+        public const int MISSING_PIECE_PROMPT = 1;
+        public const int LAST_N = 2;
+        public const int LOCATION = 3;
+        public const int SCAN_ON_OFF_RETURN = 4;
+        public const int SCAN_ON_OFF_RETURN_ARGS = 5;
+        public const int SCAN_MODE_ON = MODE_SCAN_ON;
+        public const int PROMPT_UNCHECKED = 0;
+
+        protected int missingPiecePrompt = PROMPT_UNCHECKED;
+
+        public ScanOnOffHandler()
+        {
+        }
+
+        public ScanOnOffHandler(IUI ui)
+        {
+            this.ui = ui;
+        }
+
+        /// <summary>
+        /// The piece type, event type and scan parameters of loadStateInput's array.
+        /// </summary>
+        protected virtual int getNumParams()
+        {
+            return 3;
+        }
+
+        protected BrightpointUI getUI()
+        {
+            return app.getUI();
+        }
+
+        /// <summary>
+        /// The menu enters the screen with the stop type to scan ("P" on, "D" off) or with Scan On
+        /// Add or Scan Off Add, whose unknown references are offered to add; a piece's action comes
+        /// back as "REFERENCE|LOCATION|TASK" (a task "D" scans off, another scans on, none keeps the
+        /// mode) and is matched. The stop's pieces are loaded again each time; the scanned pieces
+        /// and the missing ones of the first job stop of the type scanned are listed.
+        /// </summary>
+        public virtual void setStateInput(Object stateInput)
+        {
+            String[] aInput = stateInput.ToString().Split(StateControl.SC_DELIMITER[0]);
+            String mode = aInput[aInput.Length - 1];
+            if (aInput.Length == 1)
+            {
+                promptMode = mode == MenuHandler.MENUITEM_SCAN_ON_ADD || mode == MenuHandler.MENUITEM_SCAN_OFF_ADD ? PROMPT_MODE_ADD : PROMPT_MODE_MATCH;
+                clearReference();
+            }
+            if (mode.Length > 0)
+                scanMode = mode == JobStopItem.DELIVERY || mode == MenuHandler.MENUITEM_SCAN_OFF_ADD ? MODE_SCAN_OFF : MODE_SCAN_ON;
+            scanModePieceAction = StopInputHandler.ACTION_SCANNED;
+            scanModePieceActionStatus = scanMode == MODE_SCAN_ON ? StopInputHandler.ACTION_STATUS_LOADED : StopInputHandler.ACTION_STATUS_DELIVERED;
+            createEventHandler = new CreateEventHandler();
+            createEventHandler.loadPiecesFromStopItem(bUsePieceRefHashTable);
+            hashPieceReferences();
+            if (aInput.Length > 1)
+            {
+                tfPieceReference.setText(aInput[0]);
+                processScanOnOff(bFromBarcodeScanner);
+            }
+            createEventHandler.sJobStopType = scanMode == MODE_SCAN_ON ? JobStopItem.PICKUP : JobStopItem.DELIVERY;
+            if (aInput.Length > 1)
+                checkAllPiecesScanned();
+            loadScanned();
+            loadMissingPieces();
+        }
+
+        public virtual Object getElement(int element)
+        {
+            switch (element)
+            {
+                case SCAN_MODE: return scanMode;
+                case MISSING_PIECE_PROMPT: return missingPiecePrompt;
+                case LAST_N: return 0;
+                case LOCATION: return app.getData().iStopIndex.ToString();
+                case SCAN_ON_OFF_RETURN: return StateMachine.MENU_STATE;
+                default: return null;
+            }
+        }
+
+        public virtual void updateMissingPiecePrompt(int selectedIndex)
+        {
+            missingPiecePrompt = selectedIndex;
+        }
+
+        /// <summary>
+        /// How many scanned pieces to list: a number, or all.
+        /// </summary>
+        public virtual void updateLastN(String lastN)
+        {
+            int.TryParse(lastN, out displayScannedMax);
         }
     }
 }

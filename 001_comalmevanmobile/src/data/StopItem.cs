@@ -92,6 +92,8 @@ namespace com.almevan.mobile.data
             ++this.numJobStops;
 			
             this.vJobStops.addElement(jsitem);
+            foreach (PieceItem piece in jsitem.vPieces)
+                piece.jobStopIndex = this.numJobStops - 1;
 			
             addStopType(jsitem.StopType);
             addFormsForJobstop(jsitem);

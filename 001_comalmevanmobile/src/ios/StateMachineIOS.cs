@@ -39,6 +39,8 @@ namespace com.almevan.mobile.ios
             stateConfigs[MESSAGE_DETAIL_STATE] = new StateConfig(new ui.MessageDetailUI());
             stateConfigs[MESSAGE_SEND_STATE] = new StateConfig(new ui.MessageSendUI());
             stateConfigs[CAMERA_STATE] = new StateConfig(new ui.CameraUI());
+            stateConfigs[SCAN_MATCH_STATE] = new StateConfig(new ui.ScanOnOffUI());
+            stateConfigs[PIECE_DETAIL_STATE] = new StateConfig(new ui.PieceDetailUI());
         }
 
         private IDevice device

@@ -40,3 +40,41 @@ namespace com.almevan.mobile.ui
         int size();
 	}
 }
+
+namespace com.almevan.mobile.ui
+{
+	using com.almevan.compatibility.java;
+
+	/// <summary>
+	/// The list calls of the scan screens' design, onto the choice box's own.
+	/// </summary>
+	public static class ChoiceBoxExtensions
+	{
+		public static void removeAllItems(this IChoiceBox cb)
+		{
+			cb.deleteAll();
+		}
+
+		public static void addItem(this IChoiceBox cb, String text)
+		{
+			cb.append(text, text);
+		}
+
+		public static void removeItemAt(this IChoiceBox cb, int index)
+		{
+			cb.delete(index);
+		}
+
+		/// <summary>
+		/// The items replace those shown; the first is selected.
+		/// </summary>
+		public static void setItems(this IChoiceBox cb, Vector vItems)
+		{
+			cb.deleteAll();
+			foreach (Object item in vItems)
+				cb.append(item);
+			if (cb.size() > 0)
+				cb.setSelectedIndex(0);
+		}
+	}
+}

@@ -8,3 +8,22 @@ namespace com.almevan.mobile.ui
 		void setEnabled(bool bEnabled);
 	}
 }
+
+namespace com.almevan.mobile.ui
+{
+	/// <summary>
+	/// The field calls of the scan screens' design, onto the field's own.
+	/// </summary>
+	public static class TextFieldExtensions
+	{
+		public static void setFocus(this ITextField tf)
+		{
+			tf.requestFocus();
+		}
+
+		public static void clear(this ITextField tf)
+		{
+			tf.setText("");
+		}
+	}
+}

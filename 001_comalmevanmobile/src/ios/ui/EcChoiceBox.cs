@@ -186,6 +186,8 @@ namespace com.almevan.mobile.ios.ui
         public void deleteAll()
         {
             vData.removeAllElements();
+            // No row is shown once the rows are gone.
+            Text = "";
             picker.ReloadAllComponents();
         }
 
@@ -295,6 +297,47 @@ namespace com.almevan.mobile.ios.ui
             // hit-testing.
             Alpha = bVisible ? 1.0f : 0f;
             Hidden = !bVisible;
+        }
+
+        /// <summary>
+        /// The box takes its bar's labels and title as they are set now.
+        /// </summary>
+        public void initUI(Object config)
+        {
+            setButtons();
+        }
+
+        /// <summary>
+        /// The texts of the rows, in their order.
+        /// </summary>
+        public string[] buttons
+        {
+            get
+            {
+                string[] texts = new string[vData.size()];
+                for (int i = 0; i < texts.Length; ++i)
+                    texts[i] = getString(i);
+                return texts;
+            }
+        }
+
+        /// <summary>
+        /// The rows become the texts given.
+        /// </summary>
+        public void refreshButtonList(string[] list)
+        {
+            deleteAll();
+            foreach (string text in list)
+                append(text, text);
+        }
+
+        /// <summary>
+        /// Selects the row, where the box has it.
+        /// </summary>
+        public void setIndex(int index)
+        {
+            if (index < vData.size())
+                setSelectedIndex(index);
         }
 
         private void btnOneClicked(object sender, EventArgs e)

@@ -187,6 +187,15 @@ namespace com.almevan.mobile.ios.ui
             this.checkAccessToCamera(this.doLaunchScanner);
         }
 
+        /// <summary>
+        /// Reads a barcode with the camera; the code reaches onReadBarcode.
+        /// </summary>
+        protected void scanBarcode(bool bPortrait = false)
+        {
+            bUsePortrait = bPortrait;
+            readBarcodeWithCamera();
+        }
+
         /**
          * Allow state to read barcodes (from Evsanix controls or the intent) presumably through the camera
          */
@@ -196,6 +205,8 @@ namespace com.almevan.mobile.ios.ui
             {
                 barcodeFieldDelegate = new EcTextFieldDelegate(app, false);
                 barcodeFieldDelegate.BarcodeScanned += this.onBarcodeScannedEvent;
+                // The code a scanner typed reaches the screen as a camera's does.
+                barcodeFieldDelegate.BarcodeScanned += (sender, e) => onReadBarcode(e.textField.Text.Trim());
             }
             hiddenBarcodeField = tf;
             tf.AutocorrectionType = UITextAutocorrectionType.No;
@@ -284,6 +295,16 @@ namespace com.almevan.mobile.ios.ui
                             app.suspendAutoLock(true);
                     }
                 });
+            }
+
+            /// <summary>
+            /// A keyboard-style scanner ends its code with a return.
+            /// </summary>
+            public override bool ShouldReturn(UITextField tf)
+            {
+                if (tf.Text.Trim().Length > 0)
+                    OnBarcodeScanned(new BarcodeScannedEventArgs(tf));
+                return true;
             }
 
             /**

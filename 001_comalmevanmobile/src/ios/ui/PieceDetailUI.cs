@@ -134,7 +134,18 @@ namespace com.almevan.mobile.ios.ui
 
         protected override void initUI()
         {
+            initUI(navBar);
             btnDoneNotDone.TouchUpInside += doneAction;
+        }
+
+        /// <summary>
+        /// The action's label, as enterState names it.
+        /// </summary>
+        UILabel lblActionDisp { get { return lblAction; } }
+
+        private void setLabelText(UILabel label, String text)
+        {
+            label.Text = text;
         }
 
         protected override void showUI(bool bSetVisible)
@@ -262,7 +273,7 @@ namespace com.almevan.mobile.ios.ui
         private void doneAction(object sender, EventArgs args)
         {
             DismissViewController(true, null);
-            IApplication app = (IApplication)UIApplication.SharedApplication.Delegate;
+            IApplication app = this.app;
             app.requestStateChange(StateControl.SC_SWITCH_TASK, StateControl.SC_PIECE_ACTION, ((String)dataHandler.getElement(PieceDetailHandler.DATA_STATE_INPUT)) + StateControl.SC_DELIMITER +
                         ((String)dataHandler.getElement(PieceDetailHandler.DATA_LOCATION)) + StateControl.SC_DELIMITER + ((String)dataHandler.getElement(PieceDetailHandler.DATA_ACTION_BUTTON_TASK)));
         }

@@ -74,7 +74,7 @@ namespace com.almevan.mobile.ios.ui
             }
             else
             {
-                IApplication app = (IApplication)UIApplication.SharedApplication.Delegate;
+                IApplication app = this.app;
                 // A piece with no pickup time can always be opened.
                 if (pieceItem.getPickupDateTimeText() != null)
                 {
@@ -111,7 +111,7 @@ namespace com.almevan.mobile.ios.ui
 
         protected override void backButtonPressed()
         {
-            IApplication app = (IApplication)UIApplication.SharedApplication.Delegate;
+            IApplication app = this.app;
             app.requestStateChange(StateControl.SC_SWITCH_TASK, StateControl.SC_POD);
         }
 

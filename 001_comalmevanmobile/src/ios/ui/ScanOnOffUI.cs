@@ -77,11 +77,19 @@ namespace com.almevan.mobile.ios.ui
 
         protected override void createDataHandler()
         {
-            dataHandler = new ScanOnOffHandler(this);
+            // The handler keeps the scan and prompt modes while a piece's detail is shown.
+            if (dataHandler == null)
+                dataHandler = new ScanOnOffHandler(this);
+            // It reads the reference field and lists the scanned and the missing pieces.
+            dataHandler.tfPieceReference = new TextFieldWrapper(uitfPieceRef);
+            dataHandler.cbScanned = cbLastNScanned;
+            dataHandler.cbMissingPieces = cbMissingPieces;
         }
 
         protected override void initUI()
         {
+            initUI(navBar);
+            acceptBarcodeScans(uitfPieceRef);
             cbLastNScanned.initUI(null);
             cbMissingPieces.initUI(null);
             // The order here must match the LAST_N index; adding or moving an entry changes which
@@ -110,7 +118,7 @@ namespace com.almevan.mobile.ios.ui
 
         protected override void backButtonPressed()
         {
-            IApplication app = (IApplication)UIApplication.SharedApplication.Delegate;
+            IApplication app = this.app;
             // Back returns to the state and arguments stored in the handler, not to a fixed
             // screen.
             app.requestStateChange(StateControl.SC_GO_TO, (int)dataHandler.getElement(ScanOnOffHandler.SCAN_ON_OFF_RETURN),
@@ -195,7 +203,7 @@ namespace com.almevan.mobile.ios.ui
         private void btnEnterClickAction(object sender, EventArgs args)
         {
             uitfPieceRef.ResignFirstResponder();
-            IApplication app = (IApplication)UIApplication.SharedApplication.Delegate;
+            IApplication app = this.app;
             app.requestStateChange(StateControl.SC_SWITCH_TASK, StateControl.SC_PIECE_DETAIL, uitfPieceRef.Text + StateControl.SC_DELIMITER +
                 ((String)dataHandler.getElement(ScanOnOffHandler.LOCATION)));
         }

@@ -188,6 +188,14 @@ namespace com.almevan.mobile.ios.ui
             return bActive;
         }
 
+        /// <summary>
+        /// Whether the screen's view and its outlets are loaded.
+        /// </summary>
+        protected bool viewLoaded
+        {
+            get { return IsViewLoaded; }
+        }
+
         //
         // Some handy one-liners
 

@@ -62,6 +62,7 @@ namespace com.almevan.compatibility.java
         public void setElementAt(object obj, int index) { this[index] = obj; }
         public void removeElementAt(int index) { RemoveAt(index); }
         public void removeAllElements() { Clear(); }
+        public void clear() { Clear(); }
         public object elementAt(int index) { return this[index]; }
         public object ElementAt(int index) { return this[index]; }
         public object get(int index) { return this[index]; }
