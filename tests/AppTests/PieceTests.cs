@@ -126,6 +126,32 @@ namespace AppTests
         }
 
         [Fact]
+        public void ThePieceListGroupsAndFiltersThePiecesAndOpensThoseWhoseLoadTimeHasCome()
+        {
+            using (Server server = new Server(SEED2.Replace(@"""sequence"": 1,", @"""sequence"": 1, ""scheduledDate"": ""2099-01-02"", ""scheduledTime"": ""09:00"",")))
+            using (AppHost app = new AppHost())
+            {
+                atStop(app, server);
+                app.Send("tap " + app.Number("row: Pieces"));
+                Assert.Matches("row: 1001 Pickup Acme Supply\n.*row: P100 \n.*row: P101 .C7. \n.*row: 1002 Delivery Acme Supply\n.*row: P300", app.WaitFor("row: P300"));
+                app.Send("tap " + app.Number("row: P100"));
+                app.WaitFor("Wait until the load time - 01/02/2099");
+                app.Send("tap " + app.Number("alert button: OK"));
+                app.Send("tap " + app.Number("row: P300"));
+                app.WaitFor("--- PieceDetailUI ---");
+                app.Send("tap " + app.Number("button: Deliver"));
+                app.WaitFor("Scanned: \"P300\"");
+                app.Send("tap " + app.Number("bar button: Back"));
+                app.WaitFor("row: Pieces Missing");
+                app.Send("tap " + app.Number("row: Pieces Missing"));
+                string list = app.WaitFor("row: P101");
+                Assert.DoesNotContain("P300", list);
+                app.Send("tap " + app.Number("row: 1001 Pickup"));
+                Assert.Contains("row: Not scanned", app.WaitFor("row: P101"));
+            }
+        }
+
+        [Fact]
         public void APhotoTakenIsKeptWithItsStopAndQueued()
         {
             using (Server server = new Server(SEED))

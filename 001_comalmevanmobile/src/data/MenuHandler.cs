@@ -190,6 +190,8 @@ namespace com.almevan.mobile.data
                 vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_SCAN_OFF_ADD, StateMachine.SCAN_MATCH_STATE, MENUITEM_SCAN_OFF_ADD));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_CREATE_PIECES, StateMachine.ADD_PIECE_STATE));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem("Take Photo", StateMachine.CAMERA_STATE));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem("Pieces", StateMachine.LIST_PIECES_STATE, PieceListHandler.ALL_PIECES));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem("Pieces Missing", StateMachine.LIST_PIECES_STATE, PieceListHandler.MISSING_PIECES));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem("Stop Complete", StateMachine.CHOOSE_STOP_COMPLETE_STATE));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_REJECT_JOB, StateMachine.CHOOSE_REJECT_JOBS_STATE));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_CREATE_EVENT, StateMachine.CREATE_EVENT_STATE));

@@ -41,6 +41,7 @@ namespace com.almevan.mobile.ios
             stateConfigs[CAMERA_STATE] = new StateConfig(new ui.CameraUI());
             stateConfigs[SCAN_MATCH_STATE] = new StateConfig(new ui.ScanOnOffUI());
             stateConfigs[PIECE_DETAIL_STATE] = new StateConfig(new ui.PieceDetailUI());
+            stateConfigs[LIST_PIECES_STATE] = new StateConfig(new ui.PieceListUI());
         }
 
         private IDevice device

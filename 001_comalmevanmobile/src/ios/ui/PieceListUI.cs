@@ -48,6 +48,32 @@ namespace com.almevan.mobile.ios.ui
 
         protected override void initUI()
         {
+            initUI(tableView, navBar);
+        }
+
+        /// <summary>
+        /// The rows shown, and the list that shows them.
+        /// </summary>
+        private com.almevan.compatibility.java.Vector dataList;
+
+        public override com.almevan.compatibility.java.Vector getListItems()
+        {
+            return dataList;
+        }
+
+        private PieceListUI listView
+        {
+            get { return this; }
+        }
+
+        private void reloadData()
+        {
+            reloadList(tableView);
+        }
+
+        private void setMessageBoxText(String title, String message)
+        {
+            app.showOkDialog(ApplicationData.DIALOG_INPUT_REQUIRED, title, message);
         }
 
         protected override void showUI(bool bSetVisible)
@@ -58,6 +84,7 @@ namespace com.almevan.mobile.ios.ui
             {
                 dataHandler.getPieceList(pieceFilter);
                 dataList = dataHandler.getPieceList();
+                reloadList(tableView);
             }
         }
 
