@@ -1,5 +1,6 @@
 using System;
 using com.almevan.mobile.data;
+using com.almevan.mobile.ui;
 
 namespace com.almevan.mobile
 {
@@ -38,6 +39,100 @@ namespace com.almevan.mobile
         public static GenericState getMenuState(this IApplication app)
         {
             return app.getState(typeof(MenuState));
+        }
+
+        /// <summary>
+        /// Screens here are not stacked, so there is no state to drop: the next transition leaves it.
+        /// </summary>
+        public static void removeState(this IApplication app, int stateID)
+        {
+        }
+
+        public static void checkState(this IApplication app, int stateID)
+        {
+            app.transitionState(stateID);
+        }
+
+        public static void checkState(this IApplication app, int stateID, Object stateConfig)
+        {
+            app.transitionState(stateID, stateConfig);
+        }
+
+        /// <summary>
+        /// A string resource is its text.
+        /// </summary>
+        public static String getString(this IApplication app, String resource)
+        {
+            return resource;
+        }
+
+        public static void showMessage(this IApplication app, String message, int beep)
+        {
+            app.showMessage(message);
+        }
+
+        public static void showErrorAlert(this IApplication app, String message)
+        {
+            app.showOkDialog(ApplicationData.DIALOG_INPUT_REQUIRED, "Error", message);
+        }
+
+        public static void showErrorMessage(this IApplication app, String message)
+        {
+            app.showErrorAlert(message);
+        }
+
+        /// <summary>
+        /// The prompt, with the items under it.
+        /// </summary>
+        public static void showListMessage(this IApplication app, com.almevan.compatibility.java.Vector items, Object listener, String prompt, int beep)
+        {
+            app.showMessage(prompt + "\n" + String.Join("\n", items));
+        }
+
+        private static bool yesNoAnswer;
+
+        /// <summary>
+        /// Asks a yes or no question; off the main thread it waits for the answer, which
+        /// alertYesNoValue then holds. The main thread cannot wait, so there the answer is No.
+        /// </summary>
+        public static void showNoYesMessage(this IApplication app, String message)
+        {
+            System.Threading.ManualResetEventSlim answered = new System.Threading.ManualResetEventSlim();
+            yesNoAnswer = false;
+            app.showDialog(ApplicationData.DIALOG_INPUT_REQUIRED, "Please confirm", message,
+                           new ButtonSpec(ButtonSpec.NO, data => answered.Set()),
+                           new ButtonSpec(ButtonSpec.YES, data => { yesNoAnswer = true; answered.Set(); }));
+            if (!Foundation.NSThread.IsMain)
+                answered.Wait();
+        }
+
+        extension(IApplication app)
+        {
+            public bool alertYesNoValue
+            {
+                get { return yesNoAnswer; }
+            }
+        }
+
+        /// <summary>
+        /// The stop chosen, and what its job stops being completed have to collect ("" for nothing).
+        /// </summary>
+        public static StopItem getSelectedStopItem(this IApplication app)
+        {
+            return app.getData().getSelectedStopItem();
+        }
+
+        public static String getStopCOD(this IApplication app)
+        {
+            return app.getSelectedStopItem().codAmount;
+        }
+
+        /// <summary>
+        /// The device's component of the name (ios.device.IConfiguration).
+        /// </summary>
+        public static Object getComponent(this IApplication app, String name)
+        {
+            return new com.almevan.mobile.ios.barcode.ScannerBuildInfo();
         }
 
         public static void transitionToLocation(this IApplication app, Object screen, Object origin)
@@ -109,6 +204,12 @@ namespace com.almevan.mobile
         {
             var poll = e as MessageHandler.MessagePollFinishedEventArgs;
             if (poll != null) app.setBadgeValue(poll.numJobs + poll.numTexts);
+            // Jobs offered on the chosen manifest are shown to accept or reject.
+            if (poll != null && poll.numJobs > 0 && app.getData().ManifestID != null)
+            {
+                app.getData().bNewJobsPending = true;
+                app.transitionState(StateMachine.ACCEPT_REJECT_JOBS_STATE);
+            }
         }
 
         /// <summary>
@@ -175,6 +276,77 @@ namespace com.almevan.mobile
             state.initState(app, stateID, args);
             ios.StateMachineIOS.viewControllerOf(app.getCurrentState()).PresentViewController((UIKit.UIViewController)state, true, null);
             state.enterState(args);
+        }
+
+        /// <summary>
+        /// Arriving at a location while stops require departure: the message naming a stop at
+        /// another location that was arrived at and not departed, else null.
+        /// </summary>
+        public static String checkDepartLocation(this IApplication app, String locationCode, String locationName, String address)
+        {
+            ApplicationData appData = app.getData();
+            appData.findAllStopsToDepart();
+            foreach (DepartStackEntry entry in appData.departStack)
+            {
+                StopItem stop = (StopItem)appData.vStops.elementAt(entry.stopIndex);
+                if (Config.stopsRequireDepart && stop.locationCode != locationCode)
+                    return "Depart " + stop.name + " before arriving at " + locationName + ", " + address + ".";
+            }
+            return null;
+        }
+
+        public static String getLocationFullAddress(this IApplication app, StopItem stop)
+        {
+            return stop.address1 + ", " + stop.city + ", " + stop.state + " " + stop.zip;
+        }
+
+        public static void showMessage(this IApplication app, String message)
+        {
+            app.showOkDialog(ApplicationData.DIALOG_ARRIVE_LOCATION_REQUIRED, null, message);
+        }
+
+        extension(IApplication app)
+        {
+            /// <summary>
+            /// The requests by process code that the app sends now, and their answers.
+            /// </summary>
+            public com.evderio.logistics.mobile.model.HandlerData PassedData => com.evderio.logistics.mobile.model.HandlerData.current;
+        }
+
+        public static void setRequestParameter(this IApplication app, String name, String value)
+        {
+            app.PassedData.setRequestParameter(name, value);
+        }
+
+        /// <summary>
+        /// Sends the process code's request (PassedData keeps the answer), then runs the handler.
+        /// </summary>
+        public static void ecRequest(this IApplication app, String processCode, BrightpointHandler handler)
+        {
+            app.PassedData.send(processCode);
+            if (handler != null) handler(app.PassedData);
+        }
+
+        /// <summary>
+        /// Sends the request on a worker thread; once it is answered, the handler runs on the main
+        /// thread, or the error handler, if there is one, when the request failed.
+        /// </summary>
+        public static void ecRequestAsync(this IApplication app, String processCode, BrightpointHandler handler, BrightpointHandler errorHandler)
+        {
+            var data = app.PassedData;
+            new BrightpointThread(d =>
+            {
+                BrightpointHandler next = !data.send(processCode) && errorHandler != null ? errorHandler : handler;
+                UIKit.UIApplication.SharedApplication.BeginInvokeOnMainThread(() => next(data));
+            }).Start();
+        }
+
+        /// <summary>
+        /// The manifest's stops are downloaded again, then the menu shows them.
+        /// </summary>
+        public static void requestAndGoBack(this IState state)
+        {
+            ApplicationData.app.startHttp(HttpHandler.MODE_GET_STOPS, (com.almevan.mobile.ui.IUI)state, null);
         }
     }
 

@@ -19,6 +19,9 @@ public class Driver
     public string driverID { get; set; }
     public string driverCode { get; set; }
     public string siteName { get; set; }
+    /// <summary>Whether a delivery needs the customer's signature ("1"), and the text that asks for it.</summary>
+    public string mobileSignatureRequired { get; set; } = "0";
+    public string mobileSignatureAnnotation { get; set; } = "";
 }
 
 /// <summary>A place job stops go to; job stops name it by stopID.</summary>
@@ -32,6 +35,7 @@ public class Stop
     public string state { get; set; }
     public string postalCode { get; set; }
     public string country { get; set; }
+    public string locationCode { get; set; } = "";
 }
 
 public class Piece
@@ -56,6 +60,13 @@ public class JobStop
     public string arriveDateTime { get; set; } = "";
     public string departDateTime { get; set; } = "";
     public List<Piece> pieces { get; set; } = new List<Piece>();
+    /// <summary>The amount to collect (COD), the window ("yyyy-MM-dd HH:mm"), whether a proof of
+    /// delivery is needed ("1"), the supplemental forms to fill in at completion (form IDs).</summary>
+    public string codAmount { get; set; } = "";
+    public string earlyTime { get; set; } = "";
+    public string lateTime { get; set; } = "";
+    public string podRequired { get; set; } = "";
+    public List<string> supplementalForms { get; set; } = new List<string>();
 }
 
 public class Job
@@ -95,12 +106,80 @@ public class Message
     public bool polled;
 }
 
+/// <summary>A customer a driver may add a stop for by its ship-to code; its stop is the place.</summary>
+public class Customer
+{
+    public string shipToCode { get; set; }
+    public string stopID { get; set; }
+    public string name { get; set; } = "";
+}
+
+/// <summary>An event the driver may record or give as a late reason ("1"), with its reasons.</summary>
+public class EventType
+{
+    public string eventTypeID { get; set; }
+    public string eventType { get; set; }
+    public string driverCreateable { get; set; } = "1";
+    public string lateReason { get; set; } = "0";
+    public int sendMessage { get; set; }
+    public List<string> reasonIDs { get; set; } = new List<string>();
+    public List<string> supFormIDs { get; set; } = new List<string>();
+}
+
+public class EventReason
+{
+    public string reasonID { get; set; }
+    public string reasonCode { get; set; }
+    public string description { get; set; }
+}
+
+/// <summary>A form the driver fills in; its elements are named by ID.</summary>
+public class SupplementalForm
+{
+    public string formID { get; set; }
+    public int status { get; set; }
+    public string formName { get; set; }
+    public List<string> elementIDs { get; set; } = new List<string>();
+}
+
+/// <summary>An input of a form: editType -1 text, -2 date, -3 photo, -4 signature, 0 and up a
+/// choice of values; checkUnit and checkValue say what an answer must be, message why.</summary>
+public class SupplementalFormElement
+{
+    public string elementID { get; set; }
+    public string name { get; set; }
+    public string label { get; set; }
+    public int editType { get; set; } = -1;
+    public List<string> values { get; set; } = new List<string>();
+    public string checkUnit { get; set; } = "";
+    public string checkValue { get; set; } = "";
+    public string message { get; set; } = "";
+}
+
+/// <summary>A reference events may be recorded against: 1 a piece, 2 a container.</summary>
+public class ValidEventRef
+{
+    public string reference { get; set; }
+    public int refType { get; set; }
+    public string routes { get; set; } = "";
+    public string manifests { get; set; } = "";
+    public string drivers { get; set; } = "";
+}
+
 public class Seed
 {
     public List<Driver> drivers { get; set; } = new List<Driver>();
     public List<Stop> stops { get; set; } = new List<Stop>();
     public List<Manifest> manifests { get; set; } = new List<Manifest>();
     public List<Message> messages { get; set; } = new List<Message>();
+    public List<Customer> customers { get; set; } = new List<Customer>();
+    public Dictionary<string, string> config { get; set; } = new Dictionary<string, string>();
+    public List<EventType> eventTypes { get; set; } = new List<EventType>();
+    public List<EventReason> eventReasons { get; set; } = new List<EventReason>();
+    public List<SupplementalForm> supplementalForms { get; set; } = new List<SupplementalForm>();
+    public List<SupplementalFormElement> supplementalFormElements { get; set; } = new List<SupplementalFormElement>();
+    public Dictionary<string, string> documentTypes { get; set; } = new Dictionary<string, string>();
+    public List<ValidEventRef> validEventRefs { get; set; } = new List<ValidEventRef>();
 }
 
 public class CourierServer
@@ -113,6 +192,9 @@ public class CourierServer
     private readonly List<string> sentTexts = new List<string>();
     private readonly List<string> mapPoints = new List<string>();
     private readonly Dictionary<string, string> tokens = new Dictionary<string, string>();
+    /// <summary>What was recorded on the devices and sent: events, supplemental forms and their
+    /// answers, photos and documents, each as the app's record.</summary>
+    private readonly List<string> recorded = new List<string>();
 
     public CourierServer(Seed seed)
     {
@@ -194,6 +276,37 @@ public class CourierServer
                 // mapData|SESSION|LAT,LON,TIME...: the driver's GPS points
                 mapPoints.AddRange(fields.Skip(2).Select(f => sessions[fields[1]].driverID + " " + f));
                 return (fields.Length - 2).ToString();
+            case "ACCEPT_JOBS":
+            case "REJECT_JOBS":
+                return acceptRejectJobs(manifest, fields[0] == "ACCEPT_JOBS", param(fields, "jobStopIDs"), out status);
+            case "rejectJob":
+                return rejectJob(sessions[fields[1]], fields[2].Split(','));
+            case "ADD_STOPS":
+                return addStop(manifest, param(fields, "shipToCode"), out status);
+            case "carrierData":
+                // carrierData|SESSION -> SIGNATUREREQUIRED|ANNOTATION of the driver's company
+                return sessions[fields[1]].mobileSignatureRequired + "|" + sessions[fields[1]].mobileSignatureAnnotation;
+            case "adHoc":
+                // adHoc|SESSION|ACTION|TIME|REFERENCE|MANIFEST|PODNAME|PODTIME|SIGNATURE|PHOTO: a pickup (P) or delivery (D) made off the manifest's jobs
+                adHocItems.Add(string.Join("|", fields.Skip(2)));
+                return "OK";
+            case "miscData":
+                return miscData();
+            case "validEventRefs":
+                // validEventRefs|SESSION|FILTER: the references that start with the filter
+                return string.Concat(seed.validEventRefs.Where(r => r.reference.StartsWith(fields[2]))
+                    .Select(r => string.Join("\t", r.reference, r.refType, r.routes, r.manifests, r.drivers) + "\n"));
+            case "stopCommit":
+                // stopCommit|SESSION|JOBID|LOCATION|TYPE|STATE|DRIVERID|ROUTE|NOTE|COLLECTED -> an
+                // information message: CONTINUABLE|BEEP|PROMPT
+                record(sessions[fields[1]], fields);
+                return "0|0|COD " + fields[9] + " recorded for job " + fields[2];
+            case "event":
+            case "supFormEvent":
+            case "supFormAnswers":
+            case "photo":
+            case "orderDoc":
+                return record(sessions[fields[1]], fields);
             case "license":
                 // license|SESSION|TYPE|DEVICE: no licence is ever granted
                 status = 403;
@@ -251,7 +364,8 @@ public class CourierServer
             Stop s = seed.stops.First(st => st.stopID == js.stopID);
             sb.Append(string.Join("\t", "S", js.jobStopID, j.jobID, js.stopType, js.scheduledDate, js.scheduledTime, js.status,
                 js.sequence, j.jobStops.IndexOf(js) + 1, s.name, s.streetNumber, s.streetName, s.city, s.state, s.postalCode, s.country,
-                j.jobNumber, j.orderNumber, js.customerName, js.pieces.Count, js.weight, js.note, js.arriveDateTime, js.departDateTime)).Append('\n');
+                j.jobNumber, j.orderNumber, js.customerName, js.pieces.Count, js.weight, js.note, js.arriveDateTime, js.departDateTime, s.locationCode,
+                js.codAmount, js.earlyTime, js.lateTime, js.podRequired, string.Join(",", js.supplementalForms))).Append('\n');
             foreach (Piece p in js.pieces)
                 sb.Append(string.Join("\t", "P", p.pieceRef, p.containerRef)).Append('\n');
         }
@@ -304,7 +418,7 @@ public class CourierServer
     private string getMessages(Driver driver)
     {
         List<Message> list = messagesOf(driver);
-        StringBuilder sb = new StringBuilder("0|" + list.Count(m => !m.polled) + "|" + list.Count(m => !m.read) + "|");
+        StringBuilder sb = new StringBuilder(offeredJobs(driver).Count() + "|" + list.Count(m => !m.polled) + "|" + list.Count(m => !m.read) + "|");
         foreach (Message m in list)
         {
             sb.Append('\n').Append(string.Join("|", m.messageID, m.timestamp, m.text, m.read ? "0" : "1", m.allowReply ? "1" : "0"));
@@ -348,5 +462,114 @@ public class CourierServer
         }
         status = 400;
         return "Unknown action " + fields[2];
+    }
+
+    /// <summary>The value of a NAME=VALUE field of a request by process code, or "".</summary>
+    private static string param(string[] fields, string name)
+    {
+        return fields.Where(f => f.StartsWith(name + "=")).Select(f => f.Substring(name.Length + 1)).FirstOrDefault() ?? "";
+    }
+
+    /// <summary>The jobs offered to the driver on the open manifests: a job stop of theirs is "Offered".</summary>
+    private IEnumerable<Job> offeredJobs(Driver driver)
+    {
+        return seed.manifests.Where(m => m.driverID == driver.driverID && !m.closed).SelectMany(m => m.jobs)
+            .Where(j => j.jobStops.Any(js => js.status == "Offered"));
+    }
+
+    private static void removeJobStops(Manifest m, Func<JobStop, bool> which)
+    {
+        foreach (Job j in m.jobs)
+            j.jobStops.RemoveAll(js => which(js));
+        m.jobs.RemoveAll(j => j.jobStops.Count == 0);
+    }
+
+    /// <summary>ACCEPT_JOBS or REJECT_JOBS|SESSION|MANIFEST|jobStopIDs=ID,ID...: the offered job
+    /// stops named become "Open", or leave the manifest</summary>
+    private string acceptRejectJobs(Manifest m, bool accept, string ids, out int status)
+    {
+        status = m == null ? 404 : 200;
+        if (m == null)
+            return "Unknown manifest";
+        List<JobStop> offered = m.jobs.SelectMany(j => j.jobStops).Where(js => js.status == "Offered" && ids.Split(',').Contains(js.jobStopID)).ToList();
+        if (accept)
+            offered.ForEach(js => js.status = "Open");
+        else
+            removeJobStops(m, js => offered.Contains(js));
+        return offered.Count + " job stops " + (accept ? "accepted" : "rejected");
+    }
+
+    /// <summary>rejectJob|SESSION|ID,ID...: the driver's job stops named leave their manifests</summary>
+    private string rejectJob(Driver driver, string[] ids)
+    {
+        foreach (Manifest m in seed.manifests.Where(m => m.driverID == driver.driverID))
+            removeJobStops(m, js => ids.Contains(js.jobStopID));
+        return "Job stops rejected: " + string.Join(",", ids);
+    }
+
+    /// <summary>The stops added to each manifest by ship-to code: job stop ID and code.</summary>
+    private readonly Dictionary<string, List<string>> addedStops = new Dictionary<string, List<string>>();
+    private int addedCount;
+
+    /// <summary>The ad hoc pickups and deliveries the drivers sent.</summary>
+    private readonly List<string> adHocItems = new List<string>();
+
+    /// <summary>ADD_STOPS|SESSION|MANIFEST|shipToCode=CODE: a new job with a pickup at the
+    /// customer's stop joins the manifest -> the stops added to it so far, "JOBSTOPID - CODE" a line</summary>
+    private string addStop(Manifest m, string code, out int status)
+    {
+        Customer c = seed.customers.FirstOrDefault(cu => cu.shipToCode == code);
+        status = m == null || c == null ? 404 : 200;
+        if (m == null)
+            return "Unknown manifest";
+        if (c == null)
+            return "No customer has the ship-to code " + code;
+        int n = ++addedCount;
+        Job job = new Job { jobID = "A" + n, jobNumber = "A" + n };
+        job.jobStops.Add(new JobStop { jobStopID = "AS" + n, stopID = c.stopID, stopType = "P", customerName = c.name,
+                                       sequence = m.jobs.SelectMany(j => j.jobStops).Select(js => js.sequence).DefaultIfEmpty(0).Max() + 1 });
+        m.jobs.Add(job);
+        if (!addedStops.ContainsKey(m.manifestID))
+            addedStops[m.manifestID] = new List<string>();
+        addedStops[m.manifestID].Add("AS" + n + " - " + code);
+        return string.Join("\n", addedStops[m.manifestID]);
+    }
+
+    /// <summary>
+    /// miscData|SESSION -> the company's settings and lists, a record a line: "C" NAME VALUE, "E"
+    /// an event type, "R" an event reason, "F" a supplemental form, "L" a form element, "D" a
+    /// document type and its file name format; a record's own line breaks are written "\n".
+    /// </summary>
+    private string miscData()
+    {
+        StringBuilder sb = new StringBuilder();
+        foreach (KeyValuePair<string, string> c in seed.config)
+            sb.Append("C\t").Append(c.Key).Append('\t').Append(c.Value).Append('\n');
+        foreach (EventType e in seed.eventTypes)
+            sb.Append("E\t").Append(string.Join("\t", e.eventTypeID, e.eventType, "\\n" + e.driverCreateable + "\\n\\n\\n" + e.lateReason + "\\n" + e.sendMessage,
+                string.Join("\\n", e.reasonIDs), string.Join("\\n", e.supFormIDs))).Append('\n');
+        foreach (EventReason r in seed.eventReasons)
+            sb.Append("R\t").Append(string.Join("+", r.reasonID, r.reasonCode, r.description)).Append('\n');
+        foreach (SupplementalForm f in seed.supplementalForms)
+            sb.Append("F\t").Append(string.Join("|", new[] { f.formID, f.status.ToString(), f.formName }.Concat(f.elementIDs))).Append('\n');
+        foreach (SupplementalFormElement l in seed.supplementalFormElements)
+            sb.Append("L\t").Append(string.Join("|", new[] { l.elementID, l.name, l.label, l.editType.ToString() }
+                .Concat(l.values.Concat(Enumerable.Repeat("", 15)).Take(15)).Concat(new[] { l.checkUnit, l.checkValue, l.message }))).Append('\n');
+        foreach (KeyValuePair<string, string> d in seed.documentTypes)
+            sb.Append("D\t").Append(d.Key).Append('\t').Append(d.Value).Append('\n');
+        return sb.ToString();
+    }
+
+    /// <summary>
+    /// event|SESSION|RECORD (a recorded event), supFormEvent, supFormAnswers, photo and orderDoc
+    /// likewise: kept with the driver's ID. A "Completed" event completes its job stop.
+    /// </summary>
+    private string record(Driver driver, string[] fields)
+    {
+        recorded.Add(driver.driverID + " " + string.Join("|", fields.Skip(2)));
+        if (fields[0] == "event" && fields[4] == "Completed")
+            foreach (JobStop js in seed.manifests.SelectMany(m => m.jobs).SelectMany(j => j.jobStops).Where(js => js.jobStopID == fields[3]))
+                js.status = "Completed";
+        return "OK";
     }
 }

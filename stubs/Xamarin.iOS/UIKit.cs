@@ -131,7 +131,7 @@ namespace UIKit
         }
 
         /// <summary>Lines the host prints for this view itself; its subviews are walked after.</summary>
-        internal virtual void describe(UIApplication.Screen screen) { }
+        internal virtual void describe(UIApplication.Screen screen) { describeDrawing(screen); }
     }
 
     public partial class UIWindow : UIView
@@ -400,6 +400,9 @@ namespace UIKit
         public UIEdgeInsets ContentInset { get; set; }
         public bool ScrollEnabled { get; set; } = true;
         public bool Bounces { get; set; }
+        public bool PagingEnabled { get; set; }
+        public bool ShowsHorizontalScrollIndicator { get; set; }
+        public bool ShowsVerticalScrollIndicator { get; set; }
         public void SetContentOffset(CGPoint offset, bool animated) { ContentOffset = offset; }
     }
 

@@ -29,6 +29,14 @@ namespace AppTests
             return File.ReadAllText(Path.Combine(app.home, "Library", "AppDir", name));
         }
 
+        /// <summary>Waits until the server received a request holding the text.</summary>
+        private static void received(Server server, string text)
+        {
+            for (int i = 0; i < 100 && !server.Received.Contains(text); i++)
+                System.Threading.Thread.Sleep(100);
+            Assert.Contains(text, server.Received);
+        }
+
         /// <summary>Enters the reference (typed, else scanned) on the scan screen and opens its detail.</summary>
         private static string detail(AppHost app, string reference, bool bScanned)
         {
@@ -85,9 +93,8 @@ namespace AppTests
                 detail(app, "P300", true);
                 app.Send("tap " + app.Number("button: Deliver"));
                 app.WaitFor("Scanned: \"P101\"");
-                string events = file(app, "events.txt");
-                Assert.Contains("M1|JS1|Piece Loaded|||P101|", events);
-                Assert.Contains("M1|JS2|Piece Delivered|||P300|", events);
+                received(server, "|M1|JS1|Piece Loaded|||P101|");
+                received(server, "|M1|JS2|Piece Delivered|||P300|");
                 // Scan On Add offers an unknown reference and refuses one already scanned
                 app.Send("tap " + app.Number("bar button: Back"));
                 app.WaitFor("row: Scan On Add");
@@ -102,7 +109,7 @@ namespace AppTests
                 app.Send("tap " + app.Number("button: Load"));
                 app.WaitFor("message: Code ' P101 ' already scanned");
                 Assert.Contains(@"P\tNEW1\t", file(app, "stops.txt"));
-                Assert.Contains("M1|JS1|Piece Added|||NEW1|", file(app, "events.txt"));
+                received(server, "|M1|JS1|Piece Added|||NEW1|");
             }
         }
 
@@ -164,7 +171,8 @@ namespace AppTests
                 app.Send("tap " + app.Number("row: Take Photo"));
                 app.WaitFor("> tap");
                 app.WaitFor("row: Take Photo");
-                Assert.StartsWith("True|0|JS1|1|file://", file(app, "photos.txt"));
+                received(server, "received: photo|");
+                Assert.Matches("received: photo\\|[^|]*\\|True\\|0\\|JS1\\|1\\|file://", server.Received);
             }
         }
     }

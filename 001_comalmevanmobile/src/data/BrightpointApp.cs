@@ -23,5 +23,14 @@ namespace com.almevan.mobile.application
         {
             com.almevan.mobile.data.ApplicationData.app.transitionState(StateMachine.MENU_STATE);
         }
+
+        /// <summary>
+        /// Tells the driver the server's data cannot serve the action: a driver without a
+        /// driver code logs in again.
+        /// </summary>
+        public void showBackendErrorOptions(int error)
+        {
+            com.almevan.mobile.data.ApplicationData.app.showOkDialog(com.almevan.mobile.data.ApplicationData.DIALOG_FORCE_LOGOUT, null, "No driver code: please log in again");
+        }
     }
 }

@@ -35,4 +35,5 @@ namespace com.evderio.logistics.mobile.model
 			return date.getTime();
 		}
 	}
+
 }

@@ -44,6 +44,24 @@ namespace com.almevan.mobile.data
         public StopItem[] sitestops { get { return new StopItem[] { this }; } }
         public double cachedLongitude;		
 
+        /// <summary>
+        /// What the job stops being completed here have to collect ("" for nothing), the pieces
+        /// left unscanned when the stop is committed, and its type.
+        /// </summary>
+        public String codAmount
+        {
+            get
+            {
+                float total = 0;
+                foreach (JobStopItem jsitem in vJobStops)
+                    if (ApplicationData.app.getData().vJobStopsToSetCompleted.contains(jsitem))
+                        total += jsitem.CodAmount;
+                return total > 0 ? total.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) : "";
+            }
+        }
+        public System.Collections.Generic.List<String> commitUnscannedPieces = new System.Collections.Generic.List<String>();
+        public String cityLocType { get { return StopType; } }
+
         public StopItem(JobStopItem jsitem)
         {
             vJobStops = new Vector();
@@ -153,5 +171,21 @@ namespace com.almevan.mobile.data
         {
             type = typeof(com.almevan.mobile.data.StopItem);
         }
+
+        /// <summary>
+        /// The stop's data by the names the arrive and depart code reads: its location (the
+        /// ship-to code and name), its arrival and departure times, its place in the manifest.
+        /// </summary>
+        public String locationCode { get { return CustomerShipToCode; } }
+        public String locationName { get { return name; } }
+        public String arriveDateTime { get { return ArriveDateTime; } }
+        public String departDateTime { get { return DepartDateTime; } }
+        public String sequence { get { return ((JobStopItem)vJobStops.elementAt(0)).ManifestSequence; } }
+        /// <summary>
+        /// The stop's location type for departing (ApplicationData.LOC_TYPE_NO_DEPART) and the
+        /// event an arrival at it records.
+        /// </summary>
+        public String departLocType = "";
+        public String eventType = StopItemDataAccessor.EVENTTYPE_ARRIVE;
     }
 }

@@ -18,12 +18,21 @@ namespace com.almevan.mobile
         public const string BOLD_FONT_NAME = "Helvetica-Bold";
         public const string REGULAR_FONT_NAME = "Helvetica";
         public const string COLOR_BUTTON_BLUE = "#1E90FF";
+        /// <summary>
+        /// Names of the fields of the late reason and create event screens.
+        /// </summary>
+        public const string FIELD_LATE_REASON = "lateReason";
 
         // GPS: a fix is good when its accuracy, in meters, is within these
         public const double MAX_HORIZ_ACCURACY = 100.0;
         public const double MAX_VERT_ACCURACY = 100.0;
         // Above 1.0 only consistent speed changes would be broadcast; at 1.0 every change is
         public const double CONSISTENT_SPEED_CHANGE_THRESHOLD = 1.0;
+
+        // The depart screen's task when it changes a scanned code
+        public const int TASK_CHANGE_SCAN = 1;
+        // The preference that names the screen a workflow returns to
+        public const string CURRENT_SCREEN_BACK_TASK = "currentScreenBackTask";
     }
 }
 

@@ -38,10 +38,22 @@ namespace com.almevan.mobile.ios
             stateConfigs[LIST_MESSAGES_STATE] = new StateConfig(new ui.MessageListUI());
             stateConfigs[MESSAGE_DETAIL_STATE] = new StateConfig(new ui.MessageDetailUI());
             stateConfigs[MESSAGE_SEND_STATE] = new StateConfig(new ui.MessageSendUI());
+            stateConfigs[CHOOSE_STOP_COMPLETE_STATE] = new StateConfig(new ui.ChooseStopCompleteUI());
+            stateConfigs[LATE_REASON_STATE] = new StateConfig(new ui.LateReasonUI());
+            stateConfigs[COD_STATE] = new StateConfig(new ui.CodUI());
+            stateConfigs[POD_STATE] = new StateConfig(new ui.PodUI());
+            stateConfigs[ARRIVE_LOCATION_STATE] = new StateConfig(new ui.ArriveLocationUI());
+            stateConfigs[DEPART_LOCATION_STATE] = new StateConfig(new ui.DepartLocationUI());
             stateConfigs[CAMERA_STATE] = new StateConfig(new ui.CameraUI());
             stateConfigs[SCAN_MATCH_STATE] = new StateConfig(new ui.ScanOnOffUI());
             stateConfigs[PIECE_DETAIL_STATE] = new StateConfig(new ui.PieceDetailUI());
             stateConfigs[LIST_PIECES_STATE] = new StateConfig(new ui.PieceListUI());
+            stateConfigs[ACCEPT_REJECT_JOBS_STATE] = new StateConfig(new ui.AcceptRejectJobsUI());
+            stateConfigs[CHOOSE_REJECT_JOBS_STATE] = new StateConfig(new ui.ChooseRejectJobsUI());
+            stateConfigs[ADD_STOPS_STATE] = new StateConfig(new ui.AddStopsUI());
+            stateConfigs[AD_HOC_MENU_STATE] = new StateConfig(new ui.AdHocMenuUI());
+            stateConfigs[AD_HOC_PICKUP_STATE] = new StateConfig(new ui.AdHocPickupUI());
+            stateConfigs[AD_HOC_DELIVERY_STATE] = new StateConfig(new ui.AdHocDeliveryUI());
         }
 
         private IDevice device

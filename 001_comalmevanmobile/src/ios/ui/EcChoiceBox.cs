@@ -156,6 +156,10 @@ namespace com.almevan.mobile.ios.ui
             this.EndEditing(true);
             if (buttonIndex == 0)
                 selectedIndex = (int)picker.SelectedRowInComponent(0);
+            if (OnSelectItem != null)
+                OnSelectItem(this, selectedIndex, buttonIndex);
+            if (buttonIndex == 0 && ChoiceBoxSelectionChanged != null)
+                ChoiceBoxSelectionChanged(this, EventArgs.Empty);
             if (this.itemSelectedCallback != null)
             {
                 itemSelectedCallback(this, selectedIndex, buttonIndex);
@@ -291,20 +295,91 @@ namespace com.almevan.mobile.ios.ui
             BackgroundColor = color;
         }
 
+        /// <summary>
+        /// False when the box takes no typing, only a choice from its list.
+        /// </summary>
+        public bool isEditable;
+
+        /// <summary>
+        /// Raised when a toolbar button ends the picking, and when a row is chosen.
+        /// </summary>
+        public event ItemSelected OnSelectItem;
+        public event EventHandler ChoiceBoxSelectionChanged;
+
+        /// <summary>
+        /// The row that says no (the last), and the row shown, by index.
+        /// </summary>
+        public int NegativeChoice
+        {
+            get { return size() - 1; }
+        }
+
+        public int CurrentValue
+        {
+            get { return getSelectedIndex(); }
+            set { setSelectedIndex(value); }
+        }
+
+        /// <summary>
+        /// The other designs' names: the rows are set from a list, a row chosen by index.
+        /// </summary>
+        public void initUI(Object config)
+        {
+        }
+
+        public void refreshButtonList(string[] list)
+        {
+            clearItems();
+            foreach (string text in list)
+                addItem(text);
+        }
+
+        public void setIndex(int index)
+        {
+            // An empty box, as a list with nothing in it yet, has no row to select.
+            if (index < vData.size())
+                setSelectedIndex(index);
+        }
+
+        public void enable(bool bEnable)
+        {
+            setEnabled(bEnable);
+        }
+
+        public void Disable()
+        {
+            setEnabled(false);
+        }
+
+        public void Enable()
+        {
+            setEnabled(true);
+        }
+
+        /// <summary>
+        /// The box is its own text field.
+        /// </summary>
+        public UITextField tfField
+        {
+            get { return this; }
+        }
+
+        public void clearItems()
+        {
+            deleteAll();
+        }
+
+        public void addItem(string text)
+        {
+            append(text, text);
+        }
+
         public void setVisible(bool bVisible)
         {
             // Alpha and Hidden are set together so the control is both transparent and skipped in
             // hit-testing.
             Alpha = bVisible ? 1.0f : 0f;
             Hidden = !bVisible;
-        }
-
-        /// <summary>
-        /// The box takes its bar's labels and title as they are set now.
-        /// </summary>
-        public void initUI(Object config)
-        {
-            setButtons();
         }
 
         /// <summary>
@@ -319,25 +394,6 @@ namespace com.almevan.mobile.ios.ui
                     texts[i] = getString(i);
                 return texts;
             }
-        }
-
-        /// <summary>
-        /// The rows become the texts given.
-        /// </summary>
-        public void refreshButtonList(string[] list)
-        {
-            deleteAll();
-            foreach (string text in list)
-                append(text, text);
-        }
-
-        /// <summary>
-        /// Selects the row, where the box has it.
-        /// </summary>
-        public void setIndex(int index)
-        {
-            if (index < vData.size())
-                setSelectedIndex(index);
         }
 
         private void btnOneClicked(object sender, EventArgs e)

@@ -73,10 +73,10 @@ namespace com.almevan.mobile.ios.ui
         {
             base.showUI(bSetVisible);
 
-            //Add barcode scanner UIView subview
-            if (bSetVisible && !EcDevice.isEmulator)
+            //Add barcode scanner UIView subview, on the bar of the navigation controller, if the screens have one
+            if (bSetVisible && !EcDevice.isEmulator && this.app.UIViewController.NavigationController != null)
             {
-                var navBar = this.app.UIViewController.NavigationController.NavigationBar;
+                var navBar = ((PopOverRootUI)this.app.UIViewController).iPhoneNavBar;
                 var scrollView = getCurrentView() as UIScrollView;
 
                 if (scrollView != null)
@@ -164,6 +164,11 @@ namespace com.almevan.mobile.ios.ui
             }
         }
 
+        protected void logIt(string message)
+        {
+            Trace.WriteLine(message);
+        }
+
         /**
          * Explicit local event handler to sycnhronize events from multiple sources
          */
@@ -225,6 +230,24 @@ namespace com.almevan.mobile.ios.ui
             }
             if ((GlobalState.instance.BarcodeScannerOption == BarcodeScannerOption.ZXING))
                 this.doInvokeOnMainThread("ZXing.Mobile.MobileBarcodeScanner.Scan", () => launchZXing());
+        }
+
+        /// <summary>
+        /// Reads a barcode with the camera scanner; what it reads goes to onReadBarcode.
+        /// </summary>
+        protected void doCameraScan(UIViewController scanner, Action<string> onRead)
+        {
+            readBarcodeWithCamera();
+        }
+
+        protected void logException(string message)
+        {
+            Console.Error.WriteLine(message);
+        }
+
+        public void dismissViewController(bool animated, Action completion)
+        {
+            DismissViewController(animated, completion);
         }
 
         private void doLaunchScanner_OLD(bool bAccessGranted)

@@ -44,7 +44,7 @@ namespace com.almevan.mobile.ios.ui
         /// <summary>
         /// Each state with a navigation bar must define what the back button does.
         /// </summary>
-        protected abstract void backButtonPressed();
+        protected virtual void backButtonPressed() { }
 
         /**
          * If the nav bar requires non-standard behavior, tehn override this method in a derived class
@@ -55,6 +55,20 @@ namespace com.almevan.mobile.ios.ui
             backNavigationItem = navBar.TopItem;
             backNavigationItem.LeftBarButtonItem = new UIBarButtonItem("Back", UIBarButtonItemStyle.Plain, (sender, e) => backButtonPressed());
             navBar.Delegate = new MyUINavigationBarDelegate(this);
+        }
+
+        /// <summary>
+        /// Lays the screen's controls out one under the other, below the status and nav bars.
+        /// </summary>
+        protected void PositionControls()
+        {
+            nfloat y = iAppStatusBarHeight + iAppNavBarHeight;
+            foreach (UIView view in View.Subviews)
+                if (!(view is UINavigationBar) && !view.Hidden)
+                {
+                    view.Frame = new CoreGraphics.CGRect(view.Frame.X, y, view.Frame.Width, view.Frame.Height);
+                    y += view.Frame.Height;
+                }
         }
 
         /// <summary>

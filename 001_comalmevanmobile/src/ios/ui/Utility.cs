@@ -49,6 +49,8 @@ namespace com.almevan.mobile.ios.ui
         public const int STANDARD_HEIGHT_88 = 88;
         public const int STANDARD_HEIGHT_120 = 120;
         public const int STANDARD_HEIGHT_208 = 208;
+        public const int STANDARD_HEIGHT_44 = 44;
+        public const int X_POSITION_60 = 60;
     }
 
     /// <summary>
@@ -69,6 +71,10 @@ namespace com.almevan.mobile.ios.ui
         public const string start_mileage = "Start mileage";
         public const string zone = "Start zone";
         public const string enter = "Enter";
+        public const string late_reason = "Late Reason";
+        public const string cannot_be_empty = "cannot be empty";
+        public const string scan_barcode = "Scan Barcode";
+        public const string scan = "Scan";
     }
 
     public static class SystemMessageTypes
@@ -97,12 +103,24 @@ namespace com.almevan.mobile.ios.ui
     /// <summary>
     /// The screens as the action controller's design names them, by state ID.
     /// </summary>
-    public static class ZENRIVEXActionController
+    public class ZENRIVEXActionController
     {
         /// <summary>
         /// The screen that offers a stop's choices, which here is the main menu.
         /// </summary>
         public const int FD_VIEW_CHOOSE_STOP_DETAIL = StateMachine.MENU_STATE;
+        /// <summary>
+        /// The dashboard and the screen a job is chosen on are the main menu too.
+        /// </summary>
+        public const int FD_VIEW_DASHBOARD = StateMachine.MENU_STATE;
+        public const int FD_VIEW_CHOOSE_JOB = StateMachine.MENU_STATE;
+
+        /// <summary>
+        /// The prefix a ship-to code is given, and the length of the prefix a scanned code
+        /// brings; this company's codes have none.
+        /// </summary>
+        public string edsPrefix = "";
+        public int iShipToPrefixLength = 0;
     }
 
     public static class ChooseStopDetail
