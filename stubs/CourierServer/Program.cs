@@ -180,6 +180,9 @@ public class Seed
     public List<SupplementalFormElement> supplementalFormElements { get; set; } = new List<SupplementalFormElement>();
     public Dictionary<string, string> documentTypes { get; set; } = new Dictionary<string, string>();
     public List<ValidEventRef> validEventRefs { get; set; } = new List<ValidEventRef>();
+    /// <summary>The package types (ID to description) and billing types a piece may be given.</summary>
+    public Dictionary<string, string> packageTypes { get; set; } = new Dictionary<string, string>();
+    public List<string> billingTypes { get; set; } = new List<string>();
 }
 
 public class CourierServer
@@ -307,6 +310,17 @@ public class CourierServer
             case "photo":
             case "orderDoc":
                 return record(sessions[fields[1]], fields);
+            case "GET_PACKAGE_TYPES":
+                // GET_PACKAGE_TYPES|SESSION|MANIFEST -> ID DESCRIPTION a line
+                return string.Concat(seed.packageTypes.Select(t => t.Key + "\t" + t.Value + "\n"));
+            case "GET_BILLING_TYPES":
+                return string.Concat(seed.billingTypes.Select(t => t + "\n"));
+            case "GET_PIECE_REFERENCE_JOB_STOPS":
+                // GET_PIECE_REFERENCE_JOB_STOPS|SESSION|MANIFEST|pieceReference=REF -> the manifest's
+                // job stops with a piece or container of that reference, an ID a line
+                return manifest == null ? "" : string.Concat(manifest.jobs.SelectMany(j => j.jobStops)
+                    .Where(js => js.pieces.Any(p => p.pieceRef == param(fields, "pieceReference") || p.containerRef == param(fields, "pieceReference")))
+                    .Select(js => js.jobStopID + "\n"));
             case "license":
                 // license|SESSION|TYPE|DEVICE: no licence is ever granted
                 status = 403;

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace AppTests
@@ -155,6 +156,40 @@ namespace AppTests
                 Assert.DoesNotContain("P300", list);
                 app.Send("tap " + app.Number("row: 1001 Pickup"));
                 Assert.Contains("row: Not scanned", app.WaitFor("row: P101"));
+            }
+        }
+
+        [Fact]
+        public void APieceNotOnTheManifestIsAddedWithItsPackageTypeAndJobStops()
+        {
+            using (Server server = new Server(SEED2.Replace(@"""manifests"":", @"""packageTypes"": { ""BOX"": ""Box"" }, ""manifests"":")))
+            using (AppHost app = new AppHost())
+            {
+                atStop(app, server);
+                app.Send("tap " + app.Number("row: Create Pieces"));
+                app.WaitFor("Package type: \"Box\"");
+                app.Send("type " + app.Number("Piece reference") + " P100");
+                app.WaitFor("\"P100\"");
+                app.Send("tap " + app.Number("button: Enter"));
+                // the service type is asked once; a piece on the manifest is there already
+                app.WaitFor("--- Service type ---");
+                app.Send("tap " + app.Number("alert action: This service type"));
+                app.WaitFor("message: Code ' P100 ' already scanned");
+                app.Send("tap " + app.Number("alert button: OK"));
+                app.Send("type " + app.Number("Piece reference") + " NEW5");
+                app.WaitFor("\"NEW5\"");
+                app.Send("tap " + app.Number("button: Enter"));
+                app.WaitFor("label: Add the piece?");
+                app.Send("tap " + app.Number("alert action: Yes"));
+                app.WaitFor("text field: Tracking number");
+                app.Send("type " + app.Number("text field: Tracking number") + " NEW5");
+                app.WaitFor("Tracking number: \"NEW5\"");
+                app.Send("tap " + app.Number("alert action: Enter"));
+                app.WaitFor("Piece reference: \"\"");
+                received(server, "|M1|JS1|Piece Added||Box|NEW5|");
+                string stops = file(app, "stops.txt");
+                // at the pickup chosen and at the delivery chosen for it
+                Assert.Equal(2, Regex.Matches(stops, @"P\\tNEW5\\t\\t\\t\\t\\tBox").Count);
             }
         }
 

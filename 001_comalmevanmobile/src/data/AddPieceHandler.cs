@@ -3,6 +3,7 @@ using com.almevan.mobile.http;
 using com.almevan.mobile.ui;
 using System.Runtime.CompilerServices;
 using static com.almevan.mobile.data.DataHandler;
+using IResponses = com.almevan.mobile.data.Responses;
 
 #if __UNIFIED__
 using UIKit;
@@ -56,7 +57,7 @@ namespace com.almevan.mobile.data
 		{
 			Client.Application.ecRequest(ProcessCodes.GET_PACKAGE_TYPES, null);
 
-			bool bOK = this.PassedData.handleErrors();
+			bool bOK = !this.PassedData.handleErrors();
 			if (bOK == false)
 				return;
 

@@ -33,6 +33,45 @@ namespace com.almevan.mobile
         public const int TASK_CHANGE_SCAN = 1;
         // The preference that names the screen a workflow returns to
         public const string CURRENT_SCREEN_BACK_TASK = "currentScreenBackTask";
+
+        // The add piece screen: the tags of its views, its preferences (scan mode, prompt mode,
+        // recipient prompt, service type) and their values, its padding, and its text keys
+        public const int barView9 = 9;
+        public const int btnMenuScanPiece = 10;
+        public const int choiceEntryMode = 11;
+        public const int choiceRefEntryType = 12;
+        public const int choiceDeliveryMode = 13;
+        public const int choiceRecipientServiceType = 14;
+        public const int textClientCustomMessage = 15;
+        public const int textDeliveryName = 16;
+        public const int textDeliveryReference = 17;
+        public const int label21 = 21;
+        public const int choicePieceType = 22;
+        public const int choicePackageType = 23;
+        public const int choiceContainer = 24;
+        public const int choiceJobStopPU = 25;
+        public const int choiceJobStopDL = 26;
+        public const int textPieceAlias = 27;
+        public const string SCAN_MODE_ID = "scanMode";
+        public const int SCAN_MODE_MANUAL_ID = 0;
+        public const int SCAN_MODE_AUTO_ID = 1;
+        public const int SCAN_MODE_PROMPT_ID = 2;
+        public const string PROMPT_MODE_ID = "promptMode";
+        public const int DEFAULT_PROMPT_MODE = 0;
+        public const string DELIVERY_RECEIVER_PROMPT_PREFERENCE = "deliveryReceiverPrompt";
+        public const int DELIVERY_RECEIVER_PROMPT_ON = 1;
+        public const int DELIVERY_RECEIVER_PROMPT_DEFAULT = 0;
+        public const string SERVICE_TYPE_PREFERENCE = "serviceType";
+        public const int NO_SERVICE = 0;
+        public const int THIS_SERVICE_TYPE = 1;
+        public const int DELIVERY_SERVICE = 2;
+        public const int PICKUP_SERVICE = 3;
+        public const int RETURNS_SERVICE = 4;
+        public const int paddingTwenty = 20;
+        public const int _269 = 269;
+        public const int _270 = 270;
+        public const int _271 = 271;
+        public const int _272 = 272;
     }
 }
 

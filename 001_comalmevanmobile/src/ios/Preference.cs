@@ -31,6 +31,20 @@ namespace com.almevan.mobile.ios
             store.writeStringRecord(key, value);
             store.close();
         }
+
+        public static void setPreference(String key, int value)
+        {
+            setPreference(key, value.ToString());
+        }
+
+        /// <summary>
+        /// The preference as a number, else the default.
+        /// </summary>
+        public static int getPreferenceAsInt(String key, int defaultValue)
+        {
+            int value;
+            return int.TryParse(get(key), out value) ? value : defaultValue;
+        }
     }
 
     /// <summary>

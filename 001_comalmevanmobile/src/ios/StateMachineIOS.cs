@@ -48,6 +48,7 @@ namespace com.almevan.mobile.ios
             stateConfigs[SCAN_MATCH_STATE] = new StateConfig(new ui.ScanOnOffUI());
             stateConfigs[PIECE_DETAIL_STATE] = new StateConfig(new ui.PieceDetailUI());
             stateConfigs[LIST_PIECES_STATE] = new StateConfig(new ui.PieceListUI());
+            stateConfigs[ADD_PIECE_STATE] = new StateConfig(new ui.AddPieceUI());
             stateConfigs[ACCEPT_REJECT_JOBS_STATE] = new StateConfig(new ui.AcceptRejectJobsUI());
             stateConfigs[CHOOSE_REJECT_JOBS_STATE] = new StateConfig(new ui.ChooseRejectJobsUI());
             stateConfigs[ADD_STOPS_STATE] = new StateConfig(new ui.AddStopsUI());

@@ -85,6 +85,58 @@ namespace com.almevan.mobile.ui
 					cb.setSelectedIndex(i);
 		}
 
+		public static void removeAll(this IChoiceBox cb)
+		{
+			cb.deleteAll();
+		}
+
+		public static void add(this IChoiceBox cb, Object item)
+		{
+			cb.append(item);
+		}
+
+		/// <summary>
+		/// The choices, after the first given, if there is one; the first is selected.
+		/// </summary>
+		public static void setChoices(this IChoiceBox cb, Object first, Object choices)
+		{
+			cb.deleteAll();
+			if (first != null)
+				cb.append(first);
+			foreach (Object choice in (com.almevan.compatibility.java.Vector)choices)
+				if (choice.ToString() != (first == null ? null : first.ToString()))
+					cb.append(choice);
+			if (cb.size() > 0)
+				cb.setSelectedIndex(0);
+		}
+
+		public static void setChoices(this IChoiceBox cb, Object choices)
+		{
+			cb.setChoices(null, choices);
+		}
+
+		/// <summary>
+		/// The row selected, or -1 in an empty box.
+		/// </summary>
+		public static int getIndex(this IChoiceBox cb)
+		{
+			return cb.size() == 0 ? -1 : cb.getSelectedIndex();
+		}
+
+		public static Object getSelection(this IChoiceBox cb)
+		{
+			return cb.getSelectedObject();
+		}
+
+		/// <summary>
+		/// What the selected row stands for: a choice's value, else its object, as text.
+		/// </summary>
+		public static String getDataAsString(this IChoiceBox cb)
+		{
+			Object data = cb.getSelectedObject();
+			return data is com.almevan.mobile.data.NVPair ? ((com.almevan.mobile.data.NVPair)data).Value.ToString() : data.ToString();
+		}
+
 		public static void removeItemAt(this IChoiceBox cb, int index)
 		{
 			cb.delete(index);

@@ -44,11 +44,20 @@ namespace com.almevan.mobile.ios.ui
 		public override void enterState(Object stateInput)
         {
             base.enterState(stateInput);
+            dataHandler.loadStateInput(new StopPassedData(app.getData().getCurrentStop()));
         }
 
         protected override void createDataHandler()
         {
             dataHandler = new AddPieceHandler();
+            // The handler reads the reference and fills the piece's choices.
+            dataHandler.tfPieceReference = new TextFieldWrapper((UITextField)findViewById(Constants.textDeliveryReference));
+            dataHandler.tfPieceAlias = new TextFieldWrapper((UITextField)findViewById(Constants.textPieceAlias));
+            dataHandler.cbPieceType = (EcChoiceBox)findViewById(Constants.choicePieceType);
+            dataHandler.cbPackageType = (EcChoiceBox)findViewById(Constants.choicePackageType);
+            dataHandler.cbContainer = (EcChoiceBox)findViewById(Constants.choiceContainer);
+            dataHandler.cbJobStopPU = (EcChoiceBox)findViewById(Constants.choiceJobStopPU);
+            dataHandler.cbJobStopDL = (EcChoiceBox)findViewById(Constants.choiceJobStopDL);
         }
 
         protected override void initUI()
@@ -293,6 +302,7 @@ namespace com.almevan.mobile.ios.ui
         protected override void backButtonPressed()
         {
             base.backButtonPressed();
+            setNextState(null, false);
         }
 
         private void showFailureDialog(object data)
@@ -347,6 +357,76 @@ namespace com.almevan.mobile.ios.ui
                 default:
                     break;
             }
+        }
+
+        /// <summary>
+        /// The screen's views by their tags; the handler reads and fills the piece's.
+        /// </summary>
+        private UIView findViewById(int id)
+        {
+            return View.ViewWithTag(id);
+        }
+
+        /// <summary>
+        /// The keyboard goes away.
+        /// </summary>
+        private void jr()
+        {
+            View.EndEditing(true);
+        }
+
+        /// <summary>
+        /// The reference goes to the handler, which adds it as a piece; the answers about an
+        /// earlier reference do not hold for it.
+        /// </summary>
+        private void jx(String sReference)
+        {
+            dataHandler.sPieceReference = sReference;
+            dataHandler.PassedData = new com.evderio.logistics.mobile.model.HandlerData();
+            dataHandler.enterButtonPressed(false);
+        }
+
+        private void bh(String message)
+        {
+            showFailureDialog(message);
+        }
+
+        private void bi(String message)
+        {
+            showFailureDialog(message);
+        }
+
+        /// <summary>
+        /// Where the view with the tag sits in the bar.
+        /// </summary>
+        private CGPoint cu(UIView bar, int id)
+        {
+            return bar.ViewWithTag(id).Frame.Location;
+        }
+
+        private nfloat cz(nfloat height, int padding)
+        {
+            return height + padding;
+        }
+
+        /// <summary>
+        /// Asks for the information of the key (a text lookup, which hands back its key).
+        /// </summary>
+        private void promptForInfo(int key)
+        {
+            app.getUI().getDataValues(true, key, JavaHelpers.toVector(new String[] { key.ToString() }), data => { });
+        }
+
+        private UIViewController getParentViewController()
+        {
+            return this;
+        }
+
+        /// <summary>
+        /// The failure was shown; the driver stays on the screen.
+        /// </summary>
+        private void dialogDelegateFailure(object sender, EcAlertDialog.EcAlertDialogDelegateEventArgs args)
+        {
         }
 
         private void ReleaseDesignerOutlets()

@@ -160,7 +160,33 @@ namespace com.almevan.mobile.ios.ui
                 this.buttonOneSpec = buttonOneSpec;
                 this.buttonTwoSpec = buttonTwoSpec;
             }
+
+            /// <summary>
+            /// A dialog of the style: Cancel alone; its answer raises the dialog's delegate event.
+            /// </summary>
+            public EcAlertDialogDefinition(UIViewController presentingViewController, string message, EcAlertDialogStyle style, EcAlertDialogDelegateStyle delegateStyle)
+                : this(presentingViewController, message, new ButtonSpec(ButtonSpec.CANCEL), null)
+            {
+            }
         }
+
+        public enum EcAlertDialogStyle { AlertDialogStyle_Cancel }
+        public enum EcAlertDialogDelegateStyle { AlertDialogDelegateStyle_GenericPrimary }
+
+        /// <summary>
+        /// The button the driver answered with.
+        /// </summary>
+        public class EcAlertDialogDelegateEventArgs : EventArgs
+        {
+            public readonly string buttonText;
+
+            public EcAlertDialogDelegateEventArgs(string buttonText)
+            {
+                this.buttonText = buttonText;
+            }
+        }
+
+        public event EventHandler<EcAlertDialogDelegateEventArgs> dialogDelegate;
 
         public EcAlertDialog(EcAlertDialogDefinition definition)
             : this(ios.LandeVo.app, 0, null, definition.message, definition.buttonOneSpec ?? ButtonSpec.Ok.NoOp, definition.buttonTwoSpec, null, null)
@@ -197,6 +223,7 @@ namespace com.almevan.mobile.ios.ui
             // The callback is read before Dispose so it is still in hand once the alert has been
             // released.
             var callback = buttonSpec.callback;
+            dialogDelegate?.Invoke(this, new EcAlertDialogDelegateEventArgs(buttonSpec.label));
             // An answer ends the dialog's repeating sound.
             cancelSound();
 

@@ -158,6 +158,8 @@ namespace com.almevan.mobile.ios.ui
                 selectedIndex = (int)picker.SelectedRowInComponent(0);
             if (OnSelectItem != null)
                 OnSelectItem(this, selectedIndex, buttonIndex);
+            if (dialogSelectedEventListener != null)
+                dialogSelectedEventListener(this, selectedIndex, buttonIndex);
             if (buttonIndex == 0 && ChoiceBoxSelectionChanged != null)
                 ChoiceBoxSelectionChanged(this, EventArgs.Empty);
             if (this.itemSelectedCallback != null)
@@ -304,6 +306,12 @@ namespace com.almevan.mobile.ios.ui
         /// Raised when a toolbar button ends the picking, and when a row is chosen.
         /// </summary>
         public event ItemSelected OnSelectItem;
+
+        /// <summary>
+        /// The other design's name of the selection event.
+        /// </summary>
+        public delegate void dialogSelectedEventHandler(EcChoiceBox choiceBox, int selectedIndex, int buttonIndex);
+        public event dialogSelectedEventHandler dialogSelectedEventListener;
         public event EventHandler ChoiceBoxSelectionChanged;
 
         /// <summary>
