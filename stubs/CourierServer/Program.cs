@@ -310,6 +310,9 @@ public class CourierServer
             case "photo":
             case "orderDoc":
                 return record(sessions[fields[1]], fields);
+            case "me":
+                // me|SESSION -> DRIVERID|DRIVERCODE|SITENAME of the session's driver
+                return sessions[fields[1]].driverID + "|" + sessions[fields[1]].driverCode + "|" + sessions[fields[1]].siteName;
             case "GET_PACKAGE_TYPES":
                 // GET_PACKAGE_TYPES|SESSION|MANIFEST -> ID DESCRIPTION a line
                 return string.Concat(seed.packageTypes.Select(t => t.Key + "\t" + t.Value + "\n"));

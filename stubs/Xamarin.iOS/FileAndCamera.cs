@@ -1,5 +1,6 @@
 // Stand-in for Xamarin.iOS NSFileManager and UIImagePickerController: the app's Library folder
-// is $HOME/Library; the camera returns the image file named by the host's `camera` command.
+// is $HOME/Library; the camera returns the image file named by the host's `camera` command, whose
+// pixels a picture's CGImage gives (read with ImageSharp).
 using System;
 using System.IO;
 using Foundation;
@@ -39,6 +40,22 @@ namespace Foundation
     }
 }
 
+namespace CoreGraphics
+{
+    public partial class CGImage
+    {
+        public nint Width { get; set; }
+        public nint Height { get; set; }
+        public CGDataProvider DataProvider { get; set; }
+    }
+
+    public partial class CGDataProvider : NSObject
+    {
+        internal NSData data;
+        public NSData CopyData() { return data; }
+    }
+}
+
 namespace UIKit
 {
     public enum UIImagePickerControllerSourceType { PhotoLibrary = 0, Camera = 1, SavedPhotosAlbum = 2 }
@@ -49,7 +66,25 @@ namespace UIKit
         {
             return NSData.FromArray(data ?? (fileName != null && File.Exists(fileName) ? File.ReadAllBytes(fileName) : new byte[0]));
         }
+
+        /// <summary>The picture's pixels, 4 bytes (RGBA) each, row by row.</summary>
+        public CoreGraphics.CGImage CGImage
+        {
+            get
+            {
+                using (SixLabors.ImageSharp.Image<SixLabors.ImageSharp.PixelFormats.Rgba32> image = SixLabors.ImageSharp.Image.Load<SixLabors.ImageSharp.PixelFormats.Rgba32>(AsJPEG(1).ToArray()))
+                {
+                    byte[] rgba = new byte[image.Width * image.Height * 4];
+                    image.CopyPixelDataTo(rgba);
+                    return new CoreGraphics.CGImage { Width = image.Width, Height = image.Height, DataProvider = new CoreGraphics.CGDataProvider { data = NSData.FromArray(rgba) } };
+                }
+            }
+        }
+
+        public UIImage ImageWithRenderingMode(UIImageRenderingMode renderingMode) { return this; }
     }
+
+    public enum UIImageRenderingMode { Automatic, AlwaysOriginal, AlwaysTemplate }
 
     public partial class UIImagePickerControllerDelegate : NSObject
     {

@@ -1352,6 +1352,8 @@ namespace com.almevan.mobile.data {
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void checkCreateBarcode() {
+			if (!app.getDevice().getBarcodeReader().isAttached())
+				app.getDevice().createBarcodeReader();
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void checkSuspend(String caller) {
@@ -1517,6 +1519,13 @@ namespace com.almevan.mobile.data {
 
 		public IDevice getDevice() {
 			return app.getDevice();
+		}
+
+		/// <summary>
+		/// Asks the server whose the session is: its driver's ID, code and site.
+		/// </summary>
+		public bool replyMe() {
+			return sendRequest("me", UserGUID);
 		}
 	}
 }

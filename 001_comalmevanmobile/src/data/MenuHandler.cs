@@ -140,6 +140,7 @@ namespace com.almevan.mobile.data
 
         private void  manifestNotSelectedMenu (Vector vMenuItems) {
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_CHOOSE_MANIFEST, MENU_MANIFESTS));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem("Scan Driver Badge", StateMachine.SCAN_DRIVER_BADGE_STATE));
             addCommonMenuItems(vMenuItems);
         }
 
@@ -210,6 +211,8 @@ namespace com.almevan.mobile.data
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_SETTINGS, MENU_SETTINGS));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem("GPS", StateMachine.GPS_INFO_STATE));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_ABOUT, StateMachine.ABOUT_STATE));
+            String barcodeItem = app.getDevice().getBarcodeReader().isEnabled() ? MENUITEM_DISABLE_BARCODE : MENUITEM_ENABLE_BARCODE;
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem(barcodeItem, StateMachine.MENU_STATE, barcodeItem));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_LOGOFF, MENU_EXIT));
         }
 
@@ -221,6 +224,17 @@ namespace com.almevan.mobile.data
             ButtonSpec no = new ButtonSpec(ButtonSpec.NO);
             app.showDialog(ApplicationData.DIALOG_CONFIRM_LOGOFF, MENUITEM_QUIT, "Do you want to quit?",
                            bButtonOneIsYes ? yes : no, bButtonOneIsYes ? no : yes);
+        }
+
+        /// <summary>
+        /// The device's barcode reader, made if there is none, is enabled or disabled; a reader
+        /// that cannot be tells so.
+        /// </summary>
+        public void enableBarcode (bool bEnable) {
+            appData.checkCreateBarcode();
+            IBarcodeReader reader = app.getDevice().getBarcodeReader();
+            if (!(bEnable ? reader.enable() : reader.disable()))
+                app.showOkDialog(ApplicationData.DIALOG_BARCODE_ERROR, "Barcode", "The barcode reader could not be " + (bEnable ? "enabled." : "disabled."));
         }
 
         private void  promptForEventFilter () {

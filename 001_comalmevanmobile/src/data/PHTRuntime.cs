@@ -25,6 +25,7 @@ namespace com.almevan.mobile.data
         {
             hScreens.put("MENU", StateMachine.MENU_STATE);
             hScreens.put("MANIFEST_TAB", StateMachine.LIST_MANIFESTS_STATE);
+            hScreens.put("HOT_DASHBOARD", StateMachine.MENU_STATE);
         }
 
         public readonly TextFields sjTextField = new TextFields();
@@ -47,8 +48,72 @@ namespace com.almevan.mobile.data
             ApplicationData.app.transitionState((int)hScreens.get(screenName));
         }
 
+        /// <summary>
+        /// Where a driver badge's fields hold the driver's user GUID (after a one-letter prefix).
+        /// </summary>
+        public const int DRIVER_ID_INDEX = 1;
+
+        public readonly FeatureManager featureManager = new FeatureManager();
+
+        public void showCustomScreen(String screenName)
+        {
+            setCurrentScreen(screenName);
+        }
+
+        public void showWaitDialog(String message)
+        {
+            ApplicationData.app.setWaitCursor(true);
+        }
+
+        /// <summary>
+        /// A question with Yes and No; the listener gets StatedDialog.YES or NO.
+        /// </summary>
+        public void showYesNoDialog(String title, String message, Action<object> listener)
+        {
+            ApplicationData.app.showDialog(ApplicationData.DIALOG_INPUT_REQUIRED, title, message,
+                new ButtonSpec(ButtonSpec.YES, data => listener(StatedDialog.YES)), new ButtonSpec(ButtonSpec.NO, data => listener(StatedDialog.NO)));
+        }
+
+        public void showOKDialog(String title, String message, Action<object> listener)
+        {
+            showOKDialog(title, message, listener, UIRuntime.TYPE_SLIDE_RIGHT);
+        }
+
+        /// <summary>
+        /// A message with OK, which runs the listener, if there is one.
+        /// </summary>
+        public void showOKDialog(String title, String message, Action<object> listener, int transitionType)
+        {
+            UIKit.UIApplication.SharedApplication.BeginInvokeOnMainThread(() =>
+            {
+                UIKit.UIAlertView alert = new UIKit.UIAlertView(title, message, null, ButtonSpec.OK, null);
+                if (listener != null)
+                    alert.Clicked += (sender, e) => listener(null);
+                alert.Show();
+            });
+        }
+
+        /// <summary>
+        /// The features of the driver's user; nothing here depends on them.
+        /// </summary>
+        public class FeatureManager
+        {
+            public void hashUserGUID()
+            {
+            }
+        }
+
         public class Ben
         {
+            /// <summary>
+            /// The driver's user: the session the app's requests carry.
+            /// </summary>
+            public String UserGUID
+            {
+                get { return ApplicationData.app.getData().UserGUID; }
+                set { ApplicationData.app.getData().UserGUID = value; }
+            }
+
             /// <summary>
             /// The last GPS fix as "latitude,longitude", or an empty string without one.
             /// </summary>
@@ -135,6 +200,93 @@ namespace com.almevan.mobile.data
             {
                 return dt.ToString(pattern, System.Globalization.CultureInfo.InvariantCulture);
             }
+        }
+    }
+
+    public static class StatedDialog
+    {
+        public const String YES = ButtonSpec.YES;
+        public const String NO = ButtonSpec.NO;
+    }
+
+    public static class UIRuntime
+    {
+        public const int TYPE_SLIDE_RIGHT = 1;
+    }
+
+    /// <summary>
+    /// The app's properties: the user of the override (virtual or QA) account is the server's
+    /// setting of that name, else none.
+    /// </summary>
+    public static class PropertyHandler
+    {
+        public static String getOverrideUserGUID()
+        {
+            return ApplicationData.app.getSettingAsString("OverrideUserGUID") ?? Guid.Empty.ToString();
+        }
+    }
+
+    /// <summary>
+    /// A request of the PHT design: GET_ME asks the server who the session's driver is.
+    /// </summary>
+    public class RESTRequest
+    {
+        public const int GET_ME = 1;
+        public const int TYPE_TEXT = 1;
+
+        internal readonly BaseCallback callback;
+
+        public RESTRequest(int request, int type, BaseCallback callback)
+        {
+            this.callback = callback;
+        }
+    }
+
+    /// <summary>
+    /// What runs when a request is answered: the handler with the answer, else the invoker.
+    /// </summary>
+    public class BaseCallback
+    {
+        internal readonly Action<String> onAnswer;
+        internal readonly ActionInvoker onFailure;
+
+        public BaseCallback(PHTRuntime runtime, Action<String> onAnswer, ActionInvoker onFailure)
+        {
+            this.onAnswer = onAnswer;
+            this.onFailure = onFailure;
+        }
+    }
+
+    public class ActionInvoker
+    {
+        internal readonly Action action;
+
+        public ActionInvoker(Action action)
+        {
+            this.action = action;
+        }
+    }
+
+    /// <summary>
+    /// Sends the request after the delay (in ms) on the worker thread; its callback runs on the
+    /// main thread.
+    /// </summary>
+    public class RESTTimer
+    {
+        public RESTTimer(PHTRuntime runtime, RESTRequest request, int delay)
+        {
+            new BrightpointThread(data =>
+            {
+                bool bOK = ApplicationData.app.getData().replyMe();
+                String answer = ApplicationData.app.getData().httpResult.response;
+                UIKit.UIApplication.SharedApplication.BeginInvokeOnMainThread(() =>
+                {
+                    if (bOK)
+                        request.callback.onAnswer(answer);
+                    else
+                        request.callback.onFailure.action();
+                });
+            }).Start();
         }
     }
 }

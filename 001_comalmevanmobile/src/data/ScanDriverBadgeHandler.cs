@@ -95,6 +95,30 @@ namespace com.almevan.mobile.data
 		{
 			com.almevan.mobile.data.PHTRuntime.poBen.UserGUID = savedUserGUID;
 		}
+
+		protected IUI ui;
+
+		public ScanDriverBadgeHandler(IApplication app, IUI ui, object config) : base(app)
+		{
+			this.ui = ui;
+			this.runtime = new PHTRuntime();
+		}
+
+		/// <summary>
+		/// The user before a badge is scanned, for the badge-changed check.
+		/// </summary>
+		public void save()
+		{
+			savedUserGUID = com.almevan.mobile.data.PHTRuntime.poBen.UserGUID;
+		}
+
+		/// <summary>
+		/// The driver works in a live account, not in the override (virtual or QA) one.
+		/// </summary>
+		public bool isLiveInternal()
+		{
+			return com.almevan.mobile.data.PHTRuntime.poBen.UserGUID != PropertyHandler.getOverrideUserGUID();
+		}
 	}
 
 }

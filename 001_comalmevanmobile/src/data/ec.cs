@@ -167,6 +167,7 @@ namespace com.almevan.mobile.data
                 case RunMapState.STATE_NAME: return StateMachine.MAP_STATE;
                 case SettingsState.STATE_NAME: return StateMachine.SETTINGS_STATE;
                 case "LogonUI": return StateMachine.LOGIN_STATE;
+                case "DriverUI": return StateMachine.SCAN_DRIVER_BADGE_STATE;
                 case "StopsUI": return StateMachine.LIST_STOPS_STATE;
                 case "SignatureCaptureState": return StateMachine.SIGNATURE_CAPTURE_STATE;
                 default: return StateMachine.UNKNOWN_STATE;

@@ -175,6 +175,19 @@ namespace com.almevan.mobile.dotNet
         {
             foreach (var listener in listeners.ToArray ()) listener.onReadBarcode (barcodeData);
         }
+
+        /// <summary>
+        /// Decodes the picture's barcode: its text reaches the listeners and is given back, or
+        /// null when nothing in it decodes.
+        /// </summary>
+        public string decode (UIImage image)
+        {
+            CoreGraphics.CGImage picture = image.CGImage;
+            Result result = Decode (new RGBLuminanceSource (picture.DataProvider.CopyData ().ToArray (), (int) picture.Width, (int) picture.Height, RGBLuminanceSource.BitmapFormat.RGBA32));
+            if (result == null) return null;
+            notifyBarcodeListeners (result.Text);
+            return result.Text;
+        }
     }
 
     /// <summary>

@@ -48,6 +48,8 @@ namespace com.almevan.mobile.ios
         public IOSDevice(IApplication app) : base(app)
         {
             device = this;
+            // No barcode reader until one is made (the menu's Enable Barcode).
+            barcodeReader = new BarcodeReaderDummy();
             setDataDir();
         }
 
@@ -141,9 +143,16 @@ namespace com.almevan.mobile.ios
             }
         }
 
+        /// <summary>
+        /// The scanner SDK's reader while its licence is in use, else the camera's, which ZXing
+        /// decodes.
+        /// </summary>
         public override void createBarcodeReader()
         {
-            this.barcodeReader = new EvsanixBarcodeReader();
+            if (app.getData().bUseEvsanix)
+                this.barcodeReader = new EvsanixBarcodeReader();
+            else
+                base.createBarcodeReader();
         }
 
         /// <summary>

@@ -49,6 +49,7 @@ namespace com.almevan.mobile.ios
             stateConfigs[PIECE_DETAIL_STATE] = new StateConfig(new ui.PieceDetailUI());
             stateConfigs[LIST_PIECES_STATE] = new StateConfig(new ui.PieceListUI());
             stateConfigs[ADD_PIECE_STATE] = new StateConfig(new ui.AddPieceUI());
+            stateConfigs[SCAN_DRIVER_BADGE_STATE] = new StateConfig(new ui.ScanDriverBadgeUI());
             stateConfigs[ACCEPT_REJECT_JOBS_STATE] = new StateConfig(new ui.AcceptRejectJobsUI());
             stateConfigs[CHOOSE_REJECT_JOBS_STATE] = new StateConfig(new ui.ChooseRejectJobsUI());
             stateConfigs[ADD_STOPS_STATE] = new StateConfig(new ui.AddStopsUI());

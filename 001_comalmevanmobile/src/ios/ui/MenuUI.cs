@@ -33,9 +33,14 @@ namespace com.almevan.mobile.ios.ui
 				// The menu entered with a stop's index selects that stop.
 				if (stateInput is int)
 					app.getData().setSelectedStop((int)stateInput);
+				// Enable Barcode and Disable Barcode come back to the menu with their row's text.
+				if (MenuHandler.MENUITEM_ENABLE_BARCODE.Equals(stateInput) || MenuHandler.MENUITEM_DISABLE_BARCODE.Equals(stateInput))
+					dataHandler.enableBarcode(MenuHandler.MENUITEM_ENABLE_BARCODE.Equals(stateInput));
 				
 				dataHandler.registerStateRefreshListener(_loadData);
 				dataHandler.loadListData(); 
+				// A keyboard-style scanner types into the hidden scan field each time the menu shows.
+				scanField.BecomeFirstResponder ();
 			}
 		}
 

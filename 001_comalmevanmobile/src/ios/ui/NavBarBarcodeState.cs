@@ -16,6 +16,16 @@ namespace com.almevan.mobile.ios.ui
 
         protected EvsanixBarcodeReader embeddedEvsanix;
 
+        /// <summary>
+        /// The device's barcode reader while it is enabled (the menu's Enable Barcode), else null.
+        /// </summary>
+        protected IBarcodeReader barcodeReader;
+
+        protected IState currentState
+        {
+            get { return app.getCurrentState(); }
+        }
+
         private NSObject orientationNotification;
 
         /// <summary>
@@ -56,6 +66,7 @@ namespace com.almevan.mobile.ios.ui
         public override void initState(IApplication app, int stateID, object stateConfig)
         {
             base.initState(app, stateID, stateConfig);
+            barcodeReader = app.getDevice().getBarcodeReader().isEnabled() ? app.getDevice().getBarcodeReader() : null;
 
             //The app may only need a single unique instance of a EvsanixBarcodeReader class,
             //So here we call its static method

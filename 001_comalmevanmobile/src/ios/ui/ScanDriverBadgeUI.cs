@@ -5,6 +5,8 @@ using CoreGraphics;
 using Foundation;
 using UIKit;
 using com.almevan.mobile.data;
+using iOSDevice = com.almevan.mobile.ios.IOSDevice;
+using ProgressViewController = com.almevan.mobile.ios.ui.PopOverRootUI;
 
 namespace com.almevan.mobile.ios.ui
 {
@@ -33,6 +35,9 @@ namespace com.almevan.mobile.ios.ui
             base.initUI ();
 
             btnScan.Enabled = barcodeReader != null;
+            btnScan.TouchUpInside += startScanner;
+            btnOverride.TouchUpInside += (sender, e) => dataHandler.showOverrideDialog ();
+            initUI (navBar);
 
             navBar.ShadowImage = new UIImage ();
 
@@ -50,6 +55,8 @@ namespace com.almevan.mobile.ios.ui
 
         public override void enterState (object stateInput) {
             base.enterState (stateInput);
+            // The reader may have been enabled or disabled since the screen was set up.
+            btnScan.Enabled = barcodeReader != null;
 
             // Use a barcode captured locally if we are resuming via the activity result.
             if (intent.getResult () is string barcode)
@@ -60,6 +67,7 @@ namespace com.almevan.mobile.ios.ui
             if (!(currentState is ScanDriverBadgeUI)) return;
 
             base.onReadBarcode (barcodeData);
+            dataHandler.onReadBarcode (barcodeData);
 
             intent.putIData (Strings.PARAM_DRIVER, barcodeData);
             intent.putIData (Strings.PARAM_IS_LIVE, isLive ());
@@ -98,7 +106,7 @@ namespace com.almevan.mobile.ios.ui
             if (!(window.RootViewController is ProgressViewController progressViewController)) return;
 
             var scannerViewController = new BarcodeScannerAdapter (ref barcodeReader, this, app) {
-                eDevice = (iOSDevice) ((Application) app).getDevice ()
+                eDevice = (iOSDevice) app.getDevice ()
             };
 
             AddChildViewController (scannerViewController);
@@ -107,8 +115,38 @@ namespace com.almevan.mobile.ios.ui
             scannerViewController.presentModalViewController (progressViewController, true);
         }
 
+        /// <summary>
+        /// The screens as the UI protocol names them.
+        /// </summary>
+        UIProtocol uiProtocol => new UIProtocol (app);
+
+        /// <summary>
+        /// Whether the driver works in a live account; the screen keeps it for the next.
+        /// </summary>
+        bool isLive () => dataHandler.isLiveInternal ();
+
+        void isLive (Intent intent, IApplication app, bool bLive, string caller) => intent.putIData (Strings.PARAM_IS_LIVE, bLive);
+
         void checkLive (object sender, EventArgs e) {
             isLive (intent, app, dataHandler.isLiveInternal (), "ScanDriverBadgeUI.btnScan_TouchUpInside");
+        }
+    }
+
+    /// <summary>
+    /// The screens as the UI protocol names them: a move to one leaves the screen given.
+    /// </summary>
+    public class UIProtocol
+    {
+        private IApplication app;
+
+        public UIProtocol(IApplication app)
+        {
+            this.app = app;
+        }
+
+        public void transition(IState from, string screenName)
+        {
+            app.transitionState(from, ec.getStateID(screenName));
         }
     }
 }

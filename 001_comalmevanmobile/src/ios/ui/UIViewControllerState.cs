@@ -159,6 +159,14 @@ namespace com.almevan.mobile.ios.ui
             {
                 hData.put(key, value);
             }
+
+            /// <summary>
+            /// The configuration the screen was set up with.
+            /// </summary>
+            public Object getConfig()
+            {
+                return state.stateConfig;
+            }
         }
 
         /// <summary>

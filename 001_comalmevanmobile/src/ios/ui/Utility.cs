@@ -71,6 +71,8 @@ namespace com.almevan.mobile.ios.ui
         public const string start_mileage = "Start mileage";
         public const string zone = "Start zone";
         public const string enter = "Enter";
+        public const string PARAM_DRIVER = "driver";
+        public const string PARAM_IS_LIVE = "isLive";
         public const string late_reason = "Late Reason";
         public const string cannot_be_empty = "cannot be empty";
         public const string scan_barcode = "Scan Barcode";
