@@ -603,7 +603,11 @@ namespace com.almevan.mobile.data
             }
             createEventHandler.sJobStopType = scanMode == MODE_SCAN_ON ? JobStopItem.PICKUP : JobStopItem.DELIVERY;
             if (aInput.Length > 1)
+            {
                 checkAllPiecesScanned();
+                // The reference field takes the next scan.
+                tfPieceReference.setFocus();
+            }
             loadScanned();
             loadMissingPieces();
         }
