@@ -249,6 +249,30 @@ namespace com.almevan.mobile.data
         {
             app.setWaitCursor(activity != null);
         }
+
+        /// <summary>
+        /// The work under way, as the current screen's message.
+        /// </summary>
+        public void showActivityMonitor(String message)
+        {
+            ((com.almevan.mobile.ui.IUI)app.getCurrentState()).setMessage(message);
+        }
+
+        /// <summary>
+        /// A question with Yes and No; the message's part before the PhotoDataHandler delimiter is
+        /// shown, and the handler gets PROMPT_OK or PROMPT_CANCEL.
+        /// </summary>
+        public void showPromptScreen(int promptID, String message, int flags, int defaultButton, BrightpointHandler<String> handler)
+        {
+            app.showDialog(promptID, null, message.Split(PhotoDataHandler.DEFAULT_DELIMITER[0])[0],
+                           new ButtonSpec(ButtonSpec.YES, data => handler(PromptStandardInputState.PROMPT_OK)),
+                           new ButtonSpec(ButtonSpec.NO, data => handler(PromptStandardInputState.PROMPT_CANCEL)));
+        }
+
+        public void alertError(int errorCode, String message)
+        {
+            app.showOkDialog(errorCode, "Error", message);
+        }
     }
 
     /// <summary>
@@ -384,7 +408,7 @@ namespace com.almevan.mobile.data
     }
 
     /// <summary>
-    /// The prompts of the pickup and delivery screens: their input IDs, text keys and answers.
+    /// The prompts of the pickup, delivery and scan screens: their input IDs, text keys and answers.
     /// </summary>
     public static class PromptStandardInputState
     {
@@ -394,6 +418,8 @@ namespace com.almevan.mobile.data
         public const int DEFAULT_NO = 1;
         public const String PROMPT_OK = ButtonSpec.OK;
         public const String PROMPT_CANCEL = ButtonSpec.CANCEL;
+        public const int PROMPT_USER_ADD_PIECE = ApplicationData.DIALOG_ASK_ADD_PIECE;
+        public const int useInputTableDefaultFlag = 0;
     }
 
     public static class AdHocPuDlInputState

@@ -17,6 +17,14 @@ namespace com.almevan.mobile.application
         }
 
         /// <summary>
+        /// A prompt answered: the driver is taken back to the main menu.
+        /// </summary>
+        public void uiEvent(String prompt, Object data)
+        {
+            com.almevan.mobile.data.ApplicationData.app.transitionState(StateMachine.MENU_STATE);
+        }
+
+        /// <summary>
         /// Tells the driver the server's data cannot serve the action: a driver without a
         /// driver code logs in again.
         /// </summary>

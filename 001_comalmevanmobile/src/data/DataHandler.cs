@@ -30,6 +30,13 @@ namespace com.almevan.mobile.data
 		}
 
 		/// <summary>
+		/// A screen's input, for the handlers that read it.
+		/// </summary>
+		public virtual void loadStateInput(object stateInput)
+		{
+		}
+
+		/// <summary>
 		/// The app as the handlers of the stop screens reach it.
 		/// </summary>
 		protected MobileApplication myApp

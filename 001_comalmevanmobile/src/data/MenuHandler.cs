@@ -144,6 +144,7 @@ namespace com.almevan.mobile.data
 
         private void  manifestNotSelectedMenu (Vector vMenuItems) {
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_CHOOSE_MANIFEST, MENU_MANIFESTS));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem("Scan Driver Badge", StateMachine.SCAN_DRIVER_BADGE_STATE));
             addCommonMenuItems(vMenuItems);
         }
 
@@ -196,8 +197,14 @@ namespace com.almevan.mobile.data
                 vMenuItems.addElement(new BaseHandler.DrvMenuItem("Pickup Pieces", StateMachine.SCAN_MATCH_STATE, JobStopItem.PICKUP));
             if (bDelivery)
                 vMenuItems.addElement(new BaseHandler.DrvMenuItem("Deliver Pieces", StateMachine.SCAN_MATCH_STATE, JobStopItem.DELIVERY));
+            if (bPickup)
+                vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_SCAN_ON_ADD, StateMachine.SCAN_MATCH_STATE, MENUITEM_SCAN_ON_ADD));
+            if (bDelivery)
+                vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_SCAN_OFF_ADD, StateMachine.SCAN_MATCH_STATE, MENUITEM_SCAN_OFF_ADD));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_CREATE_PIECES, StateMachine.ADD_PIECE_STATE));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem("Take Photo", StateMachine.CAMERA_STATE));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem("Pieces", StateMachine.LIST_PIECES_STATE, PieceListHandler.ALL_PIECES));
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem("Pieces Missing", StateMachine.LIST_PIECES_STATE, PieceListHandler.MISSING_PIECES));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem("Stop Complete", StateMachine.CHOOSE_STOP_COMPLETE_STATE));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_REJECT_JOB, StateMachine.CHOOSE_REJECT_JOBS_STATE));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_CREATE_EVENT, StateMachine.CREATE_EVENT_STATE));
@@ -222,6 +229,8 @@ namespace com.almevan.mobile.data
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_SETTINGS, MENU_SETTINGS));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem("GPS", StateMachine.GPS_INFO_STATE));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_ABOUT, StateMachine.ABOUT_STATE));
+            String barcodeItem = app.getDevice().getBarcodeReader().isEnabled() ? MENUITEM_DISABLE_BARCODE : MENUITEM_ENABLE_BARCODE;
+            vMenuItems.addElement(new BaseHandler.DrvMenuItem(barcodeItem, StateMachine.MENU_STATE, barcodeItem));
             vMenuItems.addElement(new BaseHandler.DrvMenuItem(MENUITEM_LOGOFF, MENU_EXIT));
         }
 
@@ -233,6 +242,17 @@ namespace com.almevan.mobile.data
             ButtonSpec no = new ButtonSpec(ButtonSpec.NO);
             app.showDialog(ApplicationData.DIALOG_CONFIRM_LOGOFF, MENUITEM_QUIT, "Do you want to quit?",
                            bButtonOneIsYes ? yes : no, bButtonOneIsYes ? no : yes);
+        }
+
+        /// <summary>
+        /// The device's barcode reader, made if there is none, is enabled or disabled; a reader
+        /// that cannot be tells so.
+        /// </summary>
+        public void enableBarcode (bool bEnable) {
+            appData.checkCreateBarcode();
+            IBarcodeReader reader = app.getDevice().getBarcodeReader();
+            if (!(bEnable ? reader.enable() : reader.disable()))
+                app.showOkDialog(ApplicationData.DIALOG_BARCODE_ERROR, "Barcode", "The barcode reader could not be " + (bEnable ? "enabled." : "disabled."));
         }
 
         private void  promptForEventFilter () {

@@ -417,17 +417,8 @@ namespace com.almevan.mobile.data
 
 
 	/// <summary>
-	/// The screens' folder, and the stop detail the forms clear the job flags of; it keeps none
-	/// between screens.
+	/// The stop detail the forms clear the job flags of; it keeps none between screens.
 	/// </summary>
-	public static class UIRuntime
-	{
-		public static string ROOT
-		{
-			get { return ApplicationData.app.getDevice().getDataDir(); }
-		}
-	}
-
 	public static class StopDetailScreen
 	{
 		public static void clearJobFlags()

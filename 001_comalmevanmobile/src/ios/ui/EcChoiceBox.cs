@@ -158,6 +158,8 @@ namespace com.almevan.mobile.ios.ui
                 selectedIndex = (int)picker.SelectedRowInComponent(0);
             if (OnSelectItem != null)
                 OnSelectItem(this, selectedIndex, buttonIndex);
+            if (dialogSelectedEventListener != null)
+                dialogSelectedEventListener(this, selectedIndex, buttonIndex);
             if (buttonIndex == 0 && ChoiceBoxSelectionChanged != null)
                 ChoiceBoxSelectionChanged(this, EventArgs.Empty);
             // A job box tells its tab the job chosen, and a list's box selects its row.
@@ -195,6 +197,8 @@ namespace com.almevan.mobile.ios.ui
         public void deleteAll()
         {
             vData.removeAllElements();
+            // No row is shown once the rows are gone.
+            Text = "";
             picker.ReloadAllComponents();
         }
 
@@ -307,6 +311,12 @@ namespace com.almevan.mobile.ios.ui
         /// Raised when a toolbar button ends the picking, and when a row is chosen.
         /// </summary>
         public event ItemSelected OnSelectItem;
+
+        /// <summary>
+        /// The other design's name of the selection event.
+        /// </summary>
+        public delegate void dialogSelectedEventHandler(EcChoiceBox choiceBox, int selectedIndex, int buttonIndex);
+        public event dialogSelectedEventHandler dialogSelectedEventListener;
         public event EventHandler ChoiceBoxSelectionChanged;
 
         /// <summary>
@@ -384,7 +394,9 @@ namespace com.almevan.mobile.ios.ui
 
         public void setIndex(int index)
         {
-            setSelectedIndex(index);
+            // An empty box, as a list with nothing in it yet, has no row to select.
+            if (index < vData.size())
+                setSelectedIndex(index);
         }
 
         public void enable(bool bEnable)
@@ -426,6 +438,20 @@ namespace com.almevan.mobile.ios.ui
             // hit-testing.
             Alpha = bVisible ? 1.0f : 0f;
             Hidden = !bVisible;
+        }
+
+        /// <summary>
+        /// The texts of the rows, in their order.
+        /// </summary>
+        public string[] buttons
+        {
+            get
+            {
+                string[] texts = new string[vData.size()];
+                for (int i = 0; i < texts.Length; ++i)
+                    texts[i] = getString(i);
+                return texts;
+            }
         }
 
         private void btnOneClicked(object sender, EventArgs e)

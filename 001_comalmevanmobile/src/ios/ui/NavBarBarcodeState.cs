@@ -16,6 +16,16 @@ namespace com.almevan.mobile.ios.ui
 
         protected EvsanixBarcodeReader embeddedEvsanix;
 
+        /// <summary>
+        /// The device's barcode reader while it is enabled (the menu's Enable Barcode), else null.
+        /// </summary>
+        protected IBarcodeReader barcodeReader;
+
+        protected IState currentState
+        {
+            get { return app.getCurrentState(); }
+        }
+
         private NSObject orientationNotification;
 
         /// <summary>
@@ -56,6 +66,7 @@ namespace com.almevan.mobile.ios.ui
         public override void initState(IApplication app, int stateID, object stateConfig)
         {
             base.initState(app, stateID, stateConfig);
+            barcodeReader = app.getDevice().getBarcodeReader().isEnabled() ? app.getDevice().getBarcodeReader() : null;
 
             //The app may only need a single unique instance of a EvsanixBarcodeReader class,
             //So here we call its static method
@@ -192,6 +203,15 @@ namespace com.almevan.mobile.ios.ui
             this.checkAccessToCamera(this.doLaunchScanner);
         }
 
+        /// <summary>
+        /// Reads a barcode with the camera; the code reaches onReadBarcode.
+        /// </summary>
+        protected void scanBarcode(bool bPortrait = false)
+        {
+            bUsePortrait = bPortrait;
+            readBarcodeWithCamera();
+        }
+
         /**
          * Allow state to read barcodes (from Evsanix controls or the intent) presumably through the camera
          */
@@ -201,6 +221,8 @@ namespace com.almevan.mobile.ios.ui
             {
                 barcodeFieldDelegate = new EcTextFieldDelegate(app, false);
                 barcodeFieldDelegate.BarcodeScanned += this.onBarcodeScannedEvent;
+                // The code a scanner typed reaches the screen as a camera's does.
+                barcodeFieldDelegate.BarcodeScanned += (sender, e) => onReadBarcode(e.textField.Text.Trim());
             }
             hiddenBarcodeField = tf;
             tf.AutocorrectionType = UITextAutocorrectionType.No;
@@ -307,6 +329,16 @@ namespace com.almevan.mobile.ios.ui
                             app.suspendAutoLock(true);
                     }
                 });
+            }
+
+            /// <summary>
+            /// A keyboard-style scanner ends its code with a return.
+            /// </summary>
+            public override bool ShouldReturn(UITextField tf)
+            {
+                if (tf.Text.Trim().Length > 0)
+                    OnBarcodeScanned(new BarcodeScannedEventArgs(tf));
+                return true;
             }
 
             /**

@@ -159,6 +159,14 @@ namespace com.almevan.mobile.ios.ui
             {
                 hData.put(key, value);
             }
+
+            /// <summary>
+            /// The configuration the screen was set up with.
+            /// </summary>
+            public Object getConfig()
+            {
+                return state.stateConfig;
+            }
         }
 
         /// <summary>
@@ -193,6 +201,14 @@ namespace com.almevan.mobile.ios.ui
         public bool isActive()
         {
             return bActive;
+        }
+
+        /// <summary>
+        /// Whether the screen's view and its outlets are loaded.
+        /// </summary>
+        protected bool viewLoaded
+        {
+            get { return IsViewLoaded; }
         }
 
         //
