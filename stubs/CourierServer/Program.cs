@@ -173,6 +173,8 @@ public class Seed
     public List<Manifest> manifests { get; set; } = new List<Manifest>();
     public List<Message> messages { get; set; } = new List<Message>();
     public List<Customer> customers { get; set; } = new List<Customer>();
+    /// <summary>The work order board: jobs no driver has yet, which a driver may self-assign.</summary>
+    public List<Job> board { get; set; } = new List<Job>();
     public Dictionary<string, string> config { get; set; } = new Dictionary<string, string>();
     public List<EventType> eventTypes { get; set; } = new List<EventType>();
     public List<EventReason> eventReasons { get; set; } = new List<EventReason>();
@@ -283,6 +285,8 @@ public class CourierServer
                 return rejectJob(sessions[fields[1]], fields[2].Split(','));
             case "ADD_STOPS":
                 return addStop(manifest, param(fields, "shipToCode"), out status);
+            case "selfAssign":
+                return selfAssign(manifest, fields[6]);
             case "carrierData":
                 // carrierData|SESSION -> SIGNATUREREQUIRED|ANNOTATION of the driver's company
                 return sessions[fields[1]].mobileSignatureRequired + "|" + sessions[fields[1]].mobileSignatureAnnotation;
@@ -510,6 +514,18 @@ public class CourierServer
     /// <summary>The stops added to each manifest by ship-to code: job stop ID and code.</summary>
     private readonly Dictionary<string, List<string>> addedStops = new Dictionary<string, List<string>>();
     private int addedCount;
+
+    /// <summary>selfAssign|SESSION|MANIFEST|TYPE|LOCATION|NOTE|REFERENCE|SOURCE|TIME|CONTAINER: the
+    /// board's job of that number joins the manifest -> a text that tells whether it did</summary>
+    private string selfAssign(Manifest m, string reference)
+    {
+        Job job = seed.board.FirstOrDefault(j => j.jobNumber == reference);
+        if (m == null || job == null)
+            return "No work order " + reference + " on the board";
+        seed.board.Remove(job);
+        m.jobs.Add(job);
+        return "Job " + reference + " assigned";
+    }
 
     /// <summary>The ad hoc pickups and deliveries the drivers sent.</summary>
     private readonly List<string> adHocItems = new List<string>();
