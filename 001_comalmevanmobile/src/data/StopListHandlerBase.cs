@@ -84,6 +84,21 @@ namespace com.almevan.mobile.data
 
         public abstract Vector getStopList(bool addPunctuation);
 
+        /// <summary>
+        /// The order the list shows the stops in, or null for the dispatch order.
+        /// </summary>
+        public System.Collections.Generic.IComparer<Object> comparer;
+
+        /// <summary>
+        /// The stops, in the order chosen; stops the order holds equal keep their dispatch order.
+        /// </summary>
+        public Vector getListItems()
+        {
+            Vector v = new Vector();
+            v.AddRange(comparer == null ? getStopList(false) : System.Linq.Enumerable.OrderBy(getStopList(false), s => s, comparer));
+            return v;
+        }
+
         public const int ST_CHOOSE_STOP_COMPLETE = StateMachine.CHOOSE_STOP_COMPLETE_STATE;
 
         /// <summary>

@@ -51,6 +51,10 @@ namespace com.almevan.mobile.ios
             stateConfigs[AD_HOC_MENU_STATE] = new StateConfig(new ui.AdHocMenuUI());
             stateConfigs[AD_HOC_PICKUP_STATE] = new StateConfig(new ui.AdHocPickupUI());
             stateConfigs[AD_HOC_DELIVERY_STATE] = new StateConfig(new ui.AdHocDeliveryUI());
+            stateConfigs[LIST_STOPS_STATE] = new StateConfig(new ui.StopListUI());
+            stateConfigs[LIST_STOP_DETAIL_STATE] = new StateConfig(new ui.StopDetailUI());
+            stateConfigs[STOP_DETAIL_STATE] = new StateConfig(new ui.StopDetailUI());
+            stateConfigs[STOP_RESEQUENCE_STATE] = new StateConfig(new ui.StopResequenceUI());
         }
 
         private IDevice device
