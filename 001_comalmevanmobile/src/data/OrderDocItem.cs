@@ -58,7 +58,7 @@ namespace com.almevan.mobile.data
 
 		public string getPersistenceString()
 		{
-			return _text;
+			return _text ?? orderFileID + "\t" + filename + "\t" + md5sum + "\t" + description + "\t" + orderNumber + "\t" + orderID;
 		}
 	}
 }

@@ -25,6 +25,49 @@ namespace com.almevan.mobile.ios
         /// </summary>
         public const String PHOTO_CAPTURED = "PhotoCaptured";
 
+        /// <summary>
+        /// The listener of the photo screen's closing, while it is open.
+        /// </summary>
+        public Object onPhotoClosedEventListener;
+
+        /// <summary>
+        /// The photo at the URI was taken: the screens listening hear of it.
+        /// </summary>
+        public void onPhotoCaptured(Uri photoUri)
+        {
+            OnPhotoCaptured(new PhotoCapturedEventArgs(photoUri, UIImage.FromFile(photoUri.LocalPath)));
+        }
+
+        /// <summary>
+        /// The path of a file named from the name and extension in the folder, which is made.
+        /// </summary>
+        public String findNamelessFileName(String name, String extension, String folder)
+        {
+            Directory.CreateDirectory(folder);
+            return Path.Combine(folder, name + extension);
+        }
+
+        /// <summary>
+        /// The camera's files are JPEG images.
+        /// </summary>
+        public PhotoCapturer getPhotoCapturer()
+        {
+            return new PhotoCapturer();
+        }
+
+        public class PhotoCapturer
+        {
+            public String getExtension()
+            {
+                return ".jpg";
+            }
+        }
+
+        public com.almevan.mobile.driver.scan.data.IFileManager getFileManager()
+        {
+            return new com.almevan.mobile.driver.scan.data.FileManager();
+        }
+
         internal event EventHandler<PhotoCapturedEventArgs> PhotoCaptured
         {
             add
@@ -49,6 +92,66 @@ namespace com.almevan.mobile.ios
         {
             device = this;
             setDataDir();
+        }
+
+        /// <summary>
+        /// A device of the app that takes photos for one screen: its PhotoCaptured tells only that
+        /// screen of them.
+        /// </summary>
+        public IOSDevice() : this(ApplicationData.app)
+        {
+        }
+
+        /// <summary>
+        /// The scanner built into the device, whose reads go to the screen listening; the
+        /// scanning SDK needs its licence before it captures anything.
+        /// </summary>
+        public BarcodeListenerHandle barcodeListener
+        {
+            get { return new BarcodeListenerHandle(this); }
+        }
+
+        public bool isBarcodeDataCaptureAvailable
+        {
+            get { return false; }
+        }
+
+        public bool isBarcodeListening()
+        {
+            return BarcodeListenerHandle.listener != null;
+        }
+
+        public class BarcodeListenerHandle
+        {
+            internal static IBarcodeListener listener;
+            private IOSDevice device;
+
+            internal BarcodeListenerHandle(IOSDevice device)
+            {
+                this.device = device;
+            }
+
+            public void start(IBarcodeListener _listener)
+            {
+                listener = _listener;
+                device.getBarcodeReader().addBarcodeListener(listener);
+            }
+
+            public void stop()
+            {
+                device.getBarcodeReader().removeBarcodeListener(listener);
+                listener = null;
+            }
+        }
+
+        public void beginCapturePhoto()
+        {
+            startNewPhotoCapture(false);
+        }
+
+        public void TakePhoto()
+        {
+            capturePhoto(StateMachineIOS.viewControllerOf(app.getCurrentState()), null);
         }
 
         public void initSounds()
@@ -488,6 +591,9 @@ namespace com.almevan.mobile.ios
         {
             public readonly Uri photoUri;
             public readonly UIImage image;
+            public UIImage Picture { get { return image; } }
+            public Uri PhotoFileURI { get { return photoUri; } }
+            public NSUrl PictureURL { get { return NSUrl.FromFilename(photoUri.LocalPath); } }
             public PhotoCapturedEventArgs(Uri photoUri, UIImage img)
             {
                 this.photoUri = photoUri;

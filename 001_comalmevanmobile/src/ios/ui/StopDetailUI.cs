@@ -196,6 +196,14 @@ namespace com.almevan.mobile.ios.ui
 	public static class Color
 	{
 		public static readonly UIColor TAB_TEXT_JOB = UIColor.Blue;
+
+		/// <summary>
+		/// A colour of its red, green and blue, for the lists the scan dialogs build.
+		/// </summary>
+		public static System.Drawing.Color FromArgb(int red, int green, int blue)
+		{
+			return System.Drawing.Color.FromArgb(red, green, blue);
+		}
 	}
 
 	public static class Variables
