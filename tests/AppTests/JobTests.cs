@@ -177,5 +177,38 @@ namespace AppTests
                 Assert.Matches("adHoc\\|[^|]+\\|P\\|[^|]+\\|R-57\\|M1\\|", server.Received);
             }
         }
-    }
+    
+        [Fact]
+        public void AWorkOrderOfTheBoardIsSelfAssignedAndItsStopFollows()
+        {
+            string seed = SEED.Substring(0, SEED.Length - 1) + @", ""eventTypes"": [ { ""eventTypeID"": ""E1"", ""eventType"": ""Work Order"" } ],
+              ""board"": [ { ""jobID"": ""J9"", ""jobNumber"": ""2001"", ""jobStops"": [ { ""jobStopID"": ""JS9"", ""stopID"": ""S3"", ""stopType"": ""P"", ""sequence"": 5 } ] } ] }";
+            using (Server server = new Server(seed))
+            using (AppHost app = new AppHost())
+            {
+                chooseManifest(app, server);
+                app.Send("tap " + app.Number("row: Self Assign"));
+                app.WaitFor("title: Create Event");
+                foreach (string[] pick in new[] { new[] { "Location", "Acme Supply" }, new[] { "Event type", "Work Order" } })
+                {
+                    app.Send("tap " + app.Number("text field: " + pick[0]));
+                    app.WaitFor("picker row: " + pick[1]);
+                    app.Send("tap " + app.Number("picker row: " + pick[1]));
+                    app.WaitFor(pick[1] + " (selected)");
+                    app.Send("tap " + app.Number("bar button: OK"));
+                    app.WaitFor(pick[0] + ": \"" + pick[1] + "\"");
+                }
+                app.Send("type " + app.Number("text field: Reference") + " 2001");
+                app.WaitFor("\"2001\"");
+                app.Send("return " + app.Number("text field: Reference"));
+                app.WaitFor("message: Self-assign request sent");
+                Assert.Matches("selfAssign\\|[^|]+\\|M1\\|Work Order\\|Acme Supply\\|\\|2001\\|typed\\|[^\n]+\nreceived: jobStops\\|", server.Received);
+                app.Send("tap " + app.Number("back: Main Menu"));
+                app.WaitFor("row: Stops");
+                app.Send("tap " + app.Number("row: Stops"));
+                app.WaitFor("=== StopListUI");
+                app.WaitFor("City Clinic");
+            }
+        }
+}
 }

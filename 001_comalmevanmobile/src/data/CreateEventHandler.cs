@@ -211,7 +211,7 @@ namespace com.almevan.mobile.data
 		/// REF_TYPE_CONTAINER), an order of its jobs (REF_TYPE_UNKNOWN, known), one the server
 		/// looked up, or not known (-1).
 		/// </summary>
-		public int findReference(string reference)
+		public virtual int findReference(string reference)
 		{
 			StopItem stop = getLocationStop();
 			foreach (JobStopItem jsitem in stop.vJobStops)
@@ -243,7 +243,7 @@ namespace com.almevan.mobile.data
 		/// all its jobs are chosen), with its photos, and queues it for sending; the reason goes
 		/// before the note.
 		/// </summary>
-		public void createEvent()
+		public virtual void createEvent()
 		{
 			StopItem stop = getLocationStop();
 			JobStopItem jsitem = (JobStopItem)stop.vJobStops.elementAt(0);

@@ -587,9 +587,15 @@ namespace com.almevan.mobile.data
                     bSent = appData.sendItems ("photo", PhotoDataHandler.vPhotosToSend, appData.vPhotosLock, ApplicationData.PERSISTENCE_STORE_PHOTOS) && bSent;
                 lock (sendOrderDocsLock)
                     bSent = appData.sendItems ("orderDoc", appData.vDocsToSend, appData.vDocsToSendLock, ApplicationData.PERSISTENCE_STORE_ORDER_DOCS_SEND) && bSent;
+                int nSelfAssign = appData.vSelfAssign.size();
                 lock (sendEventsLock)
                     bSent = appData.sendItems ("adHoc", appData.vAdHoc, appData.vAdHoc, ApplicationData.PERSISTENCE_STORE_AD_HOC)
                          && appData.sendItems ("selfAssign", appData.vSelfAssign, appData.vSelfAssignLock, ApplicationData.PERSISTENCE_STORE_SELF_ASSIGN) && bSent;
+                // Self-assigned jobs join the manifest: its stops come again.
+                if (appData.vSelfAssign.size() < nSelfAssign) {
+                    appData.replyJobStopsFromManifest (appData.ManifestID);
+                    ec.getApplication().showOkDialog (ApplicationData.DIALOG_SELF_ASSIGNED, "Self Assign", "Self-assign request sent");
+                }
             }
             System.Threading.Interlocked.Decrement (ref numThreadsInSendData);
             setModeResult (bSent ? RESULT_SUCCESS : RESULT_FAILURE);

@@ -41,19 +41,19 @@ namespace com.almevan.mobile.data
 		
         public SelfAssignEventItem(String data)
         {
-            // The first eight fields are required in this order, and nextToken fails if one is
-            // absent. The temporary ID is an optional ninth field.
-            StringTokenizer tokens = new StringTokenizer(data, FIELD_DELIMITER);
-            manifestID = tokens.nextToken();
-            eventType = tokens.nextToken();
-            location = tokens.nextToken();
-            note = tokens.nextToken();
-            eventRef = tokens.nextToken();
-            eventRefSource = tokens.nextToken();
-            occurredDateTime = tokens.nextToken();
-            containerRef = tokens.nextToken();
-            if(tokens.hasMoreTokens())
-                tempID = tokens.nextToken();
+            // The first eight fields come in this order, an empty one read back empty (a
+            // tokenizer would skip it). The temporary ID is an optional ninth field.
+            String[] tokens = data.Split(FIELD_DELIMITER[0]);
+            manifestID = tokens[0];
+            eventType = tokens[1];
+            location = tokens[2];
+            note = tokens[3];
+            eventRef = tokens[4];
+            eventRefSource = tokens[5];
+            occurredDateTime = tokens[6];
+            containerRef = tokens[7];
+            if(tokens.Length > 8)
+                tempID = tokens[8];
         }
 
         public String getPersistenceString()

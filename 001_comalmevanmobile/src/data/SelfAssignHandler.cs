@@ -32,5 +32,29 @@ namespace com.almevan.mobile.data
         {
             // first field (container number) is pre-filled, no focus selected initially
         }
+
+        /// <summary>
+        /// The reference is a work order of the board, which only the server knows.
+        /// </summary>
+        public override int findReference(string reference)
+        {
+            return REF_TYPE_UNKNOWN;
+        }
+
+        /// <summary>
+        /// The work order of the reference is asked for: the request is kept for the manifest and
+        /// sent with what was recorded; the server puts its job on the manifest.
+        /// </summary>
+        public override void createEvent()
+        {
+            String reference = fieldsFromModel[com.almevan.mobile.Constants.FIELD_REFERENCE];
+            SelfAssignEventItem eitem = new SelfAssignEventItem(appData.ManifestID, fieldsFromModel[com.almevan.mobile.Constants.FIELD_EVENT_TYPE],
+                fieldsFromModel[com.almevan.mobile.Constants.FIELD_LOCATION], fieldsFromModel[com.almevan.mobile.Constants.FIELD_NOTE], reference, eventRefSource,
+                fieldsFromModel[com.almevan.mobile.Constants.FIELD_CONTAINER_ID]);
+            appData.addSelfAssign(eitem);
+            createdEvents.addElement(eitem.getDisplayString() + " " + reference);
+            createdEventReference = reference;
+            eventRefSource = "typed";
+        }
     }
 }

@@ -54,6 +54,7 @@ namespace com.almevan.mobile.ios
             stateConfigs[AD_HOC_MENU_STATE] = new StateConfig(new ui.AdHocMenuUI());
             stateConfigs[AD_HOC_PICKUP_STATE] = new StateConfig(new ui.AdHocPickupUI());
             stateConfigs[AD_HOC_DELIVERY_STATE] = new StateConfig(new ui.AdHocDeliveryUI());
+            stateConfigs[SELF_ASSIGN_STATE] = new StateConfig(new ui.CreateEventUI());
             stateConfigs[LIST_STOPS_STATE] = new StateConfig(new ui.StopListUI());
             stateConfigs[LIST_STOP_DETAIL_STATE] = new StateConfig(new ui.StopDetailUI());
             stateConfigs[STOP_DETAIL_STATE] = new StateConfig(new ui.StopDetailUI());

@@ -44,7 +44,7 @@ namespace com.almevan.mobile.ios.ui
         */
         protected override void createDataHandler()
         {
-            this.dataHandler = new CreateEventHandler();
+            this.dataHandler = stateID == StateMachine.SELF_ASSIGN_STATE ? new SelfAssignHandler() : new CreateEventHandler();
             BaseController.baseHandler = this.dataHandler;
         }
 
