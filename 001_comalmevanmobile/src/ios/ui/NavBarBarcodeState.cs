@@ -73,8 +73,8 @@ namespace com.almevan.mobile.ios.ui
         {
             base.showUI(bSetVisible);
 
-            //Add barcode scanner UIView subview, on the bar of the navigation controller, if the screens have one
-            if (bSetVisible && !EcDevice.isEmulator && this.app.UIViewController.NavigationController != null)
+            //Add barcode scanner UIView subview
+            if (bSetVisible && !EcDevice.isEmulator)
             {
                 var navBar = ((PopOverRootUI)this.app.UIViewController).iPhoneNavBar;
                 var scrollView = getCurrentView() as UIScrollView;
