@@ -156,6 +156,8 @@ namespace AppTests
                 Assert.DoesNotContain("P300", list);
                 app.Send("tap " + app.Number("row: 1001 Pickup"));
                 Assert.Contains("row: Not scanned", app.WaitFor("row: P101"));
+                app.Send("tap " + app.Number("bar button: Back"));
+                Assert.Contains("=== MenuUI", app.WaitFor("row: Pieces Missing"));
             }
         }
 

@@ -18,7 +18,11 @@ namespace com.almevan.mobile.data
         /// A piece's action is done by the scan screen: "REFERENCE|LOCATION|TASK".
         /// </summary>
         public const int SC_PIECE_ACTION = StateMachine.SCAN_MATCH_STATE;
-        public const int SC_POD = StateMachine.POD_STATE;
+        /// <summary>
+        /// The stop's screen the piece list goes back to: here the menu that opened it, with the
+        /// stop's rows.
+        /// </summary>
+        public const int SC_POD = StateMachine.MENU_STATE;
         public const String SC_DELIMITER = "|";
     }
 
