@@ -95,6 +95,19 @@ namespace AppTests
             return password == "secret" ? WaitFor("row: Log Off") : WaitFor("alert button: OK");
         }
 
+        /// <summary>Choose Manifest for driver D100, then manifest M1: the manifest's menu.</summary>
+        public void chooseManifest()
+        {
+            Send("tap " + Number("row: Choose Manifest"));
+            WaitFor("driver code or route name");
+            Send("type " + Number("driver code or route name") + " D100");
+            WaitFor("\"D100\"");
+            Send("tap " + Number("button: Enter"));
+            WaitFor("row: M1");
+            Send("tap " + Number("row: M1"));
+            WaitFor("row: Close Manifest");
+        }
+
         /// <summary>Taps Agree on the licence agreement the app opens on.</summary>
         public void agree()
         {

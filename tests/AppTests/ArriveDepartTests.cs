@@ -17,18 +17,6 @@ namespace AppTests
                 { ""jobStopID"": ""JS2"", ""stopID"": ""S2"", ""stopType"": ""D"", ""sequence"": 2 },
                 { ""jobStopID"": ""JS3"", ""stopID"": ""S3"", ""stopType"": ""D"", ""sequence"": 3 } ] } ] } ] }";
 
-        private static void choose(AppHost app)
-        {
-            app.Send("tap " + app.Number("row: Choose Manifest"));
-            app.WaitFor("=== GetManifestsForUI");
-            app.Send("type " + app.Number("driver code or route name") + " D100");
-            app.WaitFor("\"D100\"");
-            app.Send("tap " + app.Number("button: Enter"));
-            app.WaitFor("row: M1");
-            app.Send("tap " + app.Number("row: M1"));
-            app.WaitFor("row: Close Manifest");
-        }
-
         /// <summary>The requests the server received, once the events matching the pattern are among them.</summary>
         private static string events(Server server, string pattern)
         {
@@ -49,7 +37,7 @@ namespace AppTests
                 {
                     home = app.home;
                     app.login(server.url, "secret");
-                    choose(app);
+                    app.chooseManifest();
                     app.Send("tap " + app.Number("row: Next Stop: Acme Supply"));
                     app.WaitFor("row: Arrive Location");
                     app.Send("tap " + app.Number("row: Arrive Location"));
@@ -82,7 +70,7 @@ namespace AppTests
                 {
                     home = app.home;
                     app.login(server.url, "secret");
-                    choose(app);
+                    app.chooseManifest();
                     app.Send("tap " + app.Number("row: Arrived at Stop"));
                     app.WaitFor("=== ArriveLocationUI");
                     app.Send("tap " + app.Number("button: Enter"));

@@ -39,14 +39,7 @@ namespace AppTests
                 app.Send("scan X1");
                 app.WaitFor("Please look for an alert");
                 app.Send("tap " + app.Number("alert button: OK"));
-                app.Send("tap " + app.Number("row: Choose Manifest"));
-                app.WaitFor("=== GetManifestsForUI");
-                app.Send("type " + app.Number("driver code or route name") + " D100");
-                app.WaitFor("\"D100\"");
-                app.Send("tap " + app.Number("button: Enter"));
-                app.WaitFor("row: M1");
-                app.Send("tap " + app.Number("row: M1"));
-                app.WaitFor("row: Next Stop");
+                app.chooseManifest();
                 app.Send("tap " + app.Number("row: Next Stop"));
                 app.WaitFor("row: Pickup Pieces");
                 app.Send("tap " + app.Number("row: Pickup Pieces"));

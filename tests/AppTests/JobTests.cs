@@ -21,14 +21,7 @@ namespace AppTests
         private static void chooseManifest(AppHost app, Server server)
         {
             app.login(server.url, "secret");
-            app.Send("tap " + app.Number("row: Choose Manifest"));
-            app.WaitFor("=== GetManifestsForUI");
-            app.Send("type " + app.Number("driver code or route name") + " D100");
-            app.WaitFor("\"D100\"");
-            app.Send("tap " + app.Number("button: Enter"));
-            app.WaitFor("row: M1");
-            app.Send("tap " + app.Number("row: M1"));
-            app.WaitFor("row: Close Manifest");
+            app.chooseManifest();
         }
 
         [Fact]

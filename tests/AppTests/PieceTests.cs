@@ -56,14 +56,7 @@ namespace AppTests
         private static void atStop(AppHost app, Server server)
         {
             app.login(server.url, "secret");
-            app.Send("tap " + app.Number("row: Choose Manifest"));
-            app.WaitFor("=== GetManifestsForUI");
-            app.Send("type " + app.Number("driver code or route name") + " D100");
-            app.WaitFor("\"D100\"");
-            app.Send("tap " + app.Number("button: Enter"));
-            app.WaitFor("row: M1");
-            app.Send("tap " + app.Number("row: M1"));
-            app.WaitFor("row: Next Stop");
+            app.chooseManifest();
             app.Send("tap " + app.Number("row: Next Stop"));
             app.WaitFor("row: Create Pieces");
             app.WaitFor("row: Log Off");

@@ -29,14 +29,7 @@ namespace AppTests
         private static void start(AppHost app, Server server)
         {
             app.login(server.url, "secret");
-            app.Send("tap " + app.Number("row: Choose Manifest"));
-            app.WaitFor("driver code or route name");
-            app.Send("type " + app.Number("driver code or route name") + " D100");
-            app.WaitFor("\"D100\"");
-            app.Send("tap " + app.Number("button: Enter"));
-            app.WaitFor("row: M1");
-            app.Send("tap " + app.Number("row: M1"));
-            app.WaitFor("row: Next Stop: Acme Supply");
+            app.chooseManifest();
         }
 
         private static void tap(AppHost app, string element, string shown)
