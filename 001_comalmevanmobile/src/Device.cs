@@ -27,6 +27,11 @@ namespace com.almevan.mobile
         {
             this.app = app;
         }
+
+        IApplication IDevice.app
+        {
+            get { return app; }
+        }
         /// <summary>
         /// Fallback sound value that makes the device beep when a sound file cannot be played.
         /// </summary>

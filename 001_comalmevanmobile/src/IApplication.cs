@@ -70,5 +70,35 @@ namespace com.almevan.mobile
         void log(int facility, String message);
         void setWaitCursor(bool bWait);
         void setBadgeValue(int value);
+
+        /// <summary>
+        /// The answer to the last yes or no question (showNoYesMessage).
+        /// </summary>
+        bool alertYesNoValue { get; }
+        /// <summary>
+        /// The external keyboard scanner paired with the device, or null.
+        /// </summary>
+        ASIScanner MyASIScanner { get; }
+        /// <summary>
+        /// The requests by process code that the app sends now, and their answers.
+        /// </summary>
+        com.evderio.logistics.mobile.model.HandlerData PassedData { get; }
+        /// <summary>
+        /// The app's web pages.
+        /// </summary>
+        ApplicationResource PersistentResource { get; }
+        /// <summary>
+        /// The connection the app's requests go over, and the parameters of the next request.
+        /// </summary>
+        ConnType ConnectionType { get; }
+        RequestContext Context { get; }
+        /// <summary>
+        /// Posts work to the main thread; dialogs are presented from the view controller; the
+        /// HTTP state's handler.
+        /// </summary>
+        System.Threading.SynchronizationContext UISynchronizationContext { get; }
+        UIKit.UIViewController UIViewController { get; }
+        DataHandler dataHandler { get; }
+        void runOnMainUIThread(com.almevan.compatibility.slf4j.Runnable runnable);
 	}
 }

@@ -89,7 +89,7 @@ namespace com.almevan.mobile
             app.showMessage(prompt + "\n" + String.Join("\n", items));
         }
 
-        private static bool yesNoAnswer;
+        internal static bool yesNoAnswer;
 
         /// <summary>
         /// Asks a yes or no question; off the main thread it waits for the answer, which
@@ -104,14 +104,6 @@ namespace com.almevan.mobile
                            new ButtonSpec(ButtonSpec.YES, data => { yesNoAnswer = true; answered.Set(); }));
             if (!Foundation.NSThread.IsMain)
                 answered.Wait();
-        }
-
-        extension(IApplication app)
-        {
-            public bool alertYesNoValue
-            {
-                get { return yesNoAnswer; }
-            }
         }
 
         /// <summary>
@@ -279,14 +271,6 @@ namespace com.almevan.mobile
             app.getDevice().playSound(soundFilename, fallback);
         }
 
-        extension(IApplication app)
-        {
-            /// <summary>
-            /// The external keyboard scanner paired with the device; none is paired here.
-            /// </summary>
-            public ASIScanner MyASIScanner { get { return null; } }
-        }
-
         /// <summary>
         /// A read of the external scanner reaches the barcode reader's listeners.
         /// </summary>
@@ -337,14 +321,6 @@ namespace com.almevan.mobile
         public static void showMessage(this IApplication app, String message)
         {
             app.showOkDialog(ApplicationData.DIALOG_ARRIVE_LOCATION_REQUIRED, null, message);
-        }
-
-        extension(IApplication app)
-        {
-            /// <summary>
-            /// The requests by process code that the app sends now, and their answers.
-            /// </summary>
-            public com.evderio.logistics.mobile.model.HandlerData PassedData => com.evderio.logistics.mobile.model.HandlerData.current;
         }
 
         public static void setRequestParameter(this IApplication app, String name, String value)

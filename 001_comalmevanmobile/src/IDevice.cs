@@ -77,5 +77,9 @@ namespace com.almevan.mobile
         String getEvsanixID();
         int getOSMajorVersion();
         int getPlatform();
+        /// <summary>
+        /// The application the device serves.
+        /// </summary>
+        IApplication app { get; }
 	}
 }

@@ -463,16 +463,6 @@ namespace com.almevan.mobile.data
 	/// </summary>
 	public static class AddPieceApplicationExtensions
 	{
-		extension(IApplication app)
-		{
-			public ConnType ConnectionType => ConnType.Online;
-
-			/// <summary>
-			/// The parameters of the next request.
-			/// </summary>
-			public RequestContext Context => new RequestContext();
-		}
-
 		public static void logToServer(this IApplication app, string tag, string message, int level)
 		{
 			Trace.WriteLine(tag + ": " + message);

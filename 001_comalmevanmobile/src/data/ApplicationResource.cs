@@ -27,15 +27,4 @@ namespace com.almevan.mobile.data
             return resource[0];
         }
     }
-
-    public static class ApplicationResourceExtensions
-    {
-        extension(IApplication app)
-        {
-            /// <summary>
-            /// The app's web pages.
-            /// </summary>
-            public ApplicationResource PersistentResource => new ApplicationResource(app);
-        }
-    }
 }

@@ -30,6 +30,22 @@ namespace com.almevan.mobile.data
 		}
 
 		/// <summary>
+		/// A list screen's rows, and its listener, told when they were loaded again.
+		/// </summary>
+		protected com.almevan.compatibility.java.Vector vListItems = new com.almevan.compatibility.java.Vector();
+		protected System.Action stateRefreshListener;
+
+		public void registerStateRefreshListener(System.Action listener)
+		{
+			stateRefreshListener = listener;
+		}
+
+		public com.almevan.compatibility.java.Vector getListItems()
+		{
+			return vListItems;
+		}
+
+		/// <summary>
 		/// A screen's input, for the handlers that read it.
 		/// </summary>
 		public virtual void loadStateInput(object stateInput)

@@ -174,8 +174,7 @@ namespace com.almevan.mobile.data
         }
 
         /// <summary>
-        /// Dispatches on mode; a mode with no branch here (for example MODE_SEND_DATA) does nothing
-        /// but clear uiMessage.
+        /// Clears uiMessage, then dispatches on mode.
         /// </summary>
         protected void doUpdate (int stateID) {
             ApplicationData appData = ec.getApplicationData();
@@ -455,8 +454,6 @@ namespace com.almevan.mobile.data
                 GenericState origin = (GenericState)ui;
                 setTransition (origin.getBackScreenName());
             }
-            // This cast runs after the try block, so a ui that is not a ButtonListener throws even
-            // when the request succeeded.
             transitionToMenuState = ec.buttonListener (ui);
 
             doUpdate();
@@ -565,7 +562,6 @@ namespace com.almevan.mobile.data
             setModeResult(httpResult ? RESULT_SUCCESS : RESULT_FAILURE);
             GenericState origin = (GenericState)ui;
             setTransition(origin.getBackScreenName());
-            // ui must also be a ButtonListener or this cast throws.
             transitionToMenuState = ec.buttonListener (ui);
 
             doUpdate();

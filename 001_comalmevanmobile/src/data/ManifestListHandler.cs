@@ -22,8 +22,6 @@ namespace com.almevan.mobile.data
         public bool sortOrderAscending = true;
         public bool StateViewOnly;
 
-        private Vector vListItems = new Vector();
-        private System.Action stateRefreshListener;
 
         /// <summary>
         /// Static, so the chosen sort order is shared by every list handler.
@@ -50,14 +48,6 @@ namespace com.almevan.mobile.data
         public ManifestListHandler (IUI ui) {
             this.ui = ui;
             this.appData = app.getData();
-        }
-
-        public void registerStateRefreshListener (System.Action listener) {
-            stateRefreshListener = listener;
-        }
-
-        public Vector getListItems () {
-            return vListItems;
         }
 
         /// <summary>

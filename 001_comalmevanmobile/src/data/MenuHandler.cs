@@ -81,7 +81,6 @@ namespace com.almevan.mobile.data
         public long LastSyncTime;
         private int menu;
         private Vector vMenuItems = new Vector();
-        private Action stateRefreshListener;
 
         public MenuHandler (IUI ui) {
             this.ui = ui;
@@ -90,10 +89,6 @@ namespace com.almevan.mobile.data
 
         public void setMenu (int menu) {
             this.menu = menu;
-        }
-
-        public void registerStateRefreshListener (Action listener) {
-            stateRefreshListener = listener;
         }
 
         /// <summary>

@@ -15,20 +15,10 @@ namespace com.almevan.mobile.data
 		public const int MESSAGE_INDEX_NEW = -1;
 
 		protected IUI ui;
-		private Vector vListItems = new Vector();
-		private System.Action stateRefreshListener;
 
 		public MessageListHandler (IUI ui) {
 			this.ui = ui;
 			this.appData = app.getData();
-		}
-
-		public void registerStateRefreshListener (System.Action listener) {
-			stateRefreshListener = listener;
-		}
-
-		public Vector getListItems () {
-			return vListItems;
 		}
 
 		/// <summary>

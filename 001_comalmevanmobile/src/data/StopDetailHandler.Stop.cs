@@ -307,27 +307,19 @@ namespace com.almevan.mobile.data
 	/// </summary>
 	public static class ChoiceBoxExtensions
 	{
-		extension(IChoiceBox cbJobs)
+		public static void Clear(this IChoiceBox cbJobs)
 		{
-			/// <summary>
-			/// The box its items' labels are laid out in.
-			/// </summary>
-			public object window => cbJobs;
+			cbJobs.deleteAll();
+		}
 
-			public void Clear()
-			{
-				cbJobs.deleteAll();
-			}
-
-			/// <summary>
-			/// Selects the item with the key.
-			/// </summary>
-			public void jumpToItem(string key)
-			{
-				for (int i = 0; i < cbJobs.size(); i++)
-					if (cbJobs.getObject(i) is ChoiceBoxItem && ((ChoiceBoxItem)cbJobs.getObject(i)).key == key)
-						cbJobs.setSelectedIndex(i);
-			}
+		/// <summary>
+		/// Selects the item with the key.
+		/// </summary>
+		public static void jumpToItem(this IChoiceBox cbJobs, string key)
+		{
+			for (int i = 0; i < cbJobs.size(); i++)
+				if (cbJobs.getObject(i) is ChoiceBoxItem && ((ChoiceBoxItem)cbJobs.getObject(i)).key == key)
+					cbJobs.setSelectedIndex(i);
 		}
 	}
 

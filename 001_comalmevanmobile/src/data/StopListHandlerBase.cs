@@ -92,7 +92,7 @@ namespace com.almevan.mobile.data
         /// <summary>
         /// The stops, in the order chosen; stops the order holds equal keep their dispatch order.
         /// </summary>
-        public Vector getListItems()
+        public new Vector getListItems()
         {
             Vector v = new Vector();
             v.AddRange(comparer == null ? getStopList(false) : System.Linq.Enumerable.OrderBy(getStopList(false), s => s, comparer));

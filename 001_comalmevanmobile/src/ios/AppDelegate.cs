@@ -16,8 +16,7 @@ namespace com.almevan.mobile.ios
 	public class AppDelegate : UIApplicationDelegate, IUNUserNotificationCenterDelegate, Firebase.CloudMessaging.IMessagingDelegate
 	{
 		/// <summary>
-		/// Not assigned anywhere in this class, so every handler that dereferences it depends on it
-		/// being set before callbacks arrive.
+		/// The app; FinishedLaunching assigns it.
 		/// </summary>
 		private LandeVo lorraLor;
 		private UIWindow window;

@@ -38,33 +38,5 @@ namespace com.almevan.mobile.ios
         {
             UIKit.UIApplication.SharedApplication.BeginInvokeOnMainThread(action);
         }
-
-        private static readonly System.Threading.SynchronizationContext uiContext = new UIKit.UIKitSynchronizationContext();
-
-        extension(IApplication app)
-        {
-            /// <summary>
-            /// Posts work to the main thread.
-            /// </summary>
-            public System.Threading.SynchronizationContext UISynchronizationContext => uiContext;
-
-            /// <summary>
-            /// The view controller dialogs are presented from.
-            /// </summary>
-            public UIKit.UIViewController UIViewController => LandeVo.window.RootViewController;
-
-            /// <summary>
-            /// The handler of the HTTP state.
-            /// </summary>
-            public data.DataHandler dataHandler => app.getData().httpHandler;
-        }
-
-        extension(IDevice device)
-        {
-            /// <summary>
-            /// The application the device serves.
-            /// </summary>
-            public LandeVo app => LandeVo.app;
-        }
     }
 }

@@ -474,6 +474,56 @@ namespace com.almevan.mobile.ios
             return app.getCurrentState() == null ? "" : app.getCurrentState().GetType().Name;
         }
 
+        public bool alertYesNoValue
+        {
+            get { return IApplicationExtensions.yesNoAnswer; }
+        }
+
+        /// <summary>
+        /// None is paired here.
+        /// </summary>
+        public ASIScanner MyASIScanner
+        {
+            get { return null; }
+        }
+
+        public com.evderio.logistics.mobile.model.HandlerData PassedData
+        {
+            get { return com.evderio.logistics.mobile.model.HandlerData.current; }
+        }
+
+        public ApplicationResource PersistentResource
+        {
+            get { return new ApplicationResource(this); }
+        }
+
+        public ConnType ConnectionType
+        {
+            get { return ConnType.Online; }
+        }
+
+        public RequestContext Context
+        {
+            get { return new RequestContext(); }
+        }
+
+        private static readonly SynchronizationContext uiContext = new UIKitSynchronizationContext();
+
+        public SynchronizationContext UISynchronizationContext
+        {
+            get { return uiContext; }
+        }
+
+        public UIViewController UIViewController
+        {
+            get { return window.RootViewController; }
+        }
+
+        public DataHandler dataHandler
+        {
+            get { return getData().httpHandler; }
+        }
+
         public void runOnMainUIThread(com.almevan.compatibility.slf4j.Runnable runnable)
         {
             iosApp.BeginInvokeOnMainThread(runnable.run);

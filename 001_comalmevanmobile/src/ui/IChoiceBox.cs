@@ -40,6 +40,11 @@ namespace com.almevan.mobile.ui
         int size();
 
         /// <summary>
+        /// The box its items' labels are laid out in.
+        /// </summary>
+        Object window { get; }
+
+        /// <summary>
         /// Raised when a row is chosen.
         /// </summary>
         event EventHandler ChoiceBoxSelectionChanged;

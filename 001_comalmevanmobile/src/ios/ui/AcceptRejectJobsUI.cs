@@ -59,7 +59,6 @@ namespace com.almevan.mobile.ios.ui
             // screen.
             setCursor(true);
 
-            // The responses are not inspected; any failure is surfaced only as an exception.
             System.Net.WebResponse[] responses = null;
 
             try

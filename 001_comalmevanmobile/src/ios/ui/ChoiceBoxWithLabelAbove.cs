@@ -188,6 +188,11 @@ namespace com.almevan.mobile.ios.ui
             (control as EcChoiceBox).delete(index);
         }
 
+        public object window
+        {
+            get { return this; }
+        }
+
         public void deleteAll()
         {
             (control as EcChoiceBox).deleteAll();

@@ -94,8 +94,7 @@ namespace com.almevan.mobile.ios.ui
             /// </summary>
             public override void Selected(UIPickerView picker, nint row, nint component)
             {
-                // The row must be within vData; the picker row count comes from the model and is
-                // not shown here.
+                // The row must be within vData, whose size is the picker's row count.
                 ChoiceBoxItemInternal selectedItem = (ChoiceBoxItemInternal)ecChoiceBox.vData.elementAt((int)row);
                 ecChoiceBox.Text = selectedItem.text;
             }
@@ -192,6 +191,11 @@ namespace com.almevan.mobile.ios.ui
             if (index < vData.size())
                 vData.remove(index);
             picker.ReloadAllComponents();
+        }
+
+        public object window
+        {
+            get { return this; }
         }
 
         public void deleteAll()

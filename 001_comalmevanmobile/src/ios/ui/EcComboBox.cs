@@ -263,6 +263,11 @@ namespace com.almevan.mobile.ios.ui
             vData.removeElementAt(index);
         }
 
+        public object window
+        {
+            get { return this; }
+        }
+
         public void deleteAll()
         {
             vData.removeAllElements();

@@ -25,20 +25,6 @@ namespace com.almevan.mobile.ios.ui
 			tfUserName.Text = SysPref.LastDrvUserID;
 		}
 
-		LoginHandler handler;
-		UIScrollView scrollView;
-
-		internal void enterState (LoginHandler handler)
-		{
-			this.handler = handler;
-		}
-
-		internal void init (LoginHandler handler, UIScrollView scrollView)
-		{
-			this.handler = handler;
-			this.scrollView = scrollView;
-		}
-
 		internal void initTabBar ()
 		{
 			Title = "Login";
@@ -179,5 +165,23 @@ namespace com.almevan.mobile.ios.ui
 			}
 		}
 		#endregion
+	}
+}
+
+namespace com.almevan.mobile.ios.ui
+{
+	/// <summary>
+	/// The calls LoginUI makes on each of its tabs; neither tab keeps the handler or the scroll
+	/// view.
+	/// </summary>
+	internal static class LoginUITabExtensions
+	{
+		internal static void enterState (this UIViewController tab, LoginHandler handler)
+		{
+		}
+
+		internal static void init (this UIViewController tab, LoginHandler handler, UIScrollView scrollView)
+		{
+		}
 	}
 }

@@ -38,20 +38,6 @@ namespace com.almevan.mobile.ios.ui
 			appData.saveUserPrefs ();
 		}
 
-		LoginHandler handler;
-		UIScrollView scrollView;
-
-		internal void enterState (LoginHandler handler)
-		{
-			this.handler = handler;
-		}
-
-		internal void init (LoginHandler handler, UIScrollView scrollView)
-		{
-			this.handler = handler;
-			this.scrollView = scrollView;
-		}
-
 		internal void initTabBar ()
 		{
 			Title = "Setup";
