@@ -326,9 +326,15 @@ public class CourierServer
                     .Select(r => string.Join("\t", r.reference, r.refType, r.routes, r.manifests, r.drivers) + "\n"));
             case "stopCommit":
                 // stopCommit|SESSION|JOBID|LOCATION|TYPE|STATE|DRIVERID|ROUTE|NOTE|COLLECTED -> an
-                // information message: CONTINUABLE|BEEP|PROMPT
+                // information message about the job named: CONTINUABLE|BEEP|PROMPT
+                Job committed = seed.manifests.SelectMany(m => m.jobs).FirstOrDefault(j => j.jobID == fields[2]);
+                if (committed == null)
+                {
+                    status = 404;
+                    return "Unknown job " + fields[2];
+                }
                 record(sessions[fields[1]], fields);
-                return "0|0|COD " + fields[9] + " recorded for job " + fields[2];
+                return "0|0|COD " + fields[9] + " recorded for job " + committed.jobNumber;
             case "event":
             case "supFormEvent":
             case "supFormAnswers":
@@ -630,7 +636,9 @@ public class CourierServer
 
     /// <summary>
     /// event|SESSION|RECORD (a recorded event), supFormEvent, supFormAnswers, photo and orderDoc
-    /// likewise: kept with the driver's ID. A "Completed" event completes its job stop.
+    /// likewise: kept with the driver's ID. A "Completed" event completes its job stop; a "Piece
+    /// Added" event (RECORD MANIFEST|JOBSTOPID|TYPE|LOCATION|NOTE|REF|CONTAINERREF|PIECEREF...) adds
+    /// the piece to its job stop.
     /// </summary>
     private string record(Driver driver, string[] fields)
     {
@@ -642,6 +650,9 @@ public class CourierServer
         if (fields[0] == "event" && fields[4] == "ACKNOWLEDGE_JOB")
             foreach (JobStop js in seed.manifests.SelectMany(m => m.jobs).SelectMany(j => j.jobStops).Where(js => js.jobStopID == fields[3]))
                 js.status = "Acknowledged";
+        if (fields[0] == "event" && fields[4] == "Piece Added")
+            foreach (JobStop js in seed.manifests.SelectMany(m => m.jobs).SelectMany(j => j.jobStops).Where(js => js.jobStopID == fields[3]))
+                js.pieces.Add(new Piece { pieceRef = fields[9], containerRef = fields[8] });
         return "OK";
     }
 }

@@ -87,6 +87,8 @@ namespace Foundation
     public partial class NSUuid : NSObject
     {
         private readonly Guid guid = Guid.NewGuid();
+        public NSUuid() { }
+        public NSUuid(string str) { guid = Guid.Parse(str); }
         public string AsString() { return guid.ToString().ToUpperInvariant(); }
     }
 

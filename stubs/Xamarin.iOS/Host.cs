@@ -274,7 +274,7 @@ namespace UIKit
                             && ((object[])screen.targets[n - 1])[0] == ((object[])screen.targets[m - 1])[0])
                         {
                             UITableView table = (UITableView)((object[])screen.targets[n - 1])[0];
-                            table.Source.MoveRow(table, (NSIndexPath)((object[])screen.targets[n - 1])[1], (NSIndexPath)((object[])screen.targets[m - 1])[1]);
+                            table.moveRow((NSIndexPath)((object[])screen.targets[n - 1])[1], (NSIndexPath)((object[])screen.targets[m - 1])[1]);
                         }
                         else
                             Console.WriteLine("no rows to move there");

@@ -103,10 +103,12 @@ namespace UIKit
 
     public partial class UIGestureRecognizer : NSObject { }
 
+    /// <summary>The host's tap on a view that has one runs its action.</summary>
     public partial class UITapGestureRecognizer : UIGestureRecognizer
     {
+        internal readonly Action action;
         public UITapGestureRecognizer() { }
-        public UITapGestureRecognizer(Action action) { }
+        public UITapGestureRecognizer(Action action) { this.action = action; }
     }
 
     public partial class UIView

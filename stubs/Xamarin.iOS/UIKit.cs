@@ -169,7 +169,18 @@ namespace UIKit
         public string SystemVersion { get { return "12.0"; } }
         public string Model { get { return "iPhone"; } }
         public string Name { get { return "iPhone"; } }
-        public NSUuid IdentifierForVendor { get; } = new NSUuid();
+        private NSUuid identifierForVendor;
+        /// <summary>The same for one install, as on a phone: kept in the app's Library folder.</summary>
+        public NSUuid IdentifierForVendor
+        {
+            get
+            {
+                if (identifierForVendor != null) return identifierForVendor;
+                string file = System.IO.Path.Combine(new NSFileManager().GetUrls(NSSearchPathDirectory.LibraryDirectory, NSSearchPathDomain.User)[0].Path, "identifierForVendor");
+                if (!System.IO.File.Exists(file)) { System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(file)); System.IO.File.WriteAllText(file, new NSUuid().AsString()); }
+                return identifierForVendor = new NSUuid(System.IO.File.ReadAllText(file));
+            }
+        }
         public void PlayInputClick() { }
     }
 
@@ -389,7 +400,16 @@ namespace UIKit
         public UIImageView() { }
         public UIImageView(CGRect frame) : base(frame) { }
         public UIImageView(UIImage image) { Image = image; }
-        public UIImage Image { get; set; }
+        private UIImage image;
+        public UIImage Image { get { return image; } set { image = value; UIApplication.Host.changed(); } }
+
+        /// <summary>An image a tap gesture recognizer watches shows as "image: FILE"; the host's tap runs the recognizers.</summary>
+        internal override void describe(UIApplication.Screen screen)
+        {
+            UITapGestureRecognizer[] taps = GestureRecognizers.OfType<UITapGestureRecognizer>().ToArray();
+            if (Image != null && taps.Length > 0)
+                screen.element("image", System.IO.Path.GetFileName(Image.fileName ?? ""), () => { foreach (UITapGestureRecognizer t in taps) t.action?.Invoke(); }, this);
+        }
     }
 
     public partial class UIScrollView : UIView
@@ -436,7 +456,13 @@ namespace UIKit
         public UIBarButtonItem(UIBarButtonSystemItem systemItem) { Title = systemItem.ToString(); }
         public UIBarButtonItem(UIView customView) { CustomView = customView; }
 
-        internal void press() { if (Enabled) Clicked?.Invoke(this, EventArgs.Empty); }
+        /// <summary>The host's tap: a custom view's button gets the touch, as on a phone; else the item is clicked.</summary>
+        internal void press()
+        {
+            if (!Enabled) return;
+            if (CustomView is UIControl) { if (((UIControl)CustomView).Enabled) ((UIControl)CustomView).SendActionForControlEvents(UIControlEvent.TouchDown | UIControlEvent.TouchUpInside); }
+            else Clicked?.Invoke(this, EventArgs.Empty);
+        }
     }
 
     public partial class UINavigationItem : NSObject

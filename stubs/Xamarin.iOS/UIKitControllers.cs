@@ -178,6 +178,18 @@ namespace UIKit
         }
         public void SelectRow(NSIndexPath indexPath, bool animated, UITableViewScrollPosition scrollPosition) { selected = indexPath; }
 
+        /// <summary>The host's `move`: the dragged cell takes its new place on screen, as iOS moves it, then the source is told.</summary>
+        internal void moveRow(NSIndexPath from, NSIndexPath to)
+        {
+            List<UITableViewCell> shown = new List<UITableViewCell>();
+            for (nint r = 0; r < source.RowsInSection(this, from.Section); r++) shown.Add(CellAt(NSIndexPath.FromRowSection(r, from.Section)));
+            UITableViewCell cell = shown[(int)from.Row];
+            shown.RemoveAt((int)from.Row);
+            shown.Insert((int)to.Row, cell);
+            for (int r = 0; r < shown.Count; r++) cells[(from.Section, r)] = shown[r];
+            source.MoveRow(this, from, to);
+        }
+
         internal override void describe(UIApplication.Screen screen)
         {
             if (source == null) return;

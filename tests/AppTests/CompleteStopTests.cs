@@ -211,7 +211,7 @@ namespace AppTests
                 app.Send("tap " + app.Number("button: Enter"));
                 app.WaitFor("label: The amount received is not the COD amount. Keep it?");
                 app.Send("tap " + app.Number("button: Yes"));
-                app.WaitFor("message: COD Received recorded for job J1");
+                app.WaitFor("message: COD Received recorded for job 1001");
                 received(server, "stopCommit\\|[^|]*\\|J1\\|(.|\n)*JS1\\|CODAmount\\|\\|\\|20\\|(.|\n)*JS1\\|Completed\\|");
             }
         }
