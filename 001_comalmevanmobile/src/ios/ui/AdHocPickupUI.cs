@@ -61,6 +61,9 @@ namespace com.almevan.mobile.ios.ui
             };
 			_btnPhoto.TouchUpInside += delegate
 			{
+				// Closing a photo clears the device's photo callbacks: the screen hears of each photo it asks for.
+				device.PhotoCaptured -= onPhotoCapturedEvent;
+				device.PhotoCaptured += onPhotoCapturedEvent;
 				device.startNewPhotoCapture(false);
 			};
 			dataHandler.tfPiece = (EditFormTextUI)getWidget("tfPickup");

@@ -254,13 +254,15 @@ namespace com.almevan.mobile.ios.ui
         }
 
         /// <summary>
-        /// The document shown is the file the screen is entered with.
+        /// The document shown is the file the screen is entered with; back from the signature
+        /// capture, the document stays.
         /// </summary>
         protected override void showUI (bool bSetVisible) {
-            pdfView.Document = new PdfDocument (NSUrl.FromFilename ((string) stateInput));
+            if (System.IO.File.Exists (stateInput as string))
+                pdfView.Document = new PdfDocument (NSUrl.FromFilename ((string) stateInput));
         }
 
-        protected virtual void editDocument (object sender, EventArgs args) => transition ("SignatureCaptureState");
+        protected virtual void editDocument (object sender, EventArgs args) => app.transitionState (this, StateMachine.SIGNATURE_CAPTURE_STATE, stateID);
 
         public override void TouchesBegan (NSSet touches, UIEvent evt) {
             lastMoved = 0;

@@ -76,7 +76,8 @@ namespace com.almevan.mobile.ios.ui
             base.enterState(stateInput);
             askingStateID = (int)stateInput;
             dataHandler.createEventHandler.stopitem = app.getData().getCurrentStop();
-            dataHandler.createEventHandler.jobHandler.jobstops = app.getData().vJobStopsToSetCompleted;
+            // Opened over a document, no job stop is being completed.
+            dataHandler.createEventHandler.jobHandler.jobstops = app.getData().vJobStopsToSetCompleted ?? new Vector();
             stateOutput = new Object[dataHandler.createEventHandler.jobHandler.jobstops.size() + 1];
             stateConfig = new Object[] { new BrightpointHandler(data => app.transitionState(this, askingStateID, "")) };
             signaturePad.clear();
