@@ -157,12 +157,19 @@ namespace AppTests
         [Fact]
         public void APieceNotOnTheManifestIsAddedWithItsPackageTypeAndJobStops()
         {
-            using (Server server = new Server(SEED2.Replace(@"""manifests"":", @"""packageTypes"": { ""BOX"": ""Box"" }, ""manifests"":")))
+            using (Server server = new Server(SEED2.Replace(@"""manifests"":", @"""packageTypes"": { ""BOX"": ""Box"" }, ""manifests"":")
+                .Replace(@"{ ""jobID"": ""J2""", @"{ ""jobID"": ""J3"", ""jobNumber"": ""1003"", ""jobStops"": [ { ""jobStopID"": ""JS3"", ""stopID"": ""S1"", ""stopType"": ""P"", ""sequence"": 3 } ] }, { ""jobID"": ""J2""")))
             using (AppHost app = new AppHost())
             {
                 atStop(app, server);
                 app.Send("tap " + app.Number("row: Create Pieces"));
                 app.WaitFor("Package type: \"Box\"");
+                // the second pickup job stop chosen
+                app.Send("tap " + app.Number("Pickup job stop"));
+                app.WaitFor("picker row: 1003");
+                app.Send("tap " + app.Number("picker row: 1003"));
+                app.Send("tap " + app.Number("bar button: OK"));
+                app.WaitFor("[6] text field: Delivery job stop");
                 app.Send("type " + app.Number("Piece reference") + " P100");
                 app.WaitFor("\"P100\"");
                 app.Send("tap " + app.Number("button: Enter"));
@@ -181,7 +188,7 @@ namespace AppTests
                 app.WaitFor("Tracking number: \"NEW5\"");
                 app.Send("tap " + app.Number("alert action: Enter"));
                 app.WaitFor("Piece reference: \"\"");
-                received(server, "|M1|JS1|Piece Added||Box|NEW5|");
+                received(server, "|M1|JS3|Piece Added||Box|NEW5|");
                 string stops = file(app, "stops.txt");
                 // at the pickup chosen and at the delivery chosen for it
                 Assert.Equal(2, Regex.Matches(stops, @"P\\tNEW5\\t\\t\\t\\t\\tBox").Count);

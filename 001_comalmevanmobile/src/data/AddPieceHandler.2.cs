@@ -314,11 +314,14 @@ namespace com.almevan.mobile.data
 		}
 
 		/// <summary>
-		/// The rows the last answer to the request of the name holds.
+		/// The rows the last answer to the request of the name holds; the pickup job stops' are
+		/// those the pickup box was loaded with.
 		/// </summary>
 		public Collection getColl(string name)
 		{
 			Collection v = new Collection();
+			if (name == DS_JOB_STOP_PICKUP_JOB_STOPS)
+				v.AddRange(handler.JobStopsPU);
 			String answer = handler.PassedData.getAnswer(name);
 			if (answer != null)
 				foreach (String line in answer.Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries))
