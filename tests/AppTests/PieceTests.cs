@@ -84,6 +84,8 @@ namespace AppTests
                 app.WaitFor("row: Deliver Pieces");
                 app.Send("tap " + app.Number("row: Deliver Pieces"));
                 app.WaitFor("=== ScanOnOffUI");
+                // delivering scans with the camera too
+                app.WaitFor("] button: Scan");
                 detail(app, "P300", true);
                 app.Send("tap " + app.Number("button: Deliver"));
                 app.WaitFor("Scanned: \"P101\"");

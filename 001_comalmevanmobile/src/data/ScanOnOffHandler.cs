@@ -537,8 +537,9 @@ namespace com.almevan.mobile.data
         }
 
         /// <summary>
-        /// The scan screen's elements (getElement), its scan mode as the screen names it, and the
-        /// first choice of its missing piece prompt.
+        /// The scan screen's elements (getElement), its scan mode (whether it scans with the camera,
+        /// as every scan screen does, loading or delivering), and the first choice of its missing
+        /// piece prompt.
         /// </summary>
         public const int SCAN_MODE = 0;
         public const int MISSING_PIECE_PROMPT = 1;
@@ -546,7 +547,7 @@ namespace com.almevan.mobile.data
         public const int LOCATION = 3;
         public const int SCAN_ON_OFF_RETURN = 4;
         public const int SCAN_ON_OFF_RETURN_ARGS = 5;
-        public const int SCAN_MODE_ON = MODE_SCAN_ON;
+        public const int SCAN_MODE_ON = 1;
         public const int PROMPT_UNCHECKED = 0;
 
         protected int missingPiecePrompt = PROMPT_UNCHECKED;
@@ -616,7 +617,7 @@ namespace com.almevan.mobile.data
         {
             switch (element)
             {
-                case SCAN_MODE: return scanMode;
+                case SCAN_MODE: return SCAN_MODE_ON;
                 case MISSING_PIECE_PROMPT: return missingPiecePrompt;
                 case LAST_N: return 0;
                 case LOCATION: return app.getData().iStopIndex.ToString();
