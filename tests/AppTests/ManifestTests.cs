@@ -178,6 +178,14 @@ namespace AppTests
                 app.Send("tap " + app.Number("row: Alert Dispatch"));
                 app.WaitFor("prompt: Dispatch alerted: 2 jobs ready to leave");
                 Assert.Matches("optimizeManifest\\|[^|]+\\|M1\n(.|\n)*readyToLeave\\|[^|]+\\|J1\\|J2\n", server.Received);
+                // dispatch puts City first on the server; Refresh downloads the stops again
+                using (System.Net.Http.HttpClient dispatch = new System.Net.Http.HttpClient())
+                {
+                    string session = dispatch.PostAsync(server.url, new System.Net.Http.StringContent("login|driver1|secret|DISPATCH")).Result.Content.ReadAsStringAsync().Result.Split('|')[3];
+                    dispatch.PostAsync(server.url, new System.Net.Http.StringContent("resequenceStops|" + session + "|M1|JS2")).Result.Dispose();
+                }
+                app.Send("tap " + app.Number("bar button: Refresh"));
+                Assert.Contains("row: Next Stop: City Clinic", app.WaitFor("=== HttpUI") + app.WaitFor("row: Log Off"));
             }
         }
 

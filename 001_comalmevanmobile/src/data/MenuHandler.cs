@@ -116,8 +116,15 @@ namespace com.almevan.mobile.data
                 stateRefreshListener();
         }
 
+        /// <summary>
+        /// With LastSyncTime zero (Refresh) and a manifest chosen, its stops are downloaded again,
+        /// as choosing it does, and the menu then shows the rows; else the rows are loaded.
+        /// </summary>
         public void LoadData () {
-            loadListData();
+            if (LastSyncTime == 0 && appData.ManifestID != null)
+                app.startHttp(HttpHandler.MODE_GET_STOPS, (IUI) app.getState(StateMachine.HTTP_STATE), null);
+            else
+                loadListData();
         }
 
         /// <summary>
