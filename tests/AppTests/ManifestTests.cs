@@ -23,7 +23,7 @@ namespace AppTests
 
         private static readonly string[] KINDS = { "Driver ID", "Driver code", "Route name" };
 
-        /// <summary>Choose Manifest, a value, its kind picked in the box: the manifest list.</summary>
+        /// <summary>Choose Manifest, a value, its kind rolled to in the box, Enter: the manifest list.</summary>
         private static void list(AppHost app, int kind, string value)
         {
             app.Send("tap " + app.Number("row: Choose Manifest"));
@@ -34,7 +34,7 @@ namespace AppTests
             app.WaitFor("bar button: OK");
             app.Send("pick " + app.Number("picker row: Driver ID") + " " + kind);
             app.WaitFor("picker row: " + KINDS[kind] + " (selected)");
-            app.Send("tap " + app.Number("bar button: OK"));
+            app.Send("tap " + app.Number("button: Enter"));
             app.WaitFor("=== ManifestListUI");
         }
 
@@ -68,7 +68,19 @@ namespace AppTests
             using (AppHost app = new AppHost())
             {
                 app.login(server.url, "secret");
-                list(app, 1, "100");
+                // a kind picked while the value is empty sends nothing; picked with one, it sends
+                app.Send("tap " + app.Number("row: Choose Manifest"));
+                app.WaitFor("=== GetManifestsForUI");
+                app.Send("tap " + app.Number("text field: Manifests for"));
+                app.WaitFor("bar button: OK");
+                app.Send("tap " + app.Number("picker row: Driver code"));
+                app.Send("tap " + app.Number("bar button: OK"));
+                app.WaitFor("[4] button: Enter");
+                app.Send("type " + app.Number("driver code or route name") + " 100");
+                app.WaitFor("\"100\"");
+                app.Send("tap " + app.Number("text field: Manifests for"));
+                app.WaitFor("bar button: OK");
+                app.Send("tap " + app.Number("bar button: OK"));
                 app.WaitFor("row: M2 2026-12-15 Pickup R9");
                 app.Send("tap " + app.Number("bar button: Back"));
                 Assert.DoesNotContain("row: M3", app.WaitFor("=== MenuUI"));
@@ -80,6 +92,7 @@ namespace AppTests
                 Assert.DoesNotContain("row: M2", sorted);
                 Assert.Contains("row: M3", sorted);
                 Assert.Matches("manifests\\|[^|]+\\|1\\|100\n(.|\n)*manifests\\|[^|]+\\|2\\|R7\n", server.Received);
+                Assert.DoesNotContain("|1|\n", server.Received);
             }
         }
 

@@ -45,7 +45,7 @@ namespace com.almevan.mobile.ios.ui
 
         /// <summary>
         /// The screen's result is handed on at once: the server lists the manifests for the kind
-        /// chosen in the box and the value typed; Cancel goes back to the menu.
+        /// the box shows and the value typed; Cancel goes back to the menu.
         /// </summary>
         public override void setStateOutput(object output)
         {
@@ -54,7 +54,7 @@ namespace com.almevan.mobile.ios.ui
                 app.transitionState(this, StateMachine.MENU_STATE);
             else
                 app.startHttp(HttpHandler.MODE_GET_MANIFESTS, (IUI)app.getState(StateMachine.HTTP_STATE),
-                              new object[] { _cbDriverRoute.getSelectedIndex(), _tfDriverRoute.Text });
+                              new object[] { Array.IndexOf(_cbDriverRoute.buttons, _cbDriverRoute.Text), _tfDriverRoute.Text });
         }
 
         [Outlet]
@@ -113,11 +113,15 @@ namespace com.almevan.mobile.ios.ui
 		}
 
         /// <summary>
-        /// Picking from the list finishes at once with that item; no Enter press is needed.
+        /// Picking from the list (OK) finishes at once with that item, as Enter does, and sends
+        /// nothing while the value is empty; Cancel shows the item picked before.
         /// </summary>
         private void cbDriverRoute_ItemSelected(EcChoiceBox ecChoiceBox, int selectedIndex, int buttonIndex)
         {
 			System.Diagnostics.Debug.WriteLine("Route id '" + ecChoiceBox.ItemAtIndex(selectedIndex) + "'");
+            ecChoiceBox.setSelectedIndex(selectedIndex);
+            if (buttonIndex != 0 || String.IsNullOrEmpty(_tfDriverRoute.Text))
+                return;
             var returnValue = new EcMessage(EcMessage.Status.ok);
             returnValue.Data = ecChoiceBox.ItemAtIndex(selectedIndex);
             setStateOutput(returnValue);
