@@ -165,14 +165,25 @@ namespace AppTests
                 app.Send("tap " + app.Number("button: Enter"));
                 app.WaitFor("message: Mileage number not entered.");
                 app.Send("tap " + app.Number("alert button: OK"));
-                app.Send("tap " + app.Number("Out date and time"));
-                app.WaitFor("alert action: Set");
-                app.Send("tap " + app.Number("alert action: Set"));
+                // no out time given: now
                 app.Send("type " + app.Number("End mileage") + " 1288");
                 app.WaitFor("\"1288\"");
                 app.Send("tap " + app.Number("button: Enter"));
                 Assert.DoesNotContain("row: M1", app.WaitFor("=== ManifestListUI") + app.WaitFor("row: M2"));
                 Assert.Matches("closeManifest\\|[^|]+\\|M1\\|\\d+\\|1288\n", server.Received);
+                // M2 with the out time set
+                app.Send("tap " + app.Number("row: M2"));
+                app.WaitFor("row: Close Manifest");
+                app.Send("tap " + app.Number("row: Close Manifest"));
+                app.WaitFor("=== CloseManifestUI");
+                app.Send("tap " + app.Number("Out date and time"));
+                app.WaitFor("alert action: Set");
+                app.Send("tap " + app.Number("alert action: Set"));
+                app.Send("type " + app.Number("End mileage") + " 1300");
+                app.WaitFor("\"1300\"");
+                app.Send("tap " + app.Number("button: Enter"));
+                app.WaitFor("=== ManifestListUI");
+                Assert.Matches("closeManifest\\|[^|]+\\|M2\\|\\d+\\|1300\n", server.Received);
                 app.Send("tap " + app.Number("bar button: Back"));
                 app.WaitFor("row: Choose Manifest");
             }

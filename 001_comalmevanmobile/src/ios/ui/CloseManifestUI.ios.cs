@@ -171,7 +171,8 @@ namespace com.almevan.mobile.ios.ui
             ctd.mileageFactor = Convert.ToDouble (string.Format ("{0:0.0}", Convert.ToDouble (tfMileage.Text)));
             ctd.signature = "";
             // Lineup time is the picker value. checkInTime is the moment of submitting.
-            ctd.lineupTime = outDateTime;
+            // No out time given means now, as Clear takes it.
+            ctd.lineupTime = outDateTime ?? new com.almevan.compatibility.java.Date ();
 
             Dictionary<String, String> requestMap = new Dictionary<String, string> ();
             requestMap.Add (CloseManifestHandler.CHECK_IN_TIME, DateConverter.convertDateToMsecs (ctd.checkInTime).ToString ());
