@@ -86,7 +86,8 @@ namespace AppTests
                 app.Send("tap " + app.Number("button: Enter"));
                 app.WaitFor("message: No customer has the ship-to code C999");
                 Assert.Contains("ADD_STOPS|", server.Received);
-                Assert.Matches("\\|M1\\|shipToCode=C300\n", server.Received);
+                // once added, the stops come again
+                Assert.Matches("\\|M1\\|shipToCode=C300\nreceived: jobStops\\|", server.Received);
             }
         }
 

@@ -59,7 +59,9 @@ namespace com.almevan.mobile.data
 				if (this.PassedData.FocusControl != null)
 					this.PassedData.FocusControl.PropertyContext.tfFocus.setFocus();
 
-				this.PassedData.handleErrors();
+				// once the server added them, the stops come again
+				if (this.PassedData.handleErrors() == false)
+					app.getData().replyJobStopsFromManifest(app.getData().ManifestID);
 			}
 		}
 
