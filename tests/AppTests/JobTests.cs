@@ -54,8 +54,10 @@ namespace AppTests
                 app.WaitFor("row: Reject Job");
                 app.Send("tap " + app.Number("row: Reject Job"));
                 app.WaitFor("row: 1001 P Acme Supply");
+                // Select with no row selected does nothing
+                app.Send("tap " + app.Number("button: Select"));
                 app.Send("tap " + app.Number("button: Reject"));
-                app.WaitFor("message: No job stops selected");
+                Assert.DoesNotContain("Object reference", app.WaitFor("message: No job stops selected"));
                 app.Send("tap " + app.Number("alert button: OK"));
                 app.Send("tap " + app.Number("row: 1001"));
                 app.WaitFor("row: 1001 P Acme Supply | (checked)");

@@ -101,10 +101,12 @@ namespace com.almevan.mobile.ios.ui
         }
 
         /// <summary>
-        /// Ticks the selected row's job stop, or takes its tick away.
+        /// Ticks the selected row's job stop, or takes its tick away; with no row selected, nothing.
         /// </summary>
         private void chooseJob ()
         {
+            if (tableView.IndexPathForSelectedRow == null)
+                return;
             EcListItem item = (EcListItem)vItems.elementAt ((int)tableView.IndexPathForSelectedRow.Row);
             item.setChecked (!item.bChecked);
             tableView.ReloadData ();
