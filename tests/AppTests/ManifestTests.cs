@@ -23,7 +23,7 @@ namespace AppTests
 
         private static readonly string[] KINDS = { "Driver ID", "Driver code", "Route name" };
 
-        /// <summary>Choose Manifest, a value, its kind picked in the box: the manifest list.</summary>
+        /// <summary>Choose Manifest, a value, its kind rolled to in the box, Enter: the manifest list.</summary>
         private static void list(AppHost app, int kind, string value)
         {
             app.Send("tap " + app.Number("row: Choose Manifest"));
@@ -34,7 +34,7 @@ namespace AppTests
             app.WaitFor("bar button: OK");
             app.Send("pick " + app.Number("picker row: Driver ID") + " " + kind);
             app.WaitFor("picker row: " + KINDS[kind] + " (selected)");
-            app.Send("tap " + app.Number("bar button: OK"));
+            app.Send("tap " + app.Number("button: Enter"));
             app.WaitFor("=== ManifestListUI");
         }
 
@@ -68,7 +68,19 @@ namespace AppTests
             using (AppHost app = new AppHost())
             {
                 app.login(server.url, "secret");
-                list(app, 1, "100");
+                // a kind picked while the value is empty sends nothing; picked with one, it sends
+                app.Send("tap " + app.Number("row: Choose Manifest"));
+                app.WaitFor("=== GetManifestsForUI");
+                app.Send("tap " + app.Number("text field: Manifests for"));
+                app.WaitFor("bar button: OK");
+                app.Send("tap " + app.Number("picker row: Driver code"));
+                app.Send("tap " + app.Number("bar button: OK"));
+                app.WaitFor("[4] button: Enter");
+                app.Send("type " + app.Number("driver code or route name") + " 100");
+                app.WaitFor("\"100\"");
+                app.Send("tap " + app.Number("text field: Manifests for"));
+                app.WaitFor("bar button: OK");
+                app.Send("tap " + app.Number("bar button: OK"));
                 app.WaitFor("row: M2 2026-12-15 Pickup R9");
                 app.Send("tap " + app.Number("bar button: Back"));
                 Assert.DoesNotContain("row: M3", app.WaitFor("=== MenuUI"));
@@ -80,6 +92,7 @@ namespace AppTests
                 Assert.DoesNotContain("row: M2", sorted);
                 Assert.Contains("row: M3", sorted);
                 Assert.Matches("manifests\\|[^|]+\\|1\\|100\n(.|\n)*manifests\\|[^|]+\\|2\\|R7\n", server.Received);
+                Assert.DoesNotContain("|1|\n", server.Received);
             }
         }
 
@@ -152,14 +165,25 @@ namespace AppTests
                 app.Send("tap " + app.Number("button: Enter"));
                 app.WaitFor("message: Mileage number not entered.");
                 app.Send("tap " + app.Number("alert button: OK"));
-                app.Send("tap " + app.Number("Out date and time"));
-                app.WaitFor("alert action: Set");
-                app.Send("tap " + app.Number("alert action: Set"));
+                // no out time given: now
                 app.Send("type " + app.Number("End mileage") + " 1288");
                 app.WaitFor("\"1288\"");
                 app.Send("tap " + app.Number("button: Enter"));
                 Assert.DoesNotContain("row: M1", app.WaitFor("=== ManifestListUI") + app.WaitFor("row: M2"));
                 Assert.Matches("closeManifest\\|[^|]+\\|M1\\|\\d+\\|1288\n", server.Received);
+                // M2 with the out time set
+                app.Send("tap " + app.Number("row: M2"));
+                app.WaitFor("row: Close Manifest");
+                app.Send("tap " + app.Number("row: Close Manifest"));
+                app.WaitFor("=== CloseManifestUI");
+                app.Send("tap " + app.Number("Out date and time"));
+                app.WaitFor("alert action: Set");
+                app.Send("tap " + app.Number("alert action: Set"));
+                app.Send("type " + app.Number("End mileage") + " 1300");
+                app.WaitFor("\"1300\"");
+                app.Send("tap " + app.Number("button: Enter"));
+                app.WaitFor("=== ManifestListUI");
+                Assert.Matches("closeManifest\\|[^|]+\\|M2\\|\\d+\\|1300\n", server.Received);
                 app.Send("tap " + app.Number("bar button: Back"));
                 app.WaitFor("row: Choose Manifest");
             }
@@ -178,6 +202,14 @@ namespace AppTests
                 app.Send("tap " + app.Number("row: Alert Dispatch"));
                 app.WaitFor("prompt: Dispatch alerted: 2 jobs ready to leave");
                 Assert.Matches("optimizeManifest\\|[^|]+\\|M1\n(.|\n)*readyToLeave\\|[^|]+\\|J1\\|J2\n", server.Received);
+                // dispatch puts City first on the server; Refresh downloads the stops again
+                using (System.Net.Http.HttpClient dispatch = new System.Net.Http.HttpClient())
+                {
+                    string session = dispatch.PostAsync(server.url, new System.Net.Http.StringContent("login|driver1|secret|DISPATCH")).Result.Content.ReadAsStringAsync().Result.Split('|')[3];
+                    dispatch.PostAsync(server.url, new System.Net.Http.StringContent("resequenceStops|" + session + "|M1|JS2")).Result.Dispose();
+                }
+                app.Send("tap " + app.Number("bar button: Refresh"));
+                Assert.Contains("row: Next Stop: City Clinic", app.WaitFor("=== HttpUI") + app.WaitFor("row: Log Off"));
             }
         }
 
