@@ -69,6 +69,7 @@ namespace com.almevan.mobile
         public static void showMessage(this IApplication app, String message, int beep)
         {
             app.showMessage(message);
+            app.playSound(null, beep);
         }
 
         public static void showErrorAlert(this IApplication app, String message)

@@ -198,6 +198,8 @@ public class Seed
     /// <summary>The package types (ID to description) and billing types a piece may be given.</summary>
     public Dictionary<string, string> packageTypes { get; set; } = new Dictionary<string, string>();
     public List<string> billingTypes { get; set; } = new List<string>();
+    /// <summary>The BEEP of the answer to a stop commit: 1 asks the app to beep.</summary>
+    public int commitBeep { get; set; }
 }
 
 public class CourierServer
@@ -328,7 +330,7 @@ public class CourierServer
                 // stopCommit|SESSION|JOBID|LOCATION|TYPE|STATE|DRIVERID|ROUTE|NOTE|COLLECTED -> an
                 // information message: CONTINUABLE|BEEP|PROMPT
                 record(sessions[fields[1]], fields);
-                return "0|0|COD " + fields[9] + " recorded for job " + fields[2];
+                return "0|" + seed.commitBeep + "|COD " + fields[9] + " recorded for job " + fields[2];
             case "event":
             case "supFormEvent":
             case "supFormAnswers":

@@ -77,7 +77,7 @@ namespace AppTests
         }
 
         /// <summary>Points Setup at the server and logs in; returns the screen shown after Login.</summary>
-        public string login(string url, string password)
+        public string login(string url, string password, string shown = "row: Log Off")
         {
             if (!Output.Contains("=== LoginUI")) agree();
             WaitFor("tab: Setup");
@@ -92,7 +92,7 @@ namespace AppTests
             Send("type " + Number("Password") + " " + password);
             WaitFor("\"" + new string('*', password.Length) + "\"");
             Send("tap " + Number("button: Login"));
-            return password == "secret" ? WaitFor("row: Log Off") : WaitFor("alert button: OK");
+            return password == "secret" ? WaitFor(shown) : WaitFor("alert button: OK");
         }
 
         /// <summary>Choose Manifest for driver D100, then manifest M1: the manifest's menu.</summary>

@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace AppTests
@@ -33,10 +34,13 @@ namespace AppTests
                 app.WaitFor("tab: Setup");
                 app.Send("push before login");
                 app.login(server.url, "secret");
-                Assert.DoesNotContain("getMessages", server.Received);
+                Assert.DoesNotContain("getMessages||", server.Received);
                 app.Send("push New text");
                 Assert.Contains("app badge: 2", app.WaitFor("app badge"));
-                Assert.Contains("getMessages|", server.Received);
+                // a poll at login (the message handler's), then the push's
+                for (int i = 0; i < 50 && Regex.Matches(server.Received, "getMessages\\|").Count < 2; i++)
+                    System.Threading.Thread.Sleep(100);
+                Assert.Equal(2, Regex.Matches(server.Received, "getMessages\\|").Count);
                 app.Send("quit");
                 app.Exit();
                 Assert.DoesNotContain("received: token|", server.Received);

@@ -21,6 +21,9 @@ namespace AppTests
         private static void chooseManifest(AppHost app, Server server)
         {
             app.login(server.url, "secret");
+            // the message poll, started at login, finds the job offered: the app beeps
+            app.WaitFor("message: Please look for an alert");
+            app.Send("tap " + app.Number("alert button: OK"));
             app.chooseManifest();
         }
 
@@ -139,7 +142,7 @@ namespace AppTests
         }
 
         [Fact]
-        public void AnAdHocPickupMadeWhileTheServerIsAwayIsKeptAndSentAfterARestart()
+        public void AnAdHocPickupAndDeliveryMadeWhileTheServerIsAwayAreKeptAndSentAfterARestart()
         {
             string home;
             Server away = new Server(SEED);
@@ -157,17 +160,36 @@ namespace AppTests
                 app.WaitFor("button: Cancel");
                 app.Send("tap " + app.Number("button: OK"));
                 app.WaitFor("text field: Last scanned: \"R-57\"");
+                // the delivery completes with the customer data kept since login
+                app.Send("tap " + app.Number("bar button: Back"));
+                app.WaitFor("=== AdHocMenuUI");
+                app.Send("tap " + app.Number("row: Ad Hoc Delivery"));
+                app.WaitFor("tab: Signature");
+                app.Send("tap " + app.Number("button: Scan"));
+                app.WaitFor("button: Scan (disabled)");
+                app.Send("type " + app.Number("Delivery reference") + " D-78");
+                app.WaitFor("\"D-78\"");
+                app.Send("tap " + app.Number("button: Enter"));
+                app.WaitFor("button: Enter (disabled)");
+                app.Send("tap " + app.Number("tab: Signature"));
+                app.WaitFor("button: Complete Delivery");
+                app.Send("touch " + app.Number("drawing: 0 lines") + " 10 10 100 100");
+                app.WaitFor("drawing: 1 lines");
+                app.Send("tap " + app.Number("button: Complete Delivery"));
+                app.WaitFor("=== AdHocMenuUI");
                 app.Exit();
                 home = app.home;
             }
-            Assert.StartsWith("P|", File.ReadAllText(Path.Combine(home, "Library", "AppDir", "adHoc.txt")));
+            Assert.Matches("^P\\|[^\n]+\nD\\|", File.ReadAllText(Path.Combine(home, "Library", "AppDir", "adHoc.txt")));
             using (Server server = new Server(SEED))
             using (AppHost again = new AppHost(home))
             {
-                again.login(server.url, "secret");
-                for (int i = 0; i < 50 && !server.Received.Contains("|R-57|"); i++)
+                // M1 is still chosen: the poll made at login may show its job offered over the menu
+                again.login(server.url, "secret", "Connection successful");
+                for (int i = 0; i < 50 && !server.Received.Contains("|D-78|"); i++)
                     System.Threading.Thread.Sleep(100);
                 Assert.Matches("adHoc\\|[^|]+\\|P\\|[^|]+\\|R-57\\|M1\\|", server.Received);
+                Assert.Matches("adHoc\\|[^|]+\\|D\\|[^|]+\\|D-78\\|M1\\|", server.Received);
             }
         }
     

@@ -53,7 +53,7 @@ namespace AppTests
         }
 
         [Fact]
-        public void ARepliesAndANewTextReachTheServerAnEmptyOneAsItIs()
+        public void ARepliesAndANewTextReachTheServerAnEmptyOneAsItIsAndATextOpenedWithTheServerAwayEndsNothing()
         {
             using (Server server = seeded())
             using (AppHost app = new AppHost())
@@ -93,6 +93,17 @@ namespace AppTests
                 Assert.Contains("|Running late", server.Received);
                 Assert.Contains("|write|100||0", server.Received);
                 Assert.DoesNotContain("unhandled exception", app.Errors);
+
+                // with the server away, opening an unread text cannot confirm it: that is logged
+                // and the app goes on
+                server.Dispose();
+                app.Send("tap " + app.Number("Road closed"));
+                app.WaitFor("button: Delete");
+                for (int i = 0; i < 50 && !app.Errors.Contains("while confirming a message read"); i++)
+                    System.Threading.Thread.Sleep(100);
+                Assert.Contains("while confirming a message read", app.Errors);
+                app.Send("tap " + app.Number("bar button: Back"));
+                app.WaitFor("=== MessageListUI");
             }
         }
     }

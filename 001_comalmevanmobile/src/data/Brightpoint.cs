@@ -103,15 +103,22 @@ namespace com.almevan.mobile.data
             return app.getDriverCode();
         }
 
+        private static com.almevan.servicesapi.messages.GenerationalCarrierDataResponseMessage.CarrierDataResponse sessionCustomerData;
+
         /// <summary>
         /// What the server sets for the company the driver works for: whether a delivery needs
-        /// a signature, and the text that asks for it.
+        /// a signature, and the text that asks for it; fetched with the session at login
+        /// (bForceLoad) and kept.
         /// </summary>
-        public com.almevan.servicesapi.messages.GenerationalCarrierDataResponseMessage.CarrierDataResponse getSessionCustomerData()
+        public com.almevan.servicesapi.messages.GenerationalCarrierDataResponseMessage.CarrierDataResponse getSessionCustomerData(bool bForceLoad = false)
         {
-            var request = new com.almevan.servicesapi.messages.GenerationalCarrierDataRequestMessage(app.getData().UserGUID);
-            sendMessage(request);
-            return request.getResponseMessage().Data;
+            if (bForceLoad)
+            {
+                var request = new com.almevan.servicesapi.messages.GenerationalCarrierDataRequestMessage(app.getData().UserGUID);
+                sendMessage(request);
+                sessionCustomerData = request.getResponseMessage().Data;
+            }
+            return sessionCustomerData;
         }
 
         public static StringTokenizer parseMessageString(String message)
@@ -134,10 +141,20 @@ namespace com.almevan.mobile.data
             app.getData().CurrentLocation = location;
         }
 
+        /// <summary>
+        /// A refused answer (not 2xx) is a failure, as ApplicationData.sendRequest has it; the
+        /// bytes count in ApplicationData's totals.
+        /// </summary>
         public void sendMessage(com.almevan.servicesapi.messages.RequestMessage message)
         {
-            HttpResult result = app.getDevice().sendHttp(app.getData().Server, message.getRequestString());
+            String request = message.getRequestString();
+            HttpResult result = app.getDevice().sendHttp(app.getData().Server, request);
+            app.getData().totalBytesSent += request.Length;
+            if (result.response != null)
+                app.getData().totalBytesReceived += result.response.Length;
             if (result.httpException != null) throw result.httpException;
+            if (result.statusCode < 200 || result.statusCode >= 300)
+                throw new com.almevan.compatibility.IOException(HttpResult.STR_HTTP_STATUS + result.statusCode + " " + result.response);
             message.setResponse(result.response);
         }
     }
@@ -238,7 +255,7 @@ namespace com.almevan.mobile.data
         }
 
         /// <summary>
-        /// Asks the server for the session's customer data; the handler gets it.
+        /// The session's customer data, kept since login; the handler gets it.
         /// </summary>
         public void queryCustomer(bool bShowProgress, BrightpointHandler<object> handler)
         {

@@ -261,7 +261,9 @@ namespace com.almevan.mobile.data
                 provisionDevice();
                 bProvisionComplete = true;
                 appData.getMiscData(true);
+                DataAccessor.instance().getSessionCustomerData(true);
                 appData.checkStartAutoSendEvents();
+                appData.checkStartMessages();
             }
 
             setModeResult (bProvisionComplete ? RESULT_SUCCESS : RESULT_FAILURE);

@@ -262,9 +262,11 @@ namespace com.almevan.mobile.data
             {
                 var tokens = DataAccessor.parseMessageString(line);
                 tokens.nextToken();
-                var raw = tokens.nextToken();
+                tokens.nextToken();
                 // The time as displayMessage shows it: "HH:mm" and the zone, in 12-hour form.
-                timestamp = DateHelper.formatTime(raw.Substring(8, 2) + ":" + raw.Substring(10, 2) + raw.Substring(19, 4));
+                ILabel lblTimestamp = new ios.ui.LabelWrapper(new UIKit.UILabel()), lblOther = new ios.ui.LabelWrapper(new UIKit.UILabel());
+                ApplicationData.app.getData().messageHandler.displayMessage(index, false, lblOther, lblTimestamp, lblOther);
+                timestamp = lblTimestamp.getText();
                 body = tokens.nextToken();
                 UnRead = tokens.nextToken() == "1";
                 Allow2Way = tokens.nextToken() == "1";

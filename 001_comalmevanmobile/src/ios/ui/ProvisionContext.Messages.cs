@@ -1,6 +1,8 @@
 using System;
 
+using com.almevan.mobile.application;
 using com.almevan.mobile.data;
+using com.almevan.mobile.util;
 using com.almevan.servicesapi.messages;
 
 namespace com.almevan.mobile.data
@@ -53,12 +55,25 @@ namespace com.almevan.mobile.ios.ui
         }
 
         /// <summary>
-        /// Tells the server the message was read.
+        /// Tells the server the message was read; a failure is logged and reported as
+        /// MessageHandler.pollMessages does.
         /// </summary>
         public void HandleMessageConfirm(MessageHandler.DrvMessage message)
         {
             String request = "read" + DataAccessor.STRING_DELIMITER + LandeVo.app.getDriverCode() + DataAccessor.STRING_DELIMITER + message.index;
-            new BrightpointThread(data => LandeVo.app.getDataAccessor().sendMessage(new WriteMessagesRequestMessage(request))).Start();
+            new BrightpointThread(data => {
+                try
+                {
+                    LandeVo.app.getDataAccessor().sendMessage(new WriteMessagesRequestMessage(request));
+                }
+                catch(Exception e)
+                {
+                    Log.alert("Exception sending message request: " + e);
+                    BrightpointApp.instance().strMessagingDebug = "An " + e.GetType() + " exception occurred at " + DateHelper.getLocalTimestampString();
+                    Log.write(BrightpointApp.instance().strMessagingDebug + " while confirming a message read:");
+                    if(Log.DEBUG) { Console.Error.WriteLine(e); }
+                }
+            }).Start();
         }
 
         public void HandleMessageDelete(MessageHandler.DrvMessage message)
