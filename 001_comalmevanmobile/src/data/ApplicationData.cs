@@ -1371,6 +1371,10 @@ namespace com.almevan.mobile.data {
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void checkStartMessages() {
+			if (messageHandler.pollTimer == null)
+				messageHandler.start();
+			else
+				messageHandler.poll();
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void checkStartGps() {
