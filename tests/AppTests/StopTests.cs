@@ -17,13 +17,13 @@ namespace AppTests
             { ""stopID"": ""S3"", ""name"": ""City Clinic"", ""streetNumber"": ""80"", ""streetName"": ""Elm St"", ""city"": ""Springfield"", ""postalCode"": ""62702"", ""latitude"": 39.7, ""longitude"": -89.6 } ],
           ""manifests"": [ { ""manifestID"": ""M1"", ""date"": ""2026-12-14"", ""type"": ""Delivery"", ""route"": ""R7"", ""driverID"": ""D100"", ""jobs"": [
             { ""jobID"": ""J1"", ""jobNumber"": ""1001"", ""orderNumber"": ""O-1"", ""jobStops"": [
-                { ""jobStopID"": ""JS1"", ""stopID"": ""S1"", ""stopType"": ""P"", ""sequence"": 1, ""scheduledTime"": ""09:00"", ""weight"": ""12.5"", ""pieces"": [ { ""pieceRef"": ""P100"" }, { ""pieceRef"": ""P101"" } ] },
-                { ""jobStopID"": ""JS2"", ""stopID"": ""S3"", ""stopType"": ""D"", ""sequence"": 3, ""scheduledTime"": ""11:00"" } ],
+                { ""jobStopID"": ""JS1"", ""stopID"": ""S1"", ""stopType"": ""P"", ""sequence"": 1, ""scheduledTime"": ""09:00"", ""weight"": ""12.5"", ""note"": ""Ask for pharmacy"", ""pieces"": [ { ""pieceRef"": ""P100"" }, { ""pieceRef"": ""P101"" } ] },
+                { ""jobStopID"": ""JS2"", ""stopID"": ""S3"", ""stopType"": ""D"", ""sequence"": 3, ""scheduledTime"": ""11:00"", ""note"": ""Side door"" } ],
               ""documents"": [ { ""orderFileID"": ""F1"", ""filename"": ""O-1.pdf"", ""description"": ""Bill of lading"", ""content"": ""%PDF-1.4\n1 0 obj << /Type /Page >> endobj\n%%EOF\n"" },
                                { ""orderFileID"": ""F2"", ""filename"": ""https://acme.example/dock.html"", ""description"": ""Dock hours"" } ] },
             { ""jobID"": ""J2"", ""jobNumber"": ""1002"", ""orderNumber"": ""O-2"", ""jobStops"": [
                 { ""jobStopID"": ""JS3"", ""stopID"": ""S2"", ""stopType"": ""P"", ""sequence"": 2, ""scheduledTime"": ""10:00"" },
-                { ""jobStopID"": ""JS4"", ""stopID"": ""S3"", ""stopType"": ""D"", ""sequence"": 4, ""scheduledTime"": ""12:00"" } ] } ] } ] }";
+                { ""jobStopID"": ""JS4"", ""stopID"": ""S3"", ""stopType"": ""D"", ""sequence"": 4, ""scheduledTime"": ""12:00"", ""note"": ""Ring twice"" } ] } ] } ] }";
 
         /// <summary>Logs in and chooses manifest M1: the menu of a manifest.</summary>
         private static void start(AppHost app, Server server)
@@ -89,6 +89,7 @@ namespace AppTests
                 tap(app, "segment: Jobs", "row: Pickup | 09:00 | Acme Supply | 12 Main St | Springfield | 62704 | Open | <- See");
                 tap(app, "segment: More", "label: PICKUP");
                 tap(app, "segment: Notes", "label: 1001: ");
+                app.WaitFor("label: Ask for pharmacy");
                 tap(app, "segment: Info", "button: Acknowledge Job");
                 tap(app, "button: Acknowledge Job", "button: Acknowledge Job (disabled)");
                 waitReceived(server, "|M1|JS1|ACKNOWLEDGE_JOB|");
@@ -103,6 +104,12 @@ namespace AppTests
                 app.Send("tap " + (app.Number("11:00 | City Clinic") + 1));
                 app.WaitFor("label: Due:");
                 app.WaitFor("label: 12:00");
+                // the Notes tab follows the job picked in its job box
+                tap(app, "segment: Notes", "label: Ring twice");
+                tap(app, "text field: : \"Job #1002", "picker row: Job #1001");
+                tap(app, "picker row: Job #1001", "Job #1001 (selected)");
+                tap(app, "bar button: OK", "label: 1001: ");
+                app.WaitFor("label: Side door");
                 tap(app, "bar button: Back", "=== StopListUI");
                 tap(app, "bar button: Back", "row: Ack Stop");
                 tap(app, "row: Ack Stop", "row: Arrive Location");

@@ -223,11 +223,12 @@ namespace com.almevan.mobile.data
             }
 
             /// <summary>
-            /// The jobs carry no objects of the PHT design's entities, such as extra form fields.
+            /// The jobs carry none of the PHT design's extra form fields: a job's list of them is
+            /// empty, so the notes' lines they would go in stay shown.
             /// </summary>
             public Object getAssociatedObject(int entity, String key)
             {
-                return null;
+                return new AssociatedFormValueList();
             }
 
             /// <summary>

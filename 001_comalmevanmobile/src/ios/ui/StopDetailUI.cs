@@ -102,6 +102,8 @@ namespace com.almevan.mobile.ios.ui
 			dataHandler.initButtons ();
 			dataHandler.setButtonListeners ();
 			dataHandler.loadJobs ();
+			if (tab == TAB_NOTES)
+				tabNotes.setValues ();
 			if (bOnDemand)
 				((StopDetailUITabInfoOnDemand)tabInfoOnDemand).showJob (dataHandler);
 			else

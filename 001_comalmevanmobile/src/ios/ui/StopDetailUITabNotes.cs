@@ -121,6 +121,7 @@ namespace com.almevan.mobile.ios.ui
    		    // retrieve corresponding index in the job list has a modest cost.
    		    // wait until after the job code has been changed to refresh the index value.
    		    JobChoiceData jobData = DataState.dataHandler.getCurrentJobData(-1);
+		    DataState.dataHandler.setTabNotesValues(jobData.jobStop);
 
 		    DataState.dataHandler.setNotesText(notesA, notesTexts.notes, notesB, notesC,
 		        notesD, notesE, tLine1, tLine2, tLine3, tLine4, tLine5, JobChosen);

@@ -251,6 +251,7 @@ namespace com.almevan.mobile.ios.ui
 				StopInfoList jobStops = DataState.dataHandler.stopInfoList;
 				jobStops.index = Convert.ToInt32 (parms[10]);
 				CurrentOnDemandStopVO.row.jobStop = (JobStopItem)jobStops.getCurrentElement ();
+				DataState.dataHandler.currentStop.JobCode = CurrentOnDemandStopVO.row.jobStop.JobStopID;
 			}
 		}
 	}
