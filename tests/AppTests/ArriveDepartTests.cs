@@ -93,8 +93,16 @@ namespace AppTests
                     app.WaitFor("=== DepartLocationUI");
                     app.Send("scan ACME");
                     app.WaitFor("row: Next Stop: Bolt Hardware");
+                    // the camera's scan departs too
+                    app.Send("tap " + app.Number("row: Next Stop: Bolt Hardware"));
+                    app.WaitFor("row: Depart Location");
+                    app.Send("tap " + app.Number("row: Depart Location"));
+                    app.WaitFor("=== DepartLocationUI");
+                    app.Send("camera " + BarcodeTests.picture(app, "bolt", "BOLT"));
+                    app.Send("tap " + app.Number("button: Scan Barcode"));
+                    app.WaitFor("=== MenuUI");
                 }
-                string pattern = "JS1\\|Arrive(.|\n)*JS1\\|Depart(.|\n)*JS1\\|Depart(.|\n)*JS2\\|Depart";
+                string pattern = "JS1\\|Arrive(.|\n)*JS1\\|Depart(.|\n)*JS1\\|Depart(.|\n)*JS2\\|Depart(.|\n)*JS3\\|Depart";
                 Assert.Matches(pattern, events(server, pattern));
             }
         }

@@ -11,7 +11,7 @@ namespace AppTests
     public class BarcodeTests
     {
         /// <summary>A picture of a QR code holding the text, as the camera gives it.</summary>
-        private static string picture(AppHost app, string name, string text)
+        internal static string picture(AppHost app, string name, string text)
         {
             BarcodeWriterPixelData writer = new BarcodeWriterPixelData { Format = BarcodeFormat.QR_CODE, Options = new ZXing.Common.EncodingOptions { Width = 200, Height = 200 } };
             ZXing.Rendering.PixelData pixels = writer.Write(text);

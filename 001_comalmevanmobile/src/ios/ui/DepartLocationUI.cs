@@ -123,6 +123,7 @@ namespace com.almevan.mobile.ios.ui
                 device.beginScanBarcode(this);
             };
             this.btnScan.TouchUpInside += handleScanBarcode;
+            this.scrollView.AddSubview(this.btnScan);
             // In change-scan mode the scan button gets zero height, so it takes no visible space,
             // and the scroll content is made 60 taller than the frame.
             if (this.dataHandler.logicScreenTask == Constants.TASK_CHANGE_SCAN)
