@@ -129,6 +129,14 @@ namespace AppTests
                 app.WaitFor("text field: Wait time");
                 app.Send("type " + app.Number("text field: POD name") + " Pat Q");
                 app.WaitFor("\"Pat Q\"");
+                app.Send("type " + app.Number("text field: POD date") + " 2026-12-13 17:45");
+                app.WaitFor("\"2026-12-13 17:45\"");
+                // a photo before signing and one after: both go with the POD, as its date and time
+                string before = Path.Combine(app.home, "before.jpg");
+                File.WriteAllBytes(before, new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 });
+                app.Send("camera " + before);
+                app.Send("tap " + app.Number("button: Photo"));
+                app.WaitFor("> tap");
                 app.Send("tap " + app.Number("button: Enter"));
                 ok(app, "The delivery must be signed for.");
                 app.Send("tap " + app.Number("button: Signature"));
@@ -150,9 +158,15 @@ namespace AppTests
                 app.WaitFor("tab: Sign (selected)");
                 app.Send("tap " + app.Number("button: Done"));
                 app.WaitFor("=== PodUI");
-                app.WaitFor("drawing: 3 lines");
+                Assert.Contains("\"2026-12-13 17:45\"", app.WaitFor("drawing: 3 lines"));
+                string after = Path.Combine(app.home, "after.jpg");
+                File.WriteAllBytes(after, new byte[] { 0xFF, 0xD8, 0xFF, 0xE0, 0xFF, 0xD9 });
+                app.Send("camera " + after);
+                app.Send("tap " + app.Number("button: Photo"));
+                app.WaitFor("> tap");
                 app.Send("tap " + app.Number("button: Enter"));
                 app.WaitFor("=== MenuUI");
+                received(server, "JS1\\|POD\\|\\|2026-12-13 17:45, (.|\n)*photo\\|[^|]*\\|True\\|5\\|JS1\\|1\\|[^\n]*\\|/9j/2Q==\n(.|\n)*photo\\|[^|]*\\|True\\|5\\|JS1\\|2\\|[^\n]*\\|/9j/4P/Z");
                 received(server, "JS1\\|Signature\\|\\|10,10,11,11 50,40,10,10 90,20,50,40\\|Pat Q\\|(.|\n)*orderDoc\\|[^|]*\\|\t[^\t]*/documents/BOL_100.jpg\t\tBOL\t");
             }
         }

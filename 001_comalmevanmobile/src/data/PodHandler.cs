@@ -32,10 +32,12 @@ namespace com.almevan.mobile.data
 		private Object stateInput;
 		/// <summary>
 		/// The POD being taken, which stays while the driver signs on the signature capture
-		/// screen, and the signature given there.
+		/// screen, the signature given there, and the photos of the POD (the screen's handler is
+		/// made anew when the signature comes back).
 		/// </summary>
 		private static Hashtable hElements = new Hashtable();
 		private static String signature;
+		private static Object podPhotoURIs;
 
 		public PodHandler(IUI ui)
 		{
@@ -65,6 +67,7 @@ namespace com.almevan.mobile.data
 			if (input is String)
 			{
 				signature = (String)input;
+				photoURIs = podPhotoURIs;
 				System.IO.File.WriteAllText((String)hElements.get(DATA_FILE_PATH), signature);
 			}
 			else
@@ -91,7 +94,7 @@ namespace com.almevan.mobile.data
 			String[] names = new String[vNames.size()];
 			vNames.copyInto(names);
 			signature = null;
-			photoURIs = new Vector();
+			photoURIs = podPhotoURIs = new Vector();
 			hElements.put(DATA_POD_NAME, names);
 			hElements.put(DATA_POD_NAME_TEXT, "");
 			hElements.put(DATA_PIECES_DELIVERED, pieces.ToString());

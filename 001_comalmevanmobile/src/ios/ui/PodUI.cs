@@ -75,8 +75,10 @@ namespace com.almevan.mobile.ios.ui
             dataHandler.setStateInput(stateInput);
             if (viewLoaded)
             {
+                startListeningForPhotoData(IOSDevice.PHOTO_CAPTURED, new EventHandler<IOSDevice.PhotoCapturedEventArgs>(onPhotoCapturedEvent));
                 repositionScanAndJobsButtons();
-                SimpleTextData.setText(tfPodDateTime, dataHandler.getDateAndTime());
+                if (!(stateInput is String))
+                    SimpleTextData.setText(tfPodDateTime, dataHandler.getDateAndTime());
                 SimpleTextData.setText(tfPodPieces, (String)dataHandler.getElement(PodHandler.DATA_PIECES_DELIVERED));
                 SimpleTextData.setText(tfPodWeight, (String)dataHandler.getElement(PodHandler.DATA_WEIGHT_DELIVERED));
                 SimpleTextData.setText(tfPodWaitTime, (String)dataHandler.getElement(PodHandler.DATA_WAIT_TIME));
@@ -262,7 +264,6 @@ namespace com.almevan.mobile.ios.ui
         public override void ViewDidLoad()
         {
             base.ViewDidLoad();
-            startListeningForPhotoData(IOSDevice.PHOTO_CAPTURED, new EventHandler<IOSDevice.PhotoCapturedEventArgs>(onPhotoCapturedEvent));
             startListeningForOrientationChange(orientationChanged);
         }
 
@@ -283,7 +284,8 @@ namespace com.almevan.mobile.ios.ui
         private EventHandler<IOSDevice.PhotoCapturedEventArgs> photoDataHandler;
 
         /// <summary>
-        /// The photos the device takes come to the handler until the screen stops listening.
+        /// The photos the device takes come to the handler from each entry until the screen is
+        /// left (deinitState), as when the driver signs and comes back.
         /// </summary>
         private void startListeningForPhotoData(String notification, EventHandler<IOSDevice.PhotoCapturedEventArgs> handler)
         {
