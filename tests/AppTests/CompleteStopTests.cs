@@ -8,14 +8,14 @@ namespace AppTests
     /// <summary>Completing a stop and its steps: POD, signature, late reason, COD, supplemental form.</summary>
     public class CompleteStopTests
     {
-        /// <summary>Acme's delivery JS1 (job 1001, two pieces) with the properties given, and its pickup
+        /// <summary>Acme's delivery JS1 (job 1001 of order O-1, two pieces) with the properties given, and its pickup
         /// JS2 (job 1002); the event types Traffic and Weather are late reasons.</summary>
         internal static string seed(string js1, string more = "")
         {
             return "{ " + Server.DRIVER + @", ""stops"": [
                 { ""stopID"": ""S1"", ""name"": ""Acme Supply"", ""streetNumber"": ""12"", ""streetName"": ""Main St"", ""city"": ""Springfield"", ""postalCode"": ""62704"" } ],
               ""manifests"": [ { ""manifestID"": ""M1"", ""date"": ""2026-12-14"", ""type"": ""Delivery"", ""route"": ""R7"", ""driverID"": ""D100"", ""jobs"": [
-                { ""jobID"": ""J1"", ""jobNumber"": ""1001"", ""jobStops"": [ { ""jobStopID"": ""JS1"", ""stopID"": ""S1"", ""stopType"": ""D"", ""sequence"": 1,
+                { ""jobID"": ""J1"", ""jobNumber"": ""1001"", ""orderNumber"": ""O-1"", ""orderID"": ""OID1"", ""jobStops"": [ { ""jobStopID"": ""JS1"", ""stopID"": ""S1"", ""stopType"": ""D"", ""sequence"": 1,
                   ""weight"": ""12.5"", ""pieces"": [ { ""pieceRef"": ""P100"" }, { ""pieceRef"": ""P101"", ""containerRef"": ""C7"" } ]" + js1 + @" } ] },
                 { ""jobID"": ""J2"", ""jobNumber"": ""1002"", ""jobStops"": [ { ""jobStopID"": ""JS2"", ""stopID"": ""S1"", ""stopType"": ""P"", ""sequence"": 2, ""earlyTime"": ""2099-01-01 00:00"" } ] } ] } ],
               ""eventTypes"": [ { ""eventTypeID"": ""E1"", ""eventType"": ""Traffic"", ""lateReason"": ""1"" },
@@ -121,7 +121,7 @@ namespace AppTests
         [Fact]
         public void TheSignatureDrawnGoesBackToThePodWithTheDocumentPhotographed()
         {
-            using (Server server = new Server(seed(@", ""podRequired"": ""1""", @", ""config"": { ""podSignatureRequired"": ""1"" }, ""documentTypes"": { ""BOL"": ""BOL_{0}"" }")))
+            using (Server server = new Server(seed(@", ""podRequired"": ""1""", @", ""config"": { ""podSignatureRequired"": ""1"" }, ""documentTypes"": { ""BOL"": ""BOL_{0}"", ""INV"": ""INV_{0}"" }")))
             using (AppHost app = new AppHost())
             {
                 atStop(app, server);
@@ -167,7 +167,7 @@ namespace AppTests
                 app.Send("tap " + app.Number("button: Enter"));
                 app.WaitFor("=== MenuUI");
                 received(server, "JS1\\|POD\\|\\|2026-12-13 17:45, (.|\n)*photo\\|[^|]*\\|True\\|5\\|JS1\\|1\\|[^\n]*\\|/9j/2Q==\n(.|\n)*photo\\|[^|]*\\|True\\|5\\|JS1\\|2\\|[^\n]*\\|/9j/4P/Z");
-                received(server, "JS1\\|Signature\\|\\|10,10,11,11 50,40,10,10 90,20,50,40\\|Pat Q\\|(.|\n)*orderDoc\\|[^|]*\\|\t[^\t]*/documents/BOL_100.jpg\t\tBOL\t");
+                received(server, "JS1\\|Signature\\|\\|10,10,11,11 50,40,10,10 90,20,50,40\\|Pat Q\\|(.|\n)*orderDoc\\|[^|]*\\|\t[^\t]*/documents/BOL_100.jpg\t\tBOL\tO-1\tOID1\\|");
             }
         }
 

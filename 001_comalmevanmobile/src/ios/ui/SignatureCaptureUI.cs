@@ -213,14 +213,15 @@ namespace com.almevan.mobile.ios.ui
                     docType = (String)type;
             JobStopItem jsitem = (JobStopItem)tabHost.jobStops().elementAt(0);
             lock (appData.vDocsToSendLock)
-                appData.vPendingDocsToSend.addElement(new OrderDocItem(appData.lastPhotoFile.getAbsolutePath(), jsitem.OrderNumber, docType));
+                appData.vPendingDocsToSend.addElement(new OrderDocItem(appData.lastPhotoFile.getAbsolutePath(), appData.jobItem.OrderID, docType) { orderNumber = jsitem.OrderNumber });
             setDocsViewedChecked();
             tabHost.selectTab(SignatureCaptureUI.TAB_DOCS);
         }
     }
 
     /// <summary>
-    /// A table of the items, one a section, whose rows tell their listener when tapped.
+    /// A table of the items in the order given (the Docs tab gives its types already reversed),
+    /// one a section, whose rows tell their listener when tapped.
     /// </summary>
     public class ListViewSource : UITableViewSource
     {
@@ -246,13 +247,13 @@ namespace com.almevan.mobile.ios.ui
         public override UITableViewCell GetCell(UITableView tableView, NSIndexPath indexPath)
         {
             UITableViewCell cell = new UITableViewCell(UITableViewCellStyle.Default, "ListViewCell");
-            cell.TextLabel.Text = vItems.elementAt(vItems.size() - 1 - (int)indexPath.Section).ToString();
+            cell.TextLabel.Text = vItems.elementAt((int)indexPath.Section).ToString();
             return cell;
         }
 
         public override void RowSelected(UITableView tableView, NSIndexPath indexPath)
         {
-            listener.listItemSelected((int)indexPath.Section, vItems.elementAt(vItems.size() - 1 - (int)indexPath.Section));
+            listener.listItemSelected((int)indexPath.Section, vItems.elementAt((int)indexPath.Section));
         }
     }
 }
