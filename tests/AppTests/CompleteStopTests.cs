@@ -203,7 +203,14 @@ namespace AppTests
             using (AppHost app = new AppHost())
             {
                 atStop(app, server);
-                complete(app);
+                // job 1002's pickup, without a COD, is completed with it
+                app.Send("tap " + app.Number("row: Stop Complete"));
+                app.WaitFor("button: Select");
+                app.Send("tap " + app.Number("button: All / None"));
+                app.WaitFor("1002 Pickup Acme Supply | (checked)");
+                app.Send("tap " + app.Number("button: Select"));
+                app.WaitFor("before the earliest time");
+                app.Send("tap " + app.Number("button: Yes"));
                 app.WaitFor("label: 25.00");
                 app.Send("tap " + app.Number("text field: COD received"));
                 app.WaitFor("picker row: Received");
@@ -226,7 +233,8 @@ namespace AppTests
                 app.WaitFor("label: The amount received is not the COD amount. Keep it?");
                 app.Send("tap " + app.Number("button: Yes"));
                 app.WaitFor("message: COD Received recorded for job J1");
-                received(server, "stopCommit\\|[^|]*\\|J1\\|(.|\n)*JS1\\|CODAmount\\|\\|\\|20\\|(.|\n)*JS1\\|Completed\\|");
+                received(server, "stopCommit\\|[^|]*\\|J1\\|(.|\n)*JS1\\|CODAmount\\|\\|\\|20\\|(.|\n)*JS1\\|Completed\\|(.|\n)*JS2\\|Completed\\|");
+                Assert.DoesNotMatch("JS2\\|COD", server.Received);
             }
         }
 

@@ -54,8 +54,9 @@ namespace com.almevan.mobile.data
 	public static class EventsDisplayerHandler
 	{
 		/// <summary>
-		/// An event for each job stop being completed at the stop (its location code): of the
-		/// type given, or, for a "TYPE|VALUE" reference, of that type with the value as reference.
+		/// An event for each job stop with a COD being completed at the stop (its location code):
+		/// of the type given, or, for a "TYPE|VALUE" reference, of that type with the value as
+		/// reference.
 		/// The location override, when set, stands for the location.
 		/// </summary>
 		public static void createEventItemWithByLocationCode(String jobStopID, String locationCode, String eventTypeID, String eventRef, String locationOverride, String occurredDateTime, Object photo, Object piece, String eventRefSource, Object note, Object container, ApplicationData appData, MobileApplication myApp, IApplication app)
@@ -66,7 +67,7 @@ namespace com.almevan.mobile.data
 			GPSFix fix = appData.gps == null ? null : appData.gps.getLastFix();
 			String location = locationOverride ?? (fix == null ? "" : fix.getLatitude() + "," + fix.getLongitude());
 			foreach (JobStopItem jsitem in appData.vJobStopsToSetCompleted)
-				if (appData.getCurrentStop().vJobStops.contains(jsitem))
+				if (appData.getCurrentStop().vJobStops.contains(jsitem) && jsitem.CodAmount > 0)
 					appData.addEvent(new CreateEventItem(jsitem.JobStopID, null, null, eventType, location, null, eventRef.Substring(eventRef.IndexOf('|') + 1), null, true, eventRefSource, 0));
 		}
 	}
