@@ -10,14 +10,14 @@ namespace AppTests
     {
         /// <summary>Acme's delivery JS1 (job 1001 of order O-1, two pieces) with the properties given, and its pickup
         /// JS2 (job 1002); the event types Traffic and Weather are late reasons.</summary>
-        internal static string seed(string js1, string more = "")
+        internal static string seed(string js1, string more = "", string js2 = "")
         {
             return "{ " + Server.DRIVER + @", ""stops"": [
                 { ""stopID"": ""S1"", ""name"": ""Acme Supply"", ""streetNumber"": ""12"", ""streetName"": ""Main St"", ""city"": ""Springfield"", ""postalCode"": ""62704"" } ],
               ""manifests"": [ { ""manifestID"": ""M1"", ""date"": ""2026-12-14"", ""type"": ""Delivery"", ""route"": ""R7"", ""driverID"": ""D100"", ""jobs"": [
                 { ""jobID"": ""J1"", ""jobNumber"": ""1001"", ""orderNumber"": ""O-1"", ""orderID"": ""OID1"", ""jobStops"": [ { ""jobStopID"": ""JS1"", ""stopID"": ""S1"", ""stopType"": ""D"", ""sequence"": 1,
                   ""weight"": ""12.5"", ""pieces"": [ { ""pieceRef"": ""P100"" }, { ""pieceRef"": ""P101"", ""containerRef"": ""C7"" } ]" + js1 + @" } ] },
-                { ""jobID"": ""J2"", ""jobNumber"": ""1002"", ""jobStops"": [ { ""jobStopID"": ""JS2"", ""stopID"": ""S1"", ""stopType"": ""P"", ""sequence"": 2, ""earlyTime"": ""2099-01-01 00:00"" } ] } ] } ],
+                { ""jobID"": ""J2"", ""jobNumber"": ""1002"", ""jobStops"": [ { ""jobStopID"": ""JS2"", ""stopID"": ""S1"", ""stopType"": ""P"", ""sequence"": 2, ""earlyTime"": ""2099-01-01 00:00""" + js2 + @" } ] } ] } ],
               ""eventTypes"": [ { ""eventTypeID"": ""E1"", ""eventType"": ""Traffic"", ""lateReason"": ""1"" },
                 { ""eventTypeID"": ""E2"", ""eventType"": ""Weather"", ""lateReason"": ""1"" },
                 { ""eventTypeID"": ""E3"", ""eventType"": ""Damaged"", ""reasonIDs"": [ ""R1"" ] } ],
@@ -247,11 +247,18 @@ namespace AppTests
                 { ""elementID"": ""L2"", ""name"": ""age"", ""label"": ""Adult"", ""checkUnit"": ""INTEGER"", ""checkValue"": ""=2"", ""message"": ""The recipient must be an adult."" },
                 { ""elementID"": ""L3"", ""name"": ""rep"", ""label"": ""Recipient"" },
                 { ""elementID"": ""L4"", ""name"": ""sig"", ""label"": ""Sign for the goods"", ""editType"": -4 } ]";
-            using (Server server = new Server(seed(@", ""supplementalForms"": [ ""F1"" ]", form)))
+            using (Server server = new Server(seed(@", ""supplementalForms"": [ ""F1"" ]", form, @", ""supplementalForms"": [ ""F1"" ]")))
             using (AppHost app = new AppHost())
             {
                 atStop(app, server);
-                complete(app);
+                // job 1002's pickup needs the form too: it comes once for each job stop
+                app.Send("tap " + app.Number("row: Stop Complete"));
+                app.WaitFor("button: Select");
+                app.Send("tap " + app.Number("button: All / None"));
+                app.WaitFor("1002 Pickup Acme Supply | (checked)");
+                app.Send("tap " + app.Number("button: Select"));
+                app.WaitFor("before the earliest time");
+                app.Send("tap " + app.Number("button: Yes"));
                 app.WaitFor("title: Dangerous Goods");
                 app.Send("type " + app.Number("text field: MM") + " 3");
                 app.WaitFor("\"3\"");
@@ -272,7 +279,22 @@ namespace AppTests
                 app.Send("touch " + app.Number("drawing: 0 lines") + " 5 5 40 40");
                 app.WaitFor("drawing: 1 lines");
                 app.Send("tap " + app.Number("button: Next"));
+                app.WaitFor("title: Dangerous Goods");
+                app.Send("type " + app.Number("text field: MM") + " 4");
+                app.WaitFor("\"4\"");
+                app.Send("type " + app.Number("text field: DD") + " 20");
+                app.WaitFor("\"20\"");
+                app.Send("type " + app.Number("text field: YYYY") + " 2032");
+                app.WaitFor("\"2032\"");
+                app.Send("tap " + app.Number("segment: Adult"));
+                app.WaitFor("Adult (selected)");
+                app.Send("type " + app.Number("text field: Recipient name") + " Kim S");
+                app.WaitFor("\"Kim S\"");
+                app.Send("touch " + app.Number("drawing: 0 lines") + " 5 5 40 40");
+                app.WaitFor("drawing: 1 lines");
+                app.Send("tap " + app.Number("button: Next"));
                 app.WaitFor("=== MenuUI");
+                received(server, "supFormEvent\\|[^|]*\\|\\|SUPP_FORM\\|[^|]*\\|Dangerous Goods\\|[^\n]*\\|1\\|F1\\|\\|JS2(.|\n)*supFormAnswers\\|[^|]*\\|1\\|F1\\|[^\n]*\\|L1\\|4-20-2032\\|0\\|L2\\|2\\|0\\|L3\\|Kim S\\|0");
                 received(server, "supFormEvent\\|[^|]*\\|\\|SUPP_FORM\\|[^|]*\\|Dangerous Goods\\|[^\n]*\\|1\\|F1\\|\\|JS1(.|\n)*supFormAnswers\\|[^|]*\\|1\\|F1\\|[^\n]*\\|L1\\|3-15-2031\\|0\\|L2\\|2\\|0\\|L3\\|Lee R\\|0\\|L4\\|5,5,6,6 40,40,5,5\\|0");
             }
         }

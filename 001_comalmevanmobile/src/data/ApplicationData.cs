@@ -710,8 +710,7 @@ namespace com.almevan.mobile.data {
 				Vector vFormIDs = new Vector();
 				foreach (JobStopItem jsitem in vJobStopsToSetCompleted)
 					foreach (String formID in jsitem.supplementalForms.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
-						if (!vFormIDs.contains(formID))
-							vFormIDs.addElement(formID);
+						vFormIDs.addElement(formID);
 				if (vFormIDs.size() > 0) {
 					app.transitionState(StateMachine.SUPPLEMENTAL_FORM_STATE, new Object[] { SupplementalForm.TRIGGER_STOP_COMPLETE, vFormIDs.ToArray() });
 					return;

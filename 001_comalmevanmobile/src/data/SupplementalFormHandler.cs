@@ -124,9 +124,15 @@ namespace com.almevan.mobile.data
 			SupplementalFormAnswers answers = new SupplementalFormAnswers(triggerType, formID);
 			answers.vFormElementAnswers = vAnswers;
 			answers.numPhotos = numPhotos;
+			// The form comes once for each job stop that needs it, in their order: this one is for
+			// the job stop after those it came for before.
 			string jobStopID = null;
+			int nBefore = 0;
+			for (int i = 0; i < formIndex; i++)
+				if (formID.Equals(aFormIDs[i]))
+					nBefore++;
 			foreach (JobStopItem jsitem in appData.vJobStopsToSetCompleted)
-				if (jobStopID == null && Array.IndexOf(jsitem.supplementalForms.Split(','), formID) >= 0)
+				if (jobStopID == null && Array.IndexOf(jsitem.supplementalForms.Split(','), formID) >= 0 && nBefore-- == 0)
 					jobStopID = jsitem.JobStopID;
 			appData.addSupFormAnswers(answers);
 			appData.addSupFormEvent(new SupplementalFormEventItem(triggerType, formID, null, jobStopID, form.formName, null, numPhotos));
