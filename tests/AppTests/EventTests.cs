@@ -27,7 +27,7 @@ namespace AppTests
                 }
                 app.Send("type " + app.Number("text field: Note") + " Box wet");
                 app.WaitFor("\"Box wet\"");
-                foreach (string reference in new[] { "P101", "X900", "ZZZ" })
+                foreach (string reference in new[] { "P101", "1002", "X900", "ZZZ" })
                 {
                     app.Send("type " + app.Number("text field: Reference") + " " + reference);
                     app.WaitFor("\"" + reference + "\"");
@@ -36,6 +36,8 @@ namespace AppTests
                 }
                 CompleteStopTests.received(server, "event\\|[^|]*\\|M1\\|JS1\\|Damaged\\|Acme Supply\\|Crushed: Box wet\\|P101\\|\\|P101\\|typed\\|(.|\n)*validEventRefs\\|[^|]*\\|X900\n(.|\n)*JS1\\|Damaged\\|Acme Supply\\|Crushed: Box wet\\|X900\\|\\|X900\\|(.|\n)*validEventRefs\\|[^|]*\\|ZZZ");
                 Assert.DoesNotContain("|ZZZ||ZZZ|", server.Received);
+                // job 1002's event goes to its job stop at the location
+                CompleteStopTests.received(server, "event\\|[^|]*\\|M1\\|JS2\\|Damaged\\|Acme Supply\\|Crushed: Box wet\\|1002\\|\\|\\|");
             }
         }
 

@@ -207,6 +207,11 @@ namespace com.almevan.mobile.data
 		}
 
 		/// <summary>
+		/// The job stop at the location that the reference last looked for belongs to, or null.
+		/// </summary>
+		protected JobStopItem referenceJobStop;
+
+		/// <summary>
 		/// What the reference is at the location: a piece, a container (REF_TYPE_PIECE,
 		/// REF_TYPE_CONTAINER), an order of its jobs (REF_TYPE_UNKNOWN, known), one the server
 		/// looked up, or not known (-1).
@@ -216,6 +221,7 @@ namespace com.almevan.mobile.data
 			StopItem stop = getLocationStop();
 			foreach (JobStopItem jsitem in stop.vJobStops)
 			{
+				referenceJobStop = jsitem;
 				if (jsitem.OrderNumber == reference || jsitem.JobNumber == reference)
 					return REF_TYPE_UNKNOWN;
 				foreach (PieceItem piece in jsitem.vPieces)
@@ -226,6 +232,7 @@ namespace com.almevan.mobile.data
 						return REF_TYPE_CONTAINER;
 				}
 			}
+			referenceJobStop = null;
 			ValidReference valid = (ValidReference)hValidReferences.get(reference);
 			return valid == null ? -1 : valid.refType;
 		}
@@ -239,19 +246,19 @@ namespace com.almevan.mobile.data
 		}
 
 		/// <summary>
-		/// Records the event of the fields for the location's first job stop (the whole stop when
-		/// all its jobs are chosen), with its photos, and queues it for sending; the reason goes
-		/// before the note.
+		/// Records the event of the fields for the job stop at the location that the reference
+		/// belongs to, else the location's first (the whole stop when all its jobs are chosen),
+		/// with its photos, and queues it for sending; the reason goes before the note.
 		/// </summary>
 		public virtual void createEvent()
 		{
 			StopItem stop = getLocationStop();
-			JobStopItem jsitem = (JobStopItem)stop.vJobStops.elementAt(0);
 			EventTypeItem eventType = appData.getEventType(fieldsFromModel[MobileConstants.FIELD_EVENT_TYPE]);
 			string reason = fieldsFromModel[MobileConstants.FIELD_EVENT_REASON];
 			string note = (reason == null || reason == ApplicationData.SELECTION_NONE ? "" : reason + ": ") + fieldsFromModel[MobileConstants.FIELD_NOTE];
 			string reference = fieldsFromModel[MobileConstants.FIELD_REFERENCE];
 			int refType = findReference(reference);
+			JobStopItem jsitem = referenceJobStop ?? (JobStopItem)stop.vJobStops.elementAt(0);
 			Vector vPhotoURIs = AppUtility.toVector(photoURIs);
 			appData.addEvent(new CreateEventItem(jsitem.JobStopID, refType == REF_TYPE_PIECE ? reference : null, refType == REF_TYPE_CONTAINER ? reference : null, eventType, stop.name, note, reference, null, fieldsFromModel[MobileConstants.FIELD_LOCATION] == SELECTION_ALL_JOBS, eventRefSource, vPhotoURIs.size()));
 			lock (appData.vPhotosLock)
