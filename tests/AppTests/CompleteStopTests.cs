@@ -53,6 +53,16 @@ namespace AppTests
             return server.Received;
         }
 
+        /// <summary>The next camera capture is a picture of these bytes, and the POD's Photo takes it.</summary>
+        private static void takePhoto(AppHost app, string name, params byte[] picture)
+        {
+            string photo = Path.Combine(app.home, name);
+            File.WriteAllBytes(photo, picture);
+            app.Send("camera " + photo);
+            app.Send("tap " + app.Number("button: Photo"));
+            app.WaitFor("> tap");
+        }
+
         private static void ok(AppHost app, string message)
         {
             app.WaitFor(message);
@@ -107,11 +117,7 @@ namespace AppTests
                 ok(app, "The pieces delivered must be a number.");
                 app.Send("type " + app.Number("text field: Pieces delivered") + " 2");
                 app.WaitFor("\"2\"");
-                string photo = Path.Combine(app.home, "photo.jpg");
-                File.WriteAllBytes(photo, new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 });
-                app.Send("camera " + photo);
-                app.Send("tap " + app.Number("button: Photo"));
-                app.WaitFor("> tap");
+                takePhoto(app, "photo.jpg", 0xFF, 0xD8, 0xFF, 0xD9);
                 app.Send("tap " + app.Number("button: Enter"));
                 app.WaitFor("=== MenuUI");
                 received(server, "JS1\\|POD\\|\\|[0-9-]+ [0-9:]+, pieces 2, weight 12.5, wait 0:00\\|Pat Q\\|(.|\n)*JS1\\|Completed\\|(.|\n)*photo\\|[^|]*\\|True\\|5\\|JS1\\|1\\|file:[^|]*\\|False\\|/9j/2Q==");
@@ -132,11 +138,7 @@ namespace AppTests
                 app.Send("type " + app.Number("text field: POD date") + " 2026-12-13 17:45");
                 app.WaitFor("\"2026-12-13 17:45\"");
                 // a photo before signing and one after: both go with the POD, as its date and time
-                string before = Path.Combine(app.home, "before.jpg");
-                File.WriteAllBytes(before, new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 });
-                app.Send("camera " + before);
-                app.Send("tap " + app.Number("button: Photo"));
-                app.WaitFor("> tap");
+                takePhoto(app, "before.jpg", 0xFF, 0xD8, 0xFF, 0xD9);
                 app.Send("tap " + app.Number("button: Enter"));
                 ok(app, "The delivery must be signed for.");
                 app.Send("tap " + app.Number("button: Signature"));
@@ -159,11 +161,7 @@ namespace AppTests
                 app.Send("tap " + app.Number("button: Done"));
                 app.WaitFor("=== PodUI");
                 Assert.Contains("\"2026-12-13 17:45\"", app.WaitFor("drawing: 3 lines"));
-                string after = Path.Combine(app.home, "after.jpg");
-                File.WriteAllBytes(after, new byte[] { 0xFF, 0xD8, 0xFF, 0xE0, 0xFF, 0xD9 });
-                app.Send("camera " + after);
-                app.Send("tap " + app.Number("button: Photo"));
-                app.WaitFor("> tap");
+                takePhoto(app, "after.jpg", 0xFF, 0xD8, 0xFF, 0xE0, 0xFF, 0xD9);
                 app.Send("tap " + app.Number("button: Enter"));
                 app.WaitFor("=== MenuUI");
                 received(server, "JS1\\|POD\\|\\|2026-12-13 17:45, (.|\n)*photo\\|[^|]*\\|True\\|5\\|JS1\\|1\\|[^\n]*\\|/9j/2Q==\n(.|\n)*photo\\|[^|]*\\|True\\|5\\|JS1\\|2\\|[^\n]*\\|/9j/4P/Z");

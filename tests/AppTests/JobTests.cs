@@ -27,6 +27,31 @@ namespace AppTests
             app.chooseManifest();
         }
 
+        /// <summary>From the ad hoc menu: a delivery of the reference scanned, by the POD name if one
+        /// is given, signed with one stroke and completed.</summary>
+        private static void adHocDelivery(AppHost app, string reference, string podName)
+        {
+            app.Send("tap " + app.Number("row: Ad Hoc Delivery"));
+            app.WaitFor("tab: Signature");
+            app.Send("tap " + app.Number("button: Scan"));
+            app.WaitFor("button: Scan (disabled)");
+            app.Send("type " + app.Number("Delivery reference") + " " + reference);
+            app.WaitFor("\"" + reference + "\"");
+            if (podName != null)
+            {
+                app.Send("type " + app.Number("POD name") + " " + podName);
+                app.WaitFor("\"" + podName + "\"");
+            }
+            app.Send("tap " + app.Number("button: Enter"));
+            app.WaitFor("button: Enter (disabled)");
+            app.Send("tap " + app.Number("tab: Signature"));
+            app.WaitFor("button: Complete Delivery");
+            app.Send("touch " + app.Number("drawing: 0 lines") + " 10 10 100 100");
+            app.WaitFor("drawing: 1 lines");
+            app.Send("tap " + app.Number("button: Complete Delivery"));
+            app.WaitFor("=== AdHocMenuUI");
+        }
+
         [Fact]
         public void JobsOfferedAfterAPushAreAccepted()
         {
@@ -121,22 +146,7 @@ namespace AppTests
                 app.WaitFor("text field: Last scanned: \"R-56\"");
                 app.Send("tap " + app.Number("bar button: Back"));
                 app.WaitFor("=== AdHocMenuUI");
-                app.Send("tap " + app.Number("row: Ad Hoc Delivery"));
-                app.WaitFor("tab: Signature");
-                app.Send("tap " + app.Number("button: Scan"));
-                app.WaitFor("button: Scan (disabled)");
-                app.Send("type " + app.Number("Delivery reference") + " D-77");
-                app.WaitFor("\"D-77\"");
-                app.Send("type " + app.Number("POD name") + " Jane Doe");
-                app.WaitFor("\"Jane Doe\"");
-                app.Send("tap " + app.Number("button: Enter"));
-                app.WaitFor("button: Enter (disabled)");
-                app.Send("tap " + app.Number("tab: Signature"));
-                app.WaitFor("button: Complete Delivery");
-                app.Send("touch " + app.Number("drawing: 0 lines") + " 10 10 100 100");
-                app.WaitFor("drawing: 1 lines");
-                app.Send("tap " + app.Number("button: Complete Delivery"));
-                app.WaitFor("=== AdHocMenuUI");
+                adHocDelivery(app, "D-77", "Jane Doe");
                 for (int i = 0; i < 50 && !server.Received.Contains("|D|"); i++)
                     System.Threading.Thread.Sleep(100);
                 Assert.Matches("adHoc\\|[^|]+\\|P\\|[^|]+\\|R-56\\|M1\\|\\|\\|\\|file://[^\n]+\\.jpg\n", server.Received);
@@ -166,20 +176,7 @@ namespace AppTests
                 // the delivery completes with the customer data kept since login
                 app.Send("tap " + app.Number("bar button: Back"));
                 app.WaitFor("=== AdHocMenuUI");
-                app.Send("tap " + app.Number("row: Ad Hoc Delivery"));
-                app.WaitFor("tab: Signature");
-                app.Send("tap " + app.Number("button: Scan"));
-                app.WaitFor("button: Scan (disabled)");
-                app.Send("type " + app.Number("Delivery reference") + " D-78");
-                app.WaitFor("\"D-78\"");
-                app.Send("tap " + app.Number("button: Enter"));
-                app.WaitFor("button: Enter (disabled)");
-                app.Send("tap " + app.Number("tab: Signature"));
-                app.WaitFor("button: Complete Delivery");
-                app.Send("touch " + app.Number("drawing: 0 lines") + " 10 10 100 100");
-                app.WaitFor("drawing: 1 lines");
-                app.Send("tap " + app.Number("button: Complete Delivery"));
-                app.WaitFor("=== AdHocMenuUI");
+                adHocDelivery(app, "D-78", null);
                 app.Exit();
                 home = app.home;
             }
