@@ -65,15 +65,20 @@ namespace AppTests
             process.StandardInput.Flush();
         }
 
-        /// <summary>The number the host gives the element whose line holds the text, on the last screen shown.</summary>
+        /// <summary>The number the host gives the element whose line holds the text, on the last screen shown
+        /// (waiting a little while the screen is still being printed).</summary>
         public int Number(string text)
         {
-            string o = Output;
-            int screen = o.LastIndexOf("=== ", StringComparison.Ordinal);
-            foreach (string line in o.Substring(screen).Split('\n'))
-                if (line.StartsWith("[") && line.Contains(text))
-                    return int.Parse(line.Substring(1, line.IndexOf(']') - 1));
-            throw new Exception("no element '" + text + "' on screen:\n" + o.Substring(screen));
+            for (int tries = 0; ; tries++)
+            {
+                string o = Output;
+                int screen = o.LastIndexOf("=== ", StringComparison.Ordinal);
+                foreach (string line in o.Substring(screen).Split('\n'))
+                    if (line.StartsWith("[") && line.Contains(text))
+                        return int.Parse(line.Substring(1, line.IndexOf(']') - 1));
+                if (tries == 40) throw new Exception("no element '" + text + "' on screen:\n" + o.Substring(screen));
+                Thread.Sleep(50);
+            }
         }
 
         /// <summary>Points Setup at the server and logs in; returns the screen shown after Login.</summary>

@@ -211,6 +211,8 @@ namespace AppTests
                     app.Send("tap " + app.Number("picker row: " + pick[1]));
                     app.WaitFor(pick[1] + " (selected)");
                     app.Send("tap " + app.Number("bar button: OK"));
+                    // the picker's screen may be printed again (the poll's badge): the closed one follows the tap
+                    app.WaitFor("> tap");
                     app.WaitFor(pick[0] + ": \"" + pick[1] + "\"");
                 }
                 app.Send("type " + app.Number("text field: Reference") + " 2001");
