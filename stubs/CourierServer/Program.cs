@@ -504,8 +504,9 @@ public class CourierServer
         switch (fields[2])
         {
             case "write":
-                index = int.Parse(fields[5]);
-                sentTexts.Add(driver.driverID + ": " + fields[4] + (index >= 0 && index < list.Count ? " (reply to " + list[index].messageID + ")" : ""));
+                // the flag is the last field; a text may hold the delimiter itself
+                index = int.Parse(fields[fields.Length - 1]);
+                sentTexts.Add(driver.driverID + ": " + string.Join("|", fields, 4, fields.Length - 5) + (index >= 0 && index < list.Count ? " (reply to " + list[index].messageID + ")" : ""));
                 return "OK";
             case "read":
             case "delete":
@@ -652,9 +653,14 @@ public class CourierServer
         if (fields[0] == "event" && fields[4] == "ACKNOWLEDGE_JOB")
             foreach (JobStop js in seed.manifests.SelectMany(m => m.jobs).SelectMany(j => j.jobStops).Where(js => js.jobStopID == fields[3]))
                 js.status = "Acknowledged";
+        // a piece added at a pickup also goes to its job's delivery, as the app keeps it
         if (fields[0] == "event" && fields[4] == "Piece Added")
-            foreach (JobStop js in seed.manifests.SelectMany(m => m.jobs).SelectMany(j => j.jobStops).Where(js => js.jobStopID == fields[3]))
-                js.pieces.Add(new Piece { pieceRef = fields[9], containerRef = fields[8] });
+            foreach (Job j in seed.manifests.SelectMany(m => m.jobs).Where(j => j.jobStops.Any(js => js.jobStopID == fields[3])))
+            {
+                bool pickup = j.jobStops.First(js => js.jobStopID == fields[3]).stopType == "P";
+                foreach (JobStop js in j.jobStops.Where(js => js.jobStopID == fields[3] || pickup && js.stopType == "D"))
+                    js.pieces.Add(new Piece { pieceRef = fields[9], containerRef = fields[8] });
+            }
         return "OK";
     }
 }

@@ -32,7 +32,7 @@ namespace AppTests
         {
             using (Server server = new Server(SEED))
             {
-                string home;
+                string home, pattern = "M1\\|JS1\\|Arrive\\|ACME\\|(.|\n)*M1\\|JS2\\|Arrive\\|ACME\\|";
                 using (AppHost app = new AppHost())
                 {
                     home = app.home;
@@ -49,11 +49,13 @@ namespace AppTests
                     app.Send("tap " + app.Number("alert button: OK"));
                     app.Send("scan ACME");
                     app.WaitFor("row: Arrived at Stop");
+                    Assert.Matches(pattern, events(server, pattern));
+                    // all was sent: Log Off does not ask
+                    app.Send("tap " + app.Number("row: Log Off"));
+                    Assert.DoesNotContain("Unsent data", app.WaitFor("=== LoginUI"));
                     app.Send("quit");
                     app.Exit();
                 }
-                string pattern = "M1\\|JS1\\|Arrive\\|ACME\\|(.|\n)*M1\\|JS2\\|Arrive\\|ACME\\|";
-                Assert.Matches(pattern, events(server, pattern));
                 Assert.DoesNotContain("JS3", server.Received);
             }
         }

@@ -136,7 +136,7 @@ namespace AppTests
                 app.WaitFor("=== CreateManifestUI");
                 app.Send("type " + app.Number("Start zone") + " North");
                 app.WaitFor("\"North\"");
-                foreach (string mileage in new[] { "12a", "" })
+                foreach (string mileage in new[] { "12a", "", "99999999999" })
                 {
                     app.Send("type " + app.Number("Start mileage") + " " + mileage);
                     app.Send("tap " + app.Number("button: Enter"));
@@ -210,6 +210,9 @@ namespace AppTests
                 }
                 app.Send("tap " + app.Number("bar button: Refresh"));
                 Assert.Contains("row: Next Stop: City Clinic", app.WaitFor("=== HttpUI") + app.WaitFor("row: Log Off"));
+                server.Dispose();
+                app.Send("tap " + app.Number("row: Alert Dispatch"));
+                app.WaitFor("prompt: Could not alert dispatch: Failed to connect to server.");
             }
         }
 

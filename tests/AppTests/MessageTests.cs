@@ -64,8 +64,8 @@ namespace AppTests
                 app.WaitFor("button: Reply");
                 app.Send("tap " + app.Number("button: Reply"));
                 app.WaitFor("button: Send");
-                app.Send("type 3 On my way");
-                app.WaitFor("\"On my way\"");
+                app.Send("type 3 On my way|soon");
+                app.WaitFor("\"On my way|soon\"");
                 app.Send("tap " + app.Number("button: Send"));
                 app.WaitFor("=== MessageListUI");
 
@@ -88,7 +88,7 @@ namespace AppTests
                 app.Send("tap " + app.Number("button: Send"));
                 app.WaitFor("=== MessageListUI");
                 System.Threading.Thread.Sleep(1000);
-                Assert.Contains("|write|100|On my way|0", server.Received);
+                Assert.Contains("|write|100|On my way|soon|0", server.Received);
                 Assert.Contains("sendMessage|", server.Received);
                 Assert.Contains("|Running late", server.Received);
                 Assert.Contains("|write|100||0", server.Received);

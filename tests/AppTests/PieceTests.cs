@@ -125,6 +125,14 @@ namespace AppTests
                 for (int i = 0; i < 50 && !file(app, "stops.txt").Contains(@"P\tP100\t\t\t\t"); i++)
                     System.Threading.Thread.Sleep(100);
                 Assert.Contains(@"P\tP100\t\t\t\t", file(app, "stops.txt"));
+                // loaded again, the question comes again, once: an unknown code after it asks nothing
+                detail(app, "P100", true);
+                app.Send("tap " + app.Number("button: Load"));
+                app.WaitFor("All of the pieces have been scanned.");
+                app.Send("tap " + app.Number("button: OK"));
+                detail(app, "X9", false);
+                app.Send("tap " + app.Number("button: Match"));
+                Assert.DoesNotContain("All of the pieces", app.WaitFor("message: Code ' X9 ' not found"));
             }
         }
 
@@ -160,7 +168,7 @@ namespace AppTests
         public void APieceNotOnTheManifestIsAddedWithItsPackageTypeAndJobStops()
         {
             using (Server server = new Server(SEED2.Replace(@"""manifests"":", @"""packageTypes"": { ""BOX"": ""Box"" }, ""manifests"":")
-                .Replace(@"{ ""jobID"": ""J2""", @"{ ""jobID"": ""J3"", ""jobNumber"": ""1003"", ""jobStops"": [ { ""jobStopID"": ""JS3"", ""stopID"": ""S1"", ""stopType"": ""P"", ""sequence"": 3 } ] }, { ""jobID"": ""J2""")))
+                .Replace(@"{ ""jobID"": ""J2""", @"{ ""jobID"": ""J3"", ""jobNumber"": ""1003"", ""jobStops"": [ { ""jobStopID"": ""JS3"", ""stopID"": ""S1"", ""stopType"": ""P"", ""sequence"": 3 }, { ""jobStopID"": ""JS4"", ""stopID"": ""S1"", ""stopType"": ""D"", ""sequence"": 4 } ] }, { ""jobID"": ""J2""")))
             using (AppHost app = new AppHost())
             {
                 atStop(app, server);
@@ -172,6 +180,12 @@ namespace AppTests
                 app.Send("tap " + app.Number("picker row: 1003"));
                 app.Send("tap " + app.Number("bar button: OK"));
                 app.WaitFor("[6] text field: Delivery job stop");
+                // and its own delivery
+                app.Send("tap " + app.Number("Delivery job stop"));
+                app.WaitFor("picker row: 1003");
+                app.Send("tap " + app.Number("picker row: 1003"));
+                app.Send("tap " + app.Number("bar button: OK"));
+                app.WaitFor("Delivery job stop: \"1003");
                 app.Send("type " + app.Number("Piece reference") + " P100");
                 app.WaitFor("\"P100\"");
                 app.Send("tap " + app.Number("button: Enter"));
@@ -194,6 +208,13 @@ namespace AppTests
                 string stops = file(app, "stops.txt");
                 // at the pickup chosen and at the delivery chosen for it
                 Assert.Equal(2, Regex.Matches(stops, @"P\\tNEW5\\t\\t\\t\\t\\tBox").Count);
+                // the server keeps it at both too: they still hold it after Refresh
+                app.Send("tap " + app.Number("button: Back"));
+                app.WaitFor("bar button: Refresh");
+                app.Send("tap " + app.Number("bar button: Refresh"));
+                app.WaitFor("=== HttpUI");
+                app.WaitFor("row: Log Off");
+                Assert.Equal(2, Regex.Matches(file(app, "stops.txt"), @"P\\tNEW5\\t").Count);
             }
         }
 

@@ -584,7 +584,7 @@ namespace com.almevan.mobile.data {
 			for (int i = 0; i < vReadyToLeave.size(); ++i)
 				ids[i + 1] = vReadyToLeave.elementAt(i).ToString();
 			if (!sendRequest("readyToLeave", ids))
-				throw new Exception(httpResult.response);
+				throw new Exception(httpResult.httpException == null ? httpResult.response : HttpHandler.MSG_CONNECT_FAILED);
 		}
 
 		public bool replyRejectJob(String jobStopIDs) {

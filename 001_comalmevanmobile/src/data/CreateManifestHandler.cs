@@ -28,7 +28,7 @@ namespace com.almevan.mobile.data
 
 		/// <summary>
 		/// Reads the fields as the screen's input: a mileage that is not a number (or no
-		/// mileage) is refused; otherwise the server creates the manifest.
+		/// mileage, or one too large) is refused; otherwise the server creates the manifest.
 		/// </summary>
 		public virtual void createManifest(string startMileage, string startZip, string startZone)
 		{
@@ -36,7 +36,7 @@ namespace com.almevan.mobile.data
 			{
 				loadStateInput(new object[] { manifestsFor.ToString(), driverOrRoute });
 			}
-			catch (FormatException)
+			catch (Exception e) when (e is FormatException || e is OverflowException)
 			{
 				app.showOkDialog(ApplicationData.DIALOG_INPUT_REQUIRED, "Operations Error", "Mileage number not entered in correct format.");
 				return;

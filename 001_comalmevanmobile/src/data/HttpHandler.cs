@@ -451,7 +451,7 @@ namespace com.almevan.mobile.data
                 GenericState origin = (GenericState)ui;
                 setTransition (origin.getBackScreenName());
             } catch (Exception e) {
-                ui.setMessage (STR_ERROR_READY_TO_LEAVE + e);
+                uiMessage = STR_ERROR_READY_TO_LEAVE + e.Message;
                 setModeResult (RESULT_FAILURE);
                 GenericState origin = (GenericState)ui;
                 setTransition (origin.getBackScreenName());
@@ -589,6 +589,9 @@ namespace com.almevan.mobile.data
                 lock (sendEventsLock)
                     bSent = appData.sendItems ("adHoc", appData.vAdHoc, appData.vAdHoc, ApplicationData.PERSISTENCE_STORE_AD_HOC)
                          && appData.sendItems ("selfAssign", appData.vSelfAssign, appData.vSelfAssignLock, ApplicationData.PERSISTENCE_STORE_SELF_ASSIGN) && bSent;
+                // All was sent: what is queued from now on is told by the queues themselves.
+                if (bSent)
+                    appData.bSendData = false;
                 // Self-assigned jobs join the manifest: its stops come again.
                 if (appData.vSelfAssign.size() < nSelfAssign) {
                     appData.replyJobStopsFromManifest (appData.ManifestID);

@@ -597,6 +597,7 @@ namespace com.almevan.mobile.data
             createEventHandler = new CreateEventHandler();
             createEventHandler.loadPiecesFromStopItem(bUsePieceRefHashTable);
             hashPieceReferences();
+            int scanned = scannedPieces();
             if (aInput.Length > 1)
             {
                 tfPieceReference.setText(aInput[0]);
@@ -605,12 +606,25 @@ namespace com.almevan.mobile.data
             createEventHandler.sJobStopType = scanMode == MODE_SCAN_ON ? JobStopItem.PICKUP : JobStopItem.DELIVERY;
             if (aInput.Length > 1)
             {
-                checkAllPiecesScanned();
+                // The question follows an entry that recorded a piece.
+                if (scannedPieces() > scanned)
+                    checkAllPiecesScanned();
                 // The reference field takes the next scan.
                 tfPieceReference.setFocus();
             }
             loadScanned();
             loadMissingPieces();
+        }
+
+        /// <summary>
+        /// The stop's pieces scanned so far.
+        /// </summary>
+        private int scannedPieces()
+        {
+            int n = 0;
+            foreach (JobStopItem jsitem in createEventHandler.stopitem.vJobStops)
+                n += jsitem.numDeliverySkid;
+            return n;
         }
 
         public virtual Object getElement(int element)
