@@ -63,9 +63,14 @@ namespace AppTests
                 string offered = app.WaitFor("button: Reject All");
                 Assert.Contains("=== AcceptRejectJobsUI", offered);
                 Assert.Contains("row: 1002 D Bolt Hardware", offered);
+                // a row opens the detail of its job's stop, which is selected; Back leads to the list
+                app.Send("tap " + app.Number("row: 1002 D Bolt Hardware"));
+                app.WaitFor("label: Bolt Hardware (1 job)");
+                app.Send("tap " + app.Number("bar button: Back"));
+                app.WaitFor("=== AcceptRejectJobsUI");
                 app.Send("tap " + app.Number("button: Accept All"));
                 app.WaitFor("=== HttpUI");
-                app.WaitFor("row: Close Manifest");
+                app.WaitFor("row: Stop Detail: Bolt Hardware");
                 Assert.Matches("ACCEPT_JOBS\\|[^|]+\\|M1\\|jobStopIDs=JS2\nreceived: jobStops\\|", server.Received);
                 Assert.DoesNotContain("unhandled exception", app.Errors);
             }

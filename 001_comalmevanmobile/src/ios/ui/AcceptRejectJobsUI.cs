@@ -81,6 +81,8 @@ namespace com.almevan.mobile.ios.ui
         public override void listItemSelected(int index, object item)
         {
             base.listItemSelected(index, item);
+            app.getData().setSelectedStop(((EcListItem)item).intData);
+            jobStopSelected = (JobStopItem)((EcListItem)item).objData;
             executeStateMachine(typeof(JobDetailsDisplayState));
         }
 
@@ -92,7 +94,7 @@ namespace com.almevan.mobile.ios.ui
         }
 
         /// <summary>
-        /// The job stops offered on the manifest's stops, a row each.
+        /// The job stops offered on the manifest's stops, a row each, with the index of its stop.
         /// </summary>
         public override Vector getListItems()
         {
@@ -100,7 +102,7 @@ namespace com.almevan.mobile.ios.ui
             foreach (StopItem stop in dataHandler.getStopList(false))
                 foreach (JobStopItem jsitem in stop.vJobStops)
                     if (jsitem.StopStatus == AcceptRejectJobsHandler.STATUS_OFFERED)
-                        vItems.addElement(new EcListItem(jsitem.JobNumber + " " + jsitem.StopType + " " + stop.name, 0, jsitem));
+                        vItems.addElement(new EcListItem(jsitem.JobNumber + " " + jsitem.StopType + " " + stop.name, app.getData().vStops.indexOf(stop), jsitem));
             return vItems;
         }
 
@@ -112,7 +114,9 @@ namespace com.almevan.mobile.ios.ui
 
         public override void initState(IApplication app, int stateID, Object stateConfig)
         {
-            invokingState = app.getCurrentState();
+            // Back from the job detail opened here keeps the screen that opened the list.
+            if (!(stateConfig is JobStopItem))
+                invokingState = app.getCurrentState();
             base.initState(app, stateID, stateConfig);
         }
 
@@ -137,11 +141,16 @@ namespace com.almevan.mobile.ios.ui
         }
 
         /// <summary>
-        /// Moves on to the screen of a state type or state.
+        /// The job stop of the row tapped: the job detail opens on it.
+        /// </summary>
+        private JobStopItem jobStopSelected;
+
+        /// <summary>
+        /// Moves on to the screen of a state type or state; the job detail gets the job stop tapped.
         /// </summary>
         private void executeStateMachine(Object state)
         {
-            app.transitionState(this, ec.getStateID(state));
+            app.transitionState(this, ec.getStateID(state), typeof(JobDetailsDisplayState).Equals(state) ? jobStopSelected : null);
         }
 
         private void setCursor(bool bBusy)

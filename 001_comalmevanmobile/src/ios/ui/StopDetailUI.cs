@@ -11,7 +11,7 @@ namespace com.almevan.mobile.ios.ui
 	/// The selected stop's detail: its tabs Info, Jobs, More and Notes, picked with segJobInfo,
 	/// show the stop from the stop detail handler. A job chosen on the Jobs tab is shown on the
 	/// Info tab's on-demand form. Back leads to the stop list when the detail was opened from it
-	/// (LIST_STOP_DETAIL_STATE), else to the menu.
+	/// (LIST_STOP_DETAIL_STATE), to Offered Jobs when opened there on an offered job, else to the menu.
 	/// </summary>
 	[Register ("StopDetailUI")]
 	public class StopDetailUI : NavBarState, StopState
@@ -61,13 +61,16 @@ namespace com.almevan.mobile.ios.ui
 		}
 
 		/// <summary>
-		/// The detail entered with a stop's index selects that stop; it opens on the Info tab.
+		/// The detail entered with a stop's index selects that stop, entered with a job stop (an
+		/// offered job tapped) opens on its job; it opens on the Info tab.
 		/// </summary>
 		public override void enterState (object stateInput)
 		{
 			if (stateInput is int)
 				app.getData ().setSelectedStop ((int)stateInput);
 			dataHandler.loadStop ();
+			if (stateInput is JobStopItem)
+				dataHandler.changeJobCode (((JobStopItem)stateInput).JobStopID);
 			CurrentOnDemandStopVO.row.jobStop = null;
 			base.enterState (stateInput);
 		}
@@ -114,7 +117,10 @@ namespace com.almevan.mobile.ios.ui
 
 		protected override void backButtonPressed ()
 		{
-			app.transitionState (this, stateID == StateMachine.LIST_STOP_DETAIL_STATE ? StateMachine.LIST_STOPS_STATE : StateMachine.MENU_STATE);
+			if (stateInput is JobStopItem)
+				app.transitionState (this, StateMachine.ACCEPT_REJECT_JOBS_STATE, stateInput);
+			else
+				app.transitionState (this, stateID == StateMachine.LIST_STOP_DETAIL_STATE ? StateMachine.LIST_STOPS_STATE : StateMachine.MENU_STATE);
 		}
 
 		[Outlet]
