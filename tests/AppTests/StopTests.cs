@@ -110,12 +110,22 @@ namespace AppTests
                 tap(app, "picker row: Job #1001", "Job #1001 (selected)");
                 tap(app, "bar button: OK", "label: 1001: ");
                 app.WaitFor("label: Side door");
+                // the More tab shows the job picked in its box as it shows a job on opening
+                tap(app, "segment: More", "text field: : \"Job #1001");
+                tap(app, "text field: : \"Job #1001", "picker row: Job #1002");
+                tap(app, "picker row: Job #1002", "Job #1002: 1002 (selected)");
+                tap(app, "bar button: OK", "=== StopDetailUI");
+                app.WaitFor("label: Driver Pay: ");
                 tap(app, "bar button: Back", "=== StopListUI");
                 tap(app, "bar button: Back", "row: Ack Stop");
                 tap(app, "row: Ack Stop", "row: Arrive Location");
                 waitReceived(server, "|M1|JS2|ACKNOWLEDGE_JOB|");
                 waitReceived(server, "|M1|JS4|ACKNOWLEDGE_JOB|");
                 Assert.DoesNotContain("row: Ack Stop", app.Output.Substring(app.Output.LastIndexOf("=== ")));
+                // a field emptied by that job shows on a later stop that has a value for it
+                tap(app, "row: Stops", "row: Acme Supply");
+                tap(app, "row: Acme Supply", "button: Complete Job");
+                tap(app, "segment: More", "label: 12.5 lbs");
                 Assert.DoesNotContain("unhandled exception", app.Errors);
             }
         }

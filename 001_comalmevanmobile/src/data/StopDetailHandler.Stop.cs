@@ -123,14 +123,12 @@ namespace com.almevan.mobile.data
 		}
 
 		/// <summary>
-		/// The job box shows only where the stop has several jobs; a field with no text is hidden.
+		/// The job box shows only where the stop has several jobs; the fields stay shown, as the
+		/// tab shows them on opening (a label with no text shows nothing).
 		/// </summary>
 		public virtual void setFieldVisibility(IChoiceBox cbJob, params UIKit.UILabel[] fields)
 		{
 			cbJob.setVisible(stopInfoList.size() > 1);
-			foreach (UIKit.UILabel field in fields)
-				if (field != null)
-					field.Hidden = String.IsNullOrEmpty(field.Text);
 		}
 
 		/// <summary>

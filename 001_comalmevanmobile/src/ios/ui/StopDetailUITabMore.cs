@@ -127,6 +127,8 @@ namespace com.almevan.mobile.ios.ui
                         fieldSee.Text = DataState.dataHandler.stopData.FieldSee;
                         fieldAction.Text = DataState.dataHandler.stopData.FieldAction;
                         fieldService.Text = DataState.dataHandler.stopData.FieldService;
+                        // then the job's fields as the tab shows them on opening
+                        DataState.dataHandler.setTabMoreValues(DataState.dataHandler.getCurrentJobData(-1).jobStop);
 
                         // Adjust visibility of controls
                         DataState.dataHandler.setFieldVisibility(cbJobMore, fieldAction, fieldService, 
