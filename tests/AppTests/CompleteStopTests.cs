@@ -127,11 +127,18 @@ namespace AppTests
         [Fact]
         public void TheSignatureDrawnGoesBackToThePodWithTheDocumentPhotographed()
         {
-            using (Server server = new Server(seed(@", ""podRequired"": ""1""", @", ""config"": { ""podSignatureRequired"": ""1"" }, ""documentTypes"": { ""BOL"": ""BOL_{0}"", ""INV"": ""INV_{0}"" }")))
+            // JS1 comes after job 1002's pickup, which needs no POD: the signature and its document are JS1's
+            using (Server server = new Server(seed(@", ""podRequired"": ""1"", ""sequence"": 3", @", ""config"": { ""podSignatureRequired"": ""1"" }, ""documentTypes"": { ""BOL"": ""BOL_{0}"", ""INV"": ""INV_{0}"" }")))
             using (AppHost app = new AppHost())
             {
                 atStop(app, server);
-                complete(app);
+                app.Send("tap " + app.Number("row: Stop Complete"));
+                app.WaitFor("button: Select");
+                app.Send("tap " + app.Number("button: All / None"));
+                app.WaitFor("1001 Delivery Acme Supply | (checked)");
+                app.Send("tap " + app.Number("button: Select"));
+                app.WaitFor("before the earliest time");
+                app.Send("tap " + app.Number("button: Yes"));
                 app.WaitFor("text field: Wait time");
                 app.Send("type " + app.Number("text field: POD name") + " Pat Q");
                 app.WaitFor("\"Pat Q\"");

@@ -10,7 +10,7 @@ namespace AppTests
     public class StopTests
     {
         /// <summary>Acme has job 1001's pickup, Bolt job 1002's, City both deliveries; order O-1 has a
-        /// document (a one-page PDF) and a web page.</summary>
+        /// document (a one-page PDF) and a web page, order O-2 a document; a BOL can be photographed.</summary>
         private const string SEED = "{ " + Server.DRIVER + @", ""stops"": [
             { ""stopID"": ""S1"", ""name"": ""Acme Supply"", ""streetNumber"": ""12"", ""streetName"": ""Main St"", ""city"": ""Springfield"", ""postalCode"": ""62704"", ""latitude"": 39.78, ""longitude"": -89.65 },
             { ""stopID"": ""S2"", ""name"": ""Bolt Hardware"", ""streetNumber"": ""5"", ""streetName"": ""Oak Ave"", ""city"": ""Springfield"", ""postalCode"": ""62701"", ""latitude"": 39.8, ""longitude"": -89.64 },
@@ -21,9 +21,11 @@ namespace AppTests
                 { ""jobStopID"": ""JS2"", ""stopID"": ""S3"", ""stopType"": ""D"", ""sequence"": 3, ""scheduledTime"": ""11:00"", ""note"": ""Side door"" } ],
               ""documents"": [ { ""orderFileID"": ""F1"", ""filename"": ""O-1.pdf"", ""description"": ""Bill of lading"", ""content"": ""%PDF-1.4\n1 0 obj << /Type /Page >> endobj\n%%EOF\n"" },
                                { ""orderFileID"": ""F2"", ""filename"": ""https://acme.example/dock.html"", ""description"": ""Dock hours"" } ] },
-            { ""jobID"": ""J2"", ""jobNumber"": ""1002"", ""orderNumber"": ""O-2"", ""jobStops"": [
+            { ""jobID"": ""J2"", ""jobNumber"": ""1002"", ""orderNumber"": ""O-2"", ""orderID"": ""OID2"", ""jobStops"": [
                 { ""jobStopID"": ""JS3"", ""stopID"": ""S2"", ""stopType"": ""P"", ""sequence"": 2, ""scheduledTime"": ""10:00"" },
-                { ""jobStopID"": ""JS4"", ""stopID"": ""S3"", ""stopType"": ""D"", ""sequence"": 4, ""scheduledTime"": ""12:00"", ""note"": ""Ring twice"" } ] } ] } ] }";
+                { ""jobStopID"": ""JS4"", ""stopID"": ""S3"", ""stopType"": ""D"", ""sequence"": 4, ""scheduledTime"": ""12:00"", ""note"": ""Ring twice"" } ],
+              ""documents"": [ { ""orderFileID"": ""F3"", ""filename"": ""O-2.pdf"", ""description"": ""Invoice"", ""content"": ""%PDF-1.4\n%%EOF\n"" } ] } ] } ],
+          ""documentTypes"": { ""BOL"": ""BOL_{0}"" } }";
 
         /// <summary>Logs in and chooses manifest M1: the menu of a manifest.</summary>
         private static void start(AppHost app, Server server)
@@ -172,6 +174,28 @@ namespace AppTests
                 tap(app, "bar button: Back", "=== MenuUI");
                 tap(app, "row: Web Page: Dock hours", "web page: https://acme.example/dock.html");
                 tap(app, "bar button: Forward", "=== MenuUI");
+
+                // signing over City Clinic's invoice is for the stop: its Info shows both jobs, and a BOL
+                // photographed goes with the invoice's order O-2 (sent once a job stop there is completed)
+                tap(app, "row: Stops", "=== StopListUI");
+                tap(app, "row: City Clinic", "=== StopDetailUI");
+                tap(app, "bar button: Back", "=== StopListUI");
+                tap(app, "bar button: Back", "row: Document: Invoice");
+                tap(app, "row: Document: Invoice", "document: O-2.pdf");
+                app.Send("tap " + (app.Number("bar button: Back") + 1)); // the edit button, which has no title
+                app.WaitFor("tab: Sign (selected)");
+                tap(app, "tab: Info", "label: Jobs: 1001, 1002");
+                tap(app, "tab: Docs", "row: BOL | image confirmdoc_unchecked");
+                System.IO.File.WriteAllBytes(System.IO.Path.Combine(app.home, "bol.jpg"), new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 });
+                app.Send("camera " + System.IO.Path.Combine(app.home, "bol.jpg"));
+                tap(app, "row: BOL", "row: BOL | image confirmdoc_checked");
+                tap(app, "bar button: Back", "=== PdfUI");
+                tap(app, "bar button: Back", "=== StopListUI");
+                tap(app, "bar button: Back", "row: Stop Complete");
+                tap(app, "row: Stop Complete", "button: Select");
+                tap(app, "row: 1001", "(checked)");
+                tap(app, "button: Select", "=== MenuUI");
+                waitReceived(server, "/BOL_100.jpg\t\tBOL\tO-2\tOID2|");
                 Assert.DoesNotContain("unhandled exception", app.Errors);
             }
         }

@@ -254,12 +254,16 @@ namespace com.almevan.mobile.ios.ui
         }
 
         /// <summary>
-        /// The document shown is the file the screen is entered with; back from the signature
+        /// The document shown is the file the screen is entered with, kept as the stop's document
+        /// viewed (the signature capture's Docs go with its order); back from the signature
         /// capture, the document stays.
         /// </summary>
         protected override void showUI (bool bSetVisible) {
             if (System.IO.File.Exists (stateInput as string))
                 pdfView.Document = new PdfDocument (NSUrl.FromFilename ((string) stateInput));
+            foreach (data.OrderDocItem doc in app.getData ().vOrderDocs)
+                if (app.getData ().getOrderDocPath (doc) == stateInput as string)
+                    app.getData ().getCurrentStop ().addViewedDocument (doc);
         }
 
         protected virtual void editDocument (object sender, EventArgs args) => app.transitionState (this, StateMachine.SIGNATURE_CAPTURE_STATE, stateID);

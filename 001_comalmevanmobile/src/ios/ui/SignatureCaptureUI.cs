@@ -67,17 +67,16 @@ namespace com.almevan.mobile.ios.ui
         }
 
         /// <summary>
-        /// Entered with the asking state's ID: the signature is for the job stops being completed;
-        /// the output holds a place for each of them and, last, the signature. Confirming a
-        /// decline goes back to the asking state with an empty signature.
+        /// Entered with the asking state's ID: the signature is for the POD's job stops, or over a
+        /// document for the stop's; the output holds a place for each of them and, last, the
+        /// signature. Confirming a decline goes back to the asking state with an empty signature.
         /// </summary>
         public override void enterState(Object stateInput)
         {
             base.enterState(stateInput);
             askingStateID = (int)stateInput;
             dataHandler.createEventHandler.stopitem = app.getData().getCurrentStop();
-            // Opened over a document, no job stop is being completed.
-            dataHandler.createEventHandler.jobHandler.jobstops = app.getData().vJobStopsToSetCompleted ?? new Vector();
+            dataHandler.createEventHandler.jobHandler.jobstops = askingStateID == StateMachine.POD_STATE ? new PodHandler(this).getPodJobStops() : dataHandler.createEventHandler.stopitem.vJobStops;
             stateOutput = new Object[dataHandler.createEventHandler.jobHandler.jobstops.size() + 1];
             stateConfig = new Object[] { new BrightpointHandler(data => app.transitionState(this, askingStateID, "")) };
             signaturePad.clear();
@@ -119,19 +118,27 @@ namespace com.almevan.mobile.ios.ui
             StopItem stop = app.getData().getCurrentStop();
             String jobs = "";
             int pieces = 0;
+            float cod = 0;
             foreach (JobStopItem jsitem in dataHandler.createEventHandler.jobHandler.jobstops)
             {
                 jobs += (jobs.Length > 0 ? ", " : "Jobs: ") + jsitem.JobNumber;
                 pieces += jsitem.vPieces.size();
+                cod += jsitem.CodAmount;
             }
-            String[] lines = { stop.name, stop.streetNumber + " " + stop.streetName, stop.city + " " + stop.postalCode, jobs, "Pieces: " + pieces, "COD: " + stop.codAmount };
+            String[] lines = { stop.name, stop.streetNumber + " " + stop.streetName, stop.city + " " + stop.postalCode, jobs, "Pieces: " + pieces, "COD: " + (cod > 0 ? cod.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) : "") };
             for (int i = 1; i <= lines.Length; ++i)
                 ((UILabel)tabInfo.View.ViewWithTag(i)).Text = lines[i - 1];
         }
 
-        internal Vector jobStops()
+        /// <summary>
+        /// The job stop a document photographed goes with: the POD's first, or over a document the
+        /// one of the document's order (the stop's last document viewed).
+        /// </summary>
+        internal JobStopItem docJobStop()
         {
-            return dataHandler.createEventHandler.jobHandler.jobstops;
+            Vector vViewed = dataHandler.createEventHandler.stopitem.vViewedOrderDocs;
+            return (JobStopItem)dataHandler.createEventHandler.jobHandler.jobstops.Find(js => askingStateID == StateMachine.POD_STATE
+                || ((JobStopItem)js).OrderNumber == ((OrderDocItem)vViewed.elementAt(vViewed.size() - 1)).orderNumber);
         }
 
         /// <summary>
@@ -203,7 +210,8 @@ namespace com.almevan.mobile.ios.ui
         }
 
         /// <summary>
-        /// The photo of the document taken: it goes with the stop's order, and its row is checked.
+        /// The photo of the document taken: it goes with the order of its job stop, and its row is
+        /// checked.
         /// </summary>
         private void onPhotoCapturedEvent(Object sender, EventArgs e)
         {
@@ -212,9 +220,10 @@ namespace com.almevan.mobile.ios.ui
             foreach (Object type in hDocsViewed.Keys)
                 if (hDocsViewed.get(type).Equals(appData.lastPhotoFile.getAbsolutePath()))
                     docType = (String)type;
-            JobStopItem jsitem = (JobStopItem)tabHost.jobStops().elementAt(0);
+            JobStopItem jsitem = tabHost.docJobStop();
+            JobInfo job = (JobInfo)appData.vJobInfo.Find(j => ((JobInfo)j).JobID == jsitem.JobID);
             lock (appData.vDocsToSendLock)
-                appData.vPendingDocsToSend.addElement(new OrderDocItem(appData.lastPhotoFile.getAbsolutePath(), appData.jobItem.OrderID, docType) { orderNumber = jsitem.OrderNumber });
+                appData.vPendingDocsToSend.addElement(new OrderDocItem(appData.lastPhotoFile.getAbsolutePath(), job.OrderID, docType) { orderNumber = jsitem.OrderNumber });
             setDocsViewedChecked();
             tabHost.selectTab(SignatureCaptureUI.TAB_DOCS);
         }
