@@ -88,6 +88,7 @@ namespace com.almevan.mobile
         public static void showListMessage(this IApplication app, com.almevan.compatibility.java.Vector items, Object listener, String prompt, int beep)
         {
             app.showMessage(prompt + "\n" + String.Join("\n", items));
+            app.playSound(null, beep);
         }
 
         internal static bool yesNoAnswer;

@@ -204,11 +204,11 @@ namespace AppTests
         [Fact]
         public void ACodAmountMustBeANumberAndTheCodAmountUnlessConfirmed()
         {
-            using (Server server = new Server(seed(@", ""codAmount"": ""25.00""", @", ""config"": { ""useOnDeviceValidation"": ""1"" }")))
+            using (Server server = new Server(seed(@", ""codAmount"": ""25.00"", ""sequence"": 3", @", ""config"": { ""useOnDeviceValidation"": ""1"" }")))
             using (AppHost app = new AppHost())
             {
                 atStop(app, server);
-                // job 1002's pickup, without a COD, is completed with it
+                // job 1002's pickup, without a COD, comes first and is completed with it
                 app.Send("tap " + app.Number("row: Stop Complete"));
                 app.WaitFor("button: Select");
                 app.Send("tap " + app.Number("button: All / None"));
@@ -238,7 +238,7 @@ namespace AppTests
                 app.WaitFor("label: The amount received is not the COD amount. Keep it?");
                 app.Send("tap " + app.Number("button: Yes"));
                 app.WaitFor("message: COD Received recorded for job 1001");
-                received(server, "stopCommit\\|[^|]*\\|J1\\|(.|\n)*JS1\\|CODAmount\\|\\|\\|20\\|(.|\n)*JS1\\|Completed\\|(.|\n)*JS2\\|Completed\\|");
+                received(server, "stopCommit\\|[^|]*\\|J1\\|(.|\n)*JS1\\|CODAmount\\|\\|\\|20\\|(.|\n)*JS2\\|Completed\\|(.|\n)*JS1\\|Completed\\|");
                 Assert.DoesNotMatch("JS2\\|COD", server.Received);
             }
         }

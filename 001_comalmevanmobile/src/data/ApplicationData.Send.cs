@@ -22,8 +22,8 @@ namespace com.almevan.mobile.data {
 		}
 
 		/// <summary>
-		/// The stop chosen, its place, and the job, driver and route of the job stops being
-		/// completed, as the COD screen reads them.
+		/// The stop chosen, its place, and the job (of the job stop being completed with a COD),
+		/// driver and route, as the COD screen reads them.
 		/// </summary>
 		public StopItem getSelectedStopItem() {
 			return getCurrentStop();
@@ -45,7 +45,7 @@ namespace com.almevan.mobile.data {
 		public JobInfo jobItem {
 			get {
 				foreach (JobInfo job in vJobInfo)
-					if (vJobStopsToSetCompleted.size() > 0 && job.JobID == ((JobStopItem)vJobStopsToSetCompleted.elementAt(0)).JobID)
+					if (vJobStopsToSetCompleted.Exists(js => ((JobStopItem)js).CodAmount > 0 && job.JobID == ((JobStopItem)js).JobID))
 						return job;
 				return null;
 			}
