@@ -44,6 +44,19 @@ namespace AppTests
             app.Send("tap " + app.Number("button: Select"));
         }
 
+        /// <summary>Stop Complete with all the job stops ticked (All / None), then Select and Yes to job 1002's
+        /// early time.</summary>
+        private static void completeAll(AppHost app)
+        {
+            app.Send("tap " + app.Number("row: Stop Complete"));
+            app.WaitFor("button: Select");
+            app.Send("tap " + app.Number("button: All / None"));
+            app.WaitFor("1002 Pickup Acme Supply | (checked)");
+            app.Send("tap " + app.Number("button: Select"));
+            app.WaitFor("before the earliest time");
+            app.Send("tap " + app.Number("button: Yes"));
+        }
+
         /// <summary>The requests the server received, once the pattern is among them.</summary>
         internal static string received(Server server, string pattern)
         {
@@ -132,13 +145,7 @@ namespace AppTests
             using (AppHost app = new AppHost())
             {
                 atStop(app, server);
-                app.Send("tap " + app.Number("row: Stop Complete"));
-                app.WaitFor("button: Select");
-                app.Send("tap " + app.Number("button: All / None"));
-                app.WaitFor("1001 Delivery Acme Supply | (checked)");
-                app.Send("tap " + app.Number("button: Select"));
-                app.WaitFor("before the earliest time");
-                app.Send("tap " + app.Number("button: Yes"));
+                completeAll(app);
                 app.WaitFor("text field: Wait time");
                 app.Send("type " + app.Number("text field: POD name") + " Pat Q");
                 app.WaitFor("\"Pat Q\"");
@@ -209,13 +216,7 @@ namespace AppTests
             {
                 atStop(app, server);
                 // job 1002's pickup, without a COD, comes first and is completed with it
-                app.Send("tap " + app.Number("row: Stop Complete"));
-                app.WaitFor("button: Select");
-                app.Send("tap " + app.Number("button: All / None"));
-                app.WaitFor("1002 Pickup Acme Supply | (checked)");
-                app.Send("tap " + app.Number("button: Select"));
-                app.WaitFor("before the earliest time");
-                app.Send("tap " + app.Number("button: Yes"));
+                completeAll(app);
                 app.WaitFor("label: 25.00");
                 app.Send("tap " + app.Number("text field: COD received"));
                 app.WaitFor("picker row: Received");
@@ -257,13 +258,7 @@ namespace AppTests
             {
                 atStop(app, server);
                 // job 1002's pickup needs the form too: it comes once for each job stop
-                app.Send("tap " + app.Number("row: Stop Complete"));
-                app.WaitFor("button: Select");
-                app.Send("tap " + app.Number("button: All / None"));
-                app.WaitFor("1002 Pickup Acme Supply | (checked)");
-                app.Send("tap " + app.Number("button: Select"));
-                app.WaitFor("before the earliest time");
-                app.Send("tap " + app.Number("button: Yes"));
+                completeAll(app);
                 app.WaitFor("title: Dangerous Goods");
                 app.Send("type " + app.Number("text field: MM") + " 3");
                 app.WaitFor("\"3\"");
