@@ -44,6 +44,19 @@ namespace AppTests
             app.Send("tap " + app.Number("button: Select"));
         }
 
+        /// <summary>Stop Complete with all the job stops ticked (All / None), then Select and Yes to job 1002's
+        /// early time.</summary>
+        private static void completeAll(AppHost app)
+        {
+            app.Send("tap " + app.Number("row: Stop Complete"));
+            app.WaitFor("button: Select");
+            app.Send("tap " + app.Number("button: All / None"));
+            app.WaitFor("1002 Pickup Acme Supply | (checked)");
+            app.Send("tap " + app.Number("button: Select"));
+            app.WaitFor("before the earliest time");
+            app.Send("tap " + app.Number("button: Yes"));
+        }
+
         /// <summary>The requests the server received, once the pattern is among them.</summary>
         internal static string received(Server server, string pattern)
         {
@@ -127,11 +140,12 @@ namespace AppTests
         [Fact]
         public void TheSignatureDrawnGoesBackToThePodWithTheDocumentPhotographed()
         {
-            using (Server server = new Server(seed(@", ""podRequired"": ""1""", @", ""config"": { ""podSignatureRequired"": ""1"" }, ""documentTypes"": { ""BOL"": ""BOL_{0}"", ""INV"": ""INV_{0}"" }")))
+            // JS1 comes after job 1002's pickup, which needs no POD: the signature and its document are JS1's
+            using (Server server = new Server(seed(@", ""podRequired"": ""1"", ""sequence"": 3", @", ""config"": { ""podSignatureRequired"": ""1"" }, ""documentTypes"": { ""BOL"": ""BOL_{0}"", ""INV"": ""INV_{0}"" }")))
             using (AppHost app = new AppHost())
             {
                 atStop(app, server);
-                complete(app);
+                completeAll(app);
                 app.WaitFor("text field: Wait time");
                 app.Send("type " + app.Number("text field: POD name") + " Pat Q");
                 app.WaitFor("\"Pat Q\"");
@@ -197,18 +211,12 @@ namespace AppTests
         [Fact]
         public void ACodAmountMustBeANumberAndTheCodAmountUnlessConfirmed()
         {
-            using (Server server = new Server(seed(@", ""codAmount"": ""25.00""", @", ""config"": { ""useOnDeviceValidation"": ""1"" }")))
+            using (Server server = new Server(seed(@", ""codAmount"": ""25.00"", ""sequence"": 3", @", ""config"": { ""useOnDeviceValidation"": ""1"" }")))
             using (AppHost app = new AppHost())
             {
                 atStop(app, server);
-                // job 1002's pickup, without a COD, is completed with it
-                app.Send("tap " + app.Number("row: Stop Complete"));
-                app.WaitFor("button: Select");
-                app.Send("tap " + app.Number("button: All / None"));
-                app.WaitFor("1002 Pickup Acme Supply | (checked)");
-                app.Send("tap " + app.Number("button: Select"));
-                app.WaitFor("before the earliest time");
-                app.Send("tap " + app.Number("button: Yes"));
+                // job 1002's pickup, without a COD, comes first and is completed with it
+                completeAll(app);
                 app.WaitFor("label: 25.00");
                 app.Send("tap " + app.Number("text field: COD received"));
                 app.WaitFor("picker row: Received");
@@ -231,7 +239,7 @@ namespace AppTests
                 app.WaitFor("label: The amount received is not the COD amount. Keep it?");
                 app.Send("tap " + app.Number("button: Yes"));
                 app.WaitFor("message: COD Received recorded for job 1001");
-                received(server, "stopCommit\\|[^|]*\\|J1\\|(.|\n)*JS1\\|CODAmount\\|\\|\\|20\\|(.|\n)*JS1\\|Completed\\|(.|\n)*JS2\\|Completed\\|");
+                received(server, "stopCommit\\|[^|]*\\|J1\\|(.|\n)*JS1\\|CODAmount\\|\\|\\|20\\|(.|\n)*JS2\\|Completed\\|(.|\n)*JS1\\|Completed\\|");
                 Assert.DoesNotMatch("JS2\\|COD", server.Received);
             }
         }
@@ -250,13 +258,7 @@ namespace AppTests
             {
                 atStop(app, server);
                 // job 1002's pickup needs the form too: it comes once for each job stop
-                app.Send("tap " + app.Number("row: Stop Complete"));
-                app.WaitFor("button: Select");
-                app.Send("tap " + app.Number("button: All / None"));
-                app.WaitFor("1002 Pickup Acme Supply | (checked)");
-                app.Send("tap " + app.Number("button: Select"));
-                app.WaitFor("before the earliest time");
-                app.Send("tap " + app.Number("button: Yes"));
+                completeAll(app);
                 app.WaitFor("title: Dangerous Goods");
                 app.Send("type " + app.Number("text field: MM") + " 3");
                 app.WaitFor("\"3\"");
