@@ -100,6 +100,15 @@ namespace AppTests
                 app.WaitFor("=== HttpUI");
                 Assert.Contains("row: Next Stop: Bolt Hardware", app.WaitFor("row: Close Manifest"));
                 Assert.Matches("rejectJob\\|[^|]+\\|JS1\nreceived: jobStops\\|", server.Received);
+                // Bolt, selected, holds only the job offered: once that is rejected, no stop is selected
+                app.Send("tap " + app.Number("row: Next Stop: Bolt Hardware"));
+                app.WaitFor("row: Stop Detail: Bolt Hardware");
+                app.Send("push new job");
+                app.WaitFor("button: Reject All");
+                app.Send("tap " + app.Number("button: Reject All"));
+                app.WaitFor("=== HttpUI");
+                app.WaitFor("row: Close Manifest");
+                Assert.Contains("REJECT_JOBS|", server.Received);
             }
         }
 

@@ -186,7 +186,9 @@ namespace AppTests
                 tap(app, "bar button: Forward", "=== MenuUI");
 
                 // signing over City Clinic's invoice is for the stop: its Info shows both jobs, and a BOL
-                // photographed goes with the invoice's order O-2 (sent once a job stop there is completed)
+                // photographed goes with the invoice's order O-2, once though a capture before it was
+                // cancelled; another BOL over O-1's document keeps its own picture (both sent once a job
+                // stop there is completed)
                 tap(app, "row: Stops", "=== StopListUI");
                 tap(app, "row: City Clinic", "=== StopDetailUI");
                 tap(app, "bar button: Back", "=== StopListUI");
@@ -196,7 +198,19 @@ namespace AppTests
                 app.WaitFor("tab: Sign (selected)");
                 tap(app, "tab: Info", "label: Jobs: 1001, 1002");
                 tap(app, "tab: Docs", "row: BOL | image confirmdoc_unchecked");
+                app.Send("camera " + System.IO.Path.Combine(app.home, "none.jpg"));
+                tap(app, "row: BOL", "drawing: 0 lines");
+                tap(app, "tab: Docs", "row: BOL | image confirmdoc_unchecked");
                 System.IO.File.WriteAllBytes(System.IO.Path.Combine(app.home, "bol.jpg"), new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 });
+                app.Send("camera " + System.IO.Path.Combine(app.home, "bol.jpg"));
+                tap(app, "row: BOL", "row: BOL | image confirmdoc_checked");
+                tap(app, "bar button: Back", "=== PdfUI");
+                tap(app, "bar button: Back", "=== StopListUI");
+                tap(app, "bar button: Back", "row: Document: Bill of lading");
+                tap(app, "row: Document: Bill of lading", "document: O-1.pdf");
+                app.Send("tap " + (app.Number("bar button: Back") + 1));
+                tap(app, "tab: Docs", "row: BOL");
+                System.IO.File.WriteAllBytes(System.IO.Path.Combine(app.home, "bol.jpg"), new byte[] { 0xFF, 0xD8, 0, 0xFF, 0xD9 });
                 app.Send("camera " + System.IO.Path.Combine(app.home, "bol.jpg"));
                 tap(app, "row: BOL", "row: BOL | image confirmdoc_checked");
                 tap(app, "bar button: Back", "=== PdfUI");
@@ -205,7 +219,9 @@ namespace AppTests
                 tap(app, "row: Stop Complete", "button: Select");
                 tap(app, "row: 1001", "(checked)");
                 tap(app, "button: Select", "=== MenuUI");
-                waitReceived(server, "/BOL_100.jpg\t\tBOL\tO-2\tOID2|");
+                waitReceived(server, "/BOL_100.jpg\t\tBOL\tO-2\tOID2|/9j/2Q==");
+                waitReceived(server, "\t\tBOL\tO-1\t|/9gA/9k=");
+                Assert.Equal(2, server.Received.Split("orderDoc|").Length - 1);
                 Assert.DoesNotContain("unhandled exception", app.Errors);
             }
         }

@@ -851,11 +851,17 @@ namespace com.almevan.mobile.data {
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		internal void getStopsByManifest(String response) {
+			StopItem selected = getCurrentStop();
 			vJobInfo = new Vector();
 			vJobStops = new Vector();
 			vOrderDocs = new Vector();
 			addRecords(response);
 			consolidateStops();
+			// the stop selected stays selected where it remains, at its new index
+			iStopIndex = NO_STOP_SELECTED;
+			foreach (StopItem s in vStops)
+				if (selected != null && s.name == selected.name && s.streetNumber == selected.streetNumber && s.streetName == selected.streetName && s.postalCode == selected.postalCode)
+					iStopIndex = s.stopIndex;
 			downloadOrderDocuments(response);
 			LastDateTimeGetStopsByManifest = DateHelper.getSapTimestamp();
 			saveJobs();

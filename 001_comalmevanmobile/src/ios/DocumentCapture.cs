@@ -55,12 +55,14 @@ namespace com.almevan.mobile.driver.address.capture
         public static Vector imagesCaptured = new Vector();
         internal static ApplicationActivity activity;
         internal static EventHandler listener;
+        private static EventHandler<ios.IOSDevice.PhotoCapturedEventArgs> captured;
 
         public static void startNewDocumentCapture()
         {
             IApplication app = ApplicationData.app;
             ios.IOSDevice device = (ios.IOSDevice)app.getDevice();
-            EventHandler<ios.IOSDevice.PhotoCapturedEventArgs> captured = null;
+            // a capture cancelled before its photo hears no later one
+            device.PhotoCaptured -= captured;
             captured = (sender, e) =>
             {
                 device.PhotoCaptured -= captured;

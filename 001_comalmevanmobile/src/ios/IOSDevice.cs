@@ -39,12 +39,16 @@ namespace com.almevan.mobile.ios
         }
 
         /// <summary>
-        /// The path of a file named from the name and extension in the folder, which is made.
+        /// The path of a file named from the name and extension in the folder, which is made; a
+        /// number follows the name where a file already has it.
         /// </summary>
         public String findNamelessFileName(String name, String extension, String folder)
         {
             Directory.CreateDirectory(folder);
-            return Path.Combine(folder, name + extension);
+            String path = Path.Combine(folder, name + extension);
+            for (int i = 1; File.Exists(path); ++i)
+                path = Path.Combine(folder, name + "_" + i + extension);
+            return path;
         }
 
         /// <summary>
