@@ -110,11 +110,11 @@ namespace com.almevan.mobile.data
 
 		/// <summary>
 		/// An event of the stop waits in the queue (ApplicationData.addEvent) for the server: the
-		/// app has data to send.
+		/// app has data to send while the queue, whose sending has already started, still holds it.
 		/// </summary>
 		public void addEventToQueue(int stopIndex, String eventType, Date dateTime, bool bFromScanner)
 		{
-			app.getData().bSendData = true;
+			app.getData().bSendData |= app.getData().hasDataToSend();
 		}
 	}
 }
