@@ -28,11 +28,12 @@ namespace AppTests
         }
 
         /// <summary>From the ad hoc menu: a delivery of the reference scanned, by the POD name if one
-        /// is given, signed with one stroke and completed.</summary>
-        private static void adHocDelivery(AppHost app, string reference, string podName)
+        /// is given, with the photo if one is given, signed with one stroke and completed.</summary>
+        private static void adHocDelivery(AppHost app, string reference, string podName, string photo = null)
         {
             app.Send("tap " + app.Number("row: Ad Hoc Delivery"));
             app.WaitFor("tab: Signature");
+            app.Send("tap " + app.Number("tab: Delivery"));
             app.Send("tap " + app.Number("button: Scan"));
             app.WaitFor("button: Scan (disabled)");
             app.Send("type " + app.Number("Delivery reference") + " " + reference);
@@ -41,6 +42,11 @@ namespace AppTests
             {
                 app.Send("type " + app.Number("POD name") + " " + podName);
                 app.WaitFor("\"" + podName + "\"");
+            }
+            if (photo != null)
+            {
+                app.Send("camera " + photo);
+                app.Send("tap " + app.Number("button: Photo"));
             }
             app.Send("tap " + app.Number("button: Enter"));
             app.WaitFor("button: Enter (disabled)");
@@ -144,6 +150,7 @@ namespace AppTests
                 chooseManifest(app, server);
                 app.Send("tap " + app.Number("row: Ad Hoc Pickup/Delivery"));
                 app.WaitFor("row: Ad Hoc Delivery");
+                adHocDelivery(app, "D-76", "Jane Doe");
                 app.Send("tap " + app.Number("row: Ad Hoc Pickup"));
                 app.WaitFor("=== AdHocPickupUI");
                 app.Send("tap " + app.Number("button: Enter"));
@@ -160,11 +167,22 @@ namespace AppTests
                 app.WaitFor("text field: Last scanned: \"R-56\"");
                 app.Send("tap " + app.Number("bar button: Back"));
                 app.WaitFor("=== AdHocMenuUI");
-                adHocDelivery(app, "D-77", "Jane Doe");
-                for (int i = 0; i < 50 && !server.Received.Contains("|D|"); i++)
+                // opened again, the pickup offers its Photo button
+                app.Send("tap " + app.Number("row: Ad Hoc Pickup"));
+                app.WaitFor("=== AdHocPickupUI");
+                app.Number("button: Photo");
+                app.Send("tap " + app.Number("bar button: Back"));
+                app.WaitFor("=== AdHocMenuUI");
+                string podPhoto = Path.Combine(app.home, "pod.jpg");
+                File.WriteAllBytes(podPhoto, new byte[] { 0xFF, 0xD8, 0xFF, 0xE0, 0xFF, 0xD9 });
+                adHocDelivery(app, "D-77", "Jane Doe", podPhoto);
+                for (int i = 0; i < 50 && !server.Received.Contains("|D-77|M1"); i++)
                     System.Threading.Thread.Sleep(100);
                 Assert.Matches("adHoc\\|[^|]+\\|P\\|[^|]+\\|R-56\\|M1\\|\\|\\|\\|file://[^\n]+\\.jpg\n", server.Received);
-                Assert.Matches("adHoc\\|[^|]+\\|D\\|[^|]+\\|D-77\\|M1\\|Jane Doe\\|[0-9-]+ [0-9:]+\\|[0-9, ]+\\|\n", server.Received);
+                Assert.Matches("adHoc\\|[^|]+\\|D\\|[^|]+\\|D-76\\|M1\\|Jane Doe\\|[0-9-]+ [0-9:]+\\|[0-9, ]+\\|\n", server.Received);
+                // each delivery carries the photo taken on its own Delivery tab, or none
+                Assert.Matches("photo\\|[^|]+\\|True\\|5\\|D-77\\|1\\|file://[^|]+\\|False\\|/9j/4P/Z\n", server.Received);
+                Assert.Matches("adHoc\\|[^|]+\\|D\\|[^|]+\\|D-77\\|M1\\|Jane Doe\\|[^\n]+\\|file://[^\n]+\\.jpg\n", server.Received);
             }
         }
 

@@ -213,6 +213,12 @@ namespace AppTests
                 server.Dispose();
                 app.Send("tap " + app.Number("row: Alert Dispatch"));
                 app.WaitFor("prompt: Could not alert dispatch: Failed to connect to server.");
+                // a Refresh that fails keeps the manifest and its stops
+                app.Send("tap " + app.Number("bar button: Refresh"));
+                app.WaitFor("message: Failed to connect to server.");
+                app.Send("tap " + app.Number("alert button: OK"));
+                Assert.Contains("row: Next Stop: City Clinic", app.WaitFor("row: Log Off"));
+                app.Number("row: Close Manifest");
             }
         }
 

@@ -345,7 +345,7 @@ namespace com.almevan.mobile.data
 
         /// <summary>
         /// Once the chosen manifest's jobs and stops are kept, the menu shows the manifest's menu;
-        /// when they could not be had, the manifest is dropped and a dialog tells why.
+        /// when they could not be had, a dialog tells why, and the manifest is dropped unless its stops are kept.
         /// </summary>
         protected void processGetStops (bool httpResult) {
             ApplicationData appData = ec.getApplicationData();
@@ -354,7 +354,8 @@ namespace com.almevan.mobile.data
                 setUIMessageManifestList();
             } else {
                 uiMessage = appData.httpResult.httpException == null ? appData.httpResult.response : MSG_CONNECT_FAILED;
-                appData.abandonManifest();
+                if (appData.vStops == null || appData.vStops.size() == 0)
+                    appData.abandonManifest();
                 app.showOkDialog(ApplicationData.DIALOG_HTTP_FAIL, null, uiMessage);
             }
             setModeResult (httpResult ? RESULT_SUCCESS : RESULT_FAILURE);

@@ -143,6 +143,7 @@ namespace com.almevan.mobile.ios.ui
 
 		protected override void backButtonPressed()
 		{
+			_btnPhoto.Hidden = false;
 			clearPhoto();
 			setStateOutput(EcMessage.Cancel);
 		}

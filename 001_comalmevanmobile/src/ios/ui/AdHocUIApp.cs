@@ -46,7 +46,7 @@ namespace com.almevan.mobile.ios.ui
 			btnScan.Enabled = true;
 
 			// set up the photo image click event 
-			IOSDevice device = (IOSDevice)LandeVo.app.getDevice();
+			IOSDevice device = new IOSDevice();
 			device.PhotoCaptured += new EventHandler<IOSDevice.PhotoCapturedEventArgs>((sender, e) =>
 			{
 				onPhotoCapturedEvent(sender, e);
@@ -110,7 +110,7 @@ namespace com.almevan.mobile.ios.ui
 
 			};
 
-			this.btnPhoto.TouchUpInside += (sender, e) => { device.startNewPhotoCapture(false); };
+			this.btnPhoto.TouchUpInside += (sender, e) => { device.TakePhoto(); };
 		}
 
 		// delegate event from IOSDevice class
