@@ -345,7 +345,8 @@ namespace com.almevan.mobile.data
 
         /// <summary>
         /// Once the chosen manifest's jobs and stops are kept, the menu shows the manifest's menu;
-        /// when they could not be had, a dialog tells why, and the manifest is dropped unless its stops are kept.
+        /// when they could not be had, a dialog tells why, and the manifest is dropped unless its
+        /// stops are kept.
         /// </summary>
         protected void processGetStops (bool httpResult) {
             ApplicationData appData = ec.getApplicationData();
