@@ -14,17 +14,21 @@ namespace AppTests
             using (AppHost app = new AppHost())
             {
                 CompleteStopTests.atStop(app, server);
+                void choose(params string[][] picks)
+                {
+                    foreach (string[] pick in picks)
+                    {
+                        app.Send("tap " + app.Number("text field: " + pick[0]));
+                        app.WaitFor("picker row: " + pick[1]);
+                        app.Send("tap " + app.Number("picker row: " + pick[1]));
+                        app.WaitFor(pick[1] + " (selected)");
+                        app.Send("tap " + app.Number("bar button: OK"));
+                        app.WaitFor(pick[0] + ": \"" + pick[1] + "\"");
+                    }
+                }
                 app.Send("tap " + app.Number("row: Create Event"));
                 app.WaitFor("title: Create Event");
-                foreach (string[] pick in new[] { new[] { "Location", "Acme Supply" }, new[] { "Event type", "Damaged" }, new[] { "Reason", "Crushed" } })
-                {
-                    app.Send("tap " + app.Number("text field: " + pick[0]));
-                    app.WaitFor("picker row: " + pick[1]);
-                    app.Send("tap " + app.Number("picker row: " + pick[1]));
-                    app.WaitFor(pick[1] + " (selected)");
-                    app.Send("tap " + app.Number("bar button: OK"));
-                    app.WaitFor(pick[0] + ": \"" + pick[1] + "\"");
-                }
+                choose(new[] { "Location", "Acme Supply" }, new[] { "Event type", "Damaged" }, new[] { "Reason", "Crushed" });
                 app.Send("type " + app.Number("text field: Note") + " Box wet");
                 app.WaitFor("\"Box wet\"");
                 foreach (string reference in new[] { "P101", "1002", "X900", "ZZZ" })
@@ -38,6 +42,36 @@ namespace AppTests
                 Assert.DoesNotContain("|ZZZ||ZZZ|", server.Received);
                 // job 1002's event goes to its job stop at the location
                 CompleteStopTests.received(server, "event\\|[^|]*\\|M1\\|JS2\\|Damaged\\|Acme Supply\\|Crushed: Box wet\\|1002\\|\\|\\|");
+
+                // the ad hoc pickup's Back, in between, leaves the photo taken here for the next event
+                app.Send("tap " + app.Number("alert button: OK"));
+                app.Send("tap " + app.Number("back: "));
+                app.WaitFor("row: Depart Location");
+                app.Send("tap " + app.Number("row: Depart Location"));
+                app.WaitFor("=== DepartLocationUI");
+                app.Send("tap " + app.Number("button: Enter"));
+                app.WaitFor("row: Ad Hoc Pickup/Delivery");
+                app.Send("tap " + app.Number("row: Ad Hoc Pickup/Delivery"));
+                app.WaitFor("row: Ad Hoc Pickup");
+                app.Send("tap " + app.Number("row: Ad Hoc Pickup"));
+                app.WaitFor("=== AdHocPickupUI");
+                app.Send("tap " + app.Number("bar button: Back"));
+                app.WaitFor("=== AdHocMenuUI");
+                app.Send("tap " + app.Number("bar button: Back"));
+                app.WaitFor("row: Create Event");
+                app.Send("tap " + app.Number("row: Create Event"));
+                app.WaitFor("title: Create Event");
+                choose(new[] { "Location", "Acme Supply" }, new[] { "Event type", "Damaged" });
+                string photo = Path.Combine(app.home, "damage.jpg");
+                File.WriteAllBytes(photo, new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 });
+                app.Send("camera " + photo);
+                app.Send("tap " + app.Number("button: Take Photo"));
+                app.WaitFor("1 photo for the next event");
+                app.Send("type " + app.Number("text field: Reference") + " P100");
+                app.WaitFor("\"P100\"");
+                app.Send("return " + app.Number("text field: Reference"));
+                app.WaitFor("Events recorded: \"Damaged P100\"");
+                CompleteStopTests.received(server, "JS1\\|Damaged\\|Acme Supply\\|Box wet\\|P100\\|(.|\n)*photo\\|[^|]*\\|True\\|6\\|JS1\\|1\\|file:[^|]*\\|False\\|/9j/2Q==");
             }
         }
 

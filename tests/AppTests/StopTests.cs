@@ -222,6 +222,14 @@ namespace AppTests
                 waitReceived(server, "/BOL_100.jpg\t\tBOL\tO-2\tOID2|/9j/2Q==");
                 waitReceived(server, "\t\tBOL\tO-1\t|/9gA/9k=");
                 Assert.Equal(2, server.Received.Split("orderDoc|").Length - 1);
+                // the documents' photos are not an ad hoc pickup's: one without its own asks first
+                tap(app, "row: Depart Location", "=== DepartLocationUI");
+                tap(app, "button: Enter", "row: Ad Hoc Pickup/Delivery");
+                tap(app, "row: Ad Hoc Pickup/Delivery", "row: Ad Hoc Pickup");
+                tap(app, "row: Ad Hoc Pickup", "=== AdHocPickupUI");
+                app.Send("type " + app.Number("Pickup reference") + " PU-19");
+                app.WaitFor("\"PU-19\"");
+                tap(app, "button: Enter", "label: 3004");
                 Assert.DoesNotContain("unhandled exception", app.Errors);
             }
         }

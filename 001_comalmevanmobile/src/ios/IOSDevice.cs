@@ -318,11 +318,14 @@ namespace com.almevan.mobile.ios
         }
 
         /// <summary>
-        /// A later photo reaches none of the screens that asked for photos so far.
+        /// A later photo reaches none of the listeners of the screen shown; the other screens keep
+        /// theirs.
         /// </summary>
         public void clearPhotoCallbacks()
         {
-            photoCapturedHandler = null;
+            foreach (Delegate listener in photoCapturedHandler?.GetInvocationList() ?? new Delegate[0])
+                if (listener.Target == app.getCurrentState())
+                    photoCapturedHandler -= (EventHandler<PhotoCapturedEventArgs>)listener;
         }
 
         private void OnPhotoCaptured(PhotoCapturedEventArgs e)

@@ -31,6 +31,15 @@ namespace com.almevan.mobile.ios.ui
 		{
 		}
 
+		/// <summary>
+		/// A photo taken before the screen opened is not the pickup's.
+		/// </summary>
+		public override void enterState(object stateInput)
+		{
+			base.enterState(stateInput);
+			device.clearLastPhoto();
+		}
+
 		protected override void createDataHandler()
 		{
 			dataHandler = (AdHocPuDlHandler)app.dataHandler.getAppdataHandler(StateIDs.AD_HOC_MENU);
