@@ -323,7 +323,9 @@ namespace com.almevan.mobile.ios
         /// </summary>
         public void clearPhotoCallbacks()
         {
-            foreach (Delegate listener in photoCapturedHandler?.GetInvocationList() ?? new Delegate[0])
+            if (photoCapturedHandler == null)
+                return;
+            foreach (Delegate listener in photoCapturedHandler.GetInvocationList())
                 if (listener.Target == app.getCurrentState())
                     photoCapturedHandler -= (EventHandler<PhotoCapturedEventArgs>)listener;
         }
