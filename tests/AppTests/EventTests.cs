@@ -52,7 +52,7 @@ namespace AppTests
                 app.Send("tap " + app.Number("button: Enter"));
                 app.WaitFor("row: Ad Hoc Pickup/Delivery");
                 app.Send("tap " + app.Number("row: Ad Hoc Pickup/Delivery"));
-                app.WaitFor("row: Ad Hoc Pickup");
+                app.WaitFor("=== AdHocMenuUI");
                 app.Send("tap " + app.Number("row: Ad Hoc Pickup"));
                 app.WaitFor("=== AdHocPickupUI");
                 app.Send("tap " + app.Number("bar button: Back"));

@@ -225,7 +225,7 @@ namespace AppTests
                 // the documents' photos are not an ad hoc pickup's: one without its own asks first
                 tap(app, "row: Depart Location", "=== DepartLocationUI");
                 tap(app, "button: Enter", "row: Ad Hoc Pickup/Delivery");
-                tap(app, "row: Ad Hoc Pickup/Delivery", "row: Ad Hoc Pickup");
+                tap(app, "row: Ad Hoc Pickup/Delivery", "=== AdHocMenuUI");
                 tap(app, "row: Ad Hoc Pickup", "=== AdHocPickupUI");
                 app.Send("type " + app.Number("Pickup reference") + " PU-19");
                 app.WaitFor("\"PU-19\"");
