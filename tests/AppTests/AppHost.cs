@@ -66,7 +66,8 @@ namespace AppTests
         }
 
         /// <summary>The number the host gives the element whose line holds the text, on the last screen shown
-        /// (waiting a little while the screen is still being printed).</summary>
+        /// (waiting a little while the screen is still being printed); a text ending in a line break matches the
+        /// line's end, as "button: \n" a button with no title.</summary>
         public int Number(string text)
         {
             for (int tries = 0; ; tries++)
@@ -74,7 +75,7 @@ namespace AppTests
                 string o = Output;
                 int screen = o.LastIndexOf("=== ", StringComparison.Ordinal);
                 foreach (string line in o.Substring(screen).Split('\n'))
-                    if (line.StartsWith("[") && line.Contains(text))
+                    if (line.StartsWith("[") && (line + "\n").Contains(text))
                         return int.Parse(line.Substring(1, line.IndexOf(']') - 1));
                 if (tries == 40) throw new Exception("no element '" + text + "' on screen:\n" + o.Substring(screen));
                 Thread.Sleep(50);

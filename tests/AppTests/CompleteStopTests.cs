@@ -130,10 +130,16 @@ namespace AppTests
                 ok(app, "The pieces delivered must be a number.");
                 app.Send("type " + app.Number("text field: Pieces delivered") + " 2");
                 app.WaitFor("\"2\"");
+                // a photo deleted goes neither on the screen nor to the server
+                takePhoto(app, "deleted.jpg", 0xFF, 0xD8, 0xFF, 0xE0, 0xFF, 0xD9);
+                app.Send("tap " + app.Number("button: \n"));
+                app.WaitFor("> tap");
                 takePhoto(app, "photo.jpg", 0xFF, 0xD8, 0xFF, 0xD9);
                 app.Send("tap " + app.Number("button: Enter"));
                 app.WaitFor("=== MenuUI");
                 received(server, "JS1\\|POD\\|\\|[0-9-]+ [0-9:]+, pieces 2, weight 12.5, wait 0:00\\|Pat Q\\|(.|\n)*JS1\\|Completed\\|(.|\n)*photo\\|[^|]*\\|True\\|5\\|JS1\\|1\\|file:[^|]*\\|False\\|/9j/2Q==");
+                Assert.DoesNotContain("/9j/4P/Z", server.Received);
+                Assert.DoesNotContain("unhandled exception", app.Errors);
             }
         }
 

@@ -26,25 +26,37 @@ namespace AppTests
                         app.WaitFor(pick[0] + ": \"" + pick[1] + "\"");
                     }
                 }
+                void takePhoto(string name, params byte[] picture)
+                {
+                    string photo = Path.Combine(app.home, name);
+                    File.WriteAllBytes(photo, picture);
+                    app.Send("camera " + photo);
+                    app.Send("tap " + app.Number("button: Take Photo"));
+                }
                 app.Send("tap " + app.Number("row: Create Event"));
                 app.WaitFor("title: Create Event");
                 choose(new[] { "Location", "Acme Supply" }, new[] { "Event type", "Damaged" }, new[] { "Reason", "Crushed" });
                 app.Send("type " + app.Number("text field: Note") + " Box wet");
                 app.WaitFor("\"Box wet\"");
-                foreach (string reference in new[] { "P101", "1002", "X900", "ZZZ" })
+                // the photo stays for the next event when the server refuses the reference, and goes with one it knows
+                takePhoto("kept.jpg", 0xFF, 0xD8, 0xFF, 0xE0, 0xFF, 0xD9);
+                app.WaitFor("1 photo for the next event");
+                foreach (string reference in new[] { "ZZZ", "X900", "P101", "1002" })
                 {
                     app.Send("type " + app.Number("text field: Reference") + " " + reference);
                     app.WaitFor("\"" + reference + "\"");
                     app.Send("return " + app.Number("text field: Reference"));
                     app.WaitFor(reference == "ZZZ" ? "message: ZZZ is not a valid reference." : "Events recorded: \"Damaged " + reference + "\"");
+                    if (reference == "ZZZ")
+                        app.Send("tap " + app.Number("alert button: OK"));
                 }
-                CompleteStopTests.received(server, "event\\|[^|]*\\|M1\\|JS1\\|Damaged\\|Acme Supply\\|Crushed: Box wet\\|P101\\|\\|P101\\|typed\\|(.|\n)*validEventRefs\\|[^|]*\\|X900\n(.|\n)*JS1\\|Damaged\\|Acme Supply\\|Crushed: Box wet\\|X900\\|\\|X900\\|(.|\n)*validEventRefs\\|[^|]*\\|ZZZ");
+                CompleteStopTests.received(server, "validEventRefs\\|[^|]*\\|ZZZ\n(.|\n)*validEventRefs\\|[^|]*\\|X900\n(.|\n)*JS1\\|Damaged\\|Acme Supply\\|Crushed: Box wet\\|X900\\|\\|X900\\|[^\n]*\\|E3\\|1\n(.|\n)*event\\|[^|]*\\|M1\\|JS1\\|Damaged\\|Acme Supply\\|Crushed: Box wet\\|P101\\|\\|P101\\|typed\\|");
+                CompleteStopTests.received(server, "photo\\|[^|]*\\|True\\|6\\|JS1\\|1\\|file:[^|]*\\|False\\|/9j/4P/Z");
                 Assert.DoesNotContain("|ZZZ||ZZZ|", server.Received);
                 // job 1002's event goes to its job stop at the location
                 CompleteStopTests.received(server, "event\\|[^|]*\\|M1\\|JS2\\|Damaged\\|Acme Supply\\|Crushed: Box wet\\|1002\\|\\|\\|");
 
                 // the ad hoc pickup's Back, in between, leaves the photo taken here for the next event
-                app.Send("tap " + app.Number("alert button: OK"));
                 app.Send("tap " + app.Number("back: "));
                 app.WaitFor("row: Depart Location");
                 app.Send("tap " + app.Number("row: Depart Location"));
@@ -62,16 +74,18 @@ namespace AppTests
                 app.Send("tap " + app.Number("row: Create Event"));
                 app.WaitFor("title: Create Event");
                 choose(new[] { "Location", "Acme Supply" }, new[] { "Event type", "Damaged" });
-                string photo = Path.Combine(app.home, "damage.jpg");
-                File.WriteAllBytes(photo, new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 });
-                app.Send("camera " + photo);
-                app.Send("tap " + app.Number("button: Take Photo"));
+                // a photo deleted does not go with the event
+                takePhoto("deleted.jpg", 0xFF, 0xD8, 0xFF, 0xE1, 0xFF, 0xD9);
+                app.WaitFor("1 photo for the next event");
+                app.Send("tap " + app.Number("button: \n"));
+                app.WaitFor("0 photo for the next event");
+                takePhoto("damage.jpg", 0xFF, 0xD8, 0xFF, 0xD9);
                 app.WaitFor("1 photo for the next event");
                 app.Send("type " + app.Number("text field: Reference") + " P100");
                 app.WaitFor("\"P100\"");
                 app.Send("return " + app.Number("text field: Reference"));
                 app.WaitFor("Events recorded: \"Damaged P100\"");
-                CompleteStopTests.received(server, "JS1\\|Damaged\\|Acme Supply\\|Box wet\\|P100\\|(.|\n)*photo\\|[^|]*\\|True\\|6\\|JS1\\|1\\|file:[^|]*\\|False\\|/9j/2Q==");
+                CompleteStopTests.received(server, "JS1\\|Damaged\\|Acme Supply\\|Box wet\\|P100\\|[^\n]*\\|E3\\|1\n(.|\n)*photo\\|[^|]*\\|True\\|6\\|JS1\\|1\\|file:[^|]*\\|False\\|/9j/2Q==");
             }
         }
 

@@ -200,6 +200,15 @@ namespace com.almevan.mobile.data
 		}
 
 		/// <summary>
+		/// A photo deleted: it is neither shown nor sent with the POD.
+		/// </summary>
+		public override void removePhoto(Uri photoURI, bool bDeleteFile)
+		{
+			((Vector)hElements.get(DATA_PIECES_PHOTOS)).removeElementAt(((Vector)photoURIs).indexOf(photoURI));
+			base.removePhoto(photoURI, bDeleteFile);
+		}
+
+		/// <summary>
 		/// Enter: a POD name is needed, the pieces and the weight must be numbers and the signature
 		/// is given when required; the POD goes on each delivery that needs one, its photos are
 		/// queued, and the completion goes on.

@@ -12,7 +12,7 @@ namespace com.almevan.mobile.ios.ui
     /// The rest of the create event screen: its fields are read into the handler, an event is
     /// recorded once a location, an event type and a reference are given, and a reference not
     /// known at the location is looked up on the server (MODE_GET_VALID_EVENT_REFS) first, the
-    /// fields kept in storedEventData until the screen comes back with the answer.
+    /// fields and photos kept in storedEventData until the screen comes back with the answer.
     /// </summary>
     public partial class CreateEventUI
     {
@@ -43,7 +43,11 @@ namespace com.almevan.mobile.ios.ui
             removePhoto(null);
             foreach (Uri uri in lorraLor.utility.AppUtility.toVector(dataHandler.photoURIs))
             {
-                UIImageView thumbnail = new DeletableImageView(UIImage.FromFile(uri.LocalPath), uri, null);
+                UIImageView thumbnail = new DeletableImageView(UIImage.FromFile(uri.LocalPath), uri, data =>
+                {
+                    dataHandler.removePhoto(uri, true);
+                    LoadPhotosFromURLs();
+                });
                 thumbnails.Add(thumbnail);
                 Controls.Add(thumbnail);
             }
@@ -148,6 +152,7 @@ namespace com.almevan.mobile.ios.ui
                 {
                     storedEventData = new EventDataV2(null, null, null);
                     storedEventData.fields = dataHandler.fieldsFromModel;
+                    storedEventData.photoURIs = dataHandler.photoURIs;
                     dataHandler.sFilter = reference;
                     app.startHttp(HttpHandler.MODE_GET_VALID_EVENT_REFS, this, reference);
                     return;
@@ -168,7 +173,7 @@ namespace com.almevan.mobile.ios.ui
 
     /// <summary>
     /// What a field's change carries: the event data it was set up with, the field's key and its
-    /// value; kept fields when the screen's event waits for a lookup.
+    /// value; kept fields and photos when the screen's event waits for a lookup.
     /// </summary>
     public class EventDataV2 : IValModel
     {
@@ -176,6 +181,7 @@ namespace com.almevan.mobile.ios.ui
         public string key;
         public object value;
         public Fields fields;
+        public object photoURIs;
 
         public EventDataV2(NSMutableDictionary eventData, string key, object value)
         {

@@ -66,10 +66,14 @@ namespace com.almevan.mobile.ios.ui
                 // Passing null clears the reason list, so reasons from the earlier event type
                 // cannot be picked against the replayed location.
                 vwlEventReason.picker.setItemsAsString(null);
+                this.dataHandler.photoURIs = this.storedEventData.photoURIs;
                 findSelectedLocation(this.storedEventData);
                 // The true argument marks this call as the replay of stored data, unlike the plain
-                // createEvent() calls made from user actions.
+                // createEvent() calls made from user actions. Photos the event did not take stay
+                // for the next one.
                 createEvent(true);
+                if (this.dataHandler.photoURIs != null)
+                    LoadPhotosFromURLs();
             }
             else
             {
@@ -532,11 +536,9 @@ namespace com.almevan.mobile.ios.ui
 
         public override void removePhoto(Uri photoURI)
         {
-            // Only the first thumbnail view is removed from its superview, while the whole list is
-            // cleared.
             if (this.thumbnails != null && this.thumbnails.Count > 0)
             {
-                this.thumbnails[0].RemoveFromSuperview();
+                this.thumbnails.ForEach(thumbnail => thumbnail.RemoveFromSuperview());
                 this.thumbnails.Clear();
             }
             if (this.imagesLayout != null)

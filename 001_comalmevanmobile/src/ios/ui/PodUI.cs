@@ -309,7 +309,8 @@ namespace com.almevan.mobile.ios.ui
         }
 
         /// <summary>
-        /// The photos from the index given, one under the other below the signature.
+        /// The photos from the index given, one under the other below the signature; a photo's
+        /// delete button takes it off the POD.
         /// </summary>
         private void display(Vector vImages, int first, UIScrollView sv)
         {
@@ -319,7 +320,12 @@ namespace com.almevan.mobile.ios.ui
             nfloat y = getFirstPhotoY();
             for (int i = first; i < vImages.size(); i++)
             {
-                UIImageView imageView = new DeletableImageView((UIImage)vImages.elementAt(i), null, null);
+                Uri uri = (Uri)((Vector)dataHandler.photoURIs).elementAt(i);
+                UIImageView imageView = new DeletableImageView((UIImage)vImages.elementAt(i), uri, data =>
+                {
+                    removePhoto(uri);
+                    redisplayFirstPhoto(sv);
+                });
                 imageView.Frame = new CGRect(10, y, 120, 90);
                 sv.AddSubview(imageView);
                 y += 100;
