@@ -66,13 +66,14 @@ namespace AppTests
             return server.Received;
         }
 
-        /// <summary>The next camera capture is a picture of these bytes, and the POD's Photo takes it.</summary>
-        private static void takePhoto(AppHost app, string name, params byte[] picture)
+        /// <summary>The next camera capture is a picture of these bytes, and the screen's Photo (the POD's, or
+        /// Create Event's Take Photo) takes it.</summary>
+        internal static void takePhoto(AppHost app, string name, params byte[] picture)
         {
             string photo = Path.Combine(app.home, name);
             File.WriteAllBytes(photo, picture);
             app.Send("camera " + photo);
-            app.Send("tap " + app.Number("button: Photo"));
+            app.Send("tap " + app.Number("Photo\n"));
             app.WaitFor("> tap");
         }
 

@@ -26,20 +26,13 @@ namespace AppTests
                         app.WaitFor(pick[0] + ": \"" + pick[1] + "\"");
                     }
                 }
-                void takePhoto(string name, params byte[] picture)
-                {
-                    string photo = Path.Combine(app.home, name);
-                    File.WriteAllBytes(photo, picture);
-                    app.Send("camera " + photo);
-                    app.Send("tap " + app.Number("button: Take Photo"));
-                }
                 app.Send("tap " + app.Number("row: Create Event"));
                 app.WaitFor("title: Create Event");
                 choose(new[] { "Location", "Acme Supply" }, new[] { "Event type", "Damaged" }, new[] { "Reason", "Crushed" });
                 app.Send("type " + app.Number("text field: Note") + " Box wet");
                 app.WaitFor("\"Box wet\"");
                 // the photo stays for the next event when the server refuses the reference, and goes with one it knows
-                takePhoto("kept.jpg", 0xFF, 0xD8, 0xFF, 0xE0, 0xFF, 0xD9);
+                CompleteStopTests.takePhoto(app, "kept.jpg", 0xFF, 0xD8, 0xFF, 0xE0, 0xFF, 0xD9);
                 app.WaitFor("1 photo for the next event");
                 foreach (string reference in new[] { "ZZZ", "X900", "P101", "1002" })
                 {
@@ -75,11 +68,11 @@ namespace AppTests
                 app.WaitFor("title: Create Event");
                 choose(new[] { "Location", "Acme Supply" }, new[] { "Event type", "Damaged" });
                 // a photo deleted does not go with the event
-                takePhoto("deleted.jpg", 0xFF, 0xD8, 0xFF, 0xE1, 0xFF, 0xD9);
+                CompleteStopTests.takePhoto(app, "deleted.jpg", 0xFF, 0xD8, 0xFF, 0xE1, 0xFF, 0xD9);
                 app.WaitFor("1 photo for the next event");
                 app.Send("tap " + app.Number("button: \n"));
                 app.WaitFor("0 photo for the next event");
-                takePhoto("damage.jpg", 0xFF, 0xD8, 0xFF, 0xD9);
+                CompleteStopTests.takePhoto(app, "damage.jpg", 0xFF, 0xD8, 0xFF, 0xD9);
                 app.WaitFor("1 photo for the next event");
                 app.Send("type " + app.Number("text field: Reference") + " P100");
                 app.WaitFor("\"P100\"");
