@@ -136,6 +136,12 @@ namespace AppTests
                 app.Send("tap " + app.Number("button: \n"));
                 app.WaitFor("> tap");
                 takePhoto(app, "photo.jpg", 0xFF, 0xD8, 0xFF, 0xD9);
+                // the signature capture's Back leaves the POD as it was, its name and photo kept
+                app.Send("tap " + app.Number("button: Signature"));
+                app.WaitFor("=== SignatureCaptureUI");
+                app.Send("tap " + app.Number("bar button: Back"));
+                app.WaitFor("=== PodUI");
+                app.WaitFor("POD name: \"Pat Q\"");
                 app.Send("tap " + app.Number("button: Enter"));
                 app.WaitFor("=== MenuUI");
                 received(server, "JS1\\|POD\\|\\|[0-9-]+ [0-9:]+, pieces 2, weight 12.5, wait 0:00\\|Pat Q\\|(.|\n)*JS1\\|Completed\\|(.|\n)*photo\\|[^|]*\\|True\\|5\\|JS1\\|1\\|file:[^|]*\\|False\\|/9j/2Q==");

@@ -74,11 +74,14 @@ namespace AppTests
                 app.WaitFor("0 photo for the next event");
                 CompleteStopTests.takePhoto(app, "damage.jpg", 0xFF, 0xD8, 0xFF, 0xD9);
                 app.WaitFor("1 photo for the next event");
+                // a picker changed after the photo still shows it
+                choose(new[] { "Reason", "Crushed" });
+                app.WaitFor("1 photo for the next event");
                 app.Send("type " + app.Number("text field: Reference") + " P100");
                 app.WaitFor("\"P100\"");
                 app.Send("return " + app.Number("text field: Reference"));
                 app.WaitFor("Events recorded: \"Damaged P100\"");
-                CompleteStopTests.received(server, "JS1\\|Damaged\\|Acme Supply\\|Box wet\\|P100\\|[^\n]*\\|E3\\|1\n(.|\n)*photo\\|[^|]*\\|True\\|6\\|JS1\\|1\\|file:[^|]*\\|False\\|/9j/2Q==");
+                CompleteStopTests.received(server, "JS1\\|Damaged\\|Acme Supply\\|Crushed: Box wet\\|P100\\|[^\n]*\\|E3\\|1\n(.|\n)*photo\\|[^|]*\\|True\\|6\\|JS1\\|1\\|file:[^|]*\\|False\\|/9j/2Q==");
             }
         }
 

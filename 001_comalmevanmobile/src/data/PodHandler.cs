@@ -58,20 +58,22 @@ namespace com.almevan.mobile.data
 		}
 
 		/// <summary>
-		/// The screen is entered with its input: the signature (the signature capture screen's
-		/// output) when it comes back from there, else nothing; its fields are loaded.
+		/// The screen is entered with its input: nothing for a new POD, whose fields are loaded;
+		/// from the signature capture screen, the POD as it was left, with the signature when one
+		/// was given (Back gives that screen's output without it).
 		/// </summary>
 		public void setStateInput(Object input)
 		{
 			stateInput = input;
+			if (input == null)
+				getPodData();
+			else
+				photoURIs = podPhotoURIs;
 			if (input is String)
 			{
 				signature = (String)input;
-				photoURIs = podPhotoURIs;
 				System.IO.File.WriteAllText((String)hElements.get(DATA_FILE_PATH), signature);
 			}
-			else
-				getPodData();
 		}
 
 		/// <summary>

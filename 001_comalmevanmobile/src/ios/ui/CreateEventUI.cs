@@ -117,12 +117,14 @@ namespace com.almevan.mobile.ios.ui
 
             // Shared by the location, reason, container, piece and order-number pickers: any of
             // them drops the current photo preview, then re-resolves the location and rebuilds the
-            // event.
+            // event; the photos left for the next event are shown again.
             DAC.Core.Constants.NotificationEvent selectLocationEvent = delegate (Object sender, Object data)
             {
                 removePhoto(null);
                 findSelectedLocation((EventDataV2)data);
                 createEvent();
+                if (this.dataHandler.photoURIs != null)
+                    resetPhotosInUI();
             };
 
             DAC.Core.Constants.NotificationEvent eventTypeChangedEvent = delegate (Object sender, Object data)

@@ -77,7 +77,7 @@ namespace com.almevan.mobile.ios.ui
             {
                 startListeningForPhotoData(IOSDevice.PHOTO_CAPTURED, new EventHandler<IOSDevice.PhotoCapturedEventArgs>(onPhotoCapturedEvent));
                 repositionScanAndJobsButtons();
-                if (!(stateInput is String))
+                if (stateInput == null)
                     SimpleTextData.setText(tfPodDateTime, dataHandler.getDateAndTime());
                 SimpleTextData.setText(tfPodPieces, (String)dataHandler.getElement(PodHandler.DATA_PIECES_DELIVERED));
                 SimpleTextData.setText(tfPodWeight, (String)dataHandler.getElement(PodHandler.DATA_WEIGHT_DELIVERED));
@@ -139,8 +139,7 @@ namespace com.almevan.mobile.ios.ui
                     }
                 }
                 dataHandler.onPodWaitTimeChanged(null);
-                if (((Vector)dataHandler.getElement(PodHandler.DATA_PIECES_PHOTOS)).size() > 0)
-                    display((Vector)dataHandler.getElement(PodHandler.DATA_PIECES_PHOTOS), 0, scrollView);
+                display((Vector)dataHandler.getElement(PodHandler.DATA_PIECES_PHOTOS), 0, scrollView);
                 btnPhoto.Hidden = false;
             }
         }

@@ -148,9 +148,12 @@ namespace com.almevan.mobile.ios.ui
         {
         }
 
+        /// <summary>
+        /// Back: the asking state gets this screen's output, with no signature in it.
+        /// </summary>
         protected override void backButtonPressed()
         {
-            app.transitionState(this, askingStateID);
+            app.transitionState(this, askingStateID, stateOutput);
         }
 
         [Outlet]

@@ -317,12 +317,14 @@ namespace com.almevan.mobile.ios.ui
         }
 
         /// <summary>
-        /// The signature kept in the file, if there is one, is drawn again.
+        /// The signature kept in the file, if there is one, is drawn again; else the pad is empty.
         /// </summary>
         public void LoadImagePath(string path)
         {
             if (path != null && System.IO.File.Exists(path))
                 loadSignature(System.IO.File.ReadAllText(path));
+            else
+                clear();
         }
 
         public void saveDataToFile(string path)
