@@ -50,22 +50,11 @@ namespace AppTests
                 CompleteStopTests.received(server, "event\\|[^|]*\\|M1\\|JS2\\|Damaged\\|Acme Supply\\|Crushed: Box wet\\|1002\\|\\|\\|");
 
                 // the ad hoc pickup's Back, in between, leaves the photo taken here for the next event
-                app.Send("tap " + app.Number("back: "));
-                app.WaitFor("row: Depart Location");
-                app.Send("tap " + app.Number("row: Depart Location"));
-                app.WaitFor("=== DepartLocationUI");
-                app.Send("tap " + app.Number("button: Enter"));
-                app.WaitFor("row: Ad Hoc Pickup/Delivery");
-                app.Send("tap " + app.Number("row: Ad Hoc Pickup/Delivery"));
-                app.WaitFor("=== AdHocMenuUI");
-                app.Send("tap " + app.Number("row: Ad Hoc Pickup"));
-                app.WaitFor("=== AdHocPickupUI");
-                app.Send("tap " + app.Number("bar button: Back"));
-                app.WaitFor("=== AdHocMenuUI");
-                app.Send("tap " + app.Number("bar button: Back"));
-                app.WaitFor("row: Create Event");
-                app.Send("tap " + app.Number("row: Create Event"));
-                app.WaitFor("title: Create Event");
+                StopTests.tap(app, "back: ", "row: Depart Location");
+                StopTests.openAdHocPickup(app);
+                StopTests.tap(app, "bar button: Back", "=== AdHocMenuUI");
+                StopTests.tap(app, "bar button: Back", "row: Create Event");
+                StopTests.tap(app, "row: Create Event", "title: Create Event");
                 choose(new[] { "Location", "Acme Supply" }, new[] { "Event type", "Damaged" });
                 // a photo deleted does not go with the event
                 CompleteStopTests.takePhoto(app, "deleted.jpg", 0xFF, 0xD8, 0xFF, 0xE1, 0xFF, 0xD9);

@@ -34,10 +34,19 @@ namespace AppTests
             app.chooseManifest();
         }
 
-        private static void tap(AppHost app, string element, string shown)
+        internal static void tap(AppHost app, string element, string shown)
         {
             app.Send("tap " + app.Number(element));
             app.WaitFor(shown);
+        }
+
+        /// <summary>Departs the stop, whose menu is shown, and opens the ad hoc pickup.</summary>
+        internal static void openAdHocPickup(AppHost app)
+        {
+            tap(app, "row: Depart Location", "=== DepartLocationUI");
+            tap(app, "button: Enter", "row: Ad Hoc Pickup/Delivery");
+            tap(app, "row: Ad Hoc Pickup/Delivery", "=== AdHocMenuUI");
+            tap(app, "row: Ad Hoc Pickup", "=== AdHocPickupUI");
         }
 
         private static void waitReceived(Server server, string request)
@@ -223,10 +232,7 @@ namespace AppTests
                 waitReceived(server, "\t\tBOL\tO-1\t|/9gA/9k=");
                 Assert.Equal(2, server.Received.Split("orderDoc|").Length - 1);
                 // the documents' photos are not an ad hoc pickup's: one without its own asks first
-                tap(app, "row: Depart Location", "=== DepartLocationUI");
-                tap(app, "button: Enter", "row: Ad Hoc Pickup/Delivery");
-                tap(app, "row: Ad Hoc Pickup/Delivery", "=== AdHocMenuUI");
-                tap(app, "row: Ad Hoc Pickup", "=== AdHocPickupUI");
+                openAdHocPickup(app);
                 app.Send("type " + app.Number("Pickup reference") + " PU-19");
                 app.WaitFor("\"PU-19\"");
                 tap(app, "button: Enter", "label: 3004");
