@@ -77,11 +77,12 @@ namespace AppTests
             app.WaitFor("> tap");
         }
 
-        private static void ok(AppHost app, string message)
+        private static string ok(AppHost app, string message)
         {
-            app.WaitFor(message);
+            string shown = app.WaitFor(message);
             app.Send("tap " + app.Number("alert button: OK"));
             app.WaitFor("> tap");
+            return shown;
         }
 
         [Fact]
@@ -170,8 +171,15 @@ namespace AppTests
                 ok(app, "The delivery must be signed for.");
                 app.Send("tap " + app.Number("button: Signature"));
                 app.WaitFor("tab: Sign (selected)");
-                app.Send("tap " + app.Number("button: Done"));
+                // a decline cancelled takes the stroke off and leaves no signature: Done still asks for one
+                app.Send("touch " + app.Number("drawing: 0 lines") + " 30 30 70 60 100 30");
+                app.WaitFor("drawing: 2 lines");
+                app.Send("tap " + app.Number("button: Decline"));
                 ok(app, "3018");
+                app.Send("tap " + app.Number("button: Cancel"));
+                app.WaitFor("drawing: 0 lines");
+                app.Send("tap " + app.Number("button: Done"));
+                Assert.DoesNotContain("=== PodUI", ok(app, "3018"));
                 app.Send("touch " + app.Number("drawing: 0 lines") + " 10 10 50 40 90 20");
                 app.WaitFor("drawing: 2 lines");
                 app.Send("tap " + app.Number("tab: Info"));

@@ -84,15 +84,16 @@ namespace com.almevan.mobile.ios.ui
         }
 
         /// <summary>
-        /// Done: the handler takes the signature; one long enough goes back to the state that
-        /// asked.
+        /// Done: the handler takes the signature on the pad as it is now (a decline cancelled
+        /// leaves none); one long enough goes back to the state that asked.
         /// </summary>
         private void done()
         {
+            Object[] output = (Object[])stateOutput;
+            output[output.Length - 1] = null;
             dataHandler.transition(stateConfig, stateOutput, signaturePad.getData(), this);
-            Object signature = ((Object[])stateOutput)[((Object[])stateOutput).Length - 1];
-            if (signature != null)
-                app.transitionState(this, askingStateID, signature);
+            if (output[output.Length - 1] != null)
+                app.transitionState(this, askingStateID, output[output.Length - 1]);
         }
 
         public void selectTab(int tabIndex)
