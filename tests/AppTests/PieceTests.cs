@@ -137,6 +137,26 @@ namespace AppTests
         }
 
         [Fact]
+        public void DecliningToCompleteADeliveryWhosePiecesAreAllDeliveredUndeliversTheLast()
+        {
+            using (Server server = new Server(SEED.Replace(@", { ""pieceRef"": ""P101"", ""containerRef"": ""C7"" }", "").Replace(@"""stopType"": ""P""", @"""stopType"": ""D""")))
+            using (AppHost app = new AppHost())
+            {
+                atStop(app, server);
+                app.Send("tap " + app.Number("row: Deliver Pieces"));
+                app.WaitFor("=== ScanOnOffUI");
+                detail(app, "P100", true);
+                app.Send("tap " + app.Number("button: Deliver"));
+                app.WaitFor("All of the pieces have been scanned.");
+                app.Send("tap " + app.Number("button: Cancel"));
+                app.WaitFor("Missing pieces: \"P100\"");
+                for (int i = 0; i < 50 && !file(app, "stops.txt").Contains(@"P\tP100\t\t\t\t"); i++)
+                    System.Threading.Thread.Sleep(100);
+                Assert.Contains(@"P\tP100\t\t\t\t", file(app, "stops.txt"));
+            }
+        }
+
+        [Fact]
         public void ThePieceListGroupsAndFiltersThePiecesAndOpensThoseWhoseLoadTimeHasCome()
         {
             using (Server server = new Server(SEED2.Replace(@"""sequence"": 1,", @"""sequence"": 1, ""scheduledDate"": ""2099-01-02"", ""scheduledTime"": ""09:00"",")))

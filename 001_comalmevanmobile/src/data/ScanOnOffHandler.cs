@@ -152,7 +152,8 @@ namespace com.almevan.mobile.data
 
             // Scan-on uses this handler's configured action and status for every piece. Scan-off
             // uses the action and status already stored on the piece itself.
-            createEventHandler.createEvent(jsitem, pieceitem, (scanMode == ScanOnOffHandler.MODE_SCAN_ON ? scanModePieceAction : pieceitem.sysGenAction), (scanMode == ScanOnOffHandler.MODE_SCAN_ON ? scanModePieceActionStatus : pieceitem.sysGenActionStatus), null, bFromBarcodeScanner);
+            // An event of the job stop alone (no piece) takes the handler's, which it leaves unused.
+            createEventHandler.createEvent(jsitem, pieceitem, (scanMode == ScanOnOffHandler.MODE_SCAN_ON || pieceitem == null ? scanModePieceAction : pieceitem.sysGenAction), (scanMode == ScanOnOffHandler.MODE_SCAN_ON || pieceitem == null ? scanModePieceActionStatus : pieceitem.sysGenActionStatus), null, bFromBarcodeScanner);
 			
             // take user to parent page when create app is doing a scan on/off route completion
             if(promptMode == ScanOnOffHandler.PROMPT_MODE_CREATE)
@@ -525,9 +526,9 @@ namespace com.almevan.mobile.data
         {
             if(data.Equals(PromptStandardInputState.PROMPT_CANCEL))
             {
-                // The unscan is moved off the prompt callback and onto a thread-pool continuation,
-                // so it runs after the callback returns.
-                System.Threading.Tasks.Task.Delay(0).ContinueWith(t => unscanAfterPrompt(null));
+                // The unscan is moved off the prompt callback and onto a later pass of the main
+                // thread, so it runs after the callback returns.
+                async(unscanAfterPrompt);
             }
         }
 
