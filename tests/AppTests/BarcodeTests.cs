@@ -78,6 +78,14 @@ namespace AppTests
                 app.Send("camera " + picture(app, "malformed", "B|Xnot-a-driver|1|2|3|4"));
                 app.Send("tap " + app.Number("button: Scan Badge"));
                 app.WaitFor("Misscanned or unrecognized barcode!");
+                // a badge whose driver field is empty is refused too
+                app.Send("tap " + app.Number("alert button: OK"));
+                app.WaitFor("row: Disable Barcode");
+                app.Send("tap " + app.Number("row: Scan Driver Badge"));
+                app.WaitFor("button: Override");
+                app.Send("camera " + picture(app, "empty", "B||1|2|3|4"));
+                app.Send("tap " + app.Number("button: Scan Badge"));
+                app.WaitFor("Misscanned or unrecognized barcode!");
                 Assert.DoesNotContain("unhandled exception", app.Errors);
             }
         }

@@ -49,6 +49,7 @@ namespace com.almevan.mobile.data
 
 		private void badgeOK()
 		{
+			runtime.hideWaitDialog();
 			runtime.showCustomScreen("MENU");
 		}
 
@@ -58,10 +59,10 @@ namespace com.almevan.mobile.data
 			{
 				var v = JavaHelpers.toVector(barcodeData.Split(new[] { '|' }));
 				// Only a scan with exactly six '|'-separated parts sets the user. The driver
-				// field's first character is removed.
+				// field's first character is removed (an empty field stays empty).
 				if (v.Size() == 6)
 				{
-					com.almevan.mobile.data.PHTRuntime.poBen.UserGUID = ((string) v.ElementAt(PHTRuntime.DRIVER_ID_INDEX)).Substring(1);
+					com.almevan.mobile.data.PHTRuntime.poBen.UserGUID = ((string) v.ElementAt(PHTRuntime.DRIVER_ID_INDEX)).PadRight(1).Substring(1);
 				}
 				try
 				{

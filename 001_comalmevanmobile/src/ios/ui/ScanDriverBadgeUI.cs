@@ -35,6 +35,7 @@ namespace com.almevan.mobile.ios.ui
             base.initUI ();
 
             btnScan.Enabled = barcodeReader != null;
+            btnScan.TouchUpInside += checkLive;
             btnScan.TouchUpInside += startScanner;
             btnOverride.TouchUpInside += (sender, e) => dataHandler.showOverrideDialog ();
             initUI (navBar);
