@@ -21,6 +21,10 @@ namespace AppTests
                 Assert.Contains("|52.3702,4.8952,", server.Received);
                 app.Send("tap " + app.Number("back: Main Menu"));
                 app.WaitFor("=== MenuUI");
+                // a fix elsewhere at the same altitude is taken too
+                app.Send("gps 52.38 4.9");
+                app.Send("tap " + app.Number("row: GPS"));
+                Assert.Contains("label: 52.38\n    label: Longitude\n    label: 4.9\n", app.WaitFor("Last sent"));
             }
         }
 

@@ -140,8 +140,8 @@ namespace com.almevan.mobile.ios
                 double speedInMetersPerSecond = newLocation.Speed;
 
                 // A repeated coordinate is dropped for its first two repeats; from the third in a
-                // row it is processed. Example: A, A, A, A processes the first A, drops the next
-                // two, and takes the fourth.
+                // row it is processed. Example: A, A, A, A, each at another altitude, processes the
+                // first A, drops the next two, and takes the fourth.
                 if (gpsIOS.previousLocation != null && gpsIOS.previousLocation.Coordinate.Latitude == latitude && gpsIOS.previousLocation.Coordinate.Longitude == longitude)
                 {
                     ++(gpsIOS.identicalLocationCount);
@@ -150,9 +150,10 @@ namespace com.almevan.mobile.ios
                         return;
                     }
                 }
-                // Altitude repeats are counted separately with the same limit of two. The counters
-                // only reset after a fix is processed.
-                if (gpsIOS.previousLocation != null && gpsIOS.previousLocation.Altitude == altitude)
+                // Altitude repeats of a repeated coordinate are counted separately with the same
+                // limit of two, so A, A, A, A, A, A at one altitude takes the first and the sixth.
+                // The counters only reset after a fix is processed.
+                if (gpsIOS.previousLocation != null && gpsIOS.previousLocation.Coordinate.Latitude == latitude && gpsIOS.previousLocation.Coordinate.Longitude == longitude && gpsIOS.previousLocation.Altitude == altitude)
                 {
                     ++(gpsIOS.identicalAltitudeCount);
                     if (gpsIOS.identicalAltitudeCount <= 2)
