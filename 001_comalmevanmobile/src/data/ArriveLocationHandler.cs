@@ -188,7 +188,7 @@ namespace com.almevan.mobile.data
 
 		/// <summary>
 		/// Holds the arguments of a postponed processArriveLocation call so it can be replayed
-		/// unchanged after a list item is removed.
+		/// after a list item is removed (StopRemover moves a stop index past the item up one).
 		/// </summary>
 		private sealed class ArriveRequest
 		{
@@ -235,7 +235,11 @@ namespace com.almevan.mobile.data
 				var matchIndicator = request.matchIndicator;
 				var bSetNewStopSelected = request.bSetNewStopSelected;
 				var sitem = this.sitem;
+				// A stop named after the one removed moves up one place with it.
+				var removedIndex = handler.appData.validLocationDataList.indexOf(sitem);
 				handler.appData.validLocationDataList.remove(sitem);
+				if (removedIndex >= 0 && removedIndex < stopIndex)
+					stopIndex--;
 				handler.processArriveLocation(stopIndex, matchIndicator, arriveDateTime, bFromScanner, bSetNewStopSelected);
 			}
 		}

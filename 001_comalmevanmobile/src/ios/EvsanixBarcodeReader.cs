@@ -69,10 +69,15 @@ namespace com.almevan.mobile.ios
                 }
             }
 
-            // When settings are null, setScanningArea() passes null into the static overload.
+            // When settings are null, the default settings are taken, so setScanningArea() has
+            // settings to limit.
             if (barcodeCaptureSettings != null)
             {
                 this.settings = barcodeCaptureSettings;
+            }
+            else
+            {
+                this.settings = new BarcodeCaptureSettings();
             }
 
             barcodeListeners = new List<IBarcodeListener>();

@@ -230,15 +230,15 @@ namespace com.almevan.mobile.ios
             bool newNetworkAvail = false;
             bool statusChanged = false;
 
-            // A local address counts as reachable. Otherwise the network counts as up only when no
-            // connection is required first.
+            // A local address counts as reachable. Otherwise the network counts as up only when it
+            // is reachable and no connection is required first.
             if ((flags & NetworkReachabilityFlags.IsLocalAddress) != 0)
             {
                 newNetworkAvail = true;
             }
             else
             {
-                newNetworkAvail = ((flags & NetworkReachabilityFlags.ConnectionRequired) == 0);
+                newNetworkAvail = ((flags & NetworkReachabilityFlags.Reachable) != 0) && ((flags & NetworkReachabilityFlags.ConnectionRequired) == 0);
             }
             // The status is logged only on a change; statusChanged is not returned.
             if (bNetworkAvailable != newNetworkAvail)
