@@ -180,6 +180,8 @@ namespace AppTests
             {
                 start(app, server);
                 tap(app, "row: Maps", "marker: City Clinic at 39.7, -89.6");
+                // the stops 0.1 degrees of latitude and 0.05 of longitude apart: the camera zooms out from 13.4
+                Assert.Contains(", zoom 13.287499\n", app.Output.Substring(app.Output.LastIndexOf("=== ")));
                 tap(app, "bar button: Back", "=== StopListUI");
                 tap(app, "bar button: Back", "=== MenuUI");
                 tap(app, "row: Next Stop: Acme Supply", "row: Document: Bill of lading");

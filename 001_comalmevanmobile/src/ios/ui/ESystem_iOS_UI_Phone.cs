@@ -469,8 +469,8 @@ namespace com.almevan.mobile.ios.ui
 
             float zoom = markerSize == 1 ? 15.0F : 13.4F; // default zoom for multiple points
 
-            // zoom relative to the difference between different spots
-            float differenceZoom = markerSize == 1 ? 0 : com.almevan.compatibility.java.Math.min (10F, (float) (0.75F * (Math.Abs (maxLat - minLat) + Math.Abs (maxLong - minLong)))) * 100;
+            // zoom out relative to the difference between different spots, by 10 at most
+            float differenceZoom = markerSize == 1 ? 0 : -com.almevan.compatibility.java.Math.min (10F, (float) (0.75F * (Math.Abs (maxLat - minLat) + Math.Abs (maxLong - minLong))));
 
             // Offset new Value to 20% of its height
             var newValue = new CLLocationCoordinate2D ((minLat + maxLat) / 2.0F, (minLong + maxLong) / 2.0F);
