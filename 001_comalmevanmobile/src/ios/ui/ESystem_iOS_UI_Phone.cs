@@ -238,6 +238,7 @@ namespace com.almevan.mobile.ios.ui
 
             // Annotations.
             vAnnotations = new compatibility.java.Vector (100);
+            drawingPath = new UIBezierPath ();
 
             foreach (UIGestureRecognizer gr in View.GestureRecognizers) if (gr is UITapGestureRecognizer) View.RemoveGestureRecognizer (gr);
 
@@ -296,15 +297,15 @@ namespace com.almevan.mobile.ios.ui
 
                 for (int j = 0; j < count2; ++j) {
                     drawingPath.MoveTo (touch.LocationInView (null));
-                    currentAnnotation.AddBezierPath (drawingPath);
                 }
+                currentAnnotation.AddBezierPath (drawingPath);
 
                 currentAnnotation.Border.LineWidth = 1.4F;
 
                 pdfView.CurrentPage.AddAnnotation (currentAnnotation);
                 pdfView.AnnotationsChanged (pdfView.CurrentPage);
 
-                vAnnotations.add (currentAnnotation);
+                if (!vAnnotations.contains (currentAnnotation)) vAnnotations.add (currentAnnotation);
 
                 intent.putIData (Strings.PARAM_IOS_DRAWING, vAnnotations);
             } else {
