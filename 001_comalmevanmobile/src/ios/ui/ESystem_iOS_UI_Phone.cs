@@ -33,9 +33,9 @@ namespace com.almevan.mobile.ios.ui
 
         public abstract int getFirstPhotoY ();
 
-        protected virtual void addPhotosToUI (UIView parent, object photoURIs, bool bRemoveExisting) => addPhotosToUI (this, parent, photoURIs, vPhotos, app, photoPadY, bRemoveExisting);
+        protected virtual void addPhotosToUI (UIView parent, object photoURIs, bool bRemoveExisting) => addPhotosToUI (this, parent, photoURIs, ref vPhotos, app, photoPadY, bRemoveExisting);
 
-        internal static void addPhotosToUI (IPhotoState ui, UIView parent, object photoURIs, compatibility.java.Vector vPhotos, IApplication app, nfloat photoPadY, bool bRemoveExisting) {
+        internal static void addPhotosToUI (IPhotoState ui, UIView parent, object photoURIs, ref compatibility.java.Vector vPhotos, IApplication app, nfloat photoPadY, bool bRemoveExisting) {
             var data2 = photoURIs;
 
             // If the photo data object is a list of URIs (pending photo transfers).

@@ -35,7 +35,7 @@ namespace com.almevan.mobile.ios.ui {
 		public abstract int getFirstPhotoY();
 
 		protected virtual void addPhotosToUI(UIView parent, Object photoURIs, bool bRemoveExisting) {
-			NavBarPhotoState.addPhotosToUI(this, parent, photoURIs, vPhotos, app, photoPadY, bRemoveExisting);
+			NavBarPhotoState.addPhotosToUI(this, parent, photoURIs, ref vPhotos, app, photoPadY, bRemoveExisting);
 		}
 
 		protected virtual void removePhotoFromUI(UIImageView imageView) {
