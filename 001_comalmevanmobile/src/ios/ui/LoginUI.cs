@@ -39,10 +39,11 @@ namespace com.almevan.mobile.ios.ui
             // initUI share the same check.
             if (tabBarController == null)
             {
+                // The controller keeps its delegate: it is made outside the using blocks.
+                var delg = new UITabBarControllerDelegate();
                 // selection indicator
                 using (var sel = new UITabBarItem("Login", null, 1))
                 using (var item2 = new UITabBarItem("Setup", null, 2))
-                using (var delg = new UITabBarControllerDelegate())
                 {
                     var ctrl1 = new UIViewController { Title = "Login", TabBarItem = sel };
                     var ctrl2 = new UIViewController { Title = "Setup", TabBarItem = item2 };
@@ -82,10 +83,11 @@ namespace com.almevan.mobile.ios.ui
             setupTab.enterState(this.dataHandler);
             if (tabBarController == null)
             {
+                // The controller keeps its delegate: it is made outside the using blocks.
+                var delg = new UITabBarControllerDelegate();
                 // selection indicator
                 using (var sel = new UITabBarItem("Login", null, 1))
                 using (var item2 = new UITabBarItem("Setup", null, 2))
-                using (var delg = new UITabBarControllerDelegate())
                 {
                     var ctrl1 = new UIViewController { Title = "Login", TabBarItem = sel };
                     var ctrl2 = new UIViewController { Title = "Setup", TabBarItem = item2 };
