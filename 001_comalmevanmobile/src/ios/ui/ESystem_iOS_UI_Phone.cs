@@ -33,9 +33,9 @@ namespace com.almevan.mobile.ios.ui
 
         public abstract int getFirstPhotoY ();
 
-        protected virtual void addPhotosToUI (UIView parent, object photoURIs, bool bRemoveExisting) => addPhotosToUI (this, parent, photoURIs, vPhotos, app, photoPadY, bRemoveExisting);
+        protected virtual void addPhotosToUI (UIView parent, object photoURIs, bool bRemoveExisting) => addPhotosToUI (this, parent, photoURIs, ref vPhotos, app, photoPadY, bRemoveExisting);
 
-        internal static void addPhotosToUI (IPhotoState ui, UIView parent, object photoURIs, compatibility.java.Vector vPhotos, IApplication app, nfloat photoPadY, bool bRemoveExisting) {
+        internal static void addPhotosToUI (IPhotoState ui, UIView parent, object photoURIs, ref compatibility.java.Vector vPhotos, IApplication app, nfloat photoPadY, bool bRemoveExisting) {
             var data2 = photoURIs;
 
             // If the photo data object is a list of URIs (pending photo transfers).
@@ -238,6 +238,7 @@ namespace com.almevan.mobile.ios.ui
 
             // Annotations.
             vAnnotations = new compatibility.java.Vector (100);
+            drawingPath = new UIBezierPath ();
 
             foreach (UIGestureRecognizer gr in View.GestureRecognizers) if (gr is UITapGestureRecognizer) View.RemoveGestureRecognizer (gr);
 
@@ -296,15 +297,15 @@ namespace com.almevan.mobile.ios.ui
 
                 for (int j = 0; j < count2; ++j) {
                     drawingPath.MoveTo (touch.LocationInView (null));
-                    currentAnnotation.AddBezierPath (drawingPath);
                 }
+                currentAnnotation.AddBezierPath (drawingPath);
 
                 currentAnnotation.Border.LineWidth = 1.4F;
 
                 pdfView.CurrentPage.AddAnnotation (currentAnnotation);
                 pdfView.AnnotationsChanged (pdfView.CurrentPage);
 
-                vAnnotations.add (currentAnnotation);
+                if (!vAnnotations.contains (currentAnnotation)) vAnnotations.add (currentAnnotation);
 
                 intent.putIData (Strings.PARAM_IOS_DRAWING, vAnnotations);
             } else {
@@ -469,8 +470,8 @@ namespace com.almevan.mobile.ios.ui
 
             float zoom = markerSize == 1 ? 15.0F : 13.4F; // default zoom for multiple points
 
-            // zoom relative to the difference between different spots
-            float differenceZoom = markerSize == 1 ? 0 : com.almevan.compatibility.java.Math.min (10F, (float) (0.75F * (Math.Abs (maxLat - minLat) + Math.Abs (maxLong - minLong)))) * 100;
+            // zoom out relative to the difference between different spots, by 10 at most
+            float differenceZoom = markerSize == 1 ? 0 : -com.almevan.compatibility.java.Math.min (10F, (float) (0.75F * (Math.Abs (maxLat - minLat) + Math.Abs (maxLong - minLong))));
 
             // Offset new Value to 20% of its height
             var newValue = new CLLocationCoordinate2D ((minLat + maxLat) / 2.0F, (minLong + maxLong) / 2.0F);
