@@ -239,11 +239,16 @@ namespace com.almevan.mobile.ios.ui
             var ht = tvFooter.Frame.Y - lblHeader.Frame.Y - titleHeight - 2;
             CGRect rect = new CGRect(lblHeader.Frame.X, lblHeader.Frame.Y + titleHeight + 1,
                 sigPadView.Frame.Width, ht);
+            // The signature drawn goes onto the new pad, which the handler then reads; the old pad's
+            // buttons go with it.
+            string drawn = signaturePad.getEncodedSignatureData();
+            foreach (var v in sigPadView.Subviews) v.RemoveFromSuperview();
+            btnClear.RemoveFromSuperview();
+            btnDecline.RemoveFromSuperview();
             sigPadView.Frame = rect;
-            // The pad drawn on and its buttons stay (a signature drawn is kept); they take the new frame.
-            signaturePad.Frame = View.Frame;
-            btnClear.Frame = new CoreGraphics.CGRect(sigPadView.Frame.X + 20, sigPadView.Frame.Height + sigPadView.Frame.Y - 60, 30, 20);
-            btnDecline.Frame = new CoreGraphics.CGRect(sigPadView.Frame.X + 20, sigPadView.Frame.Height + sigPadView.Frame.Y - 30, 30, 20);
+            initUI();
+            signaturePad.loadSignature(drawn);
+            dataHandler.signaturePad = signaturePad;
         }
 
 		public override void DidReceiveMemoryWarning()
