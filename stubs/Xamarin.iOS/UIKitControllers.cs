@@ -216,6 +216,7 @@ namespace UIKit
 
     public abstract partial class UIPickerViewModel : NSObject
     {
+        public virtual nint GetComponentCount(UIPickerView pickerView) { return 0; }
         public virtual nint GetRowsInComponent(UIPickerView pickerView, nint component) { return 0; }
         public virtual string GetTitle(UIPickerView pickerView, nint row, nint component) { return null; }
         public virtual void Selected(UIPickerView pickerView, nint row, nint component) { }

@@ -143,6 +143,13 @@ namespace AppTests
                 app.Send("tap " + app.Number("bar button: Back"));
                 app.WaitFor("=== PodUI");
                 app.WaitFor("POD name: \"Pat Q\"");
+                // the name given before is a row of the POD name's picker, and OK keeps the row picked
+                app.Send("type " + app.Number("text field: POD name") + " Lee R");
+                app.WaitFor("picker row: Pat Q");
+                app.Send("pick " + app.Number("picker row: Pat Q") + " 0");
+                app.WaitFor("POD name: \"Pat Q\"");
+                app.Send("tap " + app.Number("bar button: OK"));
+                app.WaitFor("> tap");
                 app.Send("tap " + app.Number("button: Enter"));
                 app.WaitFor("=== MenuUI");
                 received(server, "JS1\\|POD\\|\\|[0-9-]+ [0-9:]+, pieces 2, weight 12.5, wait 0:00\\|Pat Q\\|(.|\n)*JS1\\|Completed\\|(.|\n)*photo\\|[^|]*\\|True\\|5\\|JS1\\|1\\|file:[^|]*\\|False\\|/9j/2Q==");

@@ -27,6 +27,15 @@ namespace com.almevan.mobile.ios.ui
 			internal PickerHandler (EcComboBox _ecComboBox) {
 				this.ecComboBox = _ecComboBox;
 			}
+			public override nint GetComponentCount (UIPickerView picker) {
+				return 1;
+			}
+			public override nint GetRowsInComponent (UIPickerView picker, nint component) {
+				return ecComboBox.vData.size();
+			}
+			public override string GetTitle (UIPickerView picker, nint row, nint component) {
+				return ((ChoiceBoxItemInternal)ecComboBox.vData.elementAt((int)row)).text;
+			}
 			public override void Selected (UIPickerView picker, nint row, nint component) {
 				// Scrolling the picker updates the shown text right away. The committed
 				// selectedIndex changes only through itemSelected.
@@ -149,9 +158,9 @@ namespace com.almevan.mobile.ios.ui
 
 		private void itemSelected (int buttonIndex) {
 
-			// The picker's current row is read only when something is already selected. Otherwise
-			// highlightedIndex stays as it was.
-			if (selectedIndex != ComboBox.NONE)
+			// OK reads the picker's current row, the one the driver scrolled to, whether or not
+			// something was selected before.
+			if (buttonIndex == ComboBox.OK)
 				highlightedIndex = (int)picker.SelectedRowInComponent (0);
 
 			// Only OK commits. Cancel keeps the old selectedIndex and restores the text from it.
