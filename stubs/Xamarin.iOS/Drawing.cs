@@ -87,7 +87,11 @@ namespace UIKit
 
     public partial class UIDocumentInteractionControllerDelegate : NSObject { }
     public partial class UIPickerViewDelegate : NSObject { }
-    public partial class UIPickerViewDataSource : NSObject { }
+    public abstract partial class UIPickerViewDataSource : NSObject
+    {
+        public abstract nint GetComponentCount(UIPickerView pickerView);
+        public abstract nint GetRowsInComponent(UIPickerView pickerView, nint component);
+    }
 
     public static class UIGraphics
     {

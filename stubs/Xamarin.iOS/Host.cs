@@ -396,6 +396,7 @@ namespace UIKit
 
         public nint AddButton(string title) { buttons.Add(title); return buttons.Count - 1; }
         public string ButtonTitle(nint index) { return buttons[(int)index]; }
+        public void ShowInView(UIView view) { visible.Add(this); UIApplication.Host.changed(); }
         public void DismissWithClickedButtonIndex(nint index, bool animated) { visible.Remove(this); UIApplication.Host.changed(); }
 
         internal override void describe(UIApplication.Screen screen)

@@ -51,6 +51,7 @@ namespace com.almevan.mobile.ios
 		{
 			//   App state is not active.
 			System.Console.WriteLine("notification received  State is ${UIApplication.SharedApplication.ApplicationState.Name}");
+			completionHandler(UIBackgroundFetchResult.NoData);
 		}
 
 		[Export ("userNotificationCenter:willPresentNotification:withCompletionHandler:")]

@@ -33,13 +33,13 @@ namespace com.almevan.mobile.ios
 
             UIDatePicker picker = new UIDatePicker();
 
-            // setTime mutates the existing date, so date must be set before the user changes the
-            // picker, or this throws.
+            // A change takes the picker's date as the date, whether or not setDate or setTime
+            // gave one before.
             picker.ValueChanged += (sender, e) =>
             {
                 NSDate nsdate = picker.Date;
 
-                this.date.setTime(LandeVo.ToDateTime(nsdate).Ticks);
+                this.date = new com.almevan.compatibility.java.Date(LandeVo.ToDateTime(nsdate));
 
                 setText();
             };

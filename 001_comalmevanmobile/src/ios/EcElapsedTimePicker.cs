@@ -9,8 +9,8 @@ namespace com.almevan.mobile.ios
     public class EcElapsedTimePicker : ITimePicker
     {
         /// <summary>
-        /// A UIPickerView subclass whose delegate and data source are empty, so it supplies no
-        /// rows.
+        /// A UIPickerView subclass whose delegate is empty and whose data source counts no
+        /// components or rows, so it supplies no rows.
         /// </summary>
         UITimePickerView picker;
         UITextField textField;
@@ -115,6 +115,15 @@ namespace com.almevan.mobile.ios
 
             class UITimePickerViewDataSource : UIPickerViewDataSource
             {
+                public override nint GetComponentCount(UIPickerView pickerView)
+                {
+                    return 0;
+                }
+
+                public override nint GetRowsInComponent(UIPickerView pickerView, nint component)
+                {
+                    return 0;
+                }
             }
 
             internal UITimePickerView()

@@ -172,7 +172,10 @@ namespace com.almevan.mobile.ios
         {
             UIApplication.SharedApplication.BeginInvokeOnMainThread(delegate
             {
-                (new UIAlertView(title, message, null, "OK", null)).Show();
+                UIAlertView alert = new UIAlertView(title, message, null, "OK", null);
+                if (listener != null)
+                    alert.Clicked += (sender, e) => listener.onButtonPressed(dialogID, null);
+                alert.Show();
             });
         }
 
@@ -272,9 +275,10 @@ namespace com.almevan.mobile.ios
                 {
                     actionSheet.AddButton(s);
                 }
-                // The sheet is never shown and has no listener; currentlySelectedIndex is only
-                // passed as a dismiss index.
-                actionSheet.DismissWithClickedButtonIndex(currentlySelectedIndex, true);
+                // The row tapped goes to the listener with its item; currentlySelectedIndex is not
+                // marked on the sheet.
+                actionSheet.Clicked += (sender, e) => listener((int)e.ButtonIndex, vListItems.elementAt((int)e.ButtonIndex));
+                actionSheet.ShowInView(StateMachineIOS.viewControllerOf(stateMachine.currentState).View);
             });
         }
 
@@ -341,7 +345,7 @@ namespace com.almevan.mobile.ios
                 // Cancel is the button added after the caller's buttons, at index len, only when
                 // it is requested.
                 if (bIncludeCancel)
-                    actionSheet.CancelButtonIndex = len;
+                    actionSheet.CancelButtonIndex = actionSheet.AddButton(ButtonSpec.CANCEL);
                 // The tapped button is matched by title, so two buttons with the same text both
                 // resolve to the first one.
                 actionSheet.Clicked += (s, e) =>
@@ -360,6 +364,7 @@ namespace com.almevan.mobile.ios
                         }
                     }
                 };
+                actionSheet.ShowInView(uiView);
             });
         }
 

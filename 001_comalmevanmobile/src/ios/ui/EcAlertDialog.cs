@@ -65,6 +65,7 @@ namespace com.almevan.mobile.ios.ui
         private int soundTimeout;
         private bool bPlaySound;
         private EcAlertBeepTimer beepTimer;
+        private EventHandler<EcAlertDialogDisplayedEventArgs> queuedShow;
 
         /**
          * Ctor
@@ -88,7 +89,7 @@ namespace com.almevan.mobile.ios.ui
                 this.alertOld.Title = title;
                 this.alertOld.Message = message;
 
-                ButtonSpec[] aButtons = new ButtonSpec[] { buttonOneSpec, buttonTwoSpec, buttonThreeSpec };
+                ButtonSpec[] aButtons = Array.FindAll(new ButtonSpec[] { buttonOneSpec, buttonTwoSpec, buttonThreeSpec }, b => b != null);
 
                 if (buttonOneSpec != null)
                 {
@@ -108,9 +109,8 @@ namespace com.almevan.mobile.ios.ui
                     this.alertOld.CancelButtonIndex = 2;
                 }
 
-                // Button indexes follow the order buttons were added, so with button one null the
-                // second label sits at index 0 and maps to aButtons[0], which is null; that tap
-                // then runs no callback.
+                // Button indexes follow the order buttons were added, and aButtons holds only the
+                // buttons added, in that order, so a tap maps to its own button's spec.
                 this.alertOld.Clicked += (object sender, UIButtonEventArgs e) => {
                     // Clearing bPlaySound before the callback means any tap counts as an answer,
                     // whether or not a callback is set.
@@ -119,8 +119,10 @@ namespace com.almevan.mobile.ios.ui
                     if (buttonIndex >= 0 && buttonIndex < aButtons.Length && aButtons[buttonIndex] != null)
                         buttonPressed(aButtons[buttonIndex]);
                     // The reset runs after the callback, so a dialog shown from inside a callback
-                    // still sees displayingDialog as nonzero and is queued.
+                    // still sees displayingDialog as nonzero and is queued; the event that follows
+                    // shows the queued dialog.
                     EcAlertDialog.resetDisplayingDialog();
+                    OnEcAlertDialogDisplayed(new EcAlertDialogDisplayedEventArgs(false));
                 };
             }
             else
@@ -242,8 +244,8 @@ namespace com.almevan.mobile.ios.ui
             {
                 //Queue dialog until any pending dialog has been closed
                 if (EcAlertDialog.displayingDialog != 0)
-                    EcAlertDialog.EcAlertDialogDisplayed += new EventHandler<EcAlertDialogDisplayedEventArgs>((object sender,
-                        EcAlertDialogDisplayedEventArgs eventArgs) => { if (!eventArgs.Displayed) show(); });
+                    EcAlertDialog.EcAlertDialogDisplayed += queuedShow = new EventHandler<EcAlertDialogDisplayedEventArgs>((object sender,
+                        EcAlertDialogDisplayedEventArgs eventArgs) => { if (!eventArgs.Displayed) { EcAlertDialog.EcAlertDialogDisplayed -= queuedShow; show(); } });
                 else
                 {
                     //Displaying a dialog on iOS7 or higher if one is already queued but not yet showed fails (few exceptions are
