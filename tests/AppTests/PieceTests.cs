@@ -76,7 +76,8 @@ namespace AppTests
                 app.Send("tap " + app.Number("button: Load"));
                 app.WaitFor("Scanned: \"P101\"");
                 app.WaitFor("Missing pieces: \"P100\"");
-                detail(app, "X9", false);
+                // a reference not on the stop shows as the reference, its description says so
+                Assert.Contains("label: X9\n    label: X9: not on this stop\n", detail(app, "X9", false));
                 app.Send("tap " + app.Number("button: Match"));
                 app.WaitFor("message: Code ' X9 ' not found");
                 app.Send("tap " + app.Number("alert button: OK"));

@@ -113,11 +113,11 @@ namespace com.almevan.mobile.data
 					break;
 
 				case LABEL_AUTH:
-					aLabelAuth.load(values.split("\n"), delimiter);
+					aLabelAuth.load(values.split(delimiter), SparseArray.DEFAULT_DELIMITER);
 					break;
 
 				case LABEL_ALIAS:
-					aLabelAlias.load(values.split("\n"), delimiter);
+					aLabelAlias.load(values.split(delimiter), SparseArray.DEFAULT_DELIMITER);
 					break;
 			}
 		}

@@ -97,7 +97,7 @@ namespace com.almevan.mobile.data
 			hElements.put(DATA_JOB, js == null ? "" : js.JobNumber);
 			// The action is done at the selected stop only.
 			hElements.put(DATA_IS_ACTIVE, stop != null && stopIndex == appData.iStopIndex);
-			hElements.put(DATA_NO_ACTION_MESSAGE, action);
+			hElements.put(DATA_NO_ACTION_MESSAGE, "");
 			hElements.put(DATA_ACTION_BUTTON_TEXT, new Foundation.NSAttributedString(action));
 			hElements.put(DATA_ACTION_BUTTON_TASK, js == null ? "" : js.StopType);
 		}

@@ -145,11 +145,9 @@ namespace com.almevan.mobile.dotNet
 
 		public override void Flush()
 		{
-			if (this.buffer != null)
-			{
-				// An empty call with finish set lets the coder emit its trailing partial group.
-				this.internalWrite(EMPTY, 0, 0, true);
-			}
+			this.flushBuffer();
+			// An empty call with finish set lets the coder emit its trailing partial group.
+			this.internalWrite(EMPTY, 0, 0, true);
 		}
 
 		public void close()

@@ -89,9 +89,8 @@ namespace com.almevan.mobile.ios.ui
                 dataHandler.getPieceData(piece);
                 setLabelText(lblAlias, (String)dataHandler.getElement(PieceDetailHandler.DATA_ALIAS));
                 setLabelText(lblContainer, (String)dataHandler.getElement(PieceDetailHandler.DATA_CONTAINER));
-                // The reference label shows DATA_DESCRIPTION, the same value as the description
-                // label below.
-                setLabelText(lblReference, (String)dataHandler.getElement(PieceDetailHandler.DATA_DESCRIPTION));
+                // The reference label shows the reference the piece was opened by.
+                setLabelText(lblReference, piece);
                 setLabelText(lblPieceType, (String)dataHandler.getElement(PieceDetailHandler.DATA_PIECE_TYPE));
                 setLabelText(lblDescription, (String)dataHandler.getElement(PieceDetailHandler.DATA_DESCRIPTION));
                 // The quantity label joins both values as "weight / quantity", for example "12.5 /
@@ -111,8 +110,8 @@ namespace com.almevan.mobile.ios.ui
                 // it enabled for the next one.
                 btnDoneNotDone.Enabled = false;
                 // The button is enabled only when the piece is active and its no-action message is
-                // not empty; a null message throws here.
-                if (((bool)dataHandler.getElement(PieceDetailHandler.DATA_IS_ACTIVE)) && !((String)dataHandler.getElement(PieceDetailHandler.DATA_NO_ACTION_MESSAGE)).Equals(""))
+                // empty; a null message throws here.
+                if (((bool)dataHandler.getElement(PieceDetailHandler.DATA_IS_ACTIVE)) && ((String)dataHandler.getElement(PieceDetailHandler.DATA_NO_ACTION_MESSAGE)).Equals(""))
                 {
                     btnDoneNotDone.SetAttributedTitle((NSAttributedString)dataHandler.getElement(PieceDetailHandler.DATA_ACTION_BUTTON_TEXT), UIKit.UIControlState.Normal);
                     btnDoneNotDone.Enabled = true;

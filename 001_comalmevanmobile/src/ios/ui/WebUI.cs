@@ -104,14 +104,14 @@ namespace com.almevan.mobile.ios.ui
 				// non-null value.
 				Debug.Assert(sURL != null); //runtime_assert
 
-				Object[] ostateConfig = (Object[]) stateConfig;
-				// The last element of the config array is read as the state to return to, so
-				// callers must put a state ID there.
-				transitionToState = Convert.ToInt32(ostateConfig[ostateConfig.Length - 1]);
-				// The base state is set up only when a config is given, so a null config leaves
-				// this state without any setup.
-				base.initState(app, stateID, stateConfig);
+				Object[] ostateConfig = stateConfig as Object[];
+				// The last element of a config array is read as the state to return to, so
+				// callers must put a state ID there; an ApplicationResource keeps the state it had.
+				if (ostateConfig != null)
+					transitionToState = Convert.ToInt32(ostateConfig[ostateConfig.Length - 1]);
 			}
+			// The base state is set up with a null config too, which keeps the page it had.
+			base.initState(app, stateID, stateConfig);
 		}
 
 		/// <summary>
@@ -169,8 +169,9 @@ namespace com.almevan.mobile.ios.ui
 		/// <param name="bSetVisible">"true" if UI should be visible, "false" otherwise.</param>
 		protected virtual void showUI(bool bSetVisible, UIWebView wv)
 		{
-			// Hiding the state stops any load in progress instead of starting one.
-			if(bSetVisible) {
+			// Hiding the state stops any load in progress instead of starting one; with no page
+			// yet there is nothing to load.
+			if(bSetVisible && sURL != null) {
 				// Create URL using filepath/name
 				string sFirstURL = sURL;
                 // A string that ends exactly in ".pdf" is opened as a file in the app bundle, and
