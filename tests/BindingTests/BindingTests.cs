@@ -85,6 +85,8 @@ namespace BindingTests
 
             Assert.True(await camera.SwitchToDesiredStateAsync(FrameSourceState.On));
             Assert.True(await camera.SwitchToDesiredStateAsync(FrameSourceState.On));
+            Assert.Equal(FrameSourceState.On, camera.DesiredState);
+            Assert.Equal(FrameSourceState.On, camera.CurrentState);
             Assert.True(await camera.SwitchToDesiredStateAsync(FrameSourceState.Off));
             camera.RemoveListener(recorder);
             await camera.ApplySettingsAsync(new CameraSettings { PreferredResolution = VideoResolution.FullHd, ZoomFactor = 2 });

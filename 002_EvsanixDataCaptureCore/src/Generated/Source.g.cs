@@ -94,6 +94,11 @@ namespace Evsanix.DataCapture.Core.Source
             return (FrameSourceState)Messaging.nuint_objc_msgSend(source.Handle, Selector.GetHandle("currentState"));
         }
 
+        internal static FrameSourceState DesiredState(NSObject source)
+        {
+            return (FrameSourceState)Messaging.nuint_objc_msgSend(source.Handle, Selector.GetHandle("desiredState"));
+        }
+
         /// <summary>
         /// The native source switches; when its state changed the listeners are told, then the
         /// switch finishes with success.

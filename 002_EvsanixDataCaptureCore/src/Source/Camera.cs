@@ -82,11 +82,10 @@ namespace Evsanix.DataCapture.Core.Source
                     break;
             }
 
-            // The continuation reads Result, which throws if the native side reported an error, so
-            // completionHandler is then not called.
+            // A native error is observed here and completionHandler is called with false.
             tcs.Task.ContinueWith((obj) =>
             {
-                completionHandler(obj.Result);
+                completionHandler(obj.Exception == null && obj.Result);
             });
         }
 
@@ -119,10 +118,10 @@ namespace Evsanix.DataCapture.Core.Source
         }
 
         [Export("currentState")]
-        public FrameSourceState CurrentState { get; }
+        public FrameSourceState CurrentState { get => NativeFrameSource.CurrentState(this); }
 
         [Export("desiredState")]
-        public FrameSourceState DesiredState { get; }
+        public FrameSourceState DesiredState { get => NativeFrameSource.DesiredState(this); }
 
         /// <summary>
         /// Write-only from .NET; the getter is private.
@@ -140,12 +139,16 @@ namespace Evsanix.DataCapture.Core.Source
         internal static Camera DefaultCamera => DefaultCameraImpl();
 
         /// <summary>
-        /// The torch is deleted before the camera, and base disposal is not called.
+        /// The torch is deleted before the camera, once, then the base disposal runs.
         /// </summary>
         protected sealed override void Dispose(bool disposing)
         {
-            Torch.Delete();
-            Delete();
+            if (Handle != IntPtr.Zero)
+            {
+                Torch.Delete();
+                Delete();
+            }
+            base.Dispose(disposing);
         }
 
         public void UpdateFromJson(string json)

@@ -71,26 +71,26 @@ namespace Evsanix.DataCapture.Core.Source
                     break;
             }
 
-            // Reading Result rethrows a native error inside the continuation, so completionHandler
-            // is skipped on failure.
+            // A native error is observed here and completionHandler is called with false.
             tcs.Task.ContinueWith((obj) =>
             {
-                completionHandler(obj.Result);
+                completionHandler(obj.Exception == null && obj.Result);
             });
         }
 
         [Export("currentState")]
-        public FrameSourceState CurrentState { get; }
+        public FrameSourceState CurrentState { get => NativeFrameSource.CurrentState(this); }
 
         [Export("desiredState")]
-        public FrameSourceState DesiredState { get; }
+        public FrameSourceState DesiredState { get => NativeFrameSource.DesiredState(this); }
 
         /// <summary>
-        /// Only the native object is deleted; base disposal is not called.
+        /// The native object is deleted, then the base disposal runs.
         /// </summary>
         protected sealed override void Dispose(bool disposing)
         {
             Delete();
+            base.Dispose(disposing);
         }
     }
 }

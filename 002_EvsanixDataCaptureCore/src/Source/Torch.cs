@@ -7,6 +7,8 @@ namespace Evsanix.DataCapture.Core.Source
     {
         private readonly TorchState state;
 
+        public TorchState State => state;
+
         public TorchEventArgs(TorchState state)
         {
             this.state = state;
