@@ -219,6 +219,48 @@ namespace AppTests
         }
 
         [Fact]
+        public void CreatePiecesEntersOnceAfterItsChoicesChangeAndAddsOnceAPieceInANewContainerTyped()
+        {
+            using (Server server = new Server(SEED2.Replace(@"""manifests"":", @"""config"": { ""PROCESS_Scan_On"": ""1"" }, ""packageTypes"": { ""BOX"": ""Box"" }, ""manifests"":")))
+            using (AppHost app = new AppHost())
+            {
+                atStop(app, server);
+                app.Send("tap " + app.Number("row: Create Pieces"));
+                app.WaitFor("Package type: \"Box\"");
+                // each choice sets the screen up again (the delivery mode sets the service type)
+                foreach (string box in new[] { "Entry mode", "Delivery mode" })
+                {
+                    app.Send("tap " + app.Number(box));
+                    app.WaitFor("bar button: OK");
+                    app.Send("tap " + app.Number("bar button: OK"));
+                    app.WaitFor("[11] text field: Recipient service type");
+                }
+                app.Send("tap " + app.Number("text field: Container"));
+                app.WaitFor("picker row: --New--");
+                app.Send("tap " + app.Number("picker row: --New--"));
+                app.Send("tap " + app.Number("bar button: OK"));
+                app.WaitFor("Container: \"--New--\"");
+                app.Send("type " + app.Number("Piece reference") + " NEW5");
+                app.WaitFor("\"NEW5\"");
+                app.Send("tap " + app.Number("button: Enter"));
+                app.WaitFor("label: Add the piece?");
+                app.Send("tap " + app.Number("alert action: Yes"));
+                app.WaitFor("text field: Tracking number");
+                app.Send("tap " + app.Number("alert action: Auto generate"));
+                // the container's name typed in the prompt
+                app.WaitFor("text field: Container name");
+                app.Send("type " + app.Number("text field: Container name") + " BOXA");
+                app.WaitFor("Container name: \"BOXA\"");
+                app.Send("tap " + app.Number("alert action: Yes"));
+                app.WaitFor("Container: \"BOXA\"");
+                received(server, "Piece Added");
+                Assert.Single(Regex.Matches(server.Received, "pieceReference=NEW5"));
+                Assert.Single(Regex.Matches(server.Received, "Piece Added"));
+                Assert.Equal(2, Regex.Matches(file(app, "stops.txt"), @"P\\t1001-3\\tBOXA\\t").Count);
+            }
+        }
+
+        [Fact]
         public void APhotoTakenIsKeptWithItsStopAndQueued()
         {
             using (Server server = new Server(SEED))

@@ -266,10 +266,12 @@ namespace com.almevan.mobile.data
 		}
 
 		/// <summary>
-		/// The containers of the stop's pieces, after none and, when adding is offered, a new one.
+		/// The containers of the stop's pieces and the new one selected, after none and, when adding
+		/// is offered, a new one.
 		/// </summary>
 		public void loadContainers(IChoiceBox cb, bool bIgnoreDeleted)
 		{
+			String selected = cb.getIndex() > 0 && cb.getIndex() < cb.size() ? cb.getDataAsString() : "";
 			cb.deleteAll();
 			cb.append(ItemNone, "");
 			HashSet<string> containers = new HashSet<string>();
@@ -277,6 +279,9 @@ namespace com.almevan.mobile.data
 				foreach (PieceItem piece in jsitem.vPieces)
 					if (piece.containerRef != null && containers.Add(piece.containerRef))
 						cb.append(piece.containerRef, piece.containerRef);
+			// a new container, on no piece yet, stays selected
+			if (selected != "" && selected != AddPieceHandler.NEW_CONTAINER_DOUBLE_ENTRY && containers.Add(selected))
+				cb.setSelectedIndex(cb.append(selected, selected));
 		}
 
 		public void loadContainers(IChoiceBox cb, bool bIgnoreDeleted, string action)

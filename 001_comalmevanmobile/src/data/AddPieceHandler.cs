@@ -171,7 +171,7 @@ namespace com.almevan.mobile.data
 					{
 						if (this.JobStopsPU.Count == 0)
 						{
-							bool bCancelled = app.createJobStop(this.job, Responses.JobStopType_PU);
+							bool bCancelled = app.createJobStop(job, Responses.JobStopType_PU);
 							if (bCancelled == true)
 								return;
 						};
@@ -230,7 +230,7 @@ namespace com.almevan.mobile.data
 					{
 						if (this.JobStopsPU.Count == 0)
 						{
-							bool bCancelled = app.createJobStop(this.job, Responses.JobStopType_PU);
+							bool bCancelled = app.createJobStop(job, Responses.JobStopType_PU);
 							if (bCancelled == true)
 								return;
 						};
@@ -467,7 +467,9 @@ namespace com.almevan.mobile.data
 								this.sPieceReference = AppDef.Text.AUTO_GENERATE_PIECE_REFERENCE;
 
 							this.addNewContainer(containerName1, bFromBarcodeScanner);
-							this.addPiece(false, bFromBarcodeScanner, containerPromptTextField);
+							// typed, the piece was added once the container was
+							if (bFromBarcodeScanner == true)
+								this.addPiece(false, bFromBarcodeScanner, containerPromptTextField);
 						}
 					});
 

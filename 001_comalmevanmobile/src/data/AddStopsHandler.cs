@@ -80,7 +80,7 @@ namespace com.almevan.mobile.data
 			{
 				NVPair choice = (NVPair)cbScanned.getObject(i);
 				string sValue = choice.NameF;
-				if (sValue.Contains(sShipToCode) == true)
+				if (sValue.EndsWith(" - " + sShipToCode) == true)
 				{
 					this.addItemNone(cbScanned);
 					cbScanned.setSelectedIndex(0);

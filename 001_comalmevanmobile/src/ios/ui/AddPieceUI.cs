@@ -26,10 +26,10 @@ namespace com.almevan.mobile.ios.ui
 
         private int scanMode;
         private int promptMode;
+        private bool bHandlersAttached;
 
         /// <summary>
-        /// These buttons are not assigned in this class, so the base class must supply them before
-        /// initUI runs.
+        /// These buttons are connected by the screen's XIB before initUI runs.
         /// </summary>
         UIButton btnBack;
         UIButton btnScan;
@@ -65,29 +65,36 @@ namespace com.almevan.mobile.ios.ui
             // Initialize Scanner View.
             base.initUI();
 
-            btnBack.TouchUpInside += btnBack_TouchUpInside;
-
-            btnScan.TouchUpInside += btnScan_TouchUpInside;
-
-            btnEnter.TouchUpInside += ((object a, EventArgs b) => 
+            if (bHandlersAttached == false)
             {
-                enterButtonPressed(false);
-            });
+                btnBack.TouchUpInside += btnBack_TouchUpInside;
+
+                btnScan.TouchUpInside += btnScan_TouchUpInside;
+
+                btnEnter.TouchUpInside += ((object a, EventArgs b) => 
+                {
+                    enterButtonPressed(false);
+                });
+            }
 
             UIView ecBar = findViewById(Constants.barView9) as UIView;
 
             EcChoiceBox ebScanMode = (EcChoiceBox)findViewById(Constants.choiceEntryMode) as EcChoiceBox;
             // Because initUI is called again after each selection, these handlers are attached
-            // once more each time.
-            ebScanMode.dialogSelectedEventListener += new EcChoiceBox.dialogSelectedEventHandler(ebScanMode_handleDialogSelectedEvent);
+            // on its first run only.
+            if (bHandlersAttached == false)
+                ebScanMode.dialogSelectedEventListener += new EcChoiceBox.dialogSelectedEventHandler(ebScanMode_handleDialogSelectedEvent);
 
             EcChoiceBox ebPromptType = (EcChoiceBox)findViewById(Constants.choiceRefEntryType) as EcChoiceBox;
-            ebPromptType.dialogSelectedEventListener += new EcChoiceBox.dialogSelectedEventHandler(ebPromptType_handleDialogSelectedEvent);
+            if (bHandlersAttached == false)
+                ebPromptType.dialogSelectedEventListener += new EcChoiceBox.dialogSelectedEventHandler(ebPromptType_handleDialogSelectedEvent);
 
             EcLabel tvClientMessage = (EcLabel)findViewById(Constants.textClientCustomMessage) as EcLabel;
 
             EcChoiceBox ebDeliveryMode = (EcChoiceBox)findViewById(Constants.choiceDeliveryMode) as EcChoiceBox;
-            ebDeliveryMode.dialogSelectedEventListener += new EcChoiceBox.dialogSelectedEventHandler(ebDeliveryMode_handleDialogSelectedEvent);
+            if (bHandlersAttached == false)
+                ebDeliveryMode.dialogSelectedEventListener += new EcChoiceBox.dialogSelectedEventHandler(ebDeliveryMode_handleDialogSelectedEvent);
+            bHandlersAttached = true;
 
             EcLabel lblRecipient = (EcLabel)findViewById(Constants.textDeliveryName) as EcLabel;
 
@@ -212,7 +219,7 @@ namespace com.almevan.mobile.ios.ui
                 ((EcChoiceBox)findViewById(Constants.choiceRefEntryType)).setIndex(promptMode);
             }
 
-            // initUI is run again to apply the new mode, which also attaches its handlers again.
+            // initUI is run again to apply the new mode; its handlers stay attached once.
             initUI();
         }
 

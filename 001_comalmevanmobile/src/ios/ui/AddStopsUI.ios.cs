@@ -97,14 +97,19 @@ namespace com.almevan.mobile.ios.ui
         }
 
         /// <summary>
-        /// The scanner is dismissed before the text is set. Unlike the Enter button, this path has
-        /// no try/catch, so exceptions from addStop are not turned into dialogs here.
+        /// The scanner is dismissed before the text is set. As with the Enter button, an exception
+        /// from addStop is shown in a dialog.
         /// </summary>
         public override void onReadBarcode (string barcodeData)
         {
             this.dismissViewController (true, null);
             this.tfShiptoCode.Text = barcodeData;
-            addStop ((currentActionController as ZENRIVEXActionController).edsPrefix, (currentActionController as ZENRIVEXActionController).iShipToPrefixLength);
+            try {
+                addStop ((currentActionController as ZENRIVEXActionController).edsPrefix, (currentActionController as ZENRIVEXActionController).iShipToPrefixLength);
+            }
+            catch (Exception err) {
+                systemMessageBox.showOkDialog (this, SystemMessageTypes.ERROR, "Operations Error", err.Message, null);
+            }
         }
 
         /// <summary>
