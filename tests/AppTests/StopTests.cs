@@ -142,6 +142,25 @@ namespace AppTests
         }
 
         [Fact]
+        public void AJobChosenOnTheJobsTabShowsItsOwnBlankTimeOnTheOnDemandForm()
+        {
+            // City Clinic's delivery of job 1001 has no time
+            using (Server server = new Server(SEED.Replace("\"scheduledTime\": \"11:00\", ", "")))
+            using (AppHost app = new AppHost())
+            {
+                start(app, server);
+                tap(app, "row: Stops", "row: City Clinic");
+                tap(app, "row: City Clinic", "button: Acknowledge Stop");
+                tap(app, "segment: Jobs", "row: Delivery | 12:00");
+                tap(app, "row: Delivery | 12:00", "label: Due:");
+                app.WaitFor("label: 12:00");
+                tap(app, "segment: Jobs", "row: Delivery | City Clinic");
+                tap(app, "row: Delivery | City Clinic", "label: Due:");
+                Assert.DoesNotContain("label: 12:00", app.Output.Substring(app.Output.LastIndexOf("=== ")));
+            }
+        }
+
+        [Fact]
         public void ResequencedStopsAreSentAndListedAndCancelKeepsTheOldOrder()
         {
             using (Server server = new Server(SEED))

@@ -167,12 +167,12 @@ namespace com.almevan.mobile.data
 		}
 
 		/// <summary>
-		/// A null label or an unset text leaves the label's current text in place, so a blank field
-		/// never clears what an earlier stop wrote there.
+		/// A null label is left alone; an unset text clears the label, so a blank field never
+		/// shows what an earlier stop wrote there.
 		/// </summary>
 		protected virtual void setLabelText(ILabel lbl, string text)
 		{
-			if (lbl != null && JavaHelpers.isStringSet(text))
+			if (lbl != null)
 			{
 				lbl.setText(text);
 			}
@@ -224,8 +224,8 @@ namespace com.almevan.mobile.data
 		}
 
 		/// <summary>
-		/// The name, address, date and time labels go through setLabelText, so empty values keep
-		/// the old text. The remaining labels are set directly, so they do show blanks.
+		/// The name, address, date and time labels go through setLabelText, which skips a null
+		/// label. The remaining labels are set directly; all of them show blanks.
 		/// </summary>
 		public virtual void setTabInfoValues(ILabel tfName, ILabel tfAddress, ILabel tfCity, ILabel tfZip, ILabel tfRoom, ILabel tfScheduledDate, ILabel tfScheduledTime)
 		{

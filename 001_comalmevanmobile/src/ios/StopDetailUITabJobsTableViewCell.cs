@@ -18,8 +18,8 @@ namespace com.almevan.mobile.ios
 
 
         /// <summary>
-        /// Cells are reused, so each label is set on every call, except the phone label, which
-        /// keeps its previous text when no phone is available.
+        /// Cells are reused, so each label is set on every call; the phone label is cleared first
+        /// and stays empty when no phone is available.
         /// </summary>
         public void setValues(JobStopInfo jsInfo, JobStopItem jsItem)
         {
@@ -42,6 +42,8 @@ namespace com.almevan.mobile.ios
                 else
                     this.lblAction.Text = "Delivery";
             }
+
+            this.lblPhone.Text = null;
 
             // Appointment items show the appointment contact and address in place of the stop's
             // own.

@@ -86,7 +86,8 @@ namespace com.almevan.mobile.ios.ui
 
 		/// <summary>
 		/// Shows the tab: the handler fills the Info tab (or the job chosen, on its on-demand
-		/// form) and the tab shown.
+		/// form) and the tab shown; the Notes tab then writes its notes in its lines, which the
+		/// handler's extra form fields share.
 		/// </summary>
 		public void tabSelected (int tab)
 		{
@@ -105,12 +106,12 @@ namespace com.almevan.mobile.ios.ui
 			dataHandler.initButtons ();
 			dataHandler.setButtonListeners ();
 			dataHandler.loadJobs ();
-			if (tab == TAB_NOTES)
-				tabNotes.setValues ();
 			if (bOnDemand)
 				((StopDetailUITabInfoOnDemand)tabInfoOnDemand).showJob (dataHandler);
 			else
 				dataHandler.selectStop ();
+			if (tab == TAB_NOTES)
+				tabNotes.setValues ();
 			if (tab == TAB_JOBS)
 				tabJobs.reloadJobs ();
 		}

@@ -63,7 +63,7 @@ namespace com.almevan.mobile.ios.ui {
 			vc.tracker.trackEvent("Stop Detail", "Job Changed", "", 77);
 
 			Repository repository = vc.model;
-			CurrentOnDemandStopVO currentOnDemandStop = (CurrentOnDemandStopVO)vc.model.list<CurrentOnDemandStopVO>("CurrentOnDemandStopVO", true).First();
+			CurrentOnDemandStopVO currentOnDemandStop = (CurrentOnDemandStopVO)vc.model.list<CurrentOnDemandStopVO>("CurrentOnDemandStopVO", true).FirstOrDefault();
 
 			NSString sql = new NSString("SELECT * FROM JobVO WHERE id = ? LIMIT 1");
 
@@ -73,13 +73,15 @@ namespace com.almevan.mobile.ios.ui {
 
 			if (jobs.Length == 1)
 			{
-				Object[] parms = {null,
+				Object[] parms = {
 				   jobs[0].Column("CardMerchAddressID"),
 				   jobs[0].Column("CardMerchCity"),
 				   jobs[0].Column("CardMerchCompany"),
 				   jobs[0].Column("CardMerchDescription"),
 				   jobs[0].Column("CardMerchName"),
 				   jobs[0].Column("CardMerchPhone"),
+				   jobs[0].Column("CardMerchRoom"),
+				   jobs[0].Column("CardMerchState"),
 				   jobs[0].Column("CardMerchZip"),
 				   jobs[0].Column("DueTime"),
 				   jobs[0].Column("HideReadyTime"),

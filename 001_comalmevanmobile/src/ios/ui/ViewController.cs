@@ -192,7 +192,8 @@ namespace com.almevan.mobile.ios.ui
 	/// <summary>
 	/// The view-controller design's database, joined onto the app's data: its tables are the
 	/// manifest's stops (StopVO), the selected stop's job stops (JobVO) and the on-demand stop.
-	/// A select reads the table it names; the one statement run records the on-demand stop.
+	/// A select reads the table it names; the one statement run records the on-demand stop, and
+	/// the on-demand stop's table is empty until then.
 	/// </summary>
 	public class Repository
 	{
@@ -213,7 +214,7 @@ namespace com.almevan.mobile.ios.ui
 			if (table == "StopVO")
 				foreach (StopItem stop in ApplicationData.app.getData ().vStops)
 					rows.Add (new StopVO (stop));
-			else if (table == "CurrentOnDemandStopVO")
+			else if (table == "CurrentOnDemandStopVO" && CurrentOnDemandStopVO.row.jobStop != null)
 				rows.Add (CurrentOnDemandStopVO.row);
 			return rows.ConvertAll (r => (T)r).ToArray ();
 		}
@@ -242,14 +243,17 @@ namespace com.almevan.mobile.ios.ui
 	public class Dbcon
 	{
 		/// <summary>
-		/// Storing the on-demand stop: the job stop whose id is the row's eleventh value becomes
-		/// the on-demand stop and the current job of the stop detail.
+		/// Storing the on-demand stop: the job stop whose id is the value of the row's id column
+		/// becomes the on-demand stop and the current job of the stop detail. The first column,
+		/// entityState, takes the literal 0; the others take the parameters in their order.
 		/// </summary>
 		public void Execute (NSString sql, object[] parms)
 		{
 			if (((string)sql).StartsWith ("INSERT INTO CurrentOnDemandStopVO")) {
+				string statement = (string)sql;
+				List<string> columns = new List<string> (statement.Substring (statement.IndexOf ('(') + 1, statement.IndexOf (')') - statement.IndexOf ('(') - 1).Split (','));
 				StopInfoList jobStops = DataState.dataHandler.stopInfoList;
-				jobStops.index = Convert.ToInt32 (parms[10]);
+				jobStops.index = Convert.ToInt32 (parms[columns.IndexOf ("id") - 1]);
 				CurrentOnDemandStopVO.row.jobStop = (JobStopItem)jobStops.getCurrentElement ();
 				DataState.dataHandler.currentStop.JobCode = CurrentOnDemandStopVO.row.jobStop.JobStopID;
 			}
