@@ -266,6 +266,24 @@ namespace AppTests
         }
 
         [Fact]
+        public void ReceivedInTheCodCollectedBoxFillsInTheCodAmount()
+        {
+            using (Server server = new Server(seed(@", ""codAmount"": ""25.00"", ""sequence"": 3")))
+            using (AppHost app = new AppHost())
+            {
+                atStop(app, server);
+                completeAll(app);
+                app.WaitFor("Amount received: \"\"");
+                app.Send("tap " + app.Number("text field: COD collected"));
+                app.WaitFor("picker row: Received");
+                app.Send("tap " + app.Number("picker row: Received"));
+                app.WaitFor("Received (selected)");
+                app.Send("tap " + app.Number("bar button: OK"));
+                app.WaitFor("Amount received: \"25.00\"");
+            }
+        }
+
+        [Fact]
         public void ASupplementalFormIsCheckedAsItsElementsSayAndItsAnswersSent()
         {
             string form = @", ""supplementalForms"": [ { ""formID"": ""F1"", ""formName"": ""Dangerous Goods"", ""elementIDs"": [ ""L1"", ""L2"", ""L3"", ""L4"" ] } ],

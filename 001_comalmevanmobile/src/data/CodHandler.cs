@@ -77,6 +77,7 @@ namespace com.almevan.mobile.data
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual void cbCodCollectedSetSelection()
 		{
+			cbPaymentTypeSelectionChanged();
 			if (cbCodCollected.getSelectedItemText().Equals(COD_RECEIVED))
 			{
 				tfAmountReceived.setText(codAmount);
@@ -86,7 +87,6 @@ namespace com.almevan.mobile.data
 				tfAmountReceived.setText("");
 			}
 
-			cbPaymentTypeSelectionChanged();
 			bEditCOD = true;
 		}
 
