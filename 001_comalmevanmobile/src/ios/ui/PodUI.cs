@@ -200,7 +200,7 @@ namespace com.almevan.mobile.ios.ui
                 dataHandler.getPodData();
             }
             btnScan.Hidden = !bSetVisible;
-            scrollView.Hidden = bSetVisible;
+            scrollView.Hidden = !bSetVisible;
             btnPhoto.Hidden = !bSetVisible;
         }
 

@@ -235,7 +235,7 @@ namespace com.almevan.mobile.ios.ui
         /// <summary>
         /// Loads the selected stop on a worker thread, one query step after the other; once the
         /// full step is loaded, the stop's detail is the screen to go to. The result comes back
-        /// through handlePullDataResult.
+        /// through handlePullDataResult, on the UI thread.
         /// </summary>
         private class CallStatePullDataThread
         {
@@ -259,7 +259,7 @@ namespace com.almevan.mobile.ios.ui
                             DataState.iCurrentStateTransition = StateMachine.LIST_STOP_DETAIL_STATE;
                         }
                     --handler.AsyncQueryCount;
-                    ui.handlePullDataResult(steps);
+                    BTDispatch.dispatchUI(ui.handlePullDataResult, steps);
                 }).Start();
             }
         }
@@ -283,7 +283,7 @@ namespace com.almevan.mobile.ios.ui
         /// </summary>
 		private void handlePullDataResult(Object data)
 		{
-            // progressHUD is not on the UI thread, so direct UI calls are not safe.
+            // The pull thread dispatches this callback to the UI thread, so direct UI calls are safe.
             progressHUD.hide();
 
 			// show the new set of stops
@@ -303,8 +303,7 @@ namespace com.almevan.mobile.ios.ui
             	doTransition();
             	DataState.iCurrentStateTransition = 0;
             } else {
-            	// The table refresh is sent to the UI thread because this callback may run on the
-            	// pull thread.
+            	// The table refresh is queued on the UI thread, to run after this callback.
             	BTDispatch.dispatchUI(showUIThroughDispatch, null);
             }
 		}	

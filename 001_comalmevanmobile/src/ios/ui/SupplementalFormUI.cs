@@ -168,37 +168,37 @@ namespace com.almevan.mobile.ios.ui
             {
                 // curr_photo_type selects the slot: 1 front, 2 rear, 3 right, 4 left, 5
                 // additional, 6 external, 7 check; any other value drops the photo.
-                Common.imageToByteArray(e.Picture, Common.curImg.imgId, Common.iOSPhotoQuality, frontPhotoData, e.PictureURL, tvPackages);
+                Common.imageToByteArray(e.Picture, Common.curImg.imgId, Common.iOSPhotoQuality, frontPhotoData ?? (frontPhotoData = new PhotoData()), e.PictureURL, tvPackages);
                 Common.photoQ.Enqueue(frontPhotoData);
             }
             else if (curr_photo_type == 2)
             {
-                Common.imageToByteArray(e.Picture, Common.curImg.imgId, Common.iOSPhotoQuality, rearPhotoData, e.PictureURL, tvPackages);
+                Common.imageToByteArray(e.Picture, Common.curImg.imgId, Common.iOSPhotoQuality, rearPhotoData ?? (rearPhotoData = new PhotoData()), e.PictureURL, tvPackages);
                 Common.photoQ.Enqueue(rearPhotoData);
             }
             else if (curr_photo_type == 3)
             {
-                Common.imageToByteArray(e.Picture, Common.curImg.imgId, Common.iOSPhotoQuality, rightPhotoData, e.PictureURL, tvPackages);
+                Common.imageToByteArray(e.Picture, Common.curImg.imgId, Common.iOSPhotoQuality, rightPhotoData ?? (rightPhotoData = new PhotoData()), e.PictureURL, tvPackages);
                 Common.photoQ.Enqueue(rightPhotoData);
             }
             else if (curr_photo_type == 4)
             {
-                Common.imageToByteArray(e.Picture, Common.curImg.imgId, Common.iOSPhotoQuality, leftPhotoData, e.PictureURL, tvPackages);
+                Common.imageToByteArray(e.Picture, Common.curImg.imgId, Common.iOSPhotoQuality, leftPhotoData ?? (leftPhotoData = new PhotoData()), e.PictureURL, tvPackages);
                 Common.photoQ.Enqueue(leftPhotoData);
             }
             else if (curr_photo_type == 5)
             {
-                Common.imageToByteArray(e.Picture, Common.curImg.imgId, Common.iOSPhotoQuality, additionalPhotoData, e.PictureURL, tvPackages);
+                Common.imageToByteArray(e.Picture, Common.curImg.imgId, Common.iOSPhotoQuality, additionalPhotoData ?? (additionalPhotoData = new PhotoData()), e.PictureURL, tvPackages);
                 Common.photoQ.Enqueue(additionalPhotoData);
             }
             else if (curr_photo_type == 6)
             {
-                Common.imageToByteArray(e.Picture, Common.curImg.imgId, Common.iOSPhotoQuality, externalPhotoData, e.PictureURL, tvPackages);
+                Common.imageToByteArray(e.Picture, Common.curImg.imgId, Common.iOSPhotoQuality, externalPhotoData ?? (externalPhotoData = new PhotoData()), e.PictureURL, tvPackages);
                 Common.photoQ.Enqueue(externalPhotoData);
             }
             else if (curr_photo_type == 7)
             {
-                Common.imageToByteArray(e.Picture, Common.curImg.imgId, Common.iOSPhotoQuality, checkPhotoData, e.PictureURL, tvPackages);
+                Common.imageToByteArray(e.Picture, Common.curImg.imgId, Common.iOSPhotoQuality, checkPhotoData ?? (checkPhotoData = new PhotoData()), e.PictureURL, tvPackages);
                 Common.photoQ.Enqueue(checkPhotoData);
             }
         }
