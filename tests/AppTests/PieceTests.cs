@@ -52,6 +52,17 @@ namespace AppTests
             return app.WaitFor("--- PieceDetailUI ---") + app.WaitFor("] button: ");
         }
 
+        /// <summary>On Create Pieces, enters a reference not on the manifest and agrees to add it: the tracking number's prompt.</summary>
+        private static void addNewPiece(AppHost app, string reference)
+        {
+            app.Send("type " + app.Number("Piece reference") + " " + reference);
+            app.WaitFor("\"" + reference + "\"");
+            app.Send("tap " + app.Number("button: Enter"));
+            app.WaitFor("label: Add the piece?");
+            app.Send("tap " + app.Number("alert action: Yes"));
+            app.WaitFor("text field: Tracking number");
+        }
+
         /// <summary>Logs in, chooses M1 and selects its stop: the stop's menu.</summary>
         private static void atStop(AppHost app, Server server)
         {
@@ -215,12 +226,7 @@ namespace AppTests
                 app.Send("tap " + app.Number("alert action: This service type"));
                 app.WaitFor("message: Code ' P100 ' already scanned");
                 app.Send("tap " + app.Number("alert button: OK"));
-                app.Send("type " + app.Number("Piece reference") + " NEW5");
-                app.WaitFor("\"NEW5\"");
-                app.Send("tap " + app.Number("button: Enter"));
-                app.WaitFor("label: Add the piece?");
-                app.Send("tap " + app.Number("alert action: Yes"));
-                app.WaitFor("text field: Tracking number");
+                addNewPiece(app, "NEW5");
                 app.Send("type " + app.Number("text field: Tracking number") + " NEW5");
                 app.WaitFor("Tracking number: \"NEW5\"");
                 app.Send("tap " + app.Number("alert action: Enter"));
@@ -261,12 +267,7 @@ namespace AppTests
                 app.Send("tap " + app.Number("picker row: --New--"));
                 app.Send("tap " + app.Number("bar button: OK"));
                 app.WaitFor("Container: \"--New--\"");
-                app.Send("type " + app.Number("Piece reference") + " NEW5");
-                app.WaitFor("\"NEW5\"");
-                app.Send("tap " + app.Number("button: Enter"));
-                app.WaitFor("label: Add the piece?");
-                app.Send("tap " + app.Number("alert action: Yes"));
-                app.WaitFor("text field: Tracking number");
+                addNewPiece(app, "NEW5");
                 app.Send("tap " + app.Number("alert action: Auto generate"));
                 // the container's name typed in the prompt
                 app.WaitFor("text field: Container name");
