@@ -46,13 +46,13 @@ namespace Evsanix.DataCapture.Core.Source
         protected internal FrameSource(IntPtr handle) : base(handle) { }
 
         [Export("addListener:")]
-        public abstract void AddListener(IFrameSourceListener p0);
+        public abstract void AddListener(IFrameSourceListener listener);
 
         [Export("removeListener:")]
-        public abstract void RemoveListener(IFrameSourceListener p0);
+        public abstract void RemoveListener(IFrameSourceListener listener);
 
         [Export("switchToDesiredState:completionHandler:")]
-        public abstract void SwitchToDesiredState(FrameSourceState p0, Action<bool> p1);
+        public abstract void SwitchToDesiredState(FrameSourceState state, Action<bool> completionHandler);
 
         [Export("currentState")]
         public abstract FrameSourceState CurrentState { get; }

@@ -42,18 +42,18 @@ namespace Evsanix.DataCapture.Core.Source
         /// Called for every frame output by the source, so work done here runs once per frame.
         /// </summary>
         [Export("frameSource:didOutputFrame:")]
-        public abstract void OnFrameOutput(IFrameSource p0, IFrameData p1);
+        public abstract void OnFrameOutput(IFrameSource frameSource, IFrameData frameData);
 
         [Export("didStartObservingFrameSource:")]
-        public abstract void OnObservationStarted(IFrameSource p0);
+        public abstract void OnObservationStarted(IFrameSource frameSource);
 
         [Export("didStopObservingFrameSource:")]
-        public abstract void OnObservationStopped(IFrameSource p0);
+        public abstract void OnObservationStopped(IFrameSource frameSource);
 
         /// <summary>
         /// Reports state transitions, which can follow a SwitchToDesiredState request.
         /// </summary>
         [Export("frameSource:didChangeState:")]
-        public abstract void OnStateChanged(IFrameSource p0, FrameSourceState p1);
+        public abstract void OnStateChanged(IFrameSource frameSource, FrameSourceState state);
     }
 }

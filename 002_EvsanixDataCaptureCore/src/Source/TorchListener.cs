@@ -9,7 +9,7 @@ namespace Evsanix.DataCapture.Core.Source
     /// </summary>
     public interface ITorchListener
     {
-        void OnTorchStateChanged(TorchState p0);
+        void OnTorchStateChanged(TorchState state);
     }
 
     /// <summary>
@@ -30,6 +30,6 @@ namespace Evsanix.DataCapture.Core.Source
         protected internal TorchListener(IntPtr handle) : base(handle) { }
 
         [Export("didChangeTorchToState:")]
-        public abstract void OnTorchStateChanged(TorchState p0);
+        public abstract void OnTorchStateChanged(TorchState state);
     }
 }
