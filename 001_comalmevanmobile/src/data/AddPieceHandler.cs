@@ -98,13 +98,13 @@ namespace com.almevan.mobile.data
 			promptYesResponse.setListener(
 				delegate (object data)
 				{
-					string containerName1 = this.containerPromptTextField.getText().Trim();
-					if (containerName1 == "")
+					string typedContainerName = this.containerPromptTextField.getText().Trim();
+					if (typedContainerName == "")
 					{
 						this.showPromptDialog();
 					}
 					else {
-						this.addNewContainer(containerName1, false);
+						this.addNewContainer(typedContainerName, false);
 					}
 				});
 
@@ -385,7 +385,7 @@ namespace com.almevan.mobile.data
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void ua(object data)
+		private void autoGeneratePressed(object data)
 		{
 			this.addPiece(true, false);
 		}
@@ -396,7 +396,7 @@ namespace com.almevan.mobile.data
 			this.Responses = this.Responses4GetJobStopPickupChoices;
 
 			promptTitle = AppDef.Labels.PROMPT_ENTER_TRACKING_NUMBER;
-			promptNoResponse = new ButtonSpec(AppDef.Labels.PROMPT_AUTO_GENERATE, AddPieceHandler.AUTOGEN_STRING, new ButtonListener(ua));
+			promptNoResponse = new ButtonSpec(AppDef.Labels.PROMPT_AUTO_GENERATE, AddPieceHandler.AUTOGEN_STRING, new ButtonListener(autoGeneratePressed));
 			promptYesResponse = new ButtonSpec(AppDef.Labels.ENTER, new ButtonListener(delegate (object data)
 			{
 				string sReference = this.handlePromptTextEntry();
@@ -456,8 +456,8 @@ namespace com.almevan.mobile.data
 				promptYesResponse.setListener(
 					delegate (object data)
 					{
-						string containerName1 = this.containerPromptTextField.getText().Trim();
-						if (containerName1 == "")
+						string typedContainerName = this.containerPromptTextField.getText().Trim();
+						if (typedContainerName == "")
 						{
 							this.previousPieceReference = this.sPieceReference == null ? this.loadedPieceReference : this.sPieceReference;
 							this.showPromptDialog();
@@ -466,7 +466,7 @@ namespace com.almevan.mobile.data
 							if (this.previousPieceReference == this.loadedPieceReference)
 								this.sPieceReference = AppDef.Text.AUTO_GENERATE_PIECE_REFERENCE;
 
-							this.addNewContainer(containerName1, bFromBarcodeScanner);
+							this.addNewContainer(typedContainerName, bFromBarcodeScanner);
 							// typed, the piece was added once the container was
 							if (bFromBarcodeScanner == true)
 								this.addPiece(false, bFromBarcodeScanner, containerPromptTextField);

@@ -473,7 +473,7 @@ namespace com.almevan.mobile.data
 		/// Posts the acknowledge event when an automatic POD name exists. In both branches it ends
 		/// by calling stopCompleteButtonPressed.
 		/// </summary>
-		private void acknowledgeStop(object data2)
+		private void acknowledgeStop(object data)
 		{
 			string autoPodName = autoPODNameForStop((JobStopItem)stopInfoList.getCurrentElement());
 			if (autoPodName != null)

@@ -35,8 +35,8 @@ namespace com.almevan.mobile.data
 			string[] delimiter = new string[] { "|", "~" };
 			Vector v = JavaHelpers.toVector(text.Split(delimiter, StringSplitOptions.None));
 
-			var swi = v.ElementAt(0);
-			formID = swi is Integer ? ((Integer) swi).intValue().ToString() : (string)swi;
+			var idField = v.ElementAt(0);
+			formID = idField is Integer ? ((Integer) idField).intValue().ToString() : (string)idField;
 			// Status must be numeric, or Convert.ToInt32 throws.
 			status = Convert.ToInt32((string)v.ElementAt(1));
 			formName = (string)v.ElementAt(2);
@@ -45,8 +45,8 @@ namespace com.almevan.mobile.data
 			aElementIDs = new string[v.Size() - 3];
 			for (int i = 3, len = v.Size(); i < len; i++)
 			{
-				var swi1 = v.ElementAt(i);
-				aElementIDs[i - 3] = swi1 is Integer ? ((Integer)swi1).intValue().ToString() : (string)swi1;
+				var elementIDField = v.ElementAt(i);
+				aElementIDs[i - 3] = elementIDField is Integer ? ((Integer)elementIDField).intValue().ToString() : (string)elementIDField;
 			}
 		}
 

@@ -47,22 +47,22 @@ namespace com.almevan.mobile.data
 		{
 			string[] delimiter = new string[] { "|", "~" };
 			Vector v = JavaHelpers.toVector(text.Split(delimiter, StringSplitOptions.None));
-			var swi = v.ElementAt(0);
-			formElementID = swi is Integer ? ((Integer)swi).intValue().ToString() : (string)swi;
-			var swi1 = v.ElementAt(1);
-			formElementName = swi1 is Integer ? ((Integer)swi1).intValue().ToString() : (string)swi1;
-			var swi2 = v.ElementAt(2);
-			formElementLabel = swi2 is Integer ? ((Integer)swi2).intValue().ToString() : (string)swi2;
-			var swi3 = v.ElementAt(3);
-			formElementEditType = Convert.ToInt32(swi3 is Integer ? ((Integer)swi3).intValue().ToString() : (string)swi3);
+			var idField = v.ElementAt(0);
+			formElementID = idField is Integer ? ((Integer)idField).intValue().ToString() : (string)idField;
+			var nameField = v.ElementAt(1);
+			formElementName = nameField is Integer ? ((Integer)nameField).intValue().ToString() : (string)nameField;
+			var labelField = v.ElementAt(2);
+			formElementLabel = labelField is Integer ? ((Integer)labelField).intValue().ToString() : (string)labelField;
+			var editTypeField = v.ElementAt(3);
+			formElementEditType = Convert.ToInt32(editTypeField is Integer ? ((Integer)editTypeField).intValue().ToString() : (string)editTypeField);
 			Vector vValues = new Vector(5);
 			int i;
 			// Choice values are read from fields 4 to 18 and stop at the first empty one. A first
 			// value equal to the placeholder text means the element has no choices.
 			for (i = 0; i < 15; i++)
 			{
-				var swi4 = v.ElementAt(4 + i);
-				string value = swi4 is Integer ? ((Integer)swi4).intValue().ToString() : (string)swi4;
+				var choiceField = v.ElementAt(4 + i);
+				string value = choiceField is Integer ? ((Integer)choiceField).intValue().ToString() : (string)choiceField;
 				if (JavaHelpers.isStringSet(value))
 				{
 					if (i == 0 && INITIAL_CHOICE_TEXT.Equals(value.Trim()))
@@ -84,12 +84,12 @@ namespace com.almevan.mobile.data
 
 			// Fields 19 to 21 are read at fixed positions whatever the number of choices, so the
 			// field count must not shrink.
-			var swi5 = v.ElementAt(19);
-			formElementCheckUnit = swi5 is Integer ? ((Integer)swi5).intValue().ToString() : (string)swi5;
-			var swi6 = v.ElementAt(20);
-			formElementCheckValue = swi6 is Integer ? ((Integer)swi6).intValue().ToString() : (string)swi6;
-			var swi7 = v.ElementAt(21);
-			formElementMessage = swi7 is Integer ? ((Integer)swi7).intValue().ToString() : (string)swi7;
+			var checkUnitField = v.ElementAt(19);
+			formElementCheckUnit = checkUnitField is Integer ? ((Integer)checkUnitField).intValue().ToString() : (string)checkUnitField;
+			var checkValueField = v.ElementAt(20);
+			formElementCheckValue = checkValueField is Integer ? ((Integer)checkValueField).intValue().ToString() : (string)checkValueField;
+			var messageField = v.ElementAt(21);
+			formElementMessage = messageField is Integer ? ((Integer)messageField).intValue().ToString() : (string)messageField;
 		}
 
 		public static void addOrReplace(string s)

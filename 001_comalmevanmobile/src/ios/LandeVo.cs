@@ -256,9 +256,9 @@ namespace com.almevan.mobile.ios
                 // The title, message and buttons are added to the current state's view.
                 UIView uiTarget = StateMachineIOS.viewControllerOf(stateMachine.currentState).View;
 
-                foreach (UIView button in theLabels.Concat<UIView>(theButtons))
+                foreach (UIView view in theLabels.Concat<UIView>(theButtons))
                 {
-                    uiTarget.AddSubview(button);
+                    uiTarget.AddSubview(view);
                 }
             });
 

@@ -53,7 +53,7 @@ namespace com.almevan.mobile.dotNet.ui
 			if (this.status != STATUS_NOT_STARTED)
 				return;
 
-			beepTimer = new Timer(tz, null, 0, PERIOD * 1000);
+			beepTimer = new Timer(beepTimerTick, null, 0, PERIOD * 1000);
 
 			this.status = STATUS_STARTED;
 		}
@@ -78,7 +78,7 @@ namespace com.almevan.mobile.dotNet.ui
 			}
 		}
 
-		private void tz(object state)
+		private void beepTimerTick(object state)
 		{
 			if (this.status == Buzzers.STATUS_STARTED)
 				this.status = Buzzers.STATUS_RUNNING;

@@ -154,7 +154,7 @@ namespace com.almevan.mobile.ios.ui
 
                 // With the recipient row hidden, both buttons move to the scan-piece position on
                 // the bar, one row lower, and sit 25 points left and right of it.
-                btnFrame.Location = cu(ecBar, Constants.btnMenuScanPiece);
+                btnFrame.Location = locationOfTag(ecBar, Constants.btnMenuScanPiece);
                 btnFrame.Y += btnEnter.Frame.Height;
                 btnFrame.X -= 25.0F;
                 btnEnter.Frame = btnFrame;
@@ -163,7 +163,7 @@ namespace com.almevan.mobile.ios.ui
 
                 btnFrame = btnScan.Frame;
 
-                btnFrame.Location = cu(ecBar, Constants.btnMenuScanPiece);
+                btnFrame.Location = locationOfTag(ecBar, Constants.btnMenuScanPiece);
                 // The Y offset uses btnEnter's height for both buttons.
                 btnFrame.Y += btnEnter.Frame.Height;
                 btnFrame.X += 25.0F;
@@ -176,19 +176,19 @@ namespace com.almevan.mobile.ios.ui
             if (Constants.RETURNS_SERVICE == Preference.getPreferenceAsInt(Constants.SERVICE_TYPE_PREFERENCE, Constants.NO_SERVICE))
             {
                 CGRect btnFrame = btnEnter.Frame;
-                btnFrame.Y += cz(btnEnter.Frame.Height, Constants.paddingTwenty);
+                btnFrame.Y += addPadding(btnEnter.Frame.Height, Constants.paddingTwenty);
                 btnEnter.Frame = btnFrame;
                 btnEnter.SetNeedsDisplay();
 
                 btnFrame = btnScan.Frame;
 
-                btnFrame.Y += cz(btnEnter.Frame.Height, Constants.paddingTwenty);
+                btnFrame.Y += addPadding(btnEnter.Frame.Height, Constants.paddingTwenty);
 
                 btnScan.Frame = btnFrame;
                 btnScan.SetNeedsDisplay();
 
                 btnFrame = scrollView.Frame;
-                btnFrame.Y = navBar.Frame.Y + navBar.Frame.Height + 4 * cz(btnEnter.Frame.Height, Constants.paddingTwenty);
+                btnFrame.Y = navBar.Frame.Y + navBar.Frame.Height + 4 * addPadding(btnEnter.Frame.Height, Constants.paddingTwenty);
                 scrollView.Frame = btnFrame;
                 scrollView.SetNeedsDisplay();
             }
@@ -261,7 +261,7 @@ namespace com.almevan.mobile.ios.ui
 
         private void enterButtonPressed(Boolean bFromBarcodeScanner)
         {
-            jr();
+            hideKeyboard();
 
             String sReference;
 
@@ -292,17 +292,17 @@ namespace com.almevan.mobile.ios.ui
                 }
                 else
                 {
-                    jx(sReference);
+                    submitReference(sReference);
                 }
             }
             catch (CompatibleException cepEx)
             {
                 // Network errors get a separate message from other exceptions.
-                bh(HastyRetryCommunicationLayerException.handleNetworkProgressError(cepEx));
+                showNetworkError(HastyRetryCommunicationLayerException.handleNetworkProgressError(cepEx));
             }
             catch (Exception ex)
             {
-                bi(ex.Message);
+                showError(ex.Message);
             }
         }
 
@@ -377,7 +377,7 @@ namespace com.almevan.mobile.ios.ui
         /// <summary>
         /// The keyboard goes away.
         /// </summary>
-        private void jr()
+        private void hideKeyboard()
         {
             View.EndEditing(true);
         }
@@ -386,19 +386,19 @@ namespace com.almevan.mobile.ios.ui
         /// The reference goes to the handler, which adds it as a piece; the answers about an
         /// earlier reference do not hold for it.
         /// </summary>
-        private void jx(String sReference)
+        private void submitReference(String sReference)
         {
             dataHandler.sPieceReference = sReference;
             dataHandler.PassedData = new com.evderio.logistics.mobile.model.HandlerData();
             dataHandler.enterButtonPressed(false);
         }
 
-        private void bh(String message)
+        private void showNetworkError(String message)
         {
             showFailureDialog(message);
         }
 
-        private void bi(String message)
+        private void showError(String message)
         {
             showFailureDialog(message);
         }
@@ -406,12 +406,12 @@ namespace com.almevan.mobile.ios.ui
         /// <summary>
         /// Where the view with the tag sits in the bar.
         /// </summary>
-        private CGPoint cu(UIView bar, int id)
+        private CGPoint locationOfTag(UIView bar, int id)
         {
             return bar.ViewWithTag(id).Frame.Location;
         }
 
-        private nfloat cz(nfloat height, int padding)
+        private nfloat addPadding(nfloat height, int padding)
         {
             return height + padding;
         }

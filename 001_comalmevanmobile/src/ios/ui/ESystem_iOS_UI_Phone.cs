@@ -293,9 +293,9 @@ namespace com.almevan.mobile.ios.ui
             if (currentAnnotation is not null) {
                 pdfView.CurrentPage.RemoveAnnotation (currentAnnotation);
 
-                int count2 = currentAnnotation.Paths.Length;
+                int pathCount = currentAnnotation.Paths.Length;
 
-                for (int j = 0; j < count2; ++j) {
+                for (int j = 0; j < pathCount; ++j) {
                     drawingPath.MoveTo (touch.LocationInView (null));
                 }
                 currentAnnotation.AddBezierPath (drawingPath);
@@ -386,11 +386,11 @@ namespace com.almevan.mobile.ios.ui
             // Create the Yes and No Actions.
             dialog.AddAction (UIAlertAction.Create (Strings.DLG_SAVE_YES, UIAlertActionStyle.Default, action =>
             {
-                var data2 = new compatibility.java.Vector (pdfView.CurrentPage.Annotations.Length);
+                var annotations = new compatibility.java.Vector (pdfView.CurrentPage.Annotations.Length);
 
-                for (int j = 0; j < (int) pdfView.CurrentPage.Annotations.Length; ++j) data2.add (pdfView.CurrentPage.Annotations [j]);
+                for (int j = 0; j < (int) pdfView.CurrentPage.Annotations.Length; ++j) annotations.add (pdfView.CurrentPage.Annotations [j]);
 
-                intent.putIData (Strings.PARAM_IOS_DRAWING_SAVEOFF, data2);
+                intent.putIData (Strings.PARAM_IOS_DRAWING_SAVEOFF, annotations);
 
                 transition ("StopsUI");
             }));
@@ -592,9 +592,9 @@ namespace com.almevan.mobile.ios.ui
             var button = createNavButton (UIImage.FromBundle ("Icons40x40/privacy_policy.png"), "Icons40x40/privacy_policyOn.png", "Icons40x40/privacy_policyOff.png");
 
             // Make it a bar button item
-            var image = new UIBarButtonItem (button);
+            var barButtonItem = new UIBarButtonItem (button);
 
-            navBar.TopItem.RightBarButtonItem = image;
+            navBar.TopItem.RightBarButtonItem = barButtonItem;
             
             btnAgree.TouchUpInside += (sender, e) =>
             {

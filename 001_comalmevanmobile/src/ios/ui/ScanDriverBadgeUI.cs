@@ -5,8 +5,6 @@ using CoreGraphics;
 using Foundation;
 using UIKit;
 using com.almevan.mobile.data;
-using iOSDevice = com.almevan.mobile.ios.IOSDevice;
-using ProgressViewController = com.almevan.mobile.ios.ui.PopOverRootUI;
 
 namespace com.almevan.mobile.ios.ui
 {
@@ -49,9 +47,9 @@ namespace com.almevan.mobile.ios.ui
             button.SetImage (UIImage.FromBundle ("Icons30x30/profile.png").ImageWithRenderingMode (UIImageRenderingMode.AlwaysOriginal), UIControlState.Normal);
 
             // Make it a bar button item
-            var image = new UIBarButtonItem (button);
+            var barButtonItem = new UIBarButtonItem (button);
 
-            navBar.TopItem.RightBarButtonItem = image;
+            navBar.TopItem.RightBarButtonItem = barButtonItem;
         }
 
         public override void enterState (object stateInput) {
@@ -104,16 +102,16 @@ namespace com.almevan.mobile.ios.ui
 
             var window = UIApplication.SharedApplication.Windows [0];
 
-            if (!(window.RootViewController is ProgressViewController progressViewController)) return;
+            if (!(window.RootViewController is PopOverRootUI rootViewController)) return;
 
             var scannerViewController = new BarcodeScannerAdapter (ref barcodeReader, this, app) {
-                eDevice = (iOSDevice) app.getDevice ()
+                eDevice = (IOSDevice) app.getDevice ()
             };
 
             AddChildViewController (scannerViewController);
             View.AddSubview (scannerViewController.View);
             scannerViewController.DidMoveToParentViewController (this);
-            scannerViewController.presentModalViewController (progressViewController, true);
+            scannerViewController.presentModalViewController (rootViewController, true);
         }
 
         /// <summary>

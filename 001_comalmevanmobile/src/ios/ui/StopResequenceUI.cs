@@ -75,10 +75,10 @@ namespace com.almevan.mobile.ios.ui
             bMustUpdate = false;
             btnSave.Enabled = false;
 
-            // The reload happens only when the state is shown and the collection view exists.
-            if (bVisible && collectionView != null)
+            // The reload happens only when the state is shown and the table exists.
+            if (bVisible && tableView != null)
             {
-                collectionView.ReloadData();
+                tableView.ReloadData();
             }
         }
 
@@ -131,17 +131,11 @@ namespace com.almevan.mobile.ios.ui
         }
 
         /// <summary>
-        /// The app the confirmations are asked in, the table the stops are shown in, and whether
-        /// the screen's view is loaded.
+        /// The app the confirmations are asked in, and whether the screen is shown.
         /// </summary>
         protected object ctx
         {
             get { return app; }
-        }
-
-        UITableView collectionView
-        {
-            get { return tableView; }
         }
 
         bool bVisible
