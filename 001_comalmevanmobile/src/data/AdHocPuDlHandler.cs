@@ -103,7 +103,7 @@ namespace com.almevan.mobile.data
                     BrightpointHandler outer = (BrightpointHandler)handler;
                     getUI().show1OptionYesNoNotice(AdHocPuDlInputState.ADHOC_PU_DL_INPUT, TextProvider.getText(3006), new BrightpointHandler<string>((promptResult) =>{
                         if(promptResult == TextProvider.OK)
-                            ((BrightpointHandler)outer).handle(null);
+                            outer.handle(null);
                         else
                             DataHandler.ignoreAction();
                     }));	// "You have not taken a signature. ^ Recorded this Delivery without one?"

@@ -123,7 +123,7 @@ namespace com.almevan.mobile.data
 					this.loadContainer();
 
 					if (bFromScanner == false)
-						this.addPiece(false, false, tfContainerPromptTextField as IFocusable);
+						this.addPiece(false, false, tfContainerPromptTextField);
 				}, null, AppDef.ALERT_ERROR
 			);
 		}
@@ -177,7 +177,7 @@ namespace com.almevan.mobile.data
 						};
 
 						// Note of interest: IAssociatedObject will cause problems with Xamarin.iOS
-						NVPair choicePU = new NVPair(StringX.null2Empty(((AssociatedObject)(this.JobStopsPU[0])).NameF), StringX.null2Empty(((AssociatedObject)(this.JobStopsPU[0])).ReferenceF));
+						NVPair choicePU = new NVPair(StringX.null2Empty(this.JobStopsPU[0].NameF), StringX.null2Empty(this.JobStopsPU[0].ReferenceF));
 						this.cbJobStopPU.setChoices(choicePU, choices);
 						this.cbJobStopPU.setSelection(0);
 					}
@@ -235,7 +235,7 @@ namespace com.almevan.mobile.data
 								return;
 						};
 
-						NVPair choicePU = new NVPair(StringX.null2Empty(((AssociatedObject)(this.JobStopsPU[0])).NameF), StringX.null2Empty(((AssociatedObject)(this.JobStopsPU[0])).ReferenceF));
+						NVPair choicePU = new NVPair(StringX.null2Empty(this.JobStopsPU[0].NameF), StringX.null2Empty(this.JobStopsPU[0].ReferenceF));
 						this.cbJobStopPU.setChoices(choicePU, choices);
 						this.cbJobStopPU.setSelection(0);
 					}

@@ -88,8 +88,7 @@ namespace com.almevan.mobile.data
 				}
 			}
 
-			NVPair choice2 = new NVPair(this.jobStopID + " - " + sShipToCode, (NVPair)null);
-			cbScanned.append(choice2);
+			cbScanned.append(new NVPair(this.jobStopID + " - " + sShipToCode, null));
 			cbScanned.setSelectedIndex(cbScanned.size() - 1);
 		}
 	}

@@ -645,7 +645,7 @@ namespace com.almevan.mobile.data {
 			if (!sendRequest("mapData", fields))
 				return false;
 			foreach (GPSFix fix in fixes)
-				vGPS.remove((Object) fix);
+				vGPS.remove(fix);
 			LastDateTimeGPS = DateHelper.getSapTimestamp();
 			return true;
 		}

@@ -634,7 +634,7 @@ namespace com.almevan.mobile.data
             if (string.IsNullOrEmpty (appData.mobileDeviceID)) {
                 appData.mobileDeviceID = System.Guid.NewGuid().ToString();
                 appData.mobileXferID = 0;
-                app.setPersistedValue ("mobileDeviceId", (object)appData.mobileDeviceID);
+                app.setPersistedValue ("mobileDeviceId", appData.mobileDeviceID);
                 app.commitEntirePersistence();
             }
         }

@@ -82,7 +82,7 @@ namespace com.almevan.mobile.data
                 Log.write("Connecting to poll messages");
 
                 app.getDataAccessor().sendMessage(msgReq);
-                myMsgs = (GetMessagesResponseMessage)msgReq.getResponseMessage();
+                myMsgs = msgReq.getResponseMessage();
 				
                 var clean = new string[myMsgs.Texts.size()];
                 myMsgs.Texts.copyInto(clean);

@@ -9,7 +9,7 @@ namespace com.almevan.mobile.data
 		/// <summary>
 		/// Bit flags OR-ed together: time ordering plus the piece list setting.
 		/// </summary>
-		public static int sortOrder = StopList.SORT_BY_TIME | (int)StopList.SORT_PIECE_LIST_0;
+		public static int sortOrder = StopList.SORT_BY_TIME | StopList.SORT_PIECE_LIST_0;
 
 		/// <summary>
 		/// The stop loads the list started that have not ended.

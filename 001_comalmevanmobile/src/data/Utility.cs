@@ -45,7 +45,7 @@ namespace lorraLor.utility
 
         public static void removePhoto(object photoURIs, System.Uri photoURI)
         {
-            toVector(photoURIs).remove((object)photoURI);
+            toVector(photoURIs).remove(photoURI);
         }
     }
 }

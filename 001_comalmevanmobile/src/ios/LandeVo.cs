@@ -351,7 +351,7 @@ namespace com.almevan.mobile.ios
                 actionSheet.Clicked += (s, e) =>
                 {
                     UIActionSheet us = (UIActionSheet)s;
-                    String bt = us.ButtonTitle((nint)e.ButtonIndex);
+                    String bt = us.ButtonTitle(e.ButtonIndex);
 
                     for (int i = 0; i < aButtons.Length; ++i)
                     {

@@ -130,8 +130,8 @@ namespace com.almevan.mobile.ios
         {
             {
                 // verify that state being transitioned from is still the current state
-                Object stateAObj = (Object) currentState;
-                Object stateBObj = (Object) callingState;
+                Object stateAObj = currentState;
+                Object stateBObj = callingState;
 
                 // A stale caller (a state that is no longer current) is ignored without error,
                 // which drops duplicate or late transition requests.

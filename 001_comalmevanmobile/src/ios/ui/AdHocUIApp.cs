@@ -398,7 +398,7 @@ namespace com.almevan.mobile.ios.ui
 
 			deliveryTab.View.Hidden = false;
 			signatureTab.View.Hidden = true;
-			tabBar.SelectedItem = (UITabBarItem)tabBar.Items[0];
+			tabBar.SelectedItem = tabBar.Items[0];
 
 			signatureTab.signaturePad.ClearSignature();
 		}

@@ -77,26 +77,26 @@ namespace com.almevan.mobile.ios.ui
                 });
             }
 
-            UIView ecBar = findViewById(Constants.barView9) as UIView;
+            UIView ecBar = findViewById(Constants.barView9);
 
-            EcChoiceBox ebScanMode = (EcChoiceBox)findViewById(Constants.choiceEntryMode) as EcChoiceBox;
+            EcChoiceBox ebScanMode = (EcChoiceBox)findViewById(Constants.choiceEntryMode);
             // Because initUI is called again after each selection, these handlers are attached
             // on its first run only.
             if (bHandlersAttached == false)
                 ebScanMode.dialogSelectedEventListener += new EcChoiceBox.dialogSelectedEventHandler(ebScanMode_handleDialogSelectedEvent);
 
-            EcChoiceBox ebPromptType = (EcChoiceBox)findViewById(Constants.choiceRefEntryType) as EcChoiceBox;
+            EcChoiceBox ebPromptType = (EcChoiceBox)findViewById(Constants.choiceRefEntryType);
             if (bHandlersAttached == false)
                 ebPromptType.dialogSelectedEventListener += new EcChoiceBox.dialogSelectedEventHandler(ebPromptType_handleDialogSelectedEvent);
 
-            EcLabel tvClientMessage = (EcLabel)findViewById(Constants.textClientCustomMessage) as EcLabel;
+            EcLabel tvClientMessage = (EcLabel)findViewById(Constants.textClientCustomMessage);
 
-            EcChoiceBox ebDeliveryMode = (EcChoiceBox)findViewById(Constants.choiceDeliveryMode) as EcChoiceBox;
+            EcChoiceBox ebDeliveryMode = (EcChoiceBox)findViewById(Constants.choiceDeliveryMode);
             if (bHandlersAttached == false)
                 ebDeliveryMode.dialogSelectedEventListener += new EcChoiceBox.dialogSelectedEventHandler(ebDeliveryMode_handleDialogSelectedEvent);
             bHandlersAttached = true;
 
-            EcLabel lblRecipient = (EcLabel)findViewById(Constants.textDeliveryName) as EcLabel;
+            EcLabel lblRecipient = (EcLabel)findViewById(Constants.textDeliveryName);
 
             ((EcLabel)findViewById(Constants.textDeliveryName)).Text = dataHandler.getPlaceholderName();
 

@@ -99,7 +99,7 @@ namespace com.almevan.mobile.ios.ui
             {
                 AppDelegate appDelegate = (
                     AppDelegate)UIApplication.SharedApplication.Delegate;
-                IOSDevice device = (IOSDevice)appDelegate.device;
+                IOSDevice device = appDelegate.device;
                 if (device.isBarcodeListening())
                 {
                     device.barcodeListener.stop();
@@ -288,7 +288,7 @@ namespace com.almevan.mobile.ios.ui
             // The device is captured by the scan and photo handlers below, so they use the device
             // current at initUI time.
             AppDelegate appDelegate = (AppDelegate)UIApplication.SharedApplication.Delegate;
-            IOSDevice device = (IOSDevice)appDelegate.device;
+            IOSDevice device = appDelegate.device;
             // Setup Barcode button.
             this.btnScan = UIButton.FromType(UIButtonType.RoundedRect);
             this.btnScan.SetTitle(Strings.scan_barcode, UIControlState.Normal);

@@ -55,7 +55,7 @@ namespace com.almevan.mobile.ios.ui
             int inputFontSize = Utility.getInputBoxFontSizeByDeviceType();
 
             AppDelegate appDelegate = (AppDelegate)UIApplication.SharedApplication.Delegate;
-            IOSDevice device = (IOSDevice)appDelegate.device;
+            IOSDevice device = appDelegate.device;
 
             // Setup mileage input box.
             this.tfStartMileage.Frame = new CoreGraphics.CGRect(tfStartMileage.Frame.X, ViewUIConstants.STANDARD_HEIGHT_32,

@@ -90,8 +90,8 @@ namespace com.almevan.mobile.ios.ui
                         // With no image, the URI is cleared and the scroll view two levels up from
                         // the button's parent is removed.
                         appData.photoURI = null;
-                        var btnParent = ((UIView)btnDelete.Superview);
-                        var photoFrame = ((UIView)btnParent.Superview);
+                        var btnParent = btnDelete.Superview;
+                        var photoFrame = btnParent.Superview;
                         ((UIScrollView)photoFrame.Superview).RemoveFromSuperview();
                     }
                 }

@@ -55,7 +55,7 @@ namespace com.almevan.mobile.ios.ui
             int inputFontSize = Utility.getInputBoxFontSizeByDeviceType();
 
             AppDelegate appDelegate = (AppDelegate)UIApplication.SharedApplication.Delegate;
-            IOSDevice device = (IOSDevice)appDelegate.device;
+            IOSDevice device = appDelegate.device;
 
             // Setup UI for common logic in subclass.
             base.initUI(false);

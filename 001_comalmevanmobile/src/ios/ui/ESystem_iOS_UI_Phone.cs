@@ -158,7 +158,7 @@ namespace com.almevan.mobile.ios.ui
             int size = parent.Subviews.Length;
 
             for (int i = 0; i < size; ++i) {
-                var subview = (UIView) parent.Subviews [i];
+                var subview = parent.Subviews [i];
                 y += subview.Frame.Width > 0 ? (int) (subview.Frame.Height + photoPadY) : 0;
             }
 
@@ -388,7 +388,7 @@ namespace com.almevan.mobile.ios.ui
             {
                 var annotations = new compatibility.java.Vector (pdfView.CurrentPage.Annotations.Length);
 
-                for (int j = 0; j < (int) pdfView.CurrentPage.Annotations.Length; ++j) annotations.add (pdfView.CurrentPage.Annotations [j]);
+                for (int j = 0; j < pdfView.CurrentPage.Annotations.Length; ++j) annotations.add (pdfView.CurrentPage.Annotations [j]);
 
                 intent.putIData (Strings.PARAM_IOS_DRAWING_SAVEOFF, annotations);
 

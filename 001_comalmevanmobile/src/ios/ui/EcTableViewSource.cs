@@ -109,7 +109,7 @@ namespace com.almevan.mobile.ios.ui
 
         public void selectRow(UITableView tableView, int row)
         {
-            var touchedRow = NSIndexPath.FromRowSection ((nint)row, (nint)0);
+            var touchedRow = NSIndexPath.FromRowSection (row, 0);
 			tableView.SelectRow(touchedRow, true, UITableViewScrollPosition.None);
         }
 

@@ -45,7 +45,7 @@ namespace com.almevan.mobile.ios.ui
             int inputFontSize = Utility.getInputBoxFontSizeByDeviceType();
 
             AppDelegate appDelegate = (AppDelegate)UIApplication.SharedApplication.Delegate;
-            IOSDevice device = (IOSDevice)appDelegate.device;
+            IOSDevice device = appDelegate.device;
 
             // Setup late reason input box.
             this.cbLateReason.isEditable = false;

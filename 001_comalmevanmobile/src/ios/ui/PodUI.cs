@@ -83,7 +83,7 @@ namespace com.almevan.mobile.ios.ui
                 SimpleTextData.setText(tfPodWeight, (String)dataHandler.getElement(PodHandler.DATA_WEIGHT_DELIVERED));
                 SimpleTextData.setText(tfPodWaitTime, (String)dataHandler.getElement(PodHandler.DATA_WAIT_TIME));
                 cbWeightNumPieces.setText((String)dataHandler.getElement(PodHandler.DATA_LABEL_WEIGHT_DELIVERED));
-                cbWeightNumPieces.setIndex(((PodHandler)dataHandler).getWeightNumPiecesIndex());
+                cbWeightNumPieces.setIndex(dataHandler.getWeightNumPiecesIndex());
                 scrollView.ContentSize = new CGSize(UIScreen.MainScreen.Bounds.Size.Width, 1060.0f);
                 scrollView.Bounces = true;
                 scrollView.SetContentOffset(new CGPoint(0, 0), false);
@@ -239,7 +239,7 @@ namespace com.almevan.mobile.ios.ui
         internal void onPhotoCapturedEvent(object sender, IOSDevice.PhotoCapturedEventArgs e)
         {
             // Store photo in Vector list
-            dataHandler.storePhotoInList((UIImage)e.image);
+            dataHandler.storePhotoInList(e.image);
             redisplayFirstPhoto(scrollView);
         }
 

@@ -131,7 +131,7 @@ namespace com.almevan.mobile.ios.ui
 
         void onCbMissingPiecesReleased(EcChoiceBox ecChoiceBox, int selectedIndex, int buttonIndex)
         {
-            ((ScanOnOffHandler)dataHandler).updateMissingPiecePrompt(selectedIndex);
+            dataHandler.updateMissingPiecePrompt(selectedIndex);
         }
 
         /// <summary>
@@ -139,7 +139,7 @@ namespace com.almevan.mobile.ios.ui
         /// </summary>
         void onCbLastNScannedReleased(EcChoiceBox ecChoiceBox, int selectedIndex, int buttonIndex)
         {
-            ((ScanOnOffHandler)dataHandler).updateLastN(ecChoiceBox.buttons[selectedIndex]);
+            dataHandler.updateLastN(ecChoiceBox.buttons[selectedIndex]);
         }      
 
         private void ReleaseDesignerOutlets()

@@ -237,7 +237,7 @@ namespace com.almevan.mobile.ios.ui
                         if (ApplicationData.SCAN_EXCLUDE_NONE == appData.scanExcludeType)
                             maxHeight = 400;
 
-                        maxHeight = Math.Min(maxHeight, ((View)listView).getHeightForListHeader() + ((View)listView).getHeightForListBody());
+                        maxHeight = Math.Min(maxHeight, listView.getHeightForListHeader() + listView.getHeightForListBody());
                         double listViewHeight = maxHeight;
 
                         float fPadding = app.getResources().getDimension(Resource.dimen.normal_information_margin);

@@ -203,7 +203,7 @@ namespace com.almevan.mobile.ios.ui
             // The second point is clamped to the frame, e.g. x2 = -5 becomes 0 and x2 = 400 in a
             // 300-wide frame becomes 300.
             points[1] = new CGPoint((nfloat)Math.Max(0, Math.Min(x2, this.Frame.Width)), (nfloat)Math.Max(0, Math.Min(y2, this.Frame.Height)));
-            points[2] = new CGPoint((nfloat)Frame.Width, (nfloat)Frame.Height);
+            points[2] = new CGPoint(Frame.Width, Frame.Height);
             bitmap.SetFillColor(UIColor.White.CGColor);
             bitmap.StrokeLineSegments(points);
             

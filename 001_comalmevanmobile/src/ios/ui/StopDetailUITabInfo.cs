@@ -124,7 +124,7 @@ namespace com.almevan.mobile.ios.ui {
 		[System.Runtime.CompilerServices.MethodImpl (System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		protected virtual void initUI () {
 			btnStopComplete.TouchUpInside += (sender, e) => {
-				ViewController displayer = (ViewController)Globals.AppGlobals.frontController ();
+				ViewController displayer = Globals.AppGlobals.frontController ();
 
 				StopToCompleteEvent evt = new StopToCompleteEvent (StopToCompleteEvent.STOP_TO_COMPLETE_STATUS, ViewController.StopList [ViewController.SelectedStopIndex].id,
 					Globals.KEY_STATUS_COMPLETE);

@@ -63,13 +63,13 @@ namespace com.almevan.mobile.ios.ui {
 			vc.tracker.trackEvent("Stop Detail", "Job Changed", "", 77);
 
 			Repository repository = vc.model;
-			CurrentOnDemandStopVO currentOnDemandStop = (CurrentOnDemandStopVO)vc.model.list<CurrentOnDemandStopVO>("CurrentOnDemandStopVO", true).FirstOrDefault();
+			CurrentOnDemandStopVO currentOnDemandStop = vc.model.list<CurrentOnDemandStopVO>("CurrentOnDemandStopVO", true).FirstOrDefault();
 
 			NSString sql = new NSString("SELECT * FROM JobVO WHERE id = ? LIMIT 1");
 
 			int selectedId = Convert.ToInt32(table.rows_[e.RowUsed - 1][0]);
 
-			IDataRow[] jobs = ((Repository)repository).SelectList(sql, false, new Object[] { Convert.ToInt32(selectedId) }).ToArray();
+			IDataRow[] jobs = repository.SelectList(sql, false, new Object[] { selectedId }).ToArray();
 
 			if (jobs.Length == 1)
 			{

@@ -192,7 +192,7 @@ namespace com.almevan.mobile.ios.ui
             // current flags and job types before the stop state opens; the result comes back
             // through handlePullDataResult.
             CallStatePullDataThread thr = new CallStatePullDataThread(this);
-            thr.Start((Object)iaStep);
+            thr.Start(iaStep);
 		}	
 		
 		/// <summary>

@@ -72,7 +72,7 @@ namespace com.almevan.mobile.ios.ui
                 signaturePad = new SignaturePad();
                 UILabel lblHeader = (UILabel)Common.getViewObjectFromTableView(tvSignature, "lblHeader");
                 UITextView tvFooter = (UITextView)Common.getViewObjectFromTableView(tvSignature, "tvFooter");
-                UIView sigPadView = (UIView)Common.getViewObjectFromTableView(tvSignature, "sigPadView");
+                UIView sigPadView = Common.getViewObjectFromTableView(tvSignature, "sigPadView");
                 signaturePad.CreateNewSignaturePad(lblHeader, sigPadView, tvFooter);
                 // The header and footer text are only set when a signature is required; otherwise
                 // signaturePad stays null and the Next handler sends empty strings for the
