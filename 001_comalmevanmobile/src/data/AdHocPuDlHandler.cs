@@ -62,9 +62,6 @@ namespace com.almevan.mobile.data
             // sign. A decline with no signature asks for confirmation first.
             if((bDeclinedToSign == false) && (signaturePad.getData() == null))
             {
-                Date zPodDateTime = podDateTime;
-                var zCameFromScanner = bFromScanner;
-                var zPhotoURI = photoURI;
                 getUI().queryCustomer(true, new BrightpointHandler<object>((data) =>{
 					var cr = (GenerationalCarrierDataResponseMessage.CarrierDataResponse)data;
 					if(Log.DEBUG) { Log.write(" Annotough Signature: \"" + cr.MobileSignatureAnnotation + "\""); }
@@ -135,8 +132,6 @@ namespace com.almevan.mobile.data
 
 
         private void handleDeclinedSignature(object data) {
-            var res = (ITabController) data;
-
             String title = TextProvider.getText(TextProvider.ADHOC_PU_DL_PROMPT);
             var podName = tfPodName.getText().Trim();
 

@@ -110,13 +110,11 @@ namespace com.almevan.mobile.data
 						{
 							if (Config.requireDriverToReceiveCODAmount)
 							{
-								string item = app.getString(R.@string.err_need_cod_amount_received);
-								app.showMessage(item);
-								ITextField f = (ITextField)tfAmountReceived;
+								app.showMessage(app.getString(R.@string.err_need_cod_amount_received));
 								// Focus is requested on a later async pass, after the message is
 								// shown.
 								var focusRequest = new FocusRequest();
-								focusRequest.f = f;
+								focusRequest.f = tfAmountReceived;
 
 								async(focusRequest.requestFocus);
 
@@ -135,9 +133,8 @@ namespace com.almevan.mobile.data
 							    amtReceived != double.Parse(appData.getSelectedStopItem().codAmount))
 							{
 								app.showNoYesMessage(app.getString(R.@string.cod_amount_entered_is_not_original));
-								bool alertValue = app.alertYesNoValue;
 
-								if (alertValue)
+								if (app.alertYesNoValue)
 									bEditCOD = true;
 								else
 								{
@@ -149,11 +146,9 @@ namespace com.almevan.mobile.data
 					}
 					catch (Exception e)
 					{
-						string item1 = app.getString(R.@string.err_invalid_value);
-						app.showMessage(item1);
-						ITextField f1 = (ITextField)tfAmountReceived;
+						app.showMessage(app.getString(R.@string.err_invalid_value));
 						var focusRequest = new FocusRequest();
-						focusRequest.f = f1;
+						focusRequest.f = tfAmountReceived;
 
 						async(focusRequest.requestFocus);
 
@@ -171,9 +166,7 @@ namespace com.almevan.mobile.data
 
 			try
 			{
-				ApplicationData _appData = appData;
 				MobileApplication _myApp = myApp;
-				IApplication _app = app;
 
 
 				var acceptToStationFlow = appData.jobItem != null && appData.jobItem.atsFlow;
@@ -191,7 +184,7 @@ namespace com.almevan.mobile.data
 					}
 				}
 
-				message = Cmd.driverStopCommit(_appData.jobID, appData.getSelectedStopItem().locationCode, appData.getSelectedStopItem().cityLocType, Cmd.getState(), appData.driverID, appData.selectedCarrierRouteID, _myApp.encode(problemNote), cbCodCollected.getSelectedItemText(), mAppData: _appData, myApp: _myApp, app: _app);
+				message = Cmd.driverStopCommit(appData.jobID, appData.getSelectedStopItem().locationCode, appData.getSelectedStopItem().cityLocType, Cmd.getState(), appData.driverID, appData.selectedCarrierRouteID, _myApp.encode(problemNote), cbCodCollected.getSelectedItemText(), mAppData: appData, myApp: _myApp, app: app);
 			}
 			catch (Exception e)
 			{

@@ -8,11 +8,6 @@ namespace com.almevan.mobile.util
     /// </summary>
     public class DateHelper
     {
-        public static String getTimestamp()
-        {
-            return DateTime.UtcNow.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
-        }
-
         public static String getSapTimestamp()
         {
             return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);

@@ -489,7 +489,6 @@ namespace com.almevan.mobile.data
             httpResult = appData.replyValidEventRefs (sFilter);
 
             setModeResult (httpResult ? RESULT_SUCCESS : RESULT_FAILURE);
-            IApplication app = ec.getApplication();
             // The lookup goes back to the screen that asked for it, which checks its reference
             // against the references found.
             transitionToMenuState = ec.buttonListener (ui);

@@ -71,10 +71,8 @@ namespace com.almevan.mobile.data
 
         internal void pollMessages()
         {
-            string myTimeStamps;
             GetMessagesResponseMessage myMsgs = null;
 			
-            myTimeStamps = DateHelper.getTimestamp();
             var msgReq = new GetMessagesRequestMessage("query");
 			
             try

@@ -21,8 +21,7 @@ namespace com.almevan.mobile.data
 		{
 			Action<object> listener = delegate(object data)
 			{
-				object choice = data;
-				if (Equals(choice, StatedDialog.YES))
+				if (Equals(data, StatedDialog.YES))
 				{
 					// A user GUID that does not parse is replaced by the override GUID before
 					// moving on.
@@ -36,7 +35,7 @@ namespace com.almevan.mobile.data
 					}
 					badgeOK();
 				}
-				else if (Equals(choice, StatedDialog.NO))
+				else if (Equals(data, StatedDialog.NO))
 				{
 					runtime.showWaitDialog("Getting session...");
 					new RESTTimer(runtime, new RESTRequest(RESTRequest.GET_ME, RESTRequest.TYPE_TEXT, new BaseCallback(runtime, delegate(string response) {

@@ -16,8 +16,6 @@ namespace com.almevan.mobile.ios.ui {
 	public class AboutUI: NavBarState {
 
 		protected override void initUI() {
-			ApplicationData appData = ApplicationData.sharedApplicationData();
-
 			// Navigation bar logo
 			UITitleView titleView = GuiToolkit.CreateLogoImageView(View, GuiToolkit.TNT_APP, navBar, Resource.id.navbar_proximio_logo, GuiToolkit.CUSTOMER_LOGO_WIDTH_NORMAL);
 			navBar.TopItem.TitleView = titleView;

@@ -59,8 +59,6 @@ namespace com.almevan.mobile.ios.ui
             // screen.
             setCursor(true);
 
-            System.Net.WebResponse[] responses = null;
-
             try
             {
 				dataHandler.acceptRejectAllJobs (this, (IAssociatedObjectList)tableView.Source, bAccept);

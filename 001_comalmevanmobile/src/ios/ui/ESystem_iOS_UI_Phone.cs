@@ -36,11 +36,9 @@ namespace com.almevan.mobile.ios.ui
         protected virtual void addPhotosToUI (UIView parent, object photoURIs, bool bRemoveExisting) => addPhotosToUI (this, parent, photoURIs, ref vPhotos, app, photoPadY, bRemoveExisting);
 
         internal static void addPhotosToUI (IPhotoState ui, UIView parent, object photoURIs, ref compatibility.java.Vector vPhotos, IApplication app, nfloat photoPadY, bool bRemoveExisting) {
-            var data2 = photoURIs;
-
             // If the photo data object is a list of URIs (pending photo transfers).
-            if (data2 is List<Uri>) {
-                var data = (List<Uri>) data2;
+            if (photoURIs is List<Uri>) {
+                var data = (List<Uri>) photoURIs;
 
                 // Save the photos in memory.
                 ui.photoURIs = data;
@@ -52,12 +50,12 @@ namespace com.almevan.mobile.ios.ui
                 ui.positionPhotos ();
             }
             // Else if the photo data object is an actual vector of photos (current photos).
-            else if (data2 is compatibility.java.Vector) {
+            else if (photoURIs is compatibility.java.Vector) {
                 // If we need to remove the existing photos.
                 if (bRemoveExisting)
                     removeAllPhotosFromUI (vPhotos, photoPadY);
 
-                var data = (compatibility.java.Vector) data2;
+                var data = (compatibility.java.Vector) photoURIs;
 
                 // Add the photos to the photo vector.
                 vPhotos.addAll (data);

@@ -92,9 +92,8 @@ namespace com.almevan.mobile.ios.ui {
 
 			// The scroll view moves up 50 points, and its height becomes the view's bottom minus
 			// 140. For example, a bottom of 568 gives a height of 428.
-			nfloat m_h = View.Frame.Bottom;
 			CGRect newFrame = new CGRect(scrollViewFrame.X, scrollViewFrame.Y - 50.0f,
-													scrollViewFrame.Width, m_h - 140.0f);
+													scrollViewFrame.Width, View.Frame.Bottom - 140.0f);
 			sv.Frame = newFrame;
 		}
 

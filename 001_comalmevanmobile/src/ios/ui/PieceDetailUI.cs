@@ -272,7 +272,6 @@ namespace com.almevan.mobile.ios.ui
         private void doneAction(object sender, EventArgs args)
         {
             DismissViewController(true, null);
-            IApplication app = this.app;
             app.requestStateChange(StateControl.SC_SWITCH_TASK, StateControl.SC_PIECE_ACTION, ((String)dataHandler.getElement(PieceDetailHandler.DATA_STATE_INPUT)) + StateControl.SC_DELIMITER +
                         ((String)dataHandler.getElement(PieceDetailHandler.DATA_LOCATION)) + StateControl.SC_DELIMITER + ((String)dataHandler.getElement(PieceDetailHandler.DATA_ACTION_BUTTON_TASK)));
         }

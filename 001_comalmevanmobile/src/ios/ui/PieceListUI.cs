@@ -101,7 +101,6 @@ namespace com.almevan.mobile.ios.ui
             }
             else
             {
-                IApplication app = this.app;
                 // A piece with no pickup time can always be opened.
                 if (pieceItem.getPickupDateTimeText() != null)
                 {
@@ -138,7 +137,6 @@ namespace com.almevan.mobile.ios.ui
 
         protected override void backButtonPressed()
         {
-            IApplication app = this.app;
             app.requestStateChange(StateControl.SC_SWITCH_TASK, StateControl.SC_POD);
         }
 

@@ -118,7 +118,6 @@ namespace com.almevan.mobile.ios.ui
 
         protected override void backButtonPressed()
         {
-            IApplication app = this.app;
             // Back returns to the state and arguments stored in the handler, not to a fixed
             // screen.
             app.requestStateChange(StateControl.SC_GO_TO, (int)dataHandler.getElement(ScanOnOffHandler.SCAN_ON_OFF_RETURN),
@@ -203,7 +202,6 @@ namespace com.almevan.mobile.ios.ui
         private void btnEnterClickAction(object sender, EventArgs args)
         {
             uitfPieceRef.ResignFirstResponder();
-            IApplication app = this.app;
             app.requestStateChange(StateControl.SC_SWITCH_TASK, StateControl.SC_PIECE_DETAIL, uitfPieceRef.Text + StateControl.SC_DELIMITER +
                 ((String)dataHandler.getElement(ScanOnOffHandler.LOCATION)));
         }

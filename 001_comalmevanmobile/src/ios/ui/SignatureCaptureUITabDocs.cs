@@ -238,7 +238,6 @@ namespace com.almevan.mobile.ios.ui
                             maxHeight = 400;
 
                         maxHeight = Math.Min(maxHeight, listView.getHeightForListHeader() + listView.getHeightForListBody());
-                        double listViewHeight = maxHeight;
 
                         float fPadding = app.getResources().getDimension(Resource.dimen.normal_information_margin);
                         float fListFinalWidth = app.getResources().getDimension(Resource.dimen.scan_dialog_margin);
@@ -248,7 +247,7 @@ namespace com.almevan.mobile.ios.ui
                         scanDialog.setAllowDescriptionField(false);
                         scanDialog.setRequireDescriptionField(false);
                         scanDialog.setDocumentScanBtnVisibility(true);
-                        scanDialog.addList(listView, (fListFinalWidth * 0.85f), ((float)listViewHeight), 2f);
+                        scanDialog.addList(listView, (fListFinalWidth * 0.85f), maxHeight, 2f);
                         scanDialog.show();
                         scanDialog.setDialogMessageMaxLines(10);
                         scanDialog.resizeDialog((int)(fListFinalWidth * 0.9f), dialogHeight);

@@ -97,11 +97,10 @@ namespace com.almevan.mobile.ios.ui {
 				   Globals.KEY_STATUS_PENDING,
 				   jobs[0].Column("TrackingNoList")};
 
-				Repository repo = vc.model;
 				NSString sqlCom = new NSString("INSERT INTO CurrentOnDemandStopVO(entityState,CardMerchAddressID,CardMerchCity,CardMerchCompany,CardMerchDisplayText,CardMerchName,CardMerchPhone,CardMerchRoom,CardMerchState,CardMerchZip,DueTime,HideReadyTime,id,JobID,NoteList,NoteType1List,NoteType2List,NoteType3List,Ordinal,PackageList,ReadyTime,StopStatus,TrackingNoList) "
 					+ "VALUES(0,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?)");
 
-				repo.Dbcon.Execute(sqlCom, parms);
+				repository.Dbcon.Execute(sqlCom, parms);
 			}
 
 			Globals.AppGlobals.frontController().refreshDetail(2);
@@ -130,8 +129,7 @@ namespace com.almevan.mobile.ios.ui {
 			vc.preferences.ShowDetailOK = vc.model.getShowEarlyLateFlag ();
 			Repository repository = new Repository (vc.Databasefilepath);
 
-			StopDetailUITabInfo stopDetailUITabInfo = new StopDetailUITabInfoOnDemand (tabHost);
-			tabHost.tabInfoOnDemand = stopDetailUITabInfo;
+			tabHost.tabInfoOnDemand = new StopDetailUITabInfoOnDemand (tabHost);
 
 			lblStopDetailJobsHeader.Text = Globals.AppGlobals.JobsForStop ();
 			lblStopDetailJobsHeader.TextColor = UIColor.White;
