@@ -46,7 +46,7 @@ namespace com.almevan.mobile.data
 		{
 			Vector vStopIndexes = new Vector();
 			if (locationCode.Length == 0)
-				vStopIndexes.addElement(-1);
+				vStopIndexes.addElement(ApplicationData.NO_STOP_SELECTED);
 			else
 				vStopIndexes = appData.findStopsAtLocation(locationCode);
 			if (vStopIndexes.isEmpty())
@@ -97,12 +97,12 @@ namespace com.almevan.mobile.data
 
 			// -1 means the caller named no stop, so the next stop to arrive at is chosen here. It
 			// can still come back as -1, and then nothing below runs.
-			if (stopIndex == -1)
+			if (stopIndex == ApplicationData.NO_STOP_SELECTED)
 			{
 				stopIndex = appData.findStopToArrive();
 			}
 
-			if (stopIndex != -1)
+			if (stopIndex != ApplicationData.NO_STOP_SELECTED)
 			{
 				var item = (StopItem)appData.validLocationDataList.get(stopIndex);
 
@@ -160,14 +160,14 @@ namespace com.almevan.mobile.data
 				departStack.remove(item);
 
 				// unselect stop
-				appData.selectedStop = -1;
+				appData.selectedStop = ApplicationData.NO_STOP_SELECTED;
 
 				// update stop lists
 				appData.findAllStopsToArrive();
 				appData.findAllStopsToDepart();
 
 				// select a new stop if none are selected and there are stops to arrive at
-				if (!bSetNewStopSelected && (appData.selectedStop == -1) && !appData.validLocationDataList.isEmpty())
+				if (!bSetNewStopSelected && (appData.selectedStop == ApplicationData.NO_STOP_SELECTED) && !appData.validLocationDataList.isEmpty())
 				{
 					appData.selectedStop = 0;
 				}

@@ -16,7 +16,7 @@ namespace com.almevan.mobile.data
         /// Lowest int value, so no real mode code can collide with it; doUpdate matches none of its
         /// branches for it.
         /// </summary>
-        public const int MODE_UNDEFINED = unchecked((int)0x80000000);
+        public const int MODE_UNDEFINED = int.MinValue;
         public const int MODE_LOGIN = 2;
         public const int MODE_GET_MANIFESTS = 6;
         public const int MODE_GET_STOPS = 11;

@@ -107,16 +107,16 @@ namespace com.almevan.mobile.ios.ui
             // The reference entry type is restored only for manual and auto modes.
             if (scanMode == Constants.SCAN_MODE_MANUAL_ID)
             {
-                ((EcChoiceBox)findViewById(Constants.choiceEntryMode)).setIndex(0);
+                ((EcChoiceBox)findViewById(Constants.choiceEntryMode)).setIndex(Constants.SCAN_MODE_MANUAL_ID);
                 ((EcChoiceBox)findViewById(Constants.choiceRefEntryType)).setIndex(promptMode);
             }
             else if (scanMode == Constants.SCAN_MODE_PROMPT_ID)
             {
-                ((EcChoiceBox)findViewById(Constants.choiceEntryMode)).setIndex(2);
+                ((EcChoiceBox)findViewById(Constants.choiceEntryMode)).setIndex(Constants.SCAN_MODE_PROMPT_ID);
             }
             else
             {
-                ((EcChoiceBox)findViewById(Constants.choiceEntryMode)).setIndex(1);
+                ((EcChoiceBox)findViewById(Constants.choiceEntryMode)).setIndex(Constants.SCAN_MODE_AUTO_ID);
                 ((EcChoiceBox)findViewById(Constants.choiceRefEntryType)).setIndex(promptMode);
             }
 

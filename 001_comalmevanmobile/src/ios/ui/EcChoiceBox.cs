@@ -153,18 +153,18 @@ namespace com.almevan.mobile.ios.ui
         {
             // A toolbar button ends the picking.
             this.EndEditing(true);
-            if (buttonIndex == 0)
+            if (buttonIndex == ComboBox.OK)
                 selectedIndex = (int)picker.SelectedRowInComponent(0);
             if (OnSelectItem != null)
                 OnSelectItem(this, selectedIndex, buttonIndex);
             if (dialogSelectedEventListener != null)
                 dialogSelectedEventListener(this, selectedIndex, buttonIndex);
-            if (buttonIndex == 0 && ChoiceBoxSelectionChanged != null)
+            if (buttonIndex == ComboBox.OK && ChoiceBoxSelectionChanged != null)
                 ChoiceBoxSelectionChanged(this, EventArgs.Empty);
             // A job box tells its tab the job chosen, and a list's box selects its row.
-            if (buttonIndex == 0 && jobListener != null)
+            if (buttonIndex == ComboBox.OK && jobListener != null)
                 jobListener.jobChanged(this, new JobSelectedEventArgs(selectedIndex));
-            if (buttonIndex == 0 && lw_ != null)
+            if (buttonIndex == ComboBox.OK && lw_ != null)
                 lw_.listItemSelected(selectedIndex, getSelectedObject());
             if (this.itemSelectedCallback != null)
             {
@@ -363,7 +363,7 @@ namespace com.almevan.mobile.ios.ui
         {
             OnSelectItem += (cb, index, buttonIndex) =>
             {
-                if (buttonIndex == 0)
+                if (buttonIndex == ComboBox.OK)
                 {
                     slimPickerChanged = true;
                     handler(this, new EventDataV2(eventData, key, getSelectedString()));
@@ -460,12 +460,12 @@ namespace com.almevan.mobile.ios.ui
 
         private void btnOneClicked(object sender, EventArgs e)
         {
-            this.itemSelected(0);
+            this.itemSelected(ComboBox.OK);
         }
 
         private void btnTwoClicked(object sender, EventArgs e)
         {
-            this.itemSelected(1);
+            this.itemSelected(ComboBox.CANCEL);
         }
 
         //

@@ -120,7 +120,7 @@ namespace com.almevan.mobile.ios.ui
         {
 			System.Diagnostics.Debug.WriteLine("Route id '" + ecChoiceBox.ItemAtIndex(selectedIndex) + "'");
             ecChoiceBox.setSelectedIndex(selectedIndex);
-            if (buttonIndex != 0 || String.IsNullOrEmpty(_tfDriverRoute.Text))
+            if (buttonIndex != ComboBox.OK || String.IsNullOrEmpty(_tfDriverRoute.Text))
                 return;
             var returnValue = new EcMessage(EcMessage.Status.ok);
             returnValue.Data = ecChoiceBox.ItemAtIndex(selectedIndex);

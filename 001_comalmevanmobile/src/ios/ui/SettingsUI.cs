@@ -103,10 +103,10 @@ namespace com.almevan.mobile.ios.ui {
 			if(selectedIndex != ComboBox.NONE)
 				ecChoiceBox.highlightedIndex = selectedIndex;
 			
-			if(buttonIndex == 0)
+			if(buttonIndex == ComboBox.OK)
 				ecChoiceBox.selectedIndex = ecChoiceBox.highlightedIndex;
 
-			if(buttonIndex == 1)
+			if(buttonIndex == ComboBox.CANCEL)
 				ecChoiceBox.setSelectedIndex(ecChoiceBox.selectedIndex);
 		}
 

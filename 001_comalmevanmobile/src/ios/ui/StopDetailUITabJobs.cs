@@ -105,8 +105,8 @@ namespace com.almevan.mobile.ios.ui {
 
 			Globals.AppGlobals.frontController().refreshDetail(2);
 
-			tabHost.segJobInfo.SelectedSegment = 0;
-			tabHost.tabSelected(0);
+			tabHost.segJobInfo.SelectedSegment = StopDetailUI.TAB_INFO;
+			tabHost.tabSelected(StopDetailUI.TAB_INFO);
 		}
 
         [System.Runtime.CompilerServices.MethodImpl (System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
