@@ -122,7 +122,7 @@ namespace com.almevan.mobile.data
 
 				// check that previous stop departed, if so then process any departloctype for this stop
 				var bAlreadyArrived = arriveDateTime != null;
-				var bAlreadyDeparted = (item.departDateTime != null) && !item.departDateTime.@equals(BaseConstants.ANDROID_CLEAR_DATE);
+				var bAlreadyDeparted = (item.departDateTime != null) && !item.departDateTime.equals(BaseConstants.ANDROID_CLEAR_DATE);
 				var bNoDepart = Config.stopsRequireDepart && item.departLocType.Equals(ApplicationData.LOC_TYPE_NO_DEPART);
 				var bIsCurrentStop = appData.selectedStop == stopIndex;
 				bool bShouldDepart = ((!bAlreadyArrived ||

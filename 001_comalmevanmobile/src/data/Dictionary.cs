@@ -347,7 +347,7 @@ namespace com.almevan.mobile.data
 						try
 						{
 							var i = entry.IndexOf(delimiter);
-							key = int.Parse(entry.Substring(0, i - 0));
+							key = int.Parse(entry.Substring(0, i));
 							value = entry.Substring(i + ldelimiter);
 						}
 						catch (Exception ex2)

@@ -86,7 +86,7 @@ namespace com.almevan.mobile.ios.ui
             if (vPhotos is null || vPhotos.size () == 0) return;
 
             // Remove each photo from the UI.
-            while (vPhotos.size () > 0) removePhotoFromUI ((UIImageView) vPhotos.get_Renamed (0), vPhotos, photoPadY);
+            while (vPhotos.size () > 0) removePhotoFromUI ((UIImageView) vPhotos.get (0), vPhotos, photoPadY);
         }
 
         internal static void disposeImage (UIImageView imageView) {
@@ -120,7 +120,7 @@ namespace com.almevan.mobile.ios.ui
             // Re-position the photos based on new screen orientation.
             // NOTE: The imageView frames of the photos are "rotated" and do not correspond to the actual photo image views in the photos[] vector. The photos[] vector is sorted by max dimension and therefore it's order is changed when the device's orientation changes.
             for (int i = 0; i < size; ++i) {
-                var imageView = (UIImageView) vPhotos.get_Renamed (i);
+                var imageView = (UIImageView) vPhotos.get (i);
 
                 // If this is the first photo being added.
                 if (i == 0 && firstPhotoY > y) y = firstPhotoY;
@@ -129,7 +129,7 @@ namespace com.almevan.mobile.ios.ui
                 if (i + 1 == size)
                     imageView.Frame = new CGRect (imageView.Frame.X, y, imageView.Frame.Width, imageView.Frame.Height);
                 else {
-                    var nextImageView = (UIImageView) vPhotos.get_Renamed (i + 1);
+                    var nextImageView = (UIImageView) vPhotos.get (i + 1);
 
                     imageView.Frame = new CGRect (imageView.Frame.X, y, imageView.Frame.Width, imageView.Frame.Height);
                     y += (int) imageView.Frame.Height + (int) photoPadY;

@@ -130,8 +130,7 @@ namespace com.almevan.mobile.ios.ui
             this.InputView = this.picker;
             this.InputAccessoryView = this.doneToolbar;
 
-            // The observer token is kept only so it is not lost; it is not released in the code
-            // shown.
+            // The observer token is kept only so it is not lost; it is never released.
             orientationNotification = UIDevice.Notifications.ObserveOrientationDidChange(orientationChanged);
         }
 

@@ -78,7 +78,6 @@ namespace com.almevan.compatibility.java
         public void copyInto(object[] anArray) { CopyTo(anArray); }
         public void copyInto(string[] anArray) { for (int i = 0; i < Count; i++) anArray[i] = (string)this[i]; }
         public Enumeration elements() { return new VectorEnumeration(this); }
-        public object get_Renamed(int index) { return this[index]; }
         public void addAll(Vector v) { AddRange(v); }
         public void sort(Comparison<object> comparison) { Sort(comparison); }
         public object SyncRoot { get { return ((ICollection)this).SyncRoot; } }
