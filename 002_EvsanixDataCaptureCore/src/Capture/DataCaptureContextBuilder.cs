@@ -8,8 +8,8 @@ namespace Evsanix.DataCapture.Core.Capture
     public sealed partial class DataCaptureContextBuilder
     {
         /// <summary>
-        /// The key is kept read-only once set; externalId and deviceName are not assigned anywhere
-        /// in the code shown, so they stay null.
+        /// The key is kept read-only once set; externalId and deviceName are never assigned, so
+        /// they stay null.
         /// </summary>
         private readonly string licenseKey;
         private string externalId;
