@@ -3,7 +3,6 @@ using com.almevan.mobile.http;
 using com.almevan.mobile.ui;
 using System.Runtime.CompilerServices;
 using static com.almevan.mobile.data.DataHandler;
-using IResponses = com.almevan.mobile.data.Responses;
 
 #if __UNIFIED__
 using UIKit;
@@ -367,7 +366,7 @@ namespace com.almevan.mobile.data
 			promptTitle = "";
 			promptMessage = AppDef.Text.MSG_ADD_PIECE;
 
-			IResponses oldResponses = this.Responses;
+			Responses oldResponses = this.Responses;
 			this.Responses = Responses4CreateRequest;
 			this.Responses.createRequest(ProcessCodes.GET_BILLING_TYPES);
 
