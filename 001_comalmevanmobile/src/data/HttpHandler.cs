@@ -389,7 +389,6 @@ namespace com.almevan.mobile.data
             setModeResult (httpResult ? RESULT_SUCCESS : RESULT_FAILURE);
             if (ui is GenericState) {
                 IApplication app = ec.getApplication();
-                GenericState origin = (GenericState)ui;
                 setTransition (ec.EC_TRANSITION_NAMED_FROM_SPLASH);
                 transitionToMenuState = ec.buttonListener (
                                                             app.getState (typeof (MenuState)));
@@ -420,7 +419,6 @@ namespace com.almevan.mobile.data
 
             setModeResult (httpResult ? RESULT_SUCCESS : RESULT_FAILURE);
             if (ui is GenericState) {
-                IApplication app = ec.getApplication();
                 GenericState origin;
                 if (bUpdateList) {
                     // On success ui must be a ManifestListState or this cast throws.
