@@ -89,6 +89,7 @@ namespace com.almevan.mobile.ios.ui
             if (bHandlersAttached == false)
                 ebPromptType.dialogSelectedEventListener += new EcChoiceBox.dialogSelectedEventHandler(ebPromptType_handleDialogSelectedEvent);
 
+            EcLabel tvClientMessage = (EcLabel)findViewById(Constants.textClientCustomMessage);
 
             EcChoiceBox ebDeliveryMode = (EcChoiceBox)findViewById(Constants.choiceDeliveryMode);
             if (bHandlersAttached == false)
